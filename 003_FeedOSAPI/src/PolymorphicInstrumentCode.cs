@@ -1,0 +1,12 @@
+namespace FeedOSAPI
+{
+    /// <summary>
+    /// Has no state or members here.
+    /// </summary>
+    public class PolymorphicInstrumentCode
+    {
+        public PolymorphicInstrumentCode()
+        {
+        }
+    }
+}

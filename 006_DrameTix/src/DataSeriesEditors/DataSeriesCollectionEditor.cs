@@ -1,0 +1,37 @@
+using System;
+using System.ComponentModel.Design;
+using System.Collections;
+using System.Collections.Generic;
+
+using DrameTix.Data;
+
+namespace DataSeriesEditors {
+	internal class DataSeriesCollectionEditor : CollectionEditor {
+
+		/// <summary>
+		/// Returns an array of series, or null on cancel, rather than a single series.
+		/// GetObjectsFromInstance splits that array into entries.
+		/// </summary>
+		protected override Object CreateInstance(Type type) {
+			if (type == typeof(IDataSeries)) {
+				IDataSeries[] dataSeries = null;
+				DataSeriesSelection.DataSeriesPickerForm form = new DataSeriesSelection.DataSeriesPickerForm();
+				if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
+					dataSeries = form.GetSelectedSeries();
+				}
+				// ShowDialog does not dispose the form on close, so it is disposed here.
+				form.Dispose();
+				return dataSeries;
+			} else
+				throw new ArgumentException("Type is not IDataSeries" + type.ToString());
+		}
+
+		protected override IList GetObjectsFromInstance(Object instance) {
+			if (instance == null)
+				return null;
+			ArrayList arrayList = new ArrayList(instance as ICollection);
+			return arrayList;
+		}
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace DrameTix.Simulation
+{
+	/// <summary>
+	/// Like the other handlers here, this takes only its args and no sender.
+	/// </summary>
+	public delegate void IntervalEventHandler(IntervalEventArgs args);
+}

@@ -1,0 +1,29 @@
+namespace Keys {
+    using System;
+
+    /// <summary>
+    /// Equality and hashing depend only on the string formatted from the name and quantity.
+    /// </summary>
+    internal class TaggedKey {
+        public TaggedKey(string name, int orderq) {
+            this.key = string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), name, orderq);
+        }
+
+        public override int GetHashCode() {
+            return this.key.GetHashCode();
+        }
+
+        public override bool Equals(object o) {
+            if (o is TaggedKey) {
+                return this.key.Equals(((TaggedKey)o).key);
+            }
+            return base.Equals(o);
+        }
+
+        public override string ToString() {
+            return this.key;
+        }
+
+        private string key;
+    }
+}

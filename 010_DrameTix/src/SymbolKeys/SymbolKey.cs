@@ -1,0 +1,27 @@
+using System;
+namespace SymbolKeys
+{
+	/// <summary>
+	/// Equality and hash use only the formatted text, so two keys match when that text matches.
+	/// </summary>
+	internal class SymbolKey
+	{
+		private string key;
+		public SymbolKey(string exchange, string commodity)
+		{
+			this.key = string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), exchange, commodity);
+		}
+		public override int GetHashCode()
+		{
+			return this.key.GetHashCode();
+		}
+		public override bool Equals(object o)
+		{
+			return o is SymbolKey && this.key.Equals(((SymbolKey)o).key);
+		}
+		public override string ToString()
+		{
+			return this.key;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using Messages2;
+namespace Authentication
+{
+    /// <summary>
+    /// Both fields come from the first row only; any later rows are ignored.
+    /// </summary>
+    internal class ServerResponse : TableReply
+    {
+        public string Status
+        {
+            get
+            {
+                return this.GetFirstRow().GetString(3);
+            }
+        }
+
+        public string EncodingType
+        {
+            get
+            {
+                return this.GetFirstRow().GetString(5);
+            }
+        }
+    }
+}

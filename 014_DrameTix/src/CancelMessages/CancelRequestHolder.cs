@@ -1,0 +1,27 @@
+using NewOrderTexts;
+using DrameTix.FIX;
+using System.Runtime.CompilerServices;
+
+namespace CancelMessages
+{
+	/// <summary>
+	/// The cancel request is assigned only through the private setter, so it changes only from
+	/// inside this class.
+	/// </summary>
+	internal class CancelRequestHolder : NewOrderTextHolder
+	{
+		private OrderCancelRequest cancelRequest;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public OrderCancelRequest GetCancelRequest()
+		{
+			return this.cancelRequest;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void SetCancelRequest(OrderCancelRequest cancelRequest)
+		{
+			this.cancelRequest = cancelRequest;
+		}
+	}
+}

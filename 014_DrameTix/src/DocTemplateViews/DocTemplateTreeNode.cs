@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+using DrameTix.AD.API;
+
+namespace DocTemplateViews
+{
+	/// <summary>
+	/// Tree node holding a DocTemplate, read back through GetTemplate.
+	/// </summary>
+	internal class DocTemplateTreeNode : TreeNode
+	{
+        DocTemplate template;
+        public DocTemplate GetTemplate()
+        {
+            return this.template;
+        }
+        void SetTemplate(DocTemplate template)
+        {
+            this.template = template;
+        }
+	}
+}

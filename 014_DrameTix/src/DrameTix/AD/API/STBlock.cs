@@ -1,0 +1,22 @@
+using Messages2;
+using System;
+using System.Runtime.CompilerServices;
+using vBbfyAKbrdieLBSEtHR;
+
+namespace DrameTix.AD.API
+{
+	/// <summary>
+	/// The reply carries only the server time, in column 0 of the first row.
+	/// </summary>
+	internal class STBlock : TableReply
+	{
+		public DateTime ServerTime
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.GetFirstRow().GetDate(0, default(DateField));
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using DrameTix.FIX;
+using NewOrderTexts;
+
+namespace ReplaceRequests
+{
+	/// <summary>
+	/// Carries an outgoing cancel-replace request, which only this class can set.
+	/// </summary>
+	internal class PendingReplaceRequest : NewOrderTextHolder
+	{
+		private OrderCancelReplaceRequest replaceRequest;
+
+		public OrderCancelReplaceRequest GetReplaceRequest()
+		{
+			return replaceRequest;
+		}
+
+		private void SetReplaceRequest(OrderCancelReplaceRequest value)
+		{
+			replaceRequest = value;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using RecordModel;
+
+namespace GenericModel
+{
+  /// <summary>
+  /// Has no typed accessors; read fields through GetValue or ToFieldArray.
+  /// </summary>
+  internal class GenericRecord : RecordBase
+  {
+  }
+}

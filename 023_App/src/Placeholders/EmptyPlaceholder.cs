@@ -1,0 +1,9 @@
+namespace Placeholders
+{
+	/// <summary>
+	/// Has no members and holds no data.
+	/// </summary>
+	internal class EmptyPlaceholder
+	{
+	}
+}

@@ -1,0 +1,33 @@
+using DrameTix.FIX;
+using DrameTix.Instruments;
+
+namespace NewOrders
+{
+    /// <summary>
+    /// Links an order to the instrument it was placed for.
+    /// </summary>
+    class NewOrderInstrument : mnmTwqHmosXwWtHp7Q.iujjeq6Z5bwGKhvpw5
+    {
+        private NewOrderSingle order;
+
+        public NewOrderInstrument(NewOrderSingle order, IFIXInstrument instrument)
+          : base(instrument)
+        {
+            Order = order;
+        }
+
+        /// <summary>
+        /// The cast fails if the wrapped object is not an Instrument.
+        /// </summary>
+        public Instrument WrappedInstrument
+        {
+            get { return (Instrument)eVODHxOkeo(); }
+        }
+
+        public NewOrderSingle Order
+        {
+            get { return order; }
+            private set { order = value; }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace nPU01jJbb9vg2WhcyLx
+{
+	/// <summary>
+	/// Signature follows the standard sender-plus-arguments event pattern for lookup results.
+	/// </summary>
+	internal delegate void LookupResultEventHandler (object sender, LookupEvents.LookupResultEventArgs args);
+}

@@ -1,0 +1,26 @@
+namespace DrameTix.QC.Data
+{
+  /// <summary>
+  /// Command sent from the controller, carrying a payload and the ids that route it.
+  /// </summary>
+  public class CommandEvent : DataObject
+  {
+    public int CommandId { get; private set; }
+
+    public int DestinationId { get; private set; }
+
+    public object Obj { get; private set; }
+
+    public override byte TypeId
+    {
+      get { return 60; }
+    }
+
+    public CommandEvent(object obj, int commandId, int destinationId)
+    {
+      Obj = obj;
+      CommandId = commandId;
+      DestinationId = destinationId;
+    }
+  }
+}
