@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 
-using DrameTix.Framework;
+using static DrameTix.Framework;
 
 namespace DatabaseManager
 {
@@ -112,8 +112,7 @@ namespace DatabaseManager
 
             foreach (string filename in filenames)
             {
-                // The path is built with a backslash, which assumes Windows path rules.
-                FileInfo file = new FileInfo(directory.FullName + @"\" + filename);
+                FileInfo file = new FileInfo(Path.Combine(directory.FullName, filename));
                 files.Add(new DatabaseFileInfo(file));
             }
 
