@@ -183,9 +183,9 @@ namespace FeedOSAPI
         {
             try
             {
-                if (columns.Length >= 10)
+                uint instrumentCode;
+                if (columns.Length >= 10 && Instrument(columns[0], out instrumentCode))
                 {
-                    uint instrumentCode =0;
                     List<TagNumAndValue> tagNumAndValues = new List<TagNumAndValue>();
                     instrumentCharacteristics = new InstrumentCharacteristics(instrumentCode, tagNumAndValues);
                     return true;
@@ -506,10 +506,8 @@ namespace FeedOSAPI
 
                         Byte bidOrAsk = Byte.Parse(bidOrAskCStr);
 
-                        // Unlike the other parsers, price and size here use the current culture,
-                        // not en-US.
-                        double price = Double.Parse(priceCStr);
-                        double size = Double.Parse(sizeCStr);
+                        double price = Double.Parse(priceCStr, feedOSCultureInfo);
+                        double size = Double.Parse(sizeCStr, feedOSCultureInfo);
 
                         orderBookDeltaRefresh = new OrderBookDeltaRefresh(action, bidOrAsk, price, size);
 
@@ -777,9 +775,7 @@ namespace FeedOSAPI
                             if (Parse.InstrumentCharacteritics(tokens, ref instrumentCharacteristics))
                             {
                                 // Dictionary.Add throws on a duplicate code; the catch below logs
-                                // it and the whole read fails. With the current characteristics
-                                // parser every code is 0, so a second data line always triggers
-                                // this.
+                                // it and the whole read fails.
                                 if (instrumentCharacteristics != null)
                                     instrumentCharacteristicsDict_.Add(instrumentCharacteristics.InstrumentCode, instrumentCharacteristics);
                             }
