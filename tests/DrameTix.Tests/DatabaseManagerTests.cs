@@ -9,6 +9,8 @@ using Xunit;
 
 namespace DrameTix.Tests
 {
+    using File = System.IO.File;
+
     public class DatabaseManagerTests
     {
         [Fact]

@@ -9,6 +9,8 @@ using Xunit;
 
 namespace DrameTix.Tests
 {
+    using File = System.IO.File;
+
     public class FeedOSTests
     {
         private const string Header = "INTERNAL\tFOSMarketId\tLocalCodeStr\tSecurityType\tCFICode\tISIN\tSymbol\tDescription\tCountryOfIssue\tPriceCurrency\tNbLegs\tUnderlyingFOSInstrumentCode\tUnderlyingLocalCodeStr\tMaturityYear\tMaturityMonth\tStrikePrice\tOptAttributeVersion\tInternalSourceId\t";

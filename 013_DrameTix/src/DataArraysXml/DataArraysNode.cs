@@ -42,15 +42,15 @@ namespace DataArraysXml
 				// Every child is assumed to be a DataArray node; other node kinds such as comments
 				// are still cast and tested.
 				DataArray dataArray = (DataArray)child;
-				if (dataArray.C8txKNVDVQ () == type) {
+				if (dataArray.GetDataType () == type) {
 					return dataArray;
 				}
 			}
-			DataArray created = (DataArray)(XmlNode)node.OwnerDocument.CreateElement (StringTable.StringTable.qAY0utrmPm (5310));
+			DataArray created = (DataArray)(XmlNode)node.OwnerDocument.CreateElement (StringTable.StringTable.GetString (5310));
 			// The element is attached before its type is set, so it is already part of the
 			// document when written.
 			node.AppendChild (created);
-			created.p1dxNb945e (type);
+			created.SetDataType (type);
 			return created;
 		}
 	}

@@ -93,7 +93,7 @@ namespace DrameTix
         {
             Root = GetRoot();
             string locationFile = Path.Combine(Root.FullName, LocationFileName);
-            string data = File.Exists(locationFile) ? File.ReadAllText(locationFile).Trim() : "";
+            string data = System.IO.File.Exists(locationFile) ? System.IO.File.ReadAllText(locationFile).Trim() : "";
             QUANTDAT = new DirectoryInfo(data.Length > 0 ? data : Path.Combine(Root.FullName, "data"));
             LogDir = new DirectoryInfo(Path.Combine(Root.FullName, "logs"));
             IniDir = new DirectoryInfo(Path.Combine(Root.FullName, "ini"));
@@ -121,7 +121,7 @@ namespace DrameTix
         public void SetDataLocation(DirectoryInfo directory)
         {
             Root.Create();
-            File.WriteAllText(Path.Combine(Root.FullName, LocationFileName), directory.FullName);
+            System.IO.File.WriteAllText(Path.Combine(Root.FullName, LocationFileName), directory.FullName);
         }
 
         internal void CreateDirectories()

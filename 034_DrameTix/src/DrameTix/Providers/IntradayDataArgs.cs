@@ -288,6 +288,11 @@ namespace DrameTix.Providers
 			this.error = error;
 		}
 
+		public ProviderErrorEventArgs(IProvider provider, int id, int code, string message)
+			: this(new ProviderError(Clock.Now, provider, id, code, message))
+		{
+		}
+
 		public ProviderError Error
 		{
 			get { return error; }

@@ -96,8 +96,8 @@ namespace DrameTix.Providers {
 
         public void Connect() {
 
-            // Registration with ProviderManager comes before validation. A second Connect on an
-            // already added provider reports an error and stops without calling OnConnect.
+            // Registration with ProviderManager comes before validation. When another provider
+            // holds this one's Id, Connect reports an error and stops without calling OnConnect.
             if (!ProviderManager.Add(this)) {
                 OnError("Provider + {0} already added", Name);
                 return;
@@ -287,37 +287,37 @@ namespace DrameTix.Providers {
 
         protected void OnNewHistoricalTrade(HistoricalDataRequest request, Trade trade, int dataLength) {
             if (NewHistoricalTrade != null)
-                NewHistoricalTrade(this, new HistoricalTradeEventArgs(trade, request.RequestId, request.Instrument, this, dataLength));
+                NewHistoricalTrade(this, new HistoricalTradeEventArgs(trade, request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnNewHistoricalQuote(HistoricalDataRequest request, Quote quote, int dataLength) {
             if (NewHistoricalQuote != null)
-                NewHistoricalQuote(this, new HistoricalQuoteEventArgs(quote, request.RequestId, request.Instrument, this, dataLength));
+                NewHistoricalQuote(this, new HistoricalQuoteEventArgs(quote, request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnNewHistoricalBar(HistoricalDataRequest request, Bar bar, int dataLength) {
             if (NewHistoricalBar != null)
-                NewHistoricalBar(this, new HistoricalBarEventArgs(bar, request.RequestId, request.Instrument, this, dataLength));
+                NewHistoricalBar(this, new HistoricalBarEventArgs(bar, request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnNewHistoricalMarketDepth(HistoricalDataRequest request, MarketDepth marketDepth, int dataLength) {
             if (NewHistoricalMarketDepth != null)
-                NewHistoricalMarketDepth(this, new HistoricalMarketDepthEventArgs(marketDepth, request.RequestId, request.Instrument, this, dataLength));
+                NewHistoricalMarketDepth(this, new HistoricalMarketDepthEventArgs(marketDepth, request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnHistoricalDataRequestCompleted(HistoricalDataRequest request, int dataLength) {
             if (HistoricalDataRequestCompleted != null)
-                HistoricalDataRequestCompleted(this, new HistoricalDataEventArgs(request.RequestId, request.Instrument, this, dataLength));
+                HistoricalDataRequestCompleted(this, new HistoricalDataEventArgs(request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnHistoricalDataRequestCancelled(HistoricalDataRequest request, int dataLength) {
             if (HistoricalDataRequestCancelled != null)
-                HistoricalDataRequestCancelled(this, new HistoricalDataEventArgs(request.RequestId, request.Instrument, this, dataLength));
+                HistoricalDataRequestCancelled(this, new HistoricalDataEventArgs(request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength));
         }
 
         protected void OnHistoricalDataRequestError(HistoricalDataRequest request, int dataLength, string message) {
             if (HistoricalDataRequestError != null)
-                HistoricalDataRequestError(this, new HistoricalDataErrorEventArgs(request.RequestId, request.Instrument, this, dataLength, message));
+                HistoricalDataRequestError(this, new HistoricalDataErrorEventArgs(request.RequestId, request.Instrument, this as IHistoricalDataProvider, dataLength, message));
         }
 
         // instruments
@@ -451,7 +451,7 @@ namespace DrameTix.Providers {
 
             if (trade != null) {
                 if (NewTrade != null) 
-                    NewTrade(this, new TradeEventArgs(trade, instrument, this));
+                    NewTrade(this, new TradeEventArgs(trade, instrument, this as IMarketDataProvider));
 
                 // Subscribers see the trade before the bar factory does, so any bar events this
                 // trade triggers are raised after NewTrade.
@@ -468,7 +468,7 @@ namespace DrameTix.Providers {
             // for this quote.
             if (quote != null) {
                 if (NewQuote != null)
-                    NewQuote(this, new QuoteEventArgs(quote, instrument, this));
+                    NewQuote(this, new QuoteEventArgs(quote, instrument, this as IMarketDataProvider));
 
                 if (BarFactory != null)
                     BarFactory.OnNewQuote(instrument, quote);
@@ -480,7 +480,7 @@ namespace DrameTix.Providers {
         /// </summary>
         protected void OnNewMarketDepth(IFIXInstrument instrument, MarketDepth marketDepth) {
             if (NewMarketDepth != null)
-                NewMarketDepth(this, new MarketDepthEventArgs(marketDepth, instrument, this));
+                NewMarketDepth(this, new MarketDepthEventArgs(marketDepth, instrument, this as IMarketDataProvider));
         }
 
         /// <summary>
@@ -493,7 +493,7 @@ namespace DrameTix.Providers {
 
             if (bar != null)
                 if (NewBarOpen != null)
-                    NewBarOpen(this, new BarEventArgs(bar, instrument, this));
+                    NewBarOpen(this, new BarEventArgs(bar, instrument, this as IMarketDataProvider));
         }
 
         protected void OnNewBar(IFIXInstrument instrument, Bar bar) {
@@ -502,12 +502,12 @@ namespace DrameTix.Providers {
 
             if (bar != null)
                 if (NewBar != null)
-                    NewBar(this, new BarEventArgs(bar, instrument, this));
+                    NewBar(this, new BarEventArgs(bar, instrument, this as IMarketDataProvider));
         }
 
         protected void OnNewBarSlice(long barSize) {
             if (NewBarSlice != null)
-                NewBarSlice(this, new BarSliceEventArgs(barSize, this));
+                NewBarSlice(this, new BarSliceEventArgs(barSize, this as IMarketDataProvider));
         }
 
         // logging

@@ -15,6 +15,10 @@ namespace DrameTix.Providers.Design
 		/// </summary>
 		public static event EventHandler ListChanged;
 
+		public BarFactoryItemListEditor(Type type) : base(type)
+		{
+		}
+
 		protected override CollectionForm CreateCollectionForm()
 		{
 			form = base.CreateCollectionForm();

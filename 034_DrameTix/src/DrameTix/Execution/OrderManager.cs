@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+
+namespace DrameTix.Execution
+{
+    public static class OrderManager
+    {
+        private static InstrumentOrderListTable orders = new InstrumentOrderListTable();
+
+        public static InstrumentOrderListTable Orders
+        {
+            get { return orders; }
+        }
+    }
+
+    /// <summary>
+    /// The orders of this process; All finds an order by its ClOrdID.
+    /// </summary>
+    public class InstrumentOrderListTable
+    {
+        private OrderList all = new OrderList();
+
+        internal InstrumentOrderListTable()
+        {
+        }
+
+        public OrderList All
+        {
+            get { return all; }
+        }
+
+        public void Add(SingleOrder order)
+        {
+            all.Add(order);
+        }
+    }
+
+    /// <summary>
+    /// Orders by ClOrdID; an id not there reads as null.
+    /// </summary>
+    public class OrderList
+    {
+        private Dictionary<string, SingleOrder> orders = new Dictionary<string, SingleOrder>();
+
+        internal OrderList()
+        {
+        }
+
+        public int Count
+        {
+            get { lock (orders) return orders.Count; }
+        }
+
+        public SingleOrder this[string clOrdID]
+        {
+            get
+            {
+                SingleOrder order;
+                lock (orders)
+                    orders.TryGetValue(clOrdID, out order);
+                return order;
+            }
+        }
+
+        internal void Add(SingleOrder order)
+        {
+            lock (orders)
+                orders[order.ClOrdID] = order;
+        }
+    }
+}

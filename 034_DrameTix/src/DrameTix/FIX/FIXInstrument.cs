@@ -1,0 +1,233 @@
+using System;
+
+namespace DrameTix.FIX
+{
+    /// <summary>
+    /// The FIX fields that name and describe an instrument, with its legs, underlyings and alternative ids.
+    /// </summary>
+    [Serializable]
+    public class FIXInstrument : FIXGroup, IFIXInstrument
+    {
+        public string Symbol
+        {
+            get { return GetStringValue(FIXFields.Symbol); }
+            set { SetStringValue(FIXFields.Symbol, value); }
+        }
+
+        public string SecurityID
+        {
+            get { return GetStringValue(FIXFields.SecurityID); }
+            set { SetStringValue(FIXFields.SecurityID, value); }
+        }
+
+        public string SecurityIDSource
+        {
+            get { return GetStringValue(FIXFields.SecurityIDSource); }
+            set { SetStringValue(FIXFields.SecurityIDSource, value); }
+        }
+
+        public string SecurityType
+        {
+            get { return GetStringValue(FIXFields.SecurityType); }
+            set { SetStringValue(FIXFields.SecurityType, value); }
+        }
+
+        public string SecurityExchange
+        {
+            get { return GetStringValue(FIXFields.SecurityExchange); }
+            set { SetStringValue(FIXFields.SecurityExchange, value); }
+        }
+
+        public string Currency
+        {
+            get { return GetStringValue(FIXFields.Currency); }
+            set { SetStringValue(FIXFields.Currency, value); }
+        }
+
+        public string SecurityDesc
+        {
+            get { return GetStringValue(FIXFields.SecurityDesc); }
+            set { SetStringValue(FIXFields.SecurityDesc, value); }
+        }
+
+        public string MaturityMonthYear
+        {
+            get { return GetStringValue(FIXFields.MaturityMonthYear); }
+            set { SetStringValue(FIXFields.MaturityMonthYear, value); }
+        }
+
+        public string MaturityDay
+        {
+            get { return GetStringValue(FIXFields.MaturityDay); }
+            set { SetStringValue(FIXFields.MaturityDay, value); }
+        }
+
+        public DateTime MaturityDate
+        {
+            get { return GetDateTimeValue(FIXFields.MaturityDate); }
+            set { SetDateTimeValue(FIXFields.MaturityDate, value); }
+        }
+
+        public double StrikePrice
+        {
+            get { return GetDoubleValue(FIXFields.StrikePrice); }
+            set { SetDoubleValue(FIXFields.StrikePrice, value); }
+        }
+
+        public int PutOrCall
+        {
+            get { return GetIntValue(FIXFields.PutOrCall); }
+            set { SetIntValue(FIXFields.PutOrCall, value); }
+        }
+
+        public double Factor
+        {
+            get { return GetDoubleValue(FIXFields.Factor); }
+            set { SetDoubleValue(FIXFields.Factor, value); }
+        }
+
+        public double ContractMultiplier
+        {
+            get { return GetDoubleValue(FIXFields.ContractMultiplier); }
+            set { SetDoubleValue(FIXFields.ContractMultiplier, value); }
+        }
+
+        public double MinPriceIncrement
+        {
+            get { return GetDoubleValue(FIXFields.MinPriceIncrement); }
+            set { SetDoubleValue(FIXFields.MinPriceIncrement, value); }
+        }
+
+        public int NoLegs
+        {
+            get { return GetGroupCount(FIXFields.NoLegs); }
+        }
+
+        public FIXLegsGroup GetLegsGroup(int index)
+        {
+            return (FIXLegsGroup)GetGroup(FIXFields.NoLegs, index);
+        }
+
+        public void AddGroup(FIXLegsGroup group)
+        {
+            AddGroup(FIXFields.NoLegs, group);
+        }
+
+        public int NoUnderlyings
+        {
+            get { return GetGroupCount(FIXFields.NoUnderlyings); }
+        }
+
+        public FIXUnderlyingsGroup GetUnderlyingsGroup(int index)
+        {
+            return (FIXUnderlyingsGroup)GetGroup(FIXFields.NoUnderlyings, index);
+        }
+
+        public void AddGroup(FIXUnderlyingsGroup group)
+        {
+            AddGroup(FIXFields.NoUnderlyings, group);
+        }
+
+        public int NoSecurityAltID
+        {
+            get { return GetGroupCount(FIXFields.NoSecurityAltID); }
+        }
+
+        public FIXSecurityAltIDGroup GetSecurityAltIDGroup(int index)
+        {
+            return (FIXSecurityAltIDGroup)GetGroup(FIXFields.NoSecurityAltID, index);
+        }
+
+        public void AddGroup(FIXSecurityAltIDGroup group)
+        {
+            AddGroup(FIXFields.NoSecurityAltID, group);
+        }
+    }
+
+    /// <summary>
+    /// One leg (NoLegs, 555) of an instrument or security definition.
+    /// </summary>
+    [Serializable]
+    public class FIXLegsGroup : FIXGroup
+    {
+        public string LegSymbol
+        {
+            get { return GetStringValue(FIXFields.LegSymbol); }
+            set { SetStringValue(FIXFields.LegSymbol, value); }
+        }
+
+        public string LegSecurityType
+        {
+            get { return GetStringValue(FIXFields.LegSecurityType); }
+            set { SetStringValue(FIXFields.LegSecurityType, value); }
+        }
+
+        public string LegSecurityExchange
+        {
+            get { return GetStringValue(FIXFields.LegSecurityExchange); }
+            set { SetStringValue(FIXFields.LegSecurityExchange, value); }
+        }
+
+        public char LegSide
+        {
+            get { return GetCharValue(FIXFields.LegSide); }
+            set { SetCharValue(FIXFields.LegSide, value); }
+        }
+
+        public double LegRatioQty
+        {
+            get { return GetDoubleValue(FIXFields.LegRatioQty); }
+            set { SetDoubleValue(FIXFields.LegRatioQty, value); }
+        }
+    }
+
+    /// <summary>
+    /// One underlying (NoUnderlyings, 711) of an instrument or security definition.
+    /// </summary>
+    [Serializable]
+    public class FIXUnderlyingsGroup : FIXGroup
+    {
+        public string UnderlyingSymbol
+        {
+            get { return GetStringValue(FIXFields.UnderlyingSymbol); }
+            set { SetStringValue(FIXFields.UnderlyingSymbol, value); }
+        }
+
+        public string UnderlyingSecurityID
+        {
+            get { return GetStringValue(FIXFields.UnderlyingSecurityID); }
+            set { SetStringValue(FIXFields.UnderlyingSecurityID, value); }
+        }
+
+        public string UnderlyingSecurityType
+        {
+            get { return GetStringValue(FIXFields.UnderlyingSecurityType); }
+            set { SetStringValue(FIXFields.UnderlyingSecurityType, value); }
+        }
+
+        public string UnderlyingSecurityExchange
+        {
+            get { return GetStringValue(FIXFields.UnderlyingSecurityExchange); }
+            set { SetStringValue(FIXFields.UnderlyingSecurityExchange, value); }
+        }
+    }
+
+    /// <summary>
+    /// One alternative id (NoSecurityAltID, 454) of an instrument or security definition.
+    /// </summary>
+    [Serializable]
+    public class FIXSecurityAltIDGroup : FIXGroup
+    {
+        public string SecurityAltID
+        {
+            get { return GetStringValue(FIXFields.SecurityAltID); }
+            set { SetStringValue(FIXFields.SecurityAltID, value); }
+        }
+
+        public string SecurityAltIDSource
+        {
+            get { return GetStringValue(FIXFields.SecurityAltIDSource); }
+            set { SetStringValue(FIXFields.SecurityAltIDSource, value); }
+        }
+    }
+}

@@ -1,0 +1,175 @@
+using System;
+
+namespace DrameTix.FIX
+{
+    // The order messages with their char and int FIX fields read and written as the platform
+    // enums. Each enum property hides the FIX one of the same name and uses the same tag, so
+    // either form reads back what the other set. A tag not set reads as the enum's first value
+    // (Side.Buy, OrdType.Market, TimeInForce.Day, ...), or as Undefined / Default where the enum
+    // has one.
+
+    [Serializable]
+    public class NewOrderSingle : FIXNewOrderSingle
+    {
+        public new Side Side
+        {
+            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(base.Side) : default(Side); }
+            set { base.Side = FIXSide.ToFIX(value); }
+        }
+
+        public new OrdType OrdType
+        {
+            get { return ContainsField(FIXFields.OrdType) ? FIXOrdType.FromFIX(base.OrdType) : default(OrdType); }
+            set { base.OrdType = FIXOrdType.ToFIX(value); }
+        }
+
+        public new TimeInForce TimeInForce
+        {
+            get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
+            set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
+        }
+
+        public new PositionEffect PositionEffect
+        {
+            get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
+            set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
+        }
+    }
+
+    [Serializable]
+    public class OrderCancelRequest : FIXOrderCancelRequest
+    {
+        public new Side Side
+        {
+            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(base.Side) : default(Side); }
+            set { base.Side = FIXSide.ToFIX(value); }
+        }
+    }
+
+    [Serializable]
+    public class OrderCancelReplaceRequest : FIXOrderCancelReplaceRequest
+    {
+        public new Side Side
+        {
+            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(base.Side) : default(Side); }
+            set { base.Side = FIXSide.ToFIX(value); }
+        }
+
+        public new OrdType OrdType
+        {
+            get { return ContainsField(FIXFields.OrdType) ? FIXOrdType.FromFIX(base.OrdType) : default(OrdType); }
+            set { base.OrdType = FIXOrdType.ToFIX(value); }
+        }
+
+        public new TimeInForce TimeInForce
+        {
+            get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
+            set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
+        }
+
+        public new PositionEffect PositionEffect
+        {
+            get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
+            set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
+        }
+    }
+
+    /// <summary>
+    /// Order status request (H).
+    /// </summary>
+    [Serializable]
+    public class OrderStatusRequest : FIXMessage
+    {
+        public string OrderID
+        {
+            get { return GetStringValue(FIXFields.OrderID); }
+            set { SetStringValue(FIXFields.OrderID, value); }
+        }
+
+        public string ClOrdID
+        {
+            get { return GetStringValue(FIXFields.ClOrdID); }
+            set { SetStringValue(FIXFields.ClOrdID, value); }
+        }
+
+        public string Account
+        {
+            get { return GetStringValue(FIXFields.Account); }
+            set { SetStringValue(FIXFields.Account, value); }
+        }
+
+        public string Symbol
+        {
+            get { return GetStringValue(FIXFields.Symbol); }
+            set { SetStringValue(FIXFields.Symbol, value); }
+        }
+
+        public Side Side
+        {
+            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(GetCharValue(FIXFields.Side)) : default(Side); }
+            set { SetCharValue(FIXFields.Side, FIXSide.ToFIX(value)); }
+        }
+    }
+
+    [Serializable]
+    public class ExecutionReport : FIXExecutionReport
+    {
+        public new ExecType ExecType
+        {
+            get { return FIXExecType.FromFIX(base.ExecType); }
+            set { base.ExecType = FIXExecType.ToFIX(value); }
+        }
+
+        public new OrdStatus OrdStatus
+        {
+            get { return FIXOrdStatus.FromFIX(base.OrdStatus); }
+            set { base.OrdStatus = FIXOrdStatus.ToFIX(value); }
+        }
+
+        public new Side Side
+        {
+            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(base.Side) : default(Side); }
+            set { base.Side = FIXSide.ToFIX(value); }
+        }
+
+        public new OrdType OrdType
+        {
+            get { return ContainsField(FIXFields.OrdType) ? FIXOrdType.FromFIX(base.OrdType) : default(OrdType); }
+            set { base.OrdType = FIXOrdType.ToFIX(value); }
+        }
+
+        public new TimeInForce TimeInForce
+        {
+            get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
+            set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
+        }
+
+        public new PositionEffect PositionEffect
+        {
+            get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
+            set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
+        }
+    }
+
+    [Serializable]
+    public class OrderCancelReject : FIXOrderCancelReject
+    {
+        public new OrdStatus OrdStatus
+        {
+            get { return FIXOrdStatus.FromFIX(base.OrdStatus); }
+            set { base.OrdStatus = FIXOrdStatus.ToFIX(value); }
+        }
+
+        public new CxlRejResponseTo CxlRejResponseTo
+        {
+            get { return ContainsField(FIXFields.CxlRejResponseTo) ? FIXCxlRejResponseTo.FromFIX(base.CxlRejResponseTo) : default(CxlRejResponseTo); }
+            set { base.CxlRejResponseTo = FIXCxlRejResponseTo.ToFIX(value); }
+        }
+
+        public new CxlRejReason CxlRejReason
+        {
+            get { return ContainsField(FIXFields.CxlRejReason) ? FIXCxlRejReason.FromFIX(base.CxlRejReason) : default(CxlRejReason); }
+            set { base.CxlRejReason = FIXCxlRejReason.ToFIX(value); }
+        }
+    }
+}

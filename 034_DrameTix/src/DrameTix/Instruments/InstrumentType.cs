@@ -1,0 +1,11 @@
+namespace DrameTix.Instruments
+{
+    public enum InstrumentType
+    {
+        Equity,
+        Bond,
+        Futures,
+        Option,
+        FX,
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+
+namespace DrameTix
+{
+    /// <summary>
+    /// A text log in the installation's log folder. A name without an extension gets ".log".
+    /// </summary>
+    public class LogFile
+    {
+        private StreamWriter writer;
+
+        public LogFile(string name)
+        {
+            if (!Path.HasExtension(name))
+                name += ".log";
+            DirectoryInfo logDir = Framework.Installation.LogDir;
+            logDir.Create();
+            this.writer = new StreamWriter(Path.Combine(logDir.FullName, name), true);
+            this.writer.AutoFlush = true;
+        }
+
+        /// <summary>
+        /// Appends one line; with addTime the line starts with the current time.
+        /// </summary>
+        public void WriteLine(string text, bool addTime)
+        {
+            lock (this)
+            {
+                if (this.writer == null)
+                    return;
+                if (addTime)
+                    this.writer.WriteLine("{0:yyyy-MM-dd HH:mm:ss.fff} {1}", Clock.Now, text);
+                else
+                    this.writer.WriteLine(text);
+            }
+        }
+
+        public void Close()
+        {
+            lock (this)
+            {
+                if (this.writer != null)
+                {
+                    this.writer.Close();
+                    this.writer = null;
+                }
+            }
+        }
+    }
+}
