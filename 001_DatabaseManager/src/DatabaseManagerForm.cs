@@ -12,6 +12,11 @@ namespace DatabaseManager
         private MenuStrip menuStrip;
         private ToolStripMenuItem databaseMenu;
         private ToolStripMenuItem refreshItem;
+        private ToolStripMenuItem backupItem;
+        private ToolStripMenuItem restoreItem;
+        private ToolStripMenuItem dataSeriesItem;
+        private ToolStripMenuItem defragmentItem;
+        private ToolStripMenuItem changeLocationItem;
         private ToolStripMenuItem exitItem;
         private Label folderLabel;
         private ListView fileList;
@@ -47,6 +52,29 @@ namespace DatabaseManager
             totalLabel.Text = "Total: " + Helper.ToXXXString(database.TotalSize) + " bytes";
         }
 
+        /// <summary>
+        /// Opens the backup or the restore dialog; after a restore the overview is read anew.
+        /// </summary>
+        private void ShowBackupForm(Backup.BackupAction action)
+        {
+            using (Backup.BackupForm form = new Backup.BackupForm(action))
+                form.ShowDialog(this);
+            if (action == Backup.BackupAction.Restore)
+                ShowOverview();
+        }
+
+        /// <summary>
+        /// Opens the defragmentation dialog on the store; the overview is read anew afterwards.
+        /// </summary>
+        private void Defragment()
+        {
+            DrameTix.File.DataFile file = new DrameTix.File.DataFile(DrameTix.Framework.Installation.QUANTDAT.FullName);
+            using (DrameTix.Shared.Data.Management.QuantServer.DefragmentForm form = new DrameTix.Shared.Data.Management.QuantServer.DefragmentForm(file))
+                form.ShowDialog(this);
+            file.Close();
+            ShowOverview();
+        }
+
         internal ListView FileList
         {
             get { return fileList; }
@@ -62,12 +90,24 @@ namespace DatabaseManager
             menuStrip = new MenuStrip();
             databaseMenu = new ToolStripMenuItem("&Database");
             refreshItem = new ToolStripMenuItem("&Refresh", null, delegate { ShowOverview(); }, Keys.F5);
+            backupItem = new ToolStripMenuItem("&Backup...", null, delegate { ShowBackupForm(Backup.BackupAction.Backup); });
+            restoreItem = new ToolStripMenuItem("Re&store...", null, delegate { ShowBackupForm(Backup.BackupAction.Restore); });
+            dataSeriesItem = new ToolStripMenuItem("Data &series...", null, delegate { using (DataSeries.Management.DataSeriesForm form = new DataSeries.Management.DataSeriesForm()) form.ShowDialog(this); ShowOverview(); });
+            defragmentItem = new ToolStripMenuItem("&Defragment...", null, delegate { Defragment(); });
+            changeLocationItem = new ToolStripMenuItem("Change &location...", null, delegate { DatabaseManager.Location.ChangeLocationTool.Run(this); });
             exitItem = new ToolStripMenuItem("E&xit", null, delegate { Close(); });
             folderLabel = new Label();
             fileList = new ListView();
             totalLabel = new Label();
 
             databaseMenu.DropDownItems.Add(refreshItem);
+            databaseMenu.DropDownItems.Add(new ToolStripSeparator());
+            databaseMenu.DropDownItems.Add(dataSeriesItem);
+            databaseMenu.DropDownItems.Add(defragmentItem);
+            databaseMenu.DropDownItems.Add(changeLocationItem);
+            databaseMenu.DropDownItems.Add(new ToolStripSeparator());
+            databaseMenu.DropDownItems.Add(backupItem);
+            databaseMenu.DropDownItems.Add(restoreItem);
             databaseMenu.DropDownItems.Add(new ToolStripSeparator());
             databaseMenu.DropDownItems.Add(exitItem);
             menuStrip.Items.Add(databaseMenu);

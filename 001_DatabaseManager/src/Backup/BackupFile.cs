@@ -4,7 +4,7 @@ using System.IO;
 using DrameTix;
 using DrameTix.File;
 using System.Windows.Forms;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using DatabaseManager.Backup.Xml;
 
 namespace DatabaseManager.Backup
@@ -31,6 +31,8 @@ namespace DatabaseManager.Backup
         public void Create()
         {
             outputStream = new ZipOutputStream(new FileStream(file.FullName, FileMode.Create));    
+            // Entry names are kept as written ("GroupType\\FileName"), the names OpenEntry looks up.
+            outputStream.NameTransform = null;
         }
 
         public void Close()
