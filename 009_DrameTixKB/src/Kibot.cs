@@ -100,10 +100,12 @@ public class Kibot : Provider, IHistoricalDataProvider, IInstrumentProvider
 	string HtmlGetResponse(string uri)
 	{
 		WebRequest req = CreateHTMLWebRequest(uri);
-		WebResponse resp = req.GetResponse();
-		System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-		string htmlString = sr.ReadToEnd();
-		return htmlString;
+		using (WebResponse resp = req.GetResponse())
+		{
+			System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
+			string htmlString = sr.ReadToEnd();
+			return htmlString;
+		}
 	}
 
 	ContractList ParseContracts(string response)
@@ -350,9 +352,9 @@ public class Kibot : Provider, IHistoricalDataProvider, IInstrumentProvider
 	protected override void OnSend(FIXSecurityDefinitionRequest request)
 	{
 		SecurityFilter filter = new SecurityFilter();
-		filter.SetSymbol(request.ContainsField((int) FIXTag.Symbol) ? request.Symbol : null);
-		filter.SetSecurityType(request.ContainsField((int) FIXTag.SecurityType) ? request.SecurityType : null);
-		filter.SetExchange(request.ContainsField((int) FIXTag.SecurityExchange) ? request.SecurityExchange : null);
+		filter.SetSymbol(request.ContainsField((int) FIXFields.Symbol) ? request.Symbol : null);
+		filter.SetSecurityType(request.ContainsField((int) FIXFields.SecurityType) ? request.SecurityType : null);
+		filter.SetExchange(request.ContainsField((int) FIXFields.SecurityExchange) ? request.SecurityExchange : null);
 
 		try
 		{

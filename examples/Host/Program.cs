@@ -1,0 +1,399 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DrameTix;
+using DrameTix.Execution;
+using DrameTix.FIX;
+using DrameTix.Instruments;
+using DrameTix.Providers;
+
+namespace Host
+{
+    /// <summary>
+    /// The example host: it starts the framework, creates the provider plug-ins found beside it,
+    /// and drives them through the IProvider interfaces by commands read from standard input,
+    /// printing every event that comes back.
+    /// </summary>
+    public class Program
+    {
+        private const string Help =
+@"Commands:
+  list                                      the providers: Id, Name, status
+  props <provider>                          a provider's properties
+  set <provider> <property> <value>         set a property
+  grid <provider>                           the provider's properties in a PropertyGrid window
+  connect <provider> | disconnect <provider>
+  instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
+  marketdata <provider> <symbol>            subscribe to quotes and trades
+  order <provider> <symbol> buy|sell market|limit <qty> [<price>]
+  cancel <clOrdID>
+  replace <clOrdID> <qty> [<price>]
+  history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
+  cancelhistory <provider> <requestId>
+  secdef <provider> [<symbol> [<securityType>]]
+  wait <seconds>                            let events arrive
+  quit";
+
+        private readonly TextWriter output;
+        private readonly Dictionary<string, SingleOrder> orders = new Dictionary<string, SingleOrder>();
+        private readonly List<Thread> requests = new List<Thread>();
+        private int nextId = 1;
+
+        public Program(TextWriter output)
+        {
+            this.output = output;
+        }
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Framework.Init();
+            Program host = new Program(Console.Out);
+            host.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
+            host.Print("DrameTix example host; type help for the commands");
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+                host.Execute(line);
+            host.WaitRequests();
+        }
+
+        /// <summary>
+        /// Creates each provider found in the assemblies of a folder; the providers register
+        /// themselves with ProviderManager.
+        /// </summary>
+        public void LoadPlugins(string folder)
+        {
+            foreach (string file in Directory.GetFiles(folder, "*.dll"))
+            {
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetExportedTypes();
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+                foreach (Type type in types)
+                {
+                    if (type.IsAbstract || !typeof(IProvider).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
+                        continue;
+                    try
+                    {
+                        Attach((IProvider)Activator.CreateInstance(type));
+                    }
+                    catch (Exception ex)
+                    {
+                        Print("{0} could not be created: {1}", type.FullName, (ex.InnerException ?? ex).Message);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Listens to every event a provider raises and prints it.
+        /// </summary>
+        public void Attach(IProvider provider)
+        {
+            provider.StatusChanged += delegate { Print("{0}: status {1}", provider.Name, provider.Status); };
+            provider.Error += delegate (ProviderErrorEventArgs args) { Print("{0}: error {1}", provider.Name, args.Error); };
+            IMarketDataProvider marketData = provider as IMarketDataProvider;
+            if (marketData != null)
+            {
+                marketData.NewQuote += delegate (object sender, QuoteEventArgs args) { Print("{0}: quote {1} {2}", provider.Name, args.Instrument.Symbol, args.Quote); };
+                marketData.NewTrade += delegate (object sender, TradeEventArgs args) { Print("{0}: trade {1} {2}", provider.Name, args.Instrument.Symbol, args.Trade); };
+                marketData.NewBar += delegate (object sender, BarEventArgs args) { Print("{0}: bar {1} {2}", provider.Name, args.Instrument.Symbol, args.Bar); };
+                marketData.NewMarketDepth += delegate (object sender, MarketDepthEventArgs args) { Print("{0}: depth {1} {2}", provider.Name, args.Instrument.Symbol, args.MarketDepth); };
+                marketData.MarketDataRequestReject += delegate (object sender, MarketDataRequestRejectEventArgs args) { Print("{0}: market data request {1} rejected: {2}", provider.Name, args.MarketDataRequestReject.MDReqID, args.MarketDataRequestReject.Text); };
+            }
+            IExecutionProvider execution = provider as IExecutionProvider;
+            if (execution != null)
+            {
+                execution.ExecutionReport += delegate (object sender, ExecutionReportEventArgs args)
+                {
+                    ExecutionReport report = args.ExecutionReport;
+                    Print("{0}: execution report {1} {2} {3} filled {4} of {5} at {6} {7}", provider.Name, report.ClOrdID, report.ExecType, report.OrdStatus, report.CumQty, report.OrderQty, report.AvgPx, report.Text);
+                };
+                execution.OrderCancelReject += delegate (object sender, OrderCancelRejectEventArgs args)
+                {
+                    OrderCancelReject reject = args.OrderCancelReject;
+                    Print("{0}: cancel reject {1} ({2}) {3}", provider.Name, reject.ClOrdID, reject.CxlRejReason, reject.Text);
+                };
+            }
+            IHistoricalDataProvider history = provider as IHistoricalDataProvider;
+            if (history != null)
+            {
+                history.NewHistoricalTrade += delegate (object sender, HistoricalTradeEventArgs args) { Print("{0}: {1} trade {2}", provider.Name, args.RequestId, args.Trade); };
+                history.NewHistoricalQuote += delegate (object sender, HistoricalQuoteEventArgs args) { Print("{0}: {1} quote {2}", provider.Name, args.RequestId, args.Quote); };
+                history.NewHistoricalBar += delegate (object sender, HistoricalBarEventArgs args) { Print("{0}: {1} bar {2}", provider.Name, args.RequestId, args.Bar); };
+                history.HistoricalDataRequestCompleted += delegate (object sender, HistoricalDataEventArgs args) { Print("{0}: {1} completed, {2} objects", provider.Name, args.RequestId, args.DataLength); };
+                history.HistoricalDataRequestCancelled += delegate (object sender, HistoricalDataEventArgs args) { Print("{0}: {1} cancelled", provider.Name, args.RequestId); };
+                history.HistoricalDataRequestError += delegate (object sender, HistoricalDataErrorEventArgs args) { Print("{0}: {1} error: {2}", provider.Name, args.RequestId, args.Message); };
+            }
+            IInstrumentProvider instruments = provider as IInstrumentProvider;
+            if (instruments != null)
+            {
+                instruments.SecurityDefinition += delegate (object sender, SecurityDefinitionEventArgs args)
+                {
+                    FIXSecurityDefinition definition = args.SecurityDefinition;
+                    Print("{0}: security definition {1} of {2}: {3} {4} {5} {6}", provider.Name, definition.SecurityResponseID, definition.TotNoRelatedSym, definition.Symbol, definition.SecurityType, definition.SecurityExchange, definition.Currency);
+                };
+            }
+        }
+
+        public void Execute(string line)
+        {
+            string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return;
+            try
+            {
+                switch (words[0].ToLowerInvariant())
+                {
+                    case "help":
+                        Print(Help);
+                        break;
+                    case "list":
+                        foreach (IProvider provider in ProviderManager.Providers)
+                            Print("{0,4} {1,-16} {2}", provider.Id, provider.Name, provider.Status);
+                        break;
+                    case "props":
+                        foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(GetProvider(words[1])))
+                            if (property.IsBrowsable)
+                                Print("  {0} = {1}", property.Name, property.GetValue(GetProvider(words[1])));
+                        break;
+                    case "set":
+                        SetProperty(GetProvider(words[1]), words[2], string.Join(" ", words, 3, words.Length - 3));
+                        break;
+                    case "grid":
+                        ShowProperties(GetProvider(words[1]));
+                        break;
+                    case "connect":
+                        GetProvider(words[1]).Connect();
+                        break;
+                    case "disconnect":
+                        GetProvider(words[1]).Disconnect();
+                        break;
+                    case "instrument":
+                        AddInstrument(words);
+                        break;
+                    case "marketdata":
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]));
+                        break;
+                    case "order":
+                        SendOrder(words);
+                        break;
+                    case "cancel":
+                        CancelOrder(GetOrder(words[1]));
+                        break;
+                    case "replace":
+                        ReplaceOrder(GetOrder(words[1]), double.Parse(words[2], CultureInfo.InvariantCulture), words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : double.NaN);
+                        break;
+                    case "history":
+                        RequestHistory(words);
+                        break;
+                    case "cancelhistory":
+                        ((IHistoricalDataProvider)GetProvider(words[1])).CancelHistoricalDataRequest(words[2]);
+                        break;
+                    case "secdef":
+                        RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
+                        break;
+                    case "wait":
+                        Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
+                        break;
+                    default:
+                        Print("Unknown command {0}; type help", words[0]);
+                        break;
+                }
+            }
+            catch (IndexOutOfRangeException)
+            {
+                Print("Missing arguments; type help");
+            }
+            catch (Exception ex)
+            {
+                Print("{0}: {1}", ex.GetType().Name, ex.Message);
+            }
+        }
+
+        public void WaitRequests()
+        {
+            foreach (Thread thread in requests.ToArray())
+                thread.Join();
+        }
+
+        private IProvider GetProvider(string name)
+        {
+            foreach (IProvider provider in ProviderManager.Providers)
+                if (provider.Name.Equals(name, StringComparison.OrdinalIgnoreCase) || provider.Id.ToString() == name)
+                    return provider;
+            throw new ArgumentException("No provider " + name);
+        }
+
+        private static Instrument GetInstrument(string symbol)
+        {
+            Instrument instrument = InstrumentManager.Instruments[symbol];
+            if (instrument == null)
+                throw new ArgumentException("No instrument " + symbol + "; add it with the instrument command");
+            return instrument;
+        }
+
+        private SingleOrder GetOrder(string clOrdID)
+        {
+            SingleOrder order;
+            if (!orders.TryGetValue(clOrdID, out order))
+                throw new ArgumentException("No order " + clOrdID);
+            return order;
+        }
+
+        private static void SetProperty(object target, string name, string text)
+        {
+            PropertyDescriptor property = TypeDescriptor.GetProperties(target)[name];
+            if (property == null)
+                throw new ArgumentException("No property " + name);
+            property.SetValue(target, property.Converter.ConvertFromInvariantString(text));
+        }
+
+        private static void ShowProperties(object target)
+        {
+            using (Form form = new Form())
+            {
+                PropertyGrid grid = new PropertyGrid();
+                grid.Dock = DockStyle.Fill;
+                grid.SelectedObject = target;
+                form.Text = "Properties";
+                form.Size = new System.Drawing.Size(420, 560);
+                form.Controls.Add(grid);
+                form.ShowDialog();
+            }
+        }
+
+        private void AddInstrument(string[] words)
+        {
+            Instrument instrument = new Instrument(words[1], words[2]);
+            if (words.Length > 4)
+                instrument.AddAltID(GetProvider(words[3]).Name, words[4], words.Length > 5 ? words[5] : null, words.Length > 6 ? words[6] : null);
+            Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
+        }
+
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument)
+        {
+            FIXMarketDataRequest request = new FIXMarketDataRequest();
+            request.MDReqID = NextId();
+            request.SubscriptionRequestType = '1';
+            request.MarketDepth = 1;
+            foreach (char type in new char[] { '0', '1', '2' })
+            {
+                FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
+                entryType.MDEntryType = type;
+                request.AddGroup(entryType);
+            }
+            FIXRelatedSymGroup symbol = new FIXRelatedSymGroup();
+            symbol.Symbol = instrument.Symbol;
+            symbol.SecurityType = instrument.SecurityType;
+            request.AddGroup(symbol);
+            Print("Market data request {0}", request.MDReqID);
+            provider.SendMarketDataRequest(request);
+        }
+
+        private void SendOrder(string[] words)
+        {
+            IExecutionProvider provider = (IExecutionProvider)GetProvider(words[1]);
+            Instrument instrument = GetInstrument(words[2]);
+            Side side = words[3].Equals("buy", StringComparison.OrdinalIgnoreCase) ? Side.Buy : Side.Sell;
+            double qty = double.Parse(words[5], CultureInfo.InvariantCulture);
+            double price = words.Length > 6 ? double.Parse(words[6], CultureInfo.InvariantCulture) : 0;
+            SingleOrder order;
+            switch (words[4].ToLowerInvariant())
+            {
+                case "limit":
+                    order = new LimitOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty, price);
+                    break;
+                default:
+                    order = new MarketOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty);
+                    break;
+            }
+            order.ClOrdID = NextId();
+            order.TransactTime = Clock.Now;
+            orders[order.ClOrdID] = order;
+            Print("Order {0} sent", order.ClOrdID);
+            provider.SendNewOrderSingle(order);
+        }
+
+        private void CancelOrder(SingleOrder order)
+        {
+            OrderCancelRequest request = new OrderCancelRequest();
+            request.ClOrdID = NextId();
+            request.OrigClOrdID = order.ClOrdID;
+            request.Symbol = order.Symbol;
+            request.Side = order.Side;
+            request.OrderQty = order.OrderQty;
+            request.TransactTime = Clock.Now;
+            Print("Cancel {0} for order {1}", request.ClOrdID, order.ClOrdID);
+            order.Provider.SendOrderCancelRequest(request);
+        }
+
+        private void ReplaceOrder(SingleOrder order, double qty, double price)
+        {
+            OrderCancelReplaceRequest request = new OrderCancelReplaceRequest();
+            request.ClOrdID = NextId();
+            request.OrigClOrdID = order.ClOrdID;
+            request.Symbol = order.Symbol;
+            request.Side = order.Side;
+            request.OrdType = order.OrdType;
+            request.OrderQty = qty;
+            request.Price = double.IsNaN(price) ? order.Price : price;
+            request.TransactTime = Clock.Now;
+            Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
+            order.Provider.SendOrderCancelReplaceRequest(request);
+        }
+
+        private void RequestHistory(string[] words)
+        {
+            IHistoricalDataProvider provider = (IHistoricalDataProvider)GetProvider(words[1]);
+            HistoricalDataRequest request = new HistoricalDataRequest();
+            request.Instrument = GetInstrument(words[2]);
+            request.DataType = (HistoricalDataType)Enum.Parse(typeof(HistoricalDataType), words[3], true);
+            request.BeginDate = DateTime.ParseExact(words[4], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            request.EndDate = DateTime.ParseExact(words[5], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            if (words.Length > 6)
+                request.BarSize = long.Parse(words[6], CultureInfo.InvariantCulture);
+            Print("History request {0}", request.RequestId);
+            // A provider answers a request on the caller's thread, so each runs on its own.
+            Thread thread = new Thread(delegate () { provider.SendHistoricalDataRequest(request); });
+            thread.IsBackground = true;
+            lock (requests)
+                requests.Add(thread);
+            thread.Start();
+        }
+
+        private void RequestSecurityDefinitions(IInstrumentProvider provider, string symbol, string securityType)
+        {
+            FIXSecurityDefinitionRequest request = new FIXSecurityDefinitionRequest();
+            request.SecurityReqID = NextId();
+            request.SecurityRequestType = 3;
+            if (symbol != null && symbol != "*")
+                request.Symbol = symbol;
+            if (securityType != null)
+                request.SecurityType = securityType;
+            Print("Security definition request {0}", request.SecurityReqID);
+            provider.SendSecurityDefinitionRequest(request);
+        }
+
+        private string NextId()
+        {
+            return "H" + Interlocked.Increment(ref nextId);
+        }
+
+        private void Print(string format, params object[] args)
+        {
+            lock (output)
+                output.WriteLine(args.Length == 0 ? format : string.Format(CultureInfo.InvariantCulture, format, args));
+        }
+    }
+}

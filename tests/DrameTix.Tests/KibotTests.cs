@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Net;
+using DrameTix.Providers;
+using Xunit;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The example host loads the Kibot plug-in from the test folder and drives it by its
+    /// commands against the stand-in server, which it reaches as a proxy.
+    /// </summary>
+    public class KibotTests : IClassFixture<KibotTests.HostFixture>
+    {
+        public class HostFixture : IDisposable
+        {
+            public readonly KibotServer.Server Server = new KibotServer.Server(0, new string[] { "MSFT:STOCKS", "ES:FUTURES", "XYZ:BONDS" });
+            public readonly StringWriter Output = new StringWriter();
+            public readonly Host.Program Host;
+
+            public HostFixture()
+            {
+                Server.Start();
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+                Host = new Host.Program(Output);
+                Host.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
+                Host.Execute("instrument KBT1 CS Kibot MSFT");
+            }
+
+            public string Run(params string[] commands)
+            {
+                Output.GetStringBuilder().Clear();
+                foreach (string command in commands)
+                    Host.Execute(command);
+                Host.WaitRequests();
+                return Output.ToString();
+            }
+
+            public void Dispose()
+            {
+                Server.Stop();
+            }
+        }
+
+        private readonly HostFixture host;
+
+        public KibotTests(HostFixture host)
+        {
+            this.host = host;
+            host.Run("set Kibot Username guest", "connect Kibot");
+        }
+
+        [Fact]
+        public void BarsForASymbolAndDateRange()
+        {
+            // Friday and Monday: the weekend between gives no bars, each session 13 half hours.
+            string output = host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-08 1800");
+            Assert.Contains("completed, 26 objects", output);
+            Assert.Contains("bar 01/08/2024 15:30:00", output);
+        }
+
+        [Fact]
+        public void DailyBarsAndTicks()
+        {
+            Assert.Contains("completed, 5 objects", host.Run("history Kibot KBT1 daily 2024-01-01 2024-01-07"));
+            Assert.Contains("completed, 20 objects", host.Run("history Kibot KBT1 tick 2024-01-05 2024-01-05"));
+        }
+
+        [Fact]
+        public void ContractListAsSecurityDefinitions()
+        {
+            string output = host.Run("secdef Kibot");
+            // The bond is not a kind Kibot supports, so two of three are listed.
+            Assert.Contains("of 2: MSFT CS", output);
+            Assert.Contains("of 2: ES FUT", output);
+            Assert.Contains("of 1: ES FUT", host.Run("secdef Kibot * FUT"));
+        }
+
+        [Fact]
+        public void RefusedBarSizesAreErrors()
+        {
+            Assert.Contains("error: Kibot: You can request only minute-based bar data", host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 90"));
+            Assert.Contains("with max 60 minutes aggregation period", host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 7200"));
+        }
+
+        [Fact]
+        public void RejectedLoginDisconnects()
+        {
+            string output = host.Run("set Kibot Username", "history Kibot KBT1 daily 2024-01-01 2024-01-07", "list");
+            Assert.Contains("error: Error: 401 Invalid user name or password", output);
+            Assert.Equal(ProviderStatus.Disconnected, ProviderManager.Providers["Kibot"].Status);
+        }
+
+        [Fact]
+        public void CancelledRequestSaysSo()
+        {
+            IHistoricalDataProvider kibot = (IHistoricalDataProvider)ProviderManager.Providers["Kibot"];
+            HistoricalDataRequest request = new HistoricalDataRequest();
+            request.Instrument = DrameTix.Instruments.InstrumentManager.Instruments["KBT1"];
+            request.DataType = HistoricalDataType.Daily;
+            request.BeginDate = new DateTime(2024, 1, 1);
+            request.EndDate = new DateTime(2024, 1, 31);
+            host.Run();
+            kibot.CancelHistoricalDataRequest(request.RequestId);
+            kibot.SendHistoricalDataRequest(request);
+            Assert.Contains(request.RequestId + " cancelled", host.Output.ToString());
+        }
+    }
+}
