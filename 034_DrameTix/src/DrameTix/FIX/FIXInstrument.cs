@@ -3,7 +3,8 @@ using System;
 namespace DrameTix.FIX
 {
     /// <summary>
-    /// The FIX fields that name and describe an instrument, with its legs, underlyings and alternative ids.
+    /// The FIX fields that name and describe an instrument, with its legs, underlyings and
+    /// alternative ids.
     /// </summary>
     [Serializable]
     public class FIXInstrument : FIXGroup, IFIXInstrument

@@ -3,7 +3,8 @@ using System;
 namespace DrameTix.FIX
 {
     /// <summary>
-    /// New order single (D). Side, OrdType, TimeInForce and PositionEffect are the FIX chars; NewOrderSingle reads them as enums.
+    /// New order single (D). Side, OrdType, TimeInForce and PositionEffect are the FIX chars;
+    /// NewOrderSingle reads them as enums.
     /// </summary>
     [Serializable]
     public class FIXNewOrderSingle : FIXMessage
@@ -378,7 +379,8 @@ namespace DrameTix.FIX
     }
 
     /// <summary>
-    /// Execution report (8). ExecType, OrdStatus, Side, OrdType and TimeInForce are the FIX chars; ExecutionReport reads them as enums.
+    /// Execution report (8). ExecType, OrdStatus, Side, OrdType and TimeInForce are the FIX chars;
+    /// ExecutionReport reads them as enums.
     /// </summary>
     [Serializable]
     public class FIXExecutionReport : FIXMessage
@@ -583,7 +585,8 @@ namespace DrameTix.FIX
     }
 
     /// <summary>
-    /// Order cancel reject (9). OrdStatus and CxlRejResponseTo are the FIX chars and CxlRejReason the FIX int; OrderCancelReject reads them as enums.
+    /// Order cancel reject (9). OrdStatus and CxlRejResponseTo are the FIX chars and CxlRejReason
+    /// the FIX int; OrderCancelReject reads them as enums.
     /// </summary>
     [Serializable]
     public class FIXOrderCancelReject : FIXMessage

@@ -64,7 +64,8 @@ namespace DrameTix.FIX
     }
 
     /// <summary>
-    /// Security definition (d): one instrument of the reply, with its legs, underlyings and alternative ids. TotNoRelatedSym counts the definitions of the whole reply.
+    /// Security definition (d): one instrument of the reply, with its legs, underlyings and
+    /// alternative ids. TotNoRelatedSym counts the definitions of the whole reply.
     /// </summary>
     [Serializable]
     public class FIXSecurityDefinition : FIXMessage
