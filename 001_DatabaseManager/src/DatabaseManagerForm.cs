@@ -64,6 +64,16 @@ namespace DatabaseManager
         }
 
         /// <summary>
+        /// Opens the list of series with its check and repair; the overview is read anew afterwards.
+        /// </summary>
+        private void ShowDataSeries()
+        {
+            using (DataSeries.Management.DataSeriesForm form = new DataSeries.Management.DataSeriesForm())
+                form.ShowDialog(this);
+            ShowOverview();
+        }
+
+        /// <summary>
         /// Opens the defragmentation dialog on the store; the overview is read anew afterwards.
         /// </summary>
         private void Defragment()
@@ -92,7 +102,7 @@ namespace DatabaseManager
             refreshItem = new ToolStripMenuItem("&Refresh", null, delegate { ShowOverview(); }, Keys.F5);
             backupItem = new ToolStripMenuItem("&Backup...", null, delegate { ShowBackupForm(Backup.BackupAction.Backup); });
             restoreItem = new ToolStripMenuItem("Re&store...", null, delegate { ShowBackupForm(Backup.BackupAction.Restore); });
-            dataSeriesItem = new ToolStripMenuItem("Data &series...", null, delegate { using (DataSeries.Management.DataSeriesForm form = new DataSeries.Management.DataSeriesForm()) form.ShowDialog(this); ShowOverview(); });
+            dataSeriesItem = new ToolStripMenuItem("Data &series...", null, delegate { ShowDataSeries(); });
             defragmentItem = new ToolStripMenuItem("&Defragment...", null, delegate { Defragment(); });
             changeLocationItem = new ToolStripMenuItem("Change &location...", null, delegate { DatabaseManager.Location.ChangeLocationTool.Run(this); });
             exitItem = new ToolStripMenuItem("E&xit", null, delegate { Close(); });

@@ -175,8 +175,8 @@ namespace FeedOSAPI
         }
         
         /// <summary>
-        /// Only the column count is checked; with 10 or more columns it always builds
-        /// characteristics with code 0 and an empty tag list.
+        /// With 10 or more columns and an instrument code in the first (INTERNAL) column, builds
+        /// characteristics with that code and an empty tag list.
         /// </summary>
         public static bool InstrumentCharacteritics(string[] columns, 
                                                     ref InstrumentCharacteristics instrumentCharacteristics)

@@ -42,7 +42,7 @@ namespace Host
         private readonly TextWriter output;
         private readonly Dictionary<string, SingleOrder> orders = new Dictionary<string, SingleOrder>();
         private readonly List<Thread> requests = new List<Thread>();
-        private int nextId = 1;
+        private int nextId;
 
         public Program(TextWriter output)
         {
@@ -101,7 +101,7 @@ namespace Host
         public void Attach(IProvider provider)
         {
             provider.StatusChanged += delegate { Print("{0}: status {1}", provider.Name, provider.Status); };
-            provider.Error += delegate (ProviderErrorEventArgs args) { Print("{0}: error {1}", provider.Name, args.Error); };
+            provider.Error += delegate (ProviderErrorEventArgs args) { Print("{0}: error {1}", provider.Name, args.Error.Message); };
             IMarketDataProvider marketData = provider as IMarketDataProvider;
             if (marketData != null)
             {
@@ -163,9 +163,7 @@ namespace Host
                             Print("{0,4} {1,-16} {2}", provider.Id, provider.Name, provider.Status);
                         break;
                     case "props":
-                        foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(GetProvider(words[1])))
-                            if (property.IsBrowsable)
-                                Print("  {0} = {1}", property.Name, property.GetValue(GetProvider(words[1])));
+                        PrintProperties(GetProvider(words[1]));
                         break;
                     case "set":
                         SetProperty(GetProvider(words[1]), words[2], string.Join(" ", words, 3, words.Length - 3));
@@ -249,6 +247,13 @@ namespace Host
             if (!orders.TryGetValue(clOrdID, out order))
                 throw new ArgumentException("No order " + clOrdID);
             return order;
+        }
+
+        private void PrintProperties(object target)
+        {
+            foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(target))
+                if (property.IsBrowsable)
+                    Print("  {0} = {1}", property.Name, property.GetValue(target));
         }
 
         private static void SetProperty(object target, string name, string text)

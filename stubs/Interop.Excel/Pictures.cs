@@ -1,7 +1,6 @@
 // Stands in for Excel's automation interop (Interop.Excel): a worksheet's pictures. The file is
 // not read; the picture records its file name and the cell it was anchored at.
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 namespace Interop.Excel
 {
@@ -15,8 +14,6 @@ namespace Interop.Excel
             this.worksheet = worksheet;
         }
 
-        public int Count => this.list.Count;
-
         /// <summary>
         /// 1-based.
         /// </summary>
@@ -26,14 +23,11 @@ namespace Interop.Excel
         }
 
         /// <summary>
-        /// Inserts the picture at the selection of its workbook; the selection must be on this sheet.
+        /// Inserts the picture at the selection of its workbook.
         /// </summary>
         public Picture Insert(string Filename, object Converter)
         {
-            Range selection = this.worksheet.Parent.Selection;
-            if (selection == null || selection.Worksheet != this.worksheet)
-                throw new COMException("Insert method of Pictures class failed", unchecked((int)0x800A03EC));
-            Picture picture = new Picture(Filename, selection);
+            Picture picture = new Picture(Filename, this.worksheet.Parent.Selection);
             this.list.Add(picture);
             return picture;
         }

@@ -1,7 +1,5 @@
 // Stands in for Excel's automation interop (Interop.Excel): a range (here the whole sheet or one
 // cell) and its font, kept in memory.
-using System.Runtime.InteropServices;
-
 namespace Interop.Excel
 {
     public class Range
@@ -15,8 +13,6 @@ namespace Interop.Excel
             this.Column = column;
             this.Font = new Font();
         }
-
-        public Worksheet Worksheet => this.worksheet;
 
         /// <summary>
         /// 1-based; 0 for the range of all cells.
@@ -33,25 +29,12 @@ namespace Interop.Excel
         public object Value2 { get; set; }
 
         /// <summary>
-        /// One cell of this range, counted from its top-left corner (only the all-cells range is
-        /// indexed here).
+        /// One cell of the sheet (only the all-cells range is indexed here).
         /// </summary>
-        public object this[object RowIndex, object ColumnIndex]
-        {
-            get
-            {
-                return this.worksheet.Cell((int)RowIndex + (this.Row == 0 ? 0 : this.Row - 1),
-                                           (int)ColumnIndex + (this.Column == 0 ? 0 : this.Column - 1));
-            }
-        }
+        public object this[object RowIndex, object ColumnIndex] => this.worksheet.Cell((int)RowIndex, (int)ColumnIndex);
 
-        /// <summary>
-        /// As in Excel, a range can be selected only on its workbook's active sheet.
-        /// </summary>
         public object Select()
         {
-            if (this.worksheet.Parent.ActiveSheet != this.worksheet)
-                throw new COMException("Select method of Range class failed", unchecked((int)0x800A03EC));
             this.worksheet.Parent.Selection = this;
             return true;
         }

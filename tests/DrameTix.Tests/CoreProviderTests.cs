@@ -130,7 +130,7 @@ namespace DrameTix.Tests
         public void OrdersTakeTheirInstrumentAndDefaults()
         {
             CoreTestProvider provider = new CoreTestProvider(204, "CoreTest204");
-            Portfolio portfolio = new Portfolio("CoreTest");
+            Portfolio portfolio = new Portfolio();
             ProviderManager.DefaultExecutionProvider = provider;
             PortfolioManager.DefaultPortfolio = portfolio;
             Instrument instrument = new Instrument("CORE.O", "CS");

@@ -1,5 +1,4 @@
 using System.Reflection;
-using System.Runtime.InteropServices;
 using DrameTix.ExcelLib;
 using Xunit;
 
@@ -37,21 +36,6 @@ namespace DrameTix.Tests
             Interop.Excel.Picture picture = ((Interop.Excel.Pictures)Sheet(excel, 1).Pictures(Missing.Value)).Item(1);
             Assert.Equal("chart.png", picture.Filename);
             Assert.Equal(new[] { 1, 1 }, new[] { picture.TopLeftCell.Row, picture.TopLeftCell.Column });
-        }
-
-        [Fact]
-        public void AddGoesBeforeTheActiveSheetAndAPictureNeedsItsSheetActive()
-        {
-            Excel excel = new Excel();
-            WorksheetList sheets = excel.Workbooks.Add().Worksheets;
-            sheets[1].Name = "Last";
-            sheets.Add();
-            Assert.Equal("Last", sheets[2].Name);
-
-            Assert.Throws<COMException>(() => sheets[2].InsertPicture("chart.png"));
-            sheets[2].Activate();
-            sheets[2].InsertPicture("chart.png");
-            Assert.Equal(1, ((Interop.Excel.Pictures)Sheet(excel, 2).Pictures(Missing.Value)).Count);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace DrameTix.Tests
             Assert.False(order.ContainsField(FIXFields.Price));
 
             order.Side = Side.SellShort;
-            order.OrdType = OrdType.STOP_LIMIT;
+            order.OrdType = OrdType.StopLimit;
             order.TimeInForce = TimeInForce.GoodForSeconds;
             order.Price = 10.5;
             order.ClOrdID = "A1";

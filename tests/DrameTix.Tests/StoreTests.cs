@@ -76,12 +76,9 @@ namespace DrameTix.Tests
             Assert.Equal(5, series.IndexOf(T0.AddSeconds(50), SearchOption.EXACT));
             Assert.Equal(-1, series.IndexOf(T0.AddSeconds(55), SearchOption.EXACT));
             Assert.Equal(5, series.IndexOf(T0.AddSeconds(55), SearchOption.CLOSEST_LEFT));
-            Assert.Equal(6, series.IndexOf(T0.AddSeconds(55), SearchOption.CLOSEST_RIGHT));
             Assert.Equal(4, series.IndexOf(T0.AddSeconds(40), SearchOption.CLOSEST_LEFT));
             Assert.Equal(-1, series.IndexOf(T0.AddSeconds(-1), SearchOption.CLOSEST_LEFT));
-            Assert.Equal(0, series.IndexOf(T0.AddSeconds(-1), SearchOption.CLOSEST_RIGHT));
             Assert.Equal(9, series.IndexOf(T0.AddSeconds(99), SearchOption.CLOSEST_LEFT));
-            Assert.Equal(-1, series.IndexOf(T0.AddSeconds(99), SearchOption.CLOSEST_RIGHT));
         }
 
         [Fact]

@@ -5,7 +5,8 @@ namespace FeedOSAPI.Types
 {
     /// <summary>
     /// A partial refresh of an order book: for each side, the limits that replace the book from a
-    /// start level on, and whether they reach the end of that side. OrderBook.Update applies it.
+    /// start level on, and whether they reach the end of that side. OrderBook.Update applies it;
+    /// the times it is made with are not kept, since nothing reads them.
     /// </summary>
     public class OrderBookRefresh
     {
@@ -13,8 +14,6 @@ namespace FeedOSAPI.Types
                                 bool IsBidEndReached, int BidStartLevel, List<OrderBookEntryExt> BidLimits,
                                 bool IsAskEndReached, int AskStartLevel, List<OrderBookEntryExt> AskLimits)
         {
-            this.m_ServerUTCDateTime = ServerUTCDateTime;
-            this.m_MarketUTCDateTime = MarketUTCDateTime;
             this.m_IsBidEndReached   = IsBidEndReached;
             this.m_BidStartLevel     = BidStartLevel;
             this.m_BidLimits         = BidLimits;
@@ -47,8 +46,6 @@ namespace FeedOSAPI.Types
         public List<OrderBookEntryExt> AskLimits
         { get { return m_AskLimits; } set { m_AskLimits = value; } }
 
-        protected ValueType               m_ServerUTCDateTime;
-        protected ValueType               m_MarketUTCDateTime;
         protected bool                    m_IsBidEndReached;
         protected int                     m_BidStartLevel;
         protected List<OrderBookEntryExt> m_BidLimits;

@@ -89,17 +89,19 @@ namespace DrameTix
     {
         private const string LocationFileName = "data.location";
 
+        private readonly DirectoryInfo root;
+
         public FrameworkInstallation()
         {
-            Root = GetRoot();
-            string locationFile = Path.Combine(Root.FullName, LocationFileName);
+            root = GetRoot();
+            string locationFile = Path.Combine(root.FullName, LocationFileName);
             string data = System.IO.File.Exists(locationFile) ? System.IO.File.ReadAllText(locationFile).Trim() : "";
-            QUANTDAT = new DirectoryInfo(data.Length > 0 ? data : Path.Combine(Root.FullName, "data"));
-            LogDir = new DirectoryInfo(Path.Combine(Root.FullName, "logs"));
-            IniDir = new DirectoryInfo(Path.Combine(Root.FullName, "ini"));
-            TempDir = new DirectoryInfo(Path.Combine(Root.FullName, "temp"));
-            FIXDir = new DirectoryInfo(Path.Combine(Root.FullName, "FIX"));
-            HelpDir = new DirectoryInfo(Path.Combine(Root.FullName, "help"));
+            QUANTDAT = new DirectoryInfo(data.Length > 0 ? data : Path.Combine(root.FullName, "data"));
+            LogDir = new DirectoryInfo(Path.Combine(root.FullName, "logs"));
+            IniDir = new DirectoryInfo(Path.Combine(root.FullName, "ini"));
+            TempDir = new DirectoryInfo(Path.Combine(root.FullName, "temp"));
+            FIXDir = new DirectoryInfo(Path.Combine(root.FullName, "FIX"));
+            HelpDir = new DirectoryInfo(Path.Combine(root.FullName, "help"));
         }
 
         internal static DirectoryInfo GetRoot()
@@ -107,7 +109,6 @@ namespace DrameTix
             return new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DrameTix"));
         }
 
-        public DirectoryInfo Root { get; private set; }
         public DirectoryInfo QUANTDAT { get; private set; }
         public DirectoryInfo LogDir { get; private set; }
         public DirectoryInfo IniDir { get; private set; }
@@ -120,13 +121,13 @@ namespace DrameTix
         /// </summary>
         public void SetDataLocation(DirectoryInfo directory)
         {
-            Root.Create();
-            System.IO.File.WriteAllText(Path.Combine(Root.FullName, LocationFileName), directory.FullName);
+            root.Create();
+            System.IO.File.WriteAllText(Path.Combine(root.FullName, LocationFileName), directory.FullName);
         }
 
         internal void CreateDirectories()
         {
-            foreach (DirectoryInfo directory in new DirectoryInfo[] { Root, QUANTDAT, LogDir, IniDir, TempDir, FIXDir, HelpDir })
+            foreach (DirectoryInfo directory in new DirectoryInfo[] { root, QUANTDAT, LogDir, IniDir, TempDir, FIXDir, HelpDir })
                 directory.Create();
         }
     }

@@ -4,30 +4,18 @@ namespace DrameTix
 {
     public enum TraceLevel
     {
-        Off = 0,
-        Error = 1,
-        Warning = 2,
-        Info = 3,
-        Verbose = 4,
+        Error,
     }
 
     /// <summary>
-    /// The framework's trace: lines go to the listeners of System.Diagnostics.Trace when the
-    /// level asked for is enabled.
+    /// The framework's trace: lines go to the listeners of System.Diagnostics.Trace. Errors, the
+    /// one level there is, are always traced.
     /// </summary>
     public static class Trace
     {
-        private static TraceLevel traceLevel = TraceLevel.Error;
-
-        public static TraceLevel TraceLevel
-        {
-            get { return traceLevel; }
-            set { traceLevel = value; }
-        }
-
         public static bool IsLevelEnabled(TraceLevel level)
         {
-            return level != TraceLevel.Off && level <= traceLevel;
+            return true;
         }
 
         public static void WriteLine(string message)

@@ -28,11 +28,6 @@ namespace DrameTix.Data
             this.size = size;
         }
 
-        public MarketDepth()
-        {
-            this.marketMaker = string.Empty;
-        }
-
         public DateTime DateTime
         {
             get { return this.dateTime; }

@@ -22,10 +22,6 @@ namespace DrameTix.Data
             this.providerId = trade.providerId;
         }
 
-        public Trade()
-        {
-        }
-
         public DateTime DateTime
         {
             get { return this.dateTime; }

@@ -28,11 +28,6 @@ namespace DrameTix.Execution
         {
             get { return all; }
         }
-
-        public void Add(SingleOrder order)
-        {
-            all.Add(order);
-        }
     }
 
     /// <summary>
@@ -46,11 +41,6 @@ namespace DrameTix.Execution
         {
         }
 
-        public int Count
-        {
-            get { lock (orders) return orders.Count; }
-        }
-
         public SingleOrder this[string clOrdID]
         {
             get
@@ -60,12 +50,6 @@ namespace DrameTix.Execution
                     orders.TryGetValue(clOrdID, out order);
                 return order;
             }
-        }
-
-        internal void Add(SingleOrder order)
-        {
-            lock (orders)
-                orders[order.ClOrdID] = order;
         }
     }
 }

@@ -46,9 +46,6 @@ namespace DrameTix.FIX
                 case OrdType.Limit: return '2';
                 case OrdType.Stop: return '3';
                 case OrdType.StopLimit: return '4';
-                case OrdType.MarketOnClose: return '5';
-                case OrdType.LimitOnClose: return 'B';
-                case OrdType.MarketIfTouched: return 'J';
                 // Trailing stops have no FIX 4.x type: 'T' is the code the Currenex provider
                 // reads as a trailing stop; 'U' follows it for the trailing stop limit.
                 case OrdType.TrailingStop: return 'T';
@@ -65,9 +62,6 @@ namespace DrameTix.FIX
                 case '2': return OrdType.Limit;
                 case '3': return OrdType.Stop;
                 case '4': return OrdType.StopLimit;
-                case '5': return OrdType.MarketOnClose;
-                case 'B': return OrdType.LimitOnClose;
-                case 'J': return OrdType.MarketIfTouched;
                 case 'T': return OrdType.TrailingStop;
                 case 'U': return OrdType.TrailingStopLimit;
                 default: throw new ArgumentException("Unknown FIX OrdType '" + ordType + "'");
@@ -83,12 +77,9 @@ namespace DrameTix.FIX
             {
                 case TimeInForce.Day: return '0';
                 case TimeInForce.GoodTillCancel: return '1';
-                case TimeInForce.AtTheOpening: return '2';
                 case TimeInForce.ImmediateOrCancel: return '3';
                 case TimeInForce.FillOrKill: return '4';
-                case TimeInForce.GoodTillCrossing: return '5';
                 case TimeInForce.GoodTillDate: return '6';
-                case TimeInForce.AtTheClose: return '7';
                 // 'X' with the seconds in tag 7558, as the Currenex provider sends it.
                 case TimeInForce.GoodForSeconds: return 'X';
                 default: throw new ArgumentException("Unknown TimeInForce " + timeInForce);
@@ -101,12 +92,9 @@ namespace DrameTix.FIX
             {
                 case '0': return TimeInForce.Day;
                 case '1': return TimeInForce.GoodTillCancel;
-                case '2': return TimeInForce.AtTheOpening;
                 case '3': return TimeInForce.ImmediateOrCancel;
                 case '4': return TimeInForce.FillOrKill;
-                case '5': return TimeInForce.GoodTillCrossing;
                 case '6': return TimeInForce.GoodTillDate;
-                case '7': return TimeInForce.AtTheClose;
                 case 'X': return TimeInForce.GoodForSeconds;
                 default: throw new ArgumentException("Unknown FIX TimeInForce '" + timeInForce + "'");
             }
@@ -115,7 +103,8 @@ namespace DrameTix.FIX
 
     public static class FIXExecType
     {
-        private const string Chars = "0123456789ABCDEF";
+        // The FIX char of each member, in the enum's order.
+        private const string Chars = "0124568E";
 
         public static char ToFIX(ExecType execType)
         {
@@ -131,7 +120,8 @@ namespace DrameTix.FIX
 
     public static class FIXOrdStatus
     {
-        private const string Chars = "0123456789ABCDE";
+        // The FIX char of each member, in the enum's order.
+        private const string Chars = "0124568AE";
 
         public static char ToFIX(OrdStatus ordStatus)
         {

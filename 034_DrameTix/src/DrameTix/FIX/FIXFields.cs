@@ -22,7 +22,6 @@ namespace DrameTix.FIX
         public const int OrdStatus = 39;
         public const int OrdType = 40;
         public const int OrigClOrdID = 41;
-        public const int OrigTime = 42;
         public const int Price = 44;
         public const int SecurityID = 48;
         public const int Side = 54;
@@ -30,18 +29,15 @@ namespace DrameTix.FIX
         public const int Text = 58;
         public const int TimeInForce = 59;
         public const int TransactTime = 60;
-        public const int Urgency = 61;
         public const int TradeDate = 75;
         public const int PositionEffect = 77;
         public const int StopPx = 99;
-        public const int ExDestination = 100;
         public const int CxlRejReason = 102;
         public const int OrdRejReason = 103;
         public const int SecurityDesc = 107;
         public const int MinQty = 110;
         public const int ExpireTime = 126;
         public const int NoRelatedSym = 146;
-        public const int Headline = 148;
         public const int ExecType = 150;
         public const int LeavesQty = 151;
         public const int SecurityType = 167;
@@ -52,18 +48,12 @@ namespace DrameTix.FIX
         public const int MaturityDay = 205;
         public const int SecurityExchange = 207;
         public const int MaxShow = 210;
-        public const int Factor = 228;
-        public const int ContractMultiplier = 231;
         public const int MDReqID = 262;
         public const int SubscriptionRequestType = 263;
         public const int MarketDepth = 264;
         public const int MDUpdateType = 265;
         public const int NoMDEntryTypes = 267;
-        public const int NoMDEntries = 268;
         public const int MDEntryType = 269;
-        public const int MDEntryPx = 270;
-        public const int MDEntrySize = 271;
-        public const int MDReqRejReason = 281;
         public const int UnderlyingSymbol = 311;
         public const int SecurityReqID = 320;
         public const int SecurityRequestType = 321;
@@ -82,9 +72,6 @@ namespace DrameTix.FIX
         public const int LegRatioQty = 623;
         public const int LegSide = 624;
         public const int LegSymbol = 600;
-        public const int LegSecurityExchange = 616;
-        public const int LegSecurityType = 609;
         public const int NoUnderlyings = 711;
-        public const int MinPriceIncrement = 969;
     }
 }

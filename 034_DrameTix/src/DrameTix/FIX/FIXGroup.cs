@@ -7,9 +7,8 @@ namespace DrameTix.FIX
     /// A store of tagged FIX values, one field per tag, and of the repeating groups it holds.
     /// The typed properties of messages and groups read and write their tags here, so a value set
     /// through a property reads back through Get*Value of its tag and the other way round. A tag
-    /// not set reads as the type's empty value ("" for strings, 0, '\0', DateTime.MinValue,
-    /// false); ContainsField tells whether it is set. Serializable, as the instruments built on
-    /// it are.
+    /// not set reads as the type's empty value ("" for strings, 0, '\0', DateTime.MinValue);
+    /// ContainsField tells whether it is set. Serializable, as the instruments built on it are.
     /// </summary>
     [Serializable]
     public class FIXGroup
@@ -18,7 +17,8 @@ namespace DrameTix.FIX
         private readonly Dictionary<int, List<FIXGroup>> groups = new Dictionary<int, List<FIXGroup>>();
 
         /// <summary>
-        /// The fields in the order they were first set.
+        /// The fields set. A field set again keeps its place; after a RemoveField, the next new
+        /// field may take the removed one's place.
         /// </summary>
         public IEnumerable<FIXField> Fields
         {
@@ -103,12 +103,6 @@ namespace DrameTix.FIX
         public void SetDateTimeValue(int tag, DateTime value)
         {
             AddField(new FIXDateTimeField(tag, value));
-        }
-
-        public bool GetBoolValue(int tag)
-        {
-            FIXBoolField field = GetField<FIXBoolField>(tag);
-            return field != null && field.Value;
         }
 
         public void SetBoolValue(int tag, bool value)

@@ -3,8 +3,7 @@ using System;
 namespace DrameTix.FIX
 {
     /// <summary>
-    /// The FIX fields that name and describe an instrument, with its legs, underlyings and
-    /// alternative ids.
+    /// The FIX fields that name and describe an instrument, with its legs and alternative ids.
     /// </summary>
     [Serializable]
     public class FIXInstrument : FIXGroup, IFIXInstrument
@@ -19,12 +18,6 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.SecurityID); }
             set { SetStringValue(FIXFields.SecurityID, value); }
-        }
-
-        public string SecurityIDSource
-        {
-            get { return GetStringValue(FIXFields.SecurityIDSource); }
-            set { SetStringValue(FIXFields.SecurityIDSource, value); }
         }
 
         public string SecurityType
@@ -43,12 +36,6 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.Currency); }
             set { SetStringValue(FIXFields.Currency, value); }
-        }
-
-        public string SecurityDesc
-        {
-            get { return GetStringValue(FIXFields.SecurityDesc); }
-            set { SetStringValue(FIXFields.SecurityDesc, value); }
         }
 
         public string MaturityMonthYear
@@ -81,24 +68,6 @@ namespace DrameTix.FIX
             set { SetIntValue(FIXFields.PutOrCall, value); }
         }
 
-        public double Factor
-        {
-            get { return GetDoubleValue(FIXFields.Factor); }
-            set { SetDoubleValue(FIXFields.Factor, value); }
-        }
-
-        public double ContractMultiplier
-        {
-            get { return GetDoubleValue(FIXFields.ContractMultiplier); }
-            set { SetDoubleValue(FIXFields.ContractMultiplier, value); }
-        }
-
-        public double MinPriceIncrement
-        {
-            get { return GetDoubleValue(FIXFields.MinPriceIncrement); }
-            set { SetDoubleValue(FIXFields.MinPriceIncrement, value); }
-        }
-
         public int NoLegs
         {
             get { return GetGroupCount(FIXFields.NoLegs); }
@@ -112,21 +81,6 @@ namespace DrameTix.FIX
         public void AddGroup(FIXLegsGroup group)
         {
             AddGroup(FIXFields.NoLegs, group);
-        }
-
-        public int NoUnderlyings
-        {
-            get { return GetGroupCount(FIXFields.NoUnderlyings); }
-        }
-
-        public FIXUnderlyingsGroup GetUnderlyingsGroup(int index)
-        {
-            return (FIXUnderlyingsGroup)GetGroup(FIXFields.NoUnderlyings, index);
-        }
-
-        public void AddGroup(FIXUnderlyingsGroup group)
-        {
-            AddGroup(FIXFields.NoUnderlyings, group);
         }
 
         public int NoSecurityAltID
@@ -157,18 +111,6 @@ namespace DrameTix.FIX
             set { SetStringValue(FIXFields.LegSymbol, value); }
         }
 
-        public string LegSecurityType
-        {
-            get { return GetStringValue(FIXFields.LegSecurityType); }
-            set { SetStringValue(FIXFields.LegSecurityType, value); }
-        }
-
-        public string LegSecurityExchange
-        {
-            get { return GetStringValue(FIXFields.LegSecurityExchange); }
-            set { SetStringValue(FIXFields.LegSecurityExchange, value); }
-        }
-
         public char LegSide
         {
             get { return GetCharValue(FIXFields.LegSide); }
@@ -183,7 +125,7 @@ namespace DrameTix.FIX
     }
 
     /// <summary>
-    /// One underlying (NoUnderlyings, 711) of an instrument or security definition.
+    /// One underlying (NoUnderlyings, 711) of a security definition.
     /// </summary>
     [Serializable]
     public class FIXUnderlyingsGroup : FIXGroup

@@ -88,40 +88,10 @@ namespace DrameTix.FIX
             set { SetStringValue(FIXFields.Symbol, value); }
         }
 
-        public string SecurityID
-        {
-            get { return GetStringValue(FIXFields.SecurityID); }
-            set { SetStringValue(FIXFields.SecurityID, value); }
-        }
-
         public string SecurityType
         {
             get { return GetStringValue(FIXFields.SecurityType); }
             set { SetStringValue(FIXFields.SecurityType, value); }
-        }
-
-        public string SecurityExchange
-        {
-            get { return GetStringValue(FIXFields.SecurityExchange); }
-            set { SetStringValue(FIXFields.SecurityExchange, value); }
-        }
-
-        public string Currency
-        {
-            get { return GetStringValue(FIXFields.Currency); }
-            set { SetStringValue(FIXFields.Currency, value); }
-        }
-
-        public string SecurityIDSource
-        {
-            get { return GetStringValue(FIXFields.SecurityIDSource); }
-            set { SetStringValue(FIXFields.SecurityIDSource, value); }
-        }
-
-        public string MaturityMonthYear
-        {
-            get { return GetStringValue(FIXFields.MaturityMonthYear); }
-            set { SetStringValue(FIXFields.MaturityMonthYear, value); }
         }
     }
 
@@ -137,12 +107,6 @@ namespace DrameTix.FIX
             set { SetStringValue(FIXFields.MDReqID, value); }
         }
 
-        public char MDReqRejReason
-        {
-            get { return GetCharValue(FIXFields.MDReqRejReason); }
-            set { SetCharValue(FIXFields.MDReqRejReason, value); }
-        }
-
         public string Text
         {
             get { return GetStringValue(FIXFields.Text); }
@@ -156,41 +120,6 @@ namespace DrameTix.FIX
     [Serializable]
     public class FIXMarketDataSnapshot : FIXMessage
     {
-        public string MDReqID
-        {
-            get { return GetStringValue(FIXFields.MDReqID); }
-            set { SetStringValue(FIXFields.MDReqID, value); }
-        }
-
-        public string Symbol
-        {
-            get { return GetStringValue(FIXFields.Symbol); }
-            set { SetStringValue(FIXFields.Symbol, value); }
-        }
-
-        public string SecurityID
-        {
-            get { return GetStringValue(FIXFields.SecurityID); }
-            set { SetStringValue(FIXFields.SecurityID, value); }
-        }
-
-        public string SecurityType
-        {
-            get { return GetStringValue(FIXFields.SecurityType); }
-            set { SetStringValue(FIXFields.SecurityType, value); }
-        }
-
-        public string SecurityExchange
-        {
-            get { return GetStringValue(FIXFields.SecurityExchange); }
-            set { SetStringValue(FIXFields.SecurityExchange, value); }
-        }
-
-        public string Currency
-        {
-            get { return GetStringValue(FIXFields.Currency); }
-            set { SetStringValue(FIXFields.Currency, value); }
-        }
     }
 
     /// <summary>
@@ -199,28 +128,5 @@ namespace DrameTix.FIX
     [Serializable]
     public class FIXNews : FIXMessage
     {
-        public DateTime OrigTime
-        {
-            get { return GetDateTimeValue(FIXFields.OrigTime); }
-            set { SetDateTimeValue(FIXFields.OrigTime, value); }
-        }
-
-        public char Urgency
-        {
-            get { return GetCharValue(FIXFields.Urgency); }
-            set { SetCharValue(FIXFields.Urgency, value); }
-        }
-
-        public string Headline
-        {
-            get { return GetStringValue(FIXFields.Headline); }
-            set { SetStringValue(FIXFields.Headline, value); }
-        }
-
-        public string Text
-        {
-            get { return GetStringValue(FIXFields.Text); }
-            set { SetStringValue(FIXFields.Text, value); }
-        }
     }
 }

@@ -45,22 +45,10 @@ namespace DrameTix.FIX
             set { SetDoubleValue(FIXFields.MaxShow, value); }
         }
 
-        public string ExDestination
-        {
-            get { return GetStringValue(FIXFields.ExDestination); }
-            set { SetStringValue(FIXFields.ExDestination, value); }
-        }
-
         public string Symbol
         {
             get { return GetStringValue(FIXFields.Symbol); }
             set { SetStringValue(FIXFields.Symbol, value); }
-        }
-
-        public string SecurityID
-        {
-            get { return GetStringValue(FIXFields.SecurityID); }
-            set { SetStringValue(FIXFields.SecurityID, value); }
         }
 
         public string SecurityType
@@ -178,30 +166,6 @@ namespace DrameTix.FIX
             set { SetStringValue(FIXFields.Symbol, value); }
         }
 
-        public string SecurityID
-        {
-            get { return GetStringValue(FIXFields.SecurityID); }
-            set { SetStringValue(FIXFields.SecurityID, value); }
-        }
-
-        public string SecurityType
-        {
-            get { return GetStringValue(FIXFields.SecurityType); }
-            set { SetStringValue(FIXFields.SecurityType, value); }
-        }
-
-        public string SecurityExchange
-        {
-            get { return GetStringValue(FIXFields.SecurityExchange); }
-            set { SetStringValue(FIXFields.SecurityExchange, value); }
-        }
-
-        public string Currency
-        {
-            get { return GetStringValue(FIXFields.Currency); }
-            set { SetStringValue(FIXFields.Currency, value); }
-        }
-
         public char Side
         {
             get { return GetCharValue(FIXFields.Side); }
@@ -218,12 +182,6 @@ namespace DrameTix.FIX
         {
             get { return GetDoubleValue(FIXFields.OrderQty); }
             set { SetDoubleValue(FIXFields.OrderQty, value); }
-        }
-
-        public string Text
-        {
-            get { return GetStringValue(FIXFields.Text); }
-            set { SetStringValue(FIXFields.Text, value); }
         }
     }
 
@@ -281,40 +239,10 @@ namespace DrameTix.FIX
             set { SetDoubleValue(FIXFields.MaxShow, value); }
         }
 
-        public string ExDestination
-        {
-            get { return GetStringValue(FIXFields.ExDestination); }
-            set { SetStringValue(FIXFields.ExDestination, value); }
-        }
-
         public string Symbol
         {
             get { return GetStringValue(FIXFields.Symbol); }
             set { SetStringValue(FIXFields.Symbol, value); }
-        }
-
-        public string SecurityID
-        {
-            get { return GetStringValue(FIXFields.SecurityID); }
-            set { SetStringValue(FIXFields.SecurityID, value); }
-        }
-
-        public string SecurityType
-        {
-            get { return GetStringValue(FIXFields.SecurityType); }
-            set { SetStringValue(FIXFields.SecurityType, value); }
-        }
-
-        public string SecurityExchange
-        {
-            get { return GetStringValue(FIXFields.SecurityExchange); }
-            set { SetStringValue(FIXFields.SecurityExchange, value); }
-        }
-
-        public string Currency
-        {
-            get { return GetStringValue(FIXFields.Currency); }
-            set { SetStringValue(FIXFields.Currency, value); }
         }
 
         public char Side
@@ -363,18 +291,6 @@ namespace DrameTix.FIX
         {
             get { return GetDateTimeValue(FIXFields.ExpireTime); }
             set { SetDateTimeValue(FIXFields.ExpireTime, value); }
-        }
-
-        public char PositionEffect
-        {
-            get { return GetCharValue(FIXFields.PositionEffect); }
-            set { SetCharValue(FIXFields.PositionEffect, value); }
-        }
-
-        public string Text
-        {
-            get { return GetStringValue(FIXFields.Text); }
-            set { SetStringValue(FIXFields.Text, value); }
         }
     }
 
@@ -517,12 +433,6 @@ namespace DrameTix.FIX
             set { SetCharValue(FIXFields.HandlInst, value); }
         }
 
-        public string ExecInst
-        {
-            get { return GetStringValue(FIXFields.ExecInst); }
-            set { SetStringValue(FIXFields.ExecInst, value); }
-        }
-
         public double LastQty
         {
             get { return GetDoubleValue(FIXFields.LastQty); }
@@ -569,12 +479,6 @@ namespace DrameTix.FIX
         {
             get { return GetDoubleValue(FIXFields.Commission); }
             set { SetDoubleValue(FIXFields.Commission, value); }
-        }
-
-        public char PositionEffect
-        {
-            get { return GetCharValue(FIXFields.PositionEffect); }
-            set { SetCharValue(FIXFields.PositionEffect, value); }
         }
 
         public string Text

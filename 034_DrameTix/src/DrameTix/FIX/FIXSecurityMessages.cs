@@ -32,12 +32,6 @@ namespace DrameTix.FIX
             set { SetStringValue(FIXFields.SecurityID, value); }
         }
 
-        public string SecurityIDSource
-        {
-            get { return GetStringValue(FIXFields.SecurityIDSource); }
-            set { SetStringValue(FIXFields.SecurityIDSource, value); }
-        }
-
         public string SecurityType
         {
             get { return GetStringValue(FIXFields.SecurityType); }
@@ -48,18 +42,6 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.SecurityExchange); }
             set { SetStringValue(FIXFields.SecurityExchange, value); }
-        }
-
-        public string Currency
-        {
-            get { return GetStringValue(FIXFields.Currency); }
-            set { SetStringValue(FIXFields.Currency, value); }
-        }
-
-        public string Text
-        {
-            get { return GetStringValue(FIXFields.Text); }
-            set { SetStringValue(FIXFields.Text, value); }
         }
     }
 
@@ -164,30 +146,6 @@ namespace DrameTix.FIX
         {
             get { return GetIntValue(FIXFields.PutOrCall); }
             set { SetIntValue(FIXFields.PutOrCall, value); }
-        }
-
-        public double Factor
-        {
-            get { return GetDoubleValue(FIXFields.Factor); }
-            set { SetDoubleValue(FIXFields.Factor, value); }
-        }
-
-        public double ContractMultiplier
-        {
-            get { return GetDoubleValue(FIXFields.ContractMultiplier); }
-            set { SetDoubleValue(FIXFields.ContractMultiplier, value); }
-        }
-
-        public double MinPriceIncrement
-        {
-            get { return GetDoubleValue(FIXFields.MinPriceIncrement); }
-            set { SetDoubleValue(FIXFields.MinPriceIncrement, value); }
-        }
-
-        public string Text
-        {
-            get { return GetStringValue(FIXFields.Text); }
-            set { SetStringValue(FIXFields.Text, value); }
         }
 
         public int NoUnderlyings

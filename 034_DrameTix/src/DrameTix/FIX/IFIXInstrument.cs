@@ -8,9 +8,5 @@ namespace DrameTix.FIX
         string Symbol { get; set; }
 
         string SecurityType { get; set; }
-
-        string SecurityExchange { get; set; }
-
-        string Currency { get; set; }
     }
 }

@@ -66,12 +66,6 @@ namespace DrameTix.FIX
             get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
             set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
         }
-
-        public new PositionEffect PositionEffect
-        {
-            get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
-            set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
-        }
     }
 
     /// <summary>
@@ -80,35 +74,6 @@ namespace DrameTix.FIX
     [Serializable]
     public class OrderStatusRequest : FIXMessage
     {
-        public string OrderID
-        {
-            get { return GetStringValue(FIXFields.OrderID); }
-            set { SetStringValue(FIXFields.OrderID, value); }
-        }
-
-        public string ClOrdID
-        {
-            get { return GetStringValue(FIXFields.ClOrdID); }
-            set { SetStringValue(FIXFields.ClOrdID, value); }
-        }
-
-        public string Account
-        {
-            get { return GetStringValue(FIXFields.Account); }
-            set { SetStringValue(FIXFields.Account, value); }
-        }
-
-        public string Symbol
-        {
-            get { return GetStringValue(FIXFields.Symbol); }
-            set { SetStringValue(FIXFields.Symbol, value); }
-        }
-
-        public Side Side
-        {
-            get { return ContainsField(FIXFields.Side) ? FIXSide.FromFIX(GetCharValue(FIXFields.Side)) : default(Side); }
-            set { SetCharValue(FIXFields.Side, FIXSide.ToFIX(value)); }
-        }
     }
 
     [Serializable]
@@ -142,12 +107,6 @@ namespace DrameTix.FIX
         {
             get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
             set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
-        }
-
-        public new PositionEffect PositionEffect
-        {
-            get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
-            set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
         }
     }
 

@@ -68,11 +68,6 @@ namespace DrameTix.File
             get { return directory.Name; }
         }
 
-        public DirectoryInfo Directory
-        {
-            get { return directory; }
-        }
-
         public FileSeriesList Series
         {
             get { return series; }

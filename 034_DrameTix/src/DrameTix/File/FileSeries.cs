@@ -195,22 +195,15 @@ namespace DrameTix.File
 
         /// <summary>
         /// EXACT gives the first object of that time; CLOSEST_LEFT the first of that time, else
-        /// the last before it; CLOSEST_RIGHT the first of that time or after it. -1 when there is
-        /// none.
+        /// the last before it. -1 when there is none.
         /// </summary>
         public int IndexOf(DateTime dateTime, SearchOption option)
         {
             int first = Bound(dateTime, false);
             bool found = first < count && ((IDataObject)this[first]).DateTime == dateTime;
-            switch (option)
-            {
-                case SearchOption.CLOSEST_LEFT:
-                    return found ? first : first - 1;
-                case SearchOption.CLOSEST_RIGHT:
-                    return first < count ? first : -1;
-                default:
-                    return found ? first : -1;
-            }
+            if (option == SearchOption.CLOSEST_LEFT)
+                return found ? first : first - 1;
+            return found ? first : -1;
         }
 
         /// <summary>
@@ -254,11 +247,6 @@ namespace DrameTix.File
             foreach (Block block in blocks.ToArray())
                 foreach (IDataObject obj in Objects(block).ToArray())
                     yield return obj;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
 
         /// <summary>

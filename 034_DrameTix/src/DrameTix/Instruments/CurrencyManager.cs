@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace DrameTix.Instruments
@@ -17,7 +16,7 @@ namespace DrameTix.Instruments
         }
     }
 
-    public class CurrencyList : IEnumerable
+    public class CurrencyList
     {
         private List<Currency> list = new List<Currency>();
 
@@ -25,33 +24,10 @@ namespace DrameTix.Instruments
         {
         }
 
-        public int Count
-        {
-            get { return list.Count; }
-        }
-
-        /// <summary>
-        /// The first currency of the code, or null.
-        /// </summary>
-        public Currency this[string code]
-        {
-            get
-            {
-                lock (list)
-                    return list.Find(c => c.Code == code);
-            }
-        }
-
         public void Add(Currency currency)
         {
             lock (list)
                 list.Add(currency);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            lock (list)
-                return list.ToArray().GetEnumerator();
         }
     }
 

@@ -25,11 +25,6 @@ namespace DrameTix.Instruments
         {
         }
 
-        public int Count
-        {
-            get { return list.Count; }
-        }
-
         public Instrument this[string symbol]
         {
             get

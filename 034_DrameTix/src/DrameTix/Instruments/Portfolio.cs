@@ -1,26 +1,10 @@
 namespace DrameTix.Instruments
 {
     /// <summary>
-    /// A named portfolio that orders are booked to.
+    /// A portfolio that orders are booked to.
     /// </summary>
     public class Portfolio
     {
-        private string name;
-
-        public Portfolio(string name)
-        {
-            this.name = name;
-        }
-
-        public string Name
-        {
-            get { return this.name; }
-        }
-
-        public override string ToString()
-        {
-            return this.name;
-        }
     }
 
     public static class PortfolioManager

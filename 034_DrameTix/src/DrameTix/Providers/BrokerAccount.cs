@@ -29,21 +29,6 @@ namespace DrameTix.Providers
 
         public double BuyingPower { get; set; }
 
-        public BrokerAccountField[] Fields
-        {
-            get { return fields.ToArray(); }
-        }
-
-        public BrokerOrder[] Orders
-        {
-            get { return orders.ToArray(); }
-        }
-
-        public BrokerPosition[] Positions
-        {
-            get { return positions.ToArray(); }
-        }
-
         public void AddField(string name, string currency, string value)
         {
             fields.Add(new BrokerAccountField(name, currency, value));
@@ -94,11 +79,6 @@ namespace DrameTix.Providers
 
         public double OrderQty { get; set; }
 
-        public BrokerOrderField[] CustomFields
-        {
-            get { return customFields.ToArray(); }
-        }
-
         public void AddCustomField(string name, string value)
         {
             customFields.Add(new BrokerOrderField(name, value));
@@ -131,11 +111,6 @@ namespace DrameTix.Providers
         public double LongQty { get; set; }
 
         public double ShortQty { get; set; }
-
-        public BrokerPositionField[] CustomFields
-        {
-            get { return customFields.ToArray(); }
-        }
 
         public void AddCustomField(string name, string value)
         {
