@@ -15,25 +15,17 @@ namespace DrameTix.Tests
         public class HostFixture : IDisposable
         {
             public readonly KibotServer.Server Server = new KibotServer.Server(0, new string[] { "MSFT:STOCKS", "ES:FUTURES", "XYZ:BONDS" });
-            public readonly StringWriter Output = new StringWriter();
-            public readonly Host.Program Host;
 
             public HostFixture()
             {
                 Server.Start();
                 WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
-                Host = new Host.Program(Output);
-                Host.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
-                Host.Execute("instrument KBT1 CS Kibot MSFT");
+                Run("instrument KBT1 CS Kibot MSFT");
             }
 
             public string Run(params string[] commands)
             {
-                Output.GetStringBuilder().Clear();
-                foreach (string command in commands)
-                    Host.Execute(command);
-                Host.WaitRequests();
-                return Output.ToString();
+                return TestHost.Run(commands);
             }
 
             public void Dispose()
@@ -103,7 +95,7 @@ namespace DrameTix.Tests
             host.Run();
             kibot.CancelHistoricalDataRequest(request.RequestId);
             kibot.SendHistoricalDataRequest(request);
-            Assert.Contains(request.RequestId + " cancelled", host.Output.ToString());
+            Assert.Contains(request.RequestId + " cancelled", TestHost.Output.ToString());
         }
     }
 }

@@ -1,0 +1,36 @@
+using System.IO;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The example host, started once for all tests: each provider registers itself with
+    /// ProviderManager once per process, so every test drives the same host and providers.
+    /// </summary>
+    internal static class TestHost
+    {
+        public static readonly StringWriter Output = new StringWriter();
+        private static readonly Host.Program host = Start();
+
+        private static Host.Program Start()
+        {
+            Host.Program program = new Host.Program(Output);
+            program.LoadPlugins(System.AppDomain.CurrentDomain.BaseDirectory);
+            return program;
+        }
+
+        /// <summary>
+        /// Runs the host's commands, waits for the history requests they start, and returns what
+        /// the host printed since the last run.
+        /// </summary>
+        public static string Run(params string[] commands)
+        {
+            lock (Output)
+                Output.GetStringBuilder().Clear();
+            foreach (string command in commands)
+                host.Execute(command);
+            host.WaitRequests();
+            lock (Output)
+                return Output.ToString();
+        }
+    }
+}
