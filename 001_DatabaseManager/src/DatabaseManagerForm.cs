@@ -68,8 +68,15 @@ namespace DatabaseManager
         /// </summary>
         private void ShowDataSeries()
         {
-            using (DataSeries.Management.DataSeriesForm form = new DataSeries.Management.DataSeriesForm())
-                form.ShowDialog(this);
+            try
+            {
+                using (DataSeries.Management.DataSeriesForm form = new DataSeries.Management.DataSeriesForm())
+                    form.ShowDialog(this);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(this, e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             ShowOverview();
         }
 
@@ -78,10 +85,17 @@ namespace DatabaseManager
         /// </summary>
         private void Defragment()
         {
-            DrameTix.File.DataFile file = new DrameTix.File.DataFile(DrameTix.Framework.Installation.QUANTDAT.FullName);
-            using (DrameTix.Shared.Data.Management.QuantServer.DefragmentForm form = new DrameTix.Shared.Data.Management.QuantServer.DefragmentForm(file))
-                form.ShowDialog(this);
-            file.Close();
+            try
+            {
+                DrameTix.File.DataFile file = new DrameTix.File.DataFile(DrameTix.Framework.Installation.QUANTDAT.FullName);
+                using (DrameTix.Shared.Data.Management.QuantServer.DefragmentForm form = new DrameTix.Shared.Data.Management.QuantServer.DefragmentForm(file))
+                    form.ShowDialog(this);
+                file.Close();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(this, e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             ShowOverview();
         }
 

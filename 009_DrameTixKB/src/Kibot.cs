@@ -219,6 +219,7 @@ public class Kibot : Provider, IHistoricalDataProvider, IInstrumentProvider
 				{
 					if (data[0].Substring(0, 3) == "III")
 					{
+						data.Clear();
 						return "No data";
 					}
 					else

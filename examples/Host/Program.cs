@@ -370,7 +370,17 @@ namespace Host
                 request.BarSize = long.Parse(words[6], CultureInfo.InvariantCulture);
             Print("History request {0}", request.RequestId);
             // A provider answers a request on the caller's thread, so each runs on its own.
-            Thread thread = new Thread(delegate () { provider.SendHistoricalDataRequest(request); });
+            Thread thread = new Thread(delegate ()
+            {
+                try
+                {
+                    provider.SendHistoricalDataRequest(request);
+                }
+                catch (Exception ex)
+                {
+                    Print("{0}: error {1}", ((IProvider)provider).Name, ex.Message);
+                }
+            });
             thread.IsBackground = true;
             lock (requests)
                 requests.Add(thread);

@@ -137,6 +137,10 @@ namespace DrameTix.Tests
                 Assert.Equal(target.FullName, new FrameworkInstallation().QUANTDAT.FullName);
                 Assert.Equal(250, new DataFile(target.FullName).Series["MSFT.Trade"].Count);
 
+                // Copied onto the folder it is already in, the store stays readable.
+                ChangeLocationTool.Change(DatabaseInfo.GetDatabase(), new ChangeLocationInfo(new DirectoryInfo(folder + "/"), ChangeLocationAction.CopyFiles));
+                Assert.Equal(250, new DataFile(folder).Series["MSFT.Trade"].Count);
+
                 DirectoryInfo other = new DirectoryInfo(StoreTests.NewFolder());
                 ChangeLocationTool.Change(DatabaseInfo.GetDatabase(), new ChangeLocationInfo(other, ChangeLocationAction.ChangeOnly));
                 Assert.Empty(other.GetFiles());

@@ -69,6 +69,19 @@ namespace DrameTix.Tests
         }
 
         [Fact]
+        public void EmptyRangeCompletesWithNoObjects()
+        {
+            // A weekend: the service answers its no-data line.
+            Assert.Contains("completed, 0 objects", host.Run("history Kibot KBT1 daily 2024-01-06 2024-01-07"));
+        }
+
+        [Fact]
+        public void RefusedDataTypeIsPrintedAsAnError()
+        {
+            Assert.Contains("error HistoricalDataType \"Trade\" is not supported", host.Run("history Kibot KBT1 trade 2024-01-05 2024-01-05"));
+        }
+
+        [Fact]
         public void RefusedBarSizesAreErrors()
         {
             Assert.Contains("error: Kibot: You can request only minute-based bar data", host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 90"));

@@ -35,7 +35,8 @@ namespace DatabaseManager.Location
         public static void Change(DatabaseInfo database, ChangeLocationInfo info)
         {
             info.NewLocation.Create();
-            if (info.Action == ChangeLocationAction.CopyFiles)
+            // A folder copied onto itself would be emptied: the files are already there.
+            if (info.Action == ChangeLocationAction.CopyFiles && Path.GetFullPath(info.NewLocation.FullName).TrimEnd(Path.DirectorySeparatorChar) != Path.GetFullPath(database.Directory.FullName).TrimEnd(Path.DirectorySeparatorChar))
             {
                 foreach (DatabaseEntry entry in database.Entries)
                     foreach (DatabaseFileInfo file in entry.Files)
