@@ -11,6 +11,10 @@ namespace AccountReplies
     /// </summary>
     internal class AccountsReply : TableReply
     {
+        public AccountsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(28))
+        {
+        }
+
         private Account[] accounts;
 
         [LogField(IsArray=true)]

@@ -6,6 +6,10 @@ namespace Authentication
     /// </summary>
     internal class ServerResponse : TableReply
     {
+        public ServerResponse() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, ResourceStrings.StringTable.GetResource(5968))
+        {
+        }
+
         public string Status
         {
             get

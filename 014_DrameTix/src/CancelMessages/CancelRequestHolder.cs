@@ -12,6 +12,15 @@ namespace CancelMessages
 	{
 		private OrderCancelRequest cancelRequest;
 
+		/// <summary>
+		/// The text is the cancelled order's ClOrdID.
+		/// </summary>
+		public CancelRequestHolder(NewOrderSingle order, OrderCancelRequest cancelRequest)
+			: base(order, cancelRequest.OrigClOrdID)
+		{
+			this.SetCancelRequest(cancelRequest);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public OrderCancelRequest GetCancelRequest()
 		{

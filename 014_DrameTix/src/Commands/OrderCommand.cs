@@ -1,3 +1,6 @@
+using ResourceStrings;
+using gcVBj3KMcuMhr0bqpVZ;
+using lTXQvJ4ehTXbYNKqZem;
 namespace Commands {
     internal abstract class Command : OutgoingMessages.ReplyBase {
         protected abstract void OnSetFields(Fields.FieldList fields);
@@ -10,6 +13,13 @@ namespace Commands {
         public string Label {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return GetLabel(); }
+        }
+
+        /// <summary>
+        /// The first line of the command on the wire: its label.
+        /// </summary>
+        public virtual string GetHeader() {
+            return GetLabel();
         }
 
         /// <summary>
@@ -37,6 +47,20 @@ namespace DrameTix.AD.API {
         private OrderBase order;
 
         protected abstract void OnSetParameters();
+
+        protected OrderCommand(int commandId, OrderBase order, string label)
+            : base(ReplyMode.Execution, label) {
+            CommandID=commandId;
+            Order=order;
+            parameters=new Reporting2.KeyValueReport();
+        }
+
+        /// <summary>
+        /// The header carries the command id after the label, so the server's reply can name it.
+        /// </summary>
+        public override string GetHeader() {
+            return GetLabel()+StringTable.GetResource(8)+CommandID;
+        }
 
         public int CommandID {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -78,9 +102,9 @@ namespace DrameTix.AD.API {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Sign(uint cryptoProviderContext, System.IntPtr certificate) {
-            TemplateExpander expander=new TemplateExpander();
+            Templating.TemplateExpander expander=new Templating.TemplateExpander();
             foreach(System.Collections.Generic.KeyValuePair<string, string> pair in parameters) {
-                expander.GetVariables().Add(pair.Key, pair.Value);
+                expander.Values().Add(pair.Key, pair.Value);
             }
             {
                 // The template text has the resource 318 substring replaced by resource 0 before
@@ -97,6 +121,9 @@ namespace DrameTix.AD.API {
     }
 
     internal class ChangeOrderCommand : OrderCommand {
+        public ChangeOrderCommand(int commandId, ChangeOrder order)
+            : base(commandId, order, "ChangeOrder") {
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnSetParameters() {
@@ -105,7 +132,7 @@ namespace DrameTix.AD.API {
             parameters.AddEntry(StringTable.GetResource(362), e.acc_code);
             parameters.AddEntry(StringTable.GetResource(382), e.place_code);
             parameters.AddEntry(StringTable.GetResource(406), e.p_code);
-            parameters.AddEntry(StringTable.GetResource(422), e.b_s);
+            parameters.AddEntry(StringTable.GetResource(422), e.BuySellFlag);
             parameters.AddEntry(StringTable.GetResource(432), e.price_currency);
             // Account, venue, instrument, side, currency, drop time, comments and blank use the
             // same keys as NewOrderCommand.
@@ -125,6 +152,9 @@ namespace DrameTix.AD.API {
     }
 
     internal class DelOrderCommand : OrderCommand {
+        public DelOrderCommand(int commandId, DelOrder order)
+            : base(commandId, order, "DelOrder") {
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnSetParameters() {
@@ -136,6 +166,9 @@ namespace DrameTix.AD.API {
     }
 
     internal class NewOrderCommand : OrderCommand {
+        public NewOrderCommand(int commandId, NewOrder order)
+            : base(commandId, order, "NewOrder") {
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnSetParameters() {

@@ -8,6 +8,10 @@ namespace DocTemplateViews
 	/// </summary>
 	internal class DocTemplateTreeNode : TreeNode
 	{
+        public DocTemplateTreeNode(DocTemplate template) : base(template.doc_id)
+        {
+            SetTemplate(template);
+        }
         DocTemplate template;
         public DocTemplate GetTemplate()
         {

@@ -20,7 +20,7 @@ namespace Editors
 				selector.Clear();
 				if (alfaDirect.IsConnected)
 				{
-					foreach (SubAccount subAccount in alfaDirect.GetStore().GetReferenceData().SubAccounts)
+					foreach (SubAccount subAccount in alfaDirect.GetStore().Snapshot().SubAccounts)
 					{
 						selector.AddNode(subAccount.acc_code, subAccount.acc_code, null);
 					}

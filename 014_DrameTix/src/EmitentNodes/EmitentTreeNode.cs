@@ -8,6 +8,10 @@ namespace EmitentNodes
 	/// </summary>
 	internal class EmitentTreeNode : TreeNode
 	{
+        public EmitentTreeNode(Emitent emitent) : base(emitent.short_name)
+        {
+            SetEmitent(emitent);
+        }
         Emitent emitent;
         public Emitent GetEmitent()
         {

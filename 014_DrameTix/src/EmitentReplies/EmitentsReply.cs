@@ -10,6 +10,10 @@ namespace EmitentReplies
     /// </summary>
     internal class EmitentsReply : TableReply
     {
+        public EmitentsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(42))
+        {
+        }
+
         private Emitent[] emitents;
 
         [LogField(IsArray=true)]

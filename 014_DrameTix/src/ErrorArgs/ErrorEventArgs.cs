@@ -18,3 +18,7 @@ namespace ErrorArgs
         public ErrorInfo Error { get => error; private set => error = value; }
     }
 }
+namespace ErrorArgs
+{
+    delegate void ErrorEventHandler(object sender, ErrorEventArgs e);
+}

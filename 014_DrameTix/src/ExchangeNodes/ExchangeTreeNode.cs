@@ -8,6 +8,10 @@ namespace ExchangeNodes
 	/// </summary>
 	internal class ExchangeTreeNode : TreeNode
 	{
+        public ExchangeTreeNode(Exchange exchange) : base(exchange.ex_name)
+        {
+            SetExchange(exchange);
+        }
         Exchange exchange;
         public Exchange GetExchange()
         {

@@ -11,6 +11,10 @@ namespace ExchangeReplies
     /// </summary>
     internal class ExchangesReply : TableReply
     {
+        public ExchangesReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(56))
+        {
+        }
+
         private Exchange[] exchanges;
 
         [LogField(IsArray=true)]

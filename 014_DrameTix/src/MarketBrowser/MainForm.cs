@@ -14,7 +14,7 @@ using DrameTix.AD.API;
 using DrameTix.AD.Properties;
 using AccountViews;
 using ActiveViews;
-using BalanceViews;
+using XeoXgq4EnG0wRiLU5mB;
 using Dialogs;
 using DocTemplateViews;
 using EmitentNodes;
@@ -24,9 +24,9 @@ using ListItems;
 using MarketIndex;
 using NamedNodes;
 using NameNodes;
-using PaperNumberViews;
-using PaperViews;
-using ProgressDialogs;
+using KnDR2N4MJdIdvisgSrJ;
+using Q30ydk4ysbpjmiEPYJK;
+using g1C0r64vvh4uJt2yQMe;
 using ResourceStrings;
 using Sorting;
 using TreeViews;
@@ -245,7 +245,7 @@ namespace MarketBrowser {
 		/// filter; the other counts are totals.
 		/// </summary>
 		private void RefreshData() {
-			cache = connection.GetStore().GetCache();
+			cache = connection.GetStore().Snapshot();
 			FillTrees();
 			FillAccounts();
 			FillTemplates();
@@ -415,7 +415,7 @@ namespace MarketBrowser {
 				balancesTabPage.Text = string.Empty;
 			} else {
 				balancesTabPage.Text = string.Format(StringTable.GetResource(1748), subAccount.acc_code);
-				Balance[] array = cache.Balances;
+				Balance[] array = cache.get_Balances();
 				foreach (Balance balance in array) {
 					if (balance.acc_code == subAccount.acc_code) {
 						balancesListView.Items.Add(new BalanceListItem(balance));
@@ -1228,16 +1228,16 @@ namespace MarketBrowser {
 		private void ExportData() {
 			DataSet dataSet = new DataSet(StringTable.GetResource(4574));
 			FillTable(dataSet.Tables.Add(StringTable.GetResource(4600)), typeof(Exchange), cache.Exchanges);
-			FillTable(dataSet.Tables.Add(StringTable.GetResource(4620)), typeof(TradePlace), cache.TradePlaces);
+			FillTable(dataSet.Tables.Add(StringTable.GetResource(4620)), typeof(TradePlace), cache.get_TradePlaces());
 			FillTable(dataSet.Tables.Add(StringTable.GetResource(4646)), typeof(Emitent), cache.Emitents);
 			FillTable(dataSet.Tables.Add(StringTable.GetResource(4664)), typeof(Active), cache.Actives);
 			FillTable(dataSet.Tables.Add(StringTable.GetResource(4680)), typeof(Paper), cache.Papers);
 			MemoryStream memoryStream = new MemoryStream();
 			// The schema is embedded so the file can be read back with XmlReadMode.ReadSchema.
 			dataSet.WriteXml(memoryStream, XmlWriteMode.WriteSchema);
-			string text = Encoding.UTF8.GetString(memoryStream.ToArray());
+			string text = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
 			// The second argument is false, so an existing file is overwritten, not appended to.
-			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName, false, Encoding.UTF8);
+			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.UTF8);
 			streamWriter.Write(text);
 			streamWriter.Close();
 		}
@@ -1280,7 +1280,7 @@ namespace MarketBrowser {
 			array.CopyTo(tradePlaces, 0);
 			// The argument order here is emitents, actives, papers, exchanges, trade places. It is
 			// not the order the tables were written in.
-			connection.GetStore().ImportInstruments(emitents, actives, papers, exchanges, tradePlaces);
+			connection.GetStore().Reload(emitents, actives, papers, exchanges, tradePlaces);
 		}
 	}
 }

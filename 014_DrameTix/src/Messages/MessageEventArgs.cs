@@ -18,3 +18,7 @@ namespace Messages
         public TableReply Reply { get => reply; private set => reply = value; }
     }
 }
+namespace Messages
+{
+    delegate void MessageReceivedEventHandler(object sender, MessageEventArgs e);
+}

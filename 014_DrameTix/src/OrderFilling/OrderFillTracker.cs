@@ -3,7 +3,7 @@ using KSHJrmKuOvtH4OY9Lk3;
 
 namespace OrderFilling
 {
-	internal class OrderFillTracker : NewOrderHolder
+	internal class OrderFillTracker : OrderHolder
 	{
 		private int cumulativeQty;
 

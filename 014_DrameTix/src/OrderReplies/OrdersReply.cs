@@ -10,6 +10,10 @@ namespace OrderReplies
     /// </summary>
     internal class OrdersReply : TableReply
     {
+        public OrdersReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(136))
+        {
+        }
+
         private Order[] orders;
 
         [LogField(IsArray=true)]

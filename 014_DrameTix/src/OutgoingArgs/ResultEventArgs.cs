@@ -18,3 +18,7 @@ namespace OutgoingArgs
         public ReplyBase Result { get => data; private set => data = value; }
     }
 }
+namespace OutgoingArgs
+{
+    delegate void OutgoingMessageEventHandler(object sender, ResultEventArgs e);
+}

@@ -10,6 +10,10 @@ namespace PaperReplies
     /// </summary>
     internal class PapersReply : TableReply
     {
+        public PapersReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(122))
+        {
+        }
+
         private Paper[] papers;
 
         [LogField(IsArray=true)]

@@ -98,7 +98,7 @@ namespace Parsing
                             break;
 
                         case 5:
-                            message = new Replies5.Reply5();
+                            message = new Replies.BalancesReply();
                             break;
 
                         case 6:
@@ -118,23 +118,23 @@ namespace Parsing
                             break;
 
                         case 10:
-                            message = new Replies10.Reply10();
+                            message = new Replies.DocTemplatesReply();
                             break;
 
                         case 11:
-                            message = new Replies11.Reply11();
+                            message = new Replies.TradePlacesReply();
                             break;
 
                         case 12:
-                            message = new Replies12.Reply12();
+                            message = new Replies.TradesReply();
                             break;
 
                         case 13:
-                            message = new Replies13.Reply13();
+                            message = new tPeRUcac0V8WgvjHep.MarketDataSnapshotReply();
                             break;
 
                         case 14:
-                            message = new Replies14.Reply14();
+                            message = new tPeRUcac0V8WgvjHep.MarketDataUpdateReply();
                             break;
 
                         case 15:
@@ -147,7 +147,7 @@ namespace Parsing
             // don't stall the stream.
             if (message == null)
             {
-                message = new UnsupportedReplies.UnsupportedMessage(strA);
+                message = new Replies.TextReply(strA);
             }
             if (message != null)
             {

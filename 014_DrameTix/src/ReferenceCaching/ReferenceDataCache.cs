@@ -246,7 +246,7 @@ namespace ReferenceCaching
 				{
 					// Two balances whose AccountKeys compare equal collapse into one entry, and
 					// the later one wins.
-					balances[new AccountKey(balance)] = balance;
+					balances[new AccountKey(balance.acc_code, balance.p_code, balance.place_code)] = balance;
 				}
 			}
 			finally
@@ -340,10 +340,10 @@ namespace ReferenceCaching
 				emitents.Values.CopyTo(snapshot.Emitents, 0);
 				snapshot.Exchanges = new Exchange[exchanges.Count];
 				exchanges.Values.CopyTo(snapshot.Exchanges, 0);
-				snapshot.TradePlaces = new TradePlace[tradePlaces.Count];
-				tradePlaces.Values.CopyTo(snapshot.TradePlaces, 0);
-				snapshot.Balances = new Balance[balances.Count];
-				balances.Values.CopyTo(snapshot.Balances, 0);
+				snapshot.set_TradePlaces(new TradePlace[tradePlaces.Count]);
+				tradePlaces.Values.CopyTo(snapshot.get_TradePlaces(), 0);
+				snapshot.set_Balances(new Balance[balances.Count]);
+				balances.Values.CopyTo(snapshot.get_Balances(), 0);
 				return snapshot;
 			}
 			finally

@@ -10,6 +10,15 @@ namespace ReplaceRequests
 	{
 		private OrderCancelReplaceRequest replaceRequest;
 
+		/// <summary>
+		/// The text is the replaced order's ClOrdID.
+		/// </summary>
+		public PendingReplaceRequest(NewOrderSingle order, OrderCancelReplaceRequest replaceRequest)
+			: base(order, replaceRequest.OrigClOrdID)
+		{
+			SetReplaceRequest(replaceRequest);
+		}
+
 		public OrderCancelReplaceRequest GetReplaceRequest()
 		{
 			return replaceRequest;

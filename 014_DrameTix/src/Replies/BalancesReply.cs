@@ -1,3 +1,4 @@
+using vBbfyAKbrdieLBSEtHR;
 namespace Replies {
     /// <summary>
     /// Parses a position-balance table reply into Balance records. There are 36 positional columns,
@@ -5,6 +6,9 @@ namespace Replies {
     /// column is a double.
     /// </summary>
     internal class BalancesReply : Messages2.TableReply {
+        public BalancesReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(800)) {
+        }
+
         private DrameTix.AD.API.Balance[] balances;
         [DrameTix.AD.API.LogField(IsArray=true)]
         public DrameTix.AD.API.Balance[] Balances {

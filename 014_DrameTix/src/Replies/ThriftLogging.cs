@@ -1,9 +1,14 @@
+using vBbfyAKbrdieLBSEtHR;
+using lTXQvJ4ehTXbYNKqZem;
 namespace Replies {
     /// <summary>
     /// Parses a document-template table reply into DocTemplate records, one per row. Columns are
     /// read by position, so the indices here must follow the column order of the reply.
     /// </summary>
     internal class DocTemplatesReply : Messages2.TableReply {
+        public DocTemplatesReply() : base(ReplyMode.System, ResourceStrings.StringTable.GetResource(148)) {
+        }
+
         private DrameTix.AD.API.DocTemplate[] docTemplates;
         [DrameTix.AD.API.LogField(IsArray=true)]
         public DrameTix.AD.API.DocTemplate[] DocTemplates {
@@ -40,6 +45,9 @@ namespace Replies {
     /// 0 to 23, is mapped by position. Inserting or reordering a column shifts every later field.
     /// </summary>
     internal class TradePlacesReply : Messages2.TableReply {
+        public TradePlacesReply() : base(ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(166)) {
+        }
+
         private DrameTix.AD.API.TradePlace[] tradePlaces;
         [DrameTix.AD.API.LogField(IsArray=true)]
         public DrameTix.AD.API.TradePlace[] TradePlaces {
@@ -94,6 +102,9 @@ namespace Replies {
     /// money columns are read with GetDouble.
     /// </summary>
     internal class TradesReply : Messages2.TableReply {
+        public TradesReply() : base(ReplyMode.Execution, ResourceStrings.StringTable.GetResource(180)) {
+        }
+
         private DrameTix.AD.API.Trade[] trades;
         [DrameTix.AD.API.LogField(IsArray=true)]
         public DrameTix.AD.API.Trade[] Trades {

@@ -11,6 +11,10 @@ namespace SubAccountReplies
     /// </summary>
     internal class SubAccountsReply : TableReply
     {
+        public SubAccountsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(14))
+        {
+        }
+
         private SubAccount[] subAccounts;
 
         [LogField(IsArray=true)]

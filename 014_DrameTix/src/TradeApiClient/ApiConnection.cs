@@ -52,7 +52,7 @@ namespace TradeApiClient
         ///<summary>Triggered when got message from server.</summary>
         public event MessageReceivedEventHandler MessageReceived;
         ///<summary>Triggered on connection error or on login error.</summary>
-        public event ErrorEventHandler ErrorRaised;
+        public event ErrorArgs.ErrorEventHandler ErrorRaised;
         ///<summary>Triggered for every command sent and every message received.</summary>
         public event OutgoingMessageEventHandler OutgoingMessageSent;
 
@@ -73,7 +73,7 @@ namespace TradeApiClient
             request.Credentials = new NetworkCredential(login, password);
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             //
-            StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.Default);
+            StreamReader sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.Default);
             string content = sr.ReadToEnd();
             sr.Close();
             //
@@ -218,7 +218,7 @@ namespace TradeApiClient
             string encodedRequest = AdapiNative.EncodeText(m_key, m_sessionInfo.SessionKey, new ItemSummary(command).BuildSummary());
             try
             {
-                m_socket.Send(Encoding.Default.GetBytes(encodedRequest));
+                m_socket.Send(System.Text.Encoding.Default.GetBytes(encodedRequest));
             }
             catch (Exception e)
             {
@@ -301,12 +301,12 @@ namespace TradeApiClient
             // the bytes stay buffered until later reads complete them.
             if (m_logonReceived)
             {
-                m_response.Append(buffer, bytesRead);
-                ByteSegment encodedResponse = AdapiNative.DecodeData(m_key, m_sessionInfo.SessionKey, m_response.Data());
-                if (encodedResponse.Length() > 0)
+                m_response.Write(buffer, bytesRead);
+                ByteSegment encodedResponse = AdapiNative.DecodeData(m_key, m_sessionInfo.SessionKey, m_response.Data);
+                if (encodedResponse.Length > 0)
                 {
-                    m_response.Skip(encodedResponse.Length());
-                    m_request.Append(AdapiNative.BytesToString(encodedResponse.Data()));
+                    m_response.Skip(encodedResponse.Length);
+                    m_request.Append(AdapiNative.BytesToString(encodedResponse.Data));
                 }
             }
             else

@@ -8,6 +8,10 @@ namespace TreeViews
     /// </summary>
     internal class ActiveTreeNode : TreeNode
     {
+        public ActiveTreeNode(Active active) : base(active.p_name)
+        {
+            SetActive(active);
+        }
         Active active;
         public Active GetActive()
         {

@@ -27,6 +27,8 @@ namespace DrameTix
         {
             lock (this)
             {
+                if (this.name != null && DateTime.Now >= this.hour.AddHours(1))
+                    this.OpenHour();
                 if (this.writer == null)
                     return;
                 if (addTime)
@@ -45,7 +47,27 @@ namespace DrameTix
                     this.writer.Close();
                     this.writer = null;
                 }
+                this.name = null;
             }
+        }
+
+        private string name;
+        private DateTime hour;
+
+        /// <summary>
+        /// A log that starts a new file each hour, named after it ("name_yyyyMMdd_HH.log").
+        /// </summary>
+        public LogFile(string name, NewLogSchedule schedule)
+        {
+            this.name = name;
+        }
+
+        private void OpenHour()
+        {
+            if (this.writer != null)
+                this.writer.Close();
+            this.hour = DateTime.Today.AddHours(DateTime.Now.Hour);
+            this.writer = new LogFile(this.name + this.hour.ToString("_yyyyMMdd_HH")).writer;
         }
     }
 }

@@ -13,6 +13,10 @@ namespace Design.Active2
     /// </summary>
     internal class ActiveListContent : TableReply
     {
+        public ActiveListContent() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(4694))
+        {
+        }
+
         private Active[] actives;
 
         [MethodImpl(MethodImplOptions.NoInlining)]

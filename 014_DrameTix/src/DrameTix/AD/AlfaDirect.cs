@@ -7,7 +7,7 @@ using DrameTix.FIX;
 using DrameTix.Data;
 using DrameTix.Providers;
 using DrameTix.Instruments;
-using LogEditors;
+using UFWy4a4fvqcMX4TQdvw;
 using Design.Editors;
 using Editors;
 using ResourceStrings;
@@ -25,22 +25,18 @@ using Messages2;
 using ErrorDetails;
 using ErrorArgs;
 using OutgoingArgs;
-using ReplyModes;
+using lTXQvJ4ehTXbYNKqZem;
 using Logging;
 using NativeErrors;
 using SubAccountReplies;
 using AccountReplies;
 using Design.Active2;
-using BalanceReplies;
+using Replies;
 using EmitentReplies;
 using ExchangeReplies;
 using PaperReplies;
 using OrderReplies;
-using DocTemplateReplies;
-using TradePlaceReplies;
-using TradeReplies;
-using SnapshotReplies;
-using UpdateReplies;
+using tPeRUcac0V8WgvjHep;
 using IntegerCodes;
 using IntegerModes;
 using IntegerFlags;
@@ -556,22 +552,22 @@ namespace DrameTix.AD {
     void adaptor_OnMsg(object sender, ResultEventArgs e) {
       if (IsLoggingEnabled()) {
         bool flag;
-        switch (e.Result().GetMode()) {
+        switch (e.Result.GetMode()) {
           case ReplyMode.System: flag = (LogCategory & LogCategory.System) == LogCategory.System; break;
           case ReplyMode.MarketInfo: flag = (LogCategory & LogCategory.MarketInfo) == LogCategory.MarketInfo; break;
           case ReplyMode.MarketData: flag = (LogCategory & LogCategory.MarketData) == LogCategory.MarketData; break;
           case ReplyMode.Execution: flag = (LogCategory & LogCategory.Execution) == LogCategory.Execution; break;
           default: flag = false; break;
         }
-        if (flag) TraceLog.WriteEntry(e.Result(), ConsoleOutputEnabled, LogFileOutputEnabled);
+        if (flag) TraceLog.WriteEntry(e.Result, ConsoleOutputEnabled, LogFileOutputEnabled);
       }
     }
 
     void adaptor_OnClientError(object sender, ErrorEventArgs e) {
       ErrorInfo error = e.Error;
-      string text = error.Message();
-      if (error.GetException() != null)
-        text += Environment.NewLine + error.GetException().ToString();
+      string text = error.Message;
+      if (error.Exception != null)
+        text += Environment.NewLine + error.Exception.ToString();
       SendProviderErrorAsString(text);
     }
 
@@ -580,7 +576,7 @@ namespace DrameTix.AD {
     /// together with its content.
     /// </summary>
     void adaptor_OnMessage(object sender, MessageEventArgs e) {
-      TableReply message = e.Reply();
+      TableReply message = e.Reply;
       string label = message.GetTableLabel();
       if (label == StringTable.GetResource(5756)) ProcessMessage((API.STBlock)message);
       else if (label == StringTable.GetResource(14)) ProcessMessage((SubAccountsReply)message);

@@ -5,7 +5,7 @@ namespace Native.Adapi
     using System.Runtime.InteropServices;
     using System.Text;
     using Responses;
-    using VFI46q48xdjaB3sSZv1;
+    using NativeErrors;
 
     /// <summary>
     /// Wrapper over ADAPI.dll. Every string crossing the boundary is converted with the one shared

@@ -9,6 +9,10 @@ namespace Ui.TradePlaces
     /// </summary>
     internal class TradePlaceTreeNode : TreeNode
     {
+        public TradePlaceTreeNode(TradePlace tradePlace) : base(tradePlace.place_name)
+        {
+            this.SetTradePlace(tradePlace);
+        }
         private TradePlace tradePlace;
 
         [CompilerGenerated, MethodImpl(MethodImplOptions.NoInlining)]

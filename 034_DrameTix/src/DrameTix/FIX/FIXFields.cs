@@ -73,5 +73,6 @@ namespace DrameTix.FIX
         public const int LegSide = 624;
         public const int LegSymbol = 600;
         public const int NoUnderlyings = 711;
+        public const int CFICode = 461;
     }
 }

@@ -97,6 +97,12 @@ namespace DrameTix.FIX
         {
             AddGroup(FIXFields.NoSecurityAltID, group);
         }
+
+        public string CFICode
+        {
+            get { return GetStringValue(FIXFields.CFICode); }
+            set { SetStringValue(FIXFields.CFICode, value); }
+        }
     }
 
     /// <summary>

@@ -192,5 +192,11 @@ namespace DrameTix.FIX
         {
             AddGroup(FIXFields.NoSecurityAltID, group);
         }
+
+        public string CFICode
+        {
+            get { return GetStringValue(FIXFields.CFICode); }
+            set { SetStringValue(FIXFields.CFICode, value); }
+        }
     }
 }

@@ -7,6 +7,10 @@ namespace DrameTix.AD.API
 {
     internal class AuthCommand : Command
     {
+        public AuthCommand() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "Auth")
+        {
+        }
+
         public string ConnectionType { get; set; }
         public DateTime DateTime { get; set; }
         public string Username { get; set; }

@@ -9,6 +9,10 @@ namespace DrameTix.AD.API
     /// </summary>
     internal class OpMsgIdBlock : TableReply
     {
+        public OpMsgIdBlock() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(100))
+        {
+        }
+
         /// <summary>
         /// The column layout is 0 CommandID, 1 Text, 2 Status, 3 LastMsgFlag and 4 Data. The
         /// properties are declared in a different order.

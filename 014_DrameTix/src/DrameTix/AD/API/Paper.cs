@@ -564,7 +564,7 @@ namespace DrameTix.AD.API
             {
                 // String == is ordinal and case-sensitive. A flag that differs from the marker
                 // only by case or surrounding spaces reads as not expired.
-                return this.expired == (string)(CodeModel.StringCode)Markers.Markers2.Marker.Primary;
+                return this.expired == (string)(CodeModel.StringCode)Markers.Marker.Primary;
             }
         }
     }

@@ -10,6 +10,10 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class STBlock : TableReply
 	{
+		public STBlock() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, ResourceStrings.StringTable.GetResource(5756))
+		{
+		}
+
 		public DateTime ServerTime
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -13,6 +13,10 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class SessionInfo : TableReply
 	{
+		public SessionInfo() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "SessionInfo")
+		{
+		}
+
 		public String Message
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,4 +1,4 @@
-using Builders;
+using Reporting2;
 using Commands;
 using Fields;
 using Permissions;
@@ -15,6 +15,10 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class SetFilterCommand : Command
 	{
+		public SetFilterCommand() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "SetFilter")
+		{
+		}
+
 		private AccountPermissions globalFilter;
 		private MarketDataFilter marketDataFilter;
 
@@ -63,7 +67,7 @@ namespace DrameTix.AD.API
 				report.AddEntry(StringTable.GetResource(6174), this.BoolToString(this.Global.GetReports()));
 				report.AddEntry(StringTable.GetResource(6190), this.BoolToString(this.Global.Emitents));
 				report.AddEntry(StringTable.GetResource(6210), this.BoolToString(this.Global.GetTransfers()));
-				report.AddEntry(StringTable.GetResource(6232), this.BoolToString(this.Global.E0rxctyLAd()));
+				report.AddEntry(StringTable.GetResource(6232), this.BoolToString(this.Global.GetOrders()));
 				report.AddEntry(StringTable.GetResource(6264), this.BoolToString(this.Global.Papers));
 				report.AddEntry(StringTable.GetResource(6280), this.BoolToString(this.Global.GetStatements()));
 				report.AddEntry(StringTable.GetResource(6302), this.BoolToString(this.Global.GetInvoices()));
