@@ -33,6 +33,7 @@ namespace Host
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
+  broker <provider>                         the broker's accounts, open orders and positions
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
   secdef <provider> [<symbol> [<securityType>]]
@@ -191,6 +192,9 @@ namespace Host
                         break;
                     case "replace":
                         ReplaceOrder(GetOrder(words[1]), double.Parse(words[2], CultureInfo.InvariantCulture), words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : double.NaN);
+                        break;
+                    case "broker":
+                        PrintBrokerInfo(((IExecutionProvider)GetProvider(words[1])).GetBrokerInfo());
                         break;
                     case "history":
                         RequestHistory(words);
@@ -356,6 +360,20 @@ namespace Host
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
             order.Provider.SendOrderCancelReplaceRequest(request);
+        }
+
+        private void PrintBrokerInfo(BrokerInfo info)
+        {
+            foreach (BrokerAccount account in info.Accounts)
+            {
+                Print("Account {0}: buying power {1}", account.Name, account.BuyingPower);
+                foreach (BrokerAccountField field in account.Fields)
+                    Print("  {0} = {1} {2}", field.Name, field.Value, field.Currency);
+                foreach (BrokerOrder order in account.Orders)
+                    Print("  order {0} {1} {2} {3} {4} at {5} {6}", order.OrderID, order.Symbol, order.Side, order.OrdType, order.OrderQty, order.Price, order.OrdStatus);
+                foreach (BrokerPosition position in account.Positions)
+                    Print("  position {0} {1}", position.Symbol, position.Qty);
+            }
         }
 
         private void RequestHistory(string[] words)

@@ -15,8 +15,8 @@ namespace App.ProviderConverters
 		}
 
 		/// <summary>
-		/// Shows a provider id as that provider's name, or returns the raw value when no provider
-		/// is registered under the id. The value must be a boxed byte.
+		/// Shows a provider id as that provider's name, or as the id's text when no provider is
+		/// registered under the id. The value must be a boxed byte.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
@@ -26,7 +26,7 @@ namespace App.ProviderConverters
 			{
 				return provider.Name;
 			}
-			return value;
+			return base.ConvertTo(context, culture, value, destinationType);
 		}
 	}
 }

@@ -34,6 +34,12 @@ namespace DrameTix.FIX
             get { return FIXPositionEffect.FromFIX(base.PositionEffect); }
             set { base.PositionEffect = FIXPositionEffect.ToFIX(value); }
         }
+
+        /// <summary>
+        /// For a provider with several routes (IMultiRouteExecutionProvider), the route's id;
+        /// 0 takes the provider's default route.
+        /// </summary>
+        public int Route { get; set; }
     }
 
     [Serializable]

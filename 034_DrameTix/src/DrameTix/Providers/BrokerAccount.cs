@@ -48,6 +48,21 @@ namespace DrameTix.Providers
         {
             positions.Add(position);
         }
+
+        public BrokerAccountField[] Fields
+        {
+            get { return fields.ToArray(); }
+        }
+
+        public BrokerOrder[] Orders
+        {
+            get { return orders.ToArray(); }
+        }
+
+        public BrokerPosition[] Positions
+        {
+            get { return positions.ToArray(); }
+        }
     }
 
     /// <summary>
