@@ -4,7 +4,7 @@
 // with ticks (bid, ask, trade) and level 2 updates every half second, order commands on its one
 // broker route (2) answered with execution reports and cancel rejects, and that broker's account
 // with its open orders and positions after logon and after each order change. Prices are worked
-// out from the symbol.
+// out from the platform's symbol, which subscriptions and orders carry.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -194,9 +194,10 @@ namespace QuantRouterServer
                 Send(new MsgSubscriptionStatus(status));
                 if (status.Status == 1)
                 {
+                    // Prices go by the platform's symbol, which orders carry too.
                     lock (subscriptions)
-                        subscriptions[subscribe.RequestId] = subscribe.ProviderSymbol;
-                    SendTicks(subscribe.RequestId, subscribe.ProviderSymbol, 0);
+                        subscriptions[subscribe.RequestId] = subscribe.Symbol;
+                    SendTicks(subscribe.RequestId, subscribe.Symbol, 0);
                 }
             }
 

@@ -1,0 +1,234 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using DrameTix.QuantRouterLib.Data;
+using DrameTix.QuantRouterLib.Messages;
+using DrameTix.QuantRouterLib.Tcp;
+using Xunit;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The example host drives the QuantRouter plug-in (id 38) against the stand-in router,
+    /// which its ConnectionString points at.
+    /// </summary>
+    public class QuantRouterTests : IClassFixture<QuantRouterTests.RouterFixture>
+    {
+        public class RouterFixture : IDisposable
+        {
+            public readonly QuantRouterServer.Server Server = new QuantRouterServer.Server(0, "secret", new string[] { "MSFT", "IBM" });
+
+            public RouterFixture()
+            {
+                Server.Start();
+                TestHost.Run("set 38 ConnectionString HOST=127.0.0.1;PORT=" + Server.Port, "set 38 Username tester",
+                    "instrument QRMSFT CS 38 MSFT", "instrument QRIBM CS 38 IBM", "instrument QRXYZ CS 38 XYZ", "instrument QRLOG CS 38 MSFT");
+            }
+
+            public void Dispose()
+            {
+                Server.Stop();
+            }
+        }
+
+        private static Providers.IExecutionProvider Router
+        {
+            get { return Providers.ProviderManager.ExecutionProviders[(byte)38]; }
+        }
+
+        public QuantRouterTests(RouterFixture fixture)
+        {
+            TestHost.Run("set 38 Password secret", "connect 38");
+            Until(() => Router.IsConnected);
+        }
+
+        private static bool Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 50 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        /// <summary>
+        /// Runs the commands and returns the output once it matches the pattern (or after 5 s).
+        /// </summary>
+        private static string RunUntil(string pattern, params string[] commands)
+        {
+            TestHost.Run(commands);
+            string output = null;
+            Until(() => Regex.IsMatch(output = TestHost.Output.ToString(), pattern));
+            return output;
+        }
+
+        private static string ClOrdID(string output)
+        {
+            return Regex.Matches(output, @"Order (H\d+) sent")[0].Groups[1].Value;
+        }
+
+        [Fact]
+        public void WrongPasswordGivesTheRoutersErrorAndOrdersAreRejectedOffline()
+        {
+            TestHost.Run("disconnect 38");
+            Until(() => !Router.IsConnected);
+            string output = RunUntil("error Invalid", "set 38 Password wrong", "connect 38");
+            Assert.Contains("S340: error Invalid user name or password", output);
+            Assert.False(Router.IsConnected);
+            Assert.Matches("(?i)rejected filled 0 of 5 at 0 Not connected to Quant Router", TestHost.Run("order 38 QRMSFT buy market 5"));
+            TestHost.Run("set 38 Password secret", "connect 38");
+            Assert.True(Until(() => Router.IsConnected));
+            Assert.Contains("38 S340             LoggedIn", TestHost.Run("list"));
+        }
+
+        [Fact]
+        public void QuotesTradesAndDepthOfTwoInstruments()
+        {
+            string output = RunUntil("depth QRIBM .*Ask New 2", "marketdata 38 QRMSFT", "marketdata 38 QRIBM", "marketdata 38 QRXYZ");
+            Assert.Contains("quote QRMSFT", output);
+            Assert.Matches(@"trade QRMSFT .* Price=161 Size=100", output);
+            Assert.Matches(@"quote QRIBM .* Bid=214.99 BidSize=100 Ask=215.01 AskSize=200", output);
+            Assert.Matches(@"depth QRMSFT .* Bid New 1 Price=160.98 Size=200", output);
+            Assert.Contains("error Quant Router subscription error: Unknown symbol XYZ", output);
+        }
+
+        [Fact]
+        public void MarketAndLimitOrdersAreFilledReplacedAndCancelled()
+        {
+            string market = RunUntil("(?i)fill filled", "order 38 QRMSFT buy market 100");
+            Assert.Matches("(?i)" + ClOrdID(market) + " fill filled filled 100 of 100 at 161.01", market);
+            string limit = TestHost.Run("order 38 QRIBM sell limit 50 300");
+            string id = ClOrdID(limit);
+            Assert.Matches("(?i)" + id + " replace new filled 0 of 60", RunUntil("(?i)replace new", "replace " + id + " 60 310"));
+            Assert.Matches("(?i)" + id + " cancel\\w* cancel\\w* filled 0 of 60", RunUntil("(?i)cancel\\w* filled", "cancel " + id));
+        }
+
+        [Fact]
+        public void RouterRejectsOrdersAndCancels()
+        {
+            Assert.Contains("Order quantity must be positive", RunUntil("positive", "order 38 QRMSFT buy market 0"));
+            string id = ClOrdID(RunUntil("(?i)fill filled", "order 38 QRMSFT sell market 1"));
+            Assert.Matches("cancel reject " + id + @" \(TooLateToCancel\) Order is no longer working", RunUntil("cancel reject", "cancel " + id));
+        }
+
+        [Fact]
+        public void BrokerInfoShowsAccountOrdersAndPositions()
+        {
+            string id = ClOrdID(RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100"));
+            string output = null;
+            Until(() => (output = TestHost.Run("broker 38")).Contains("Buy Limit 7 at 100"));
+            Assert.Matches(@"Account tester: buying power \d+", output);
+            Assert.Contains("Cash = ", output);
+            Assert.Contains("order O", output);
+        }
+
+        /// <summary>
+        /// Turns logging on for reports only, through the properties as the property grid edits
+        /// them, and finds reports and no ticks in the message log.
+        /// </summary>
+        [Fact]
+        public void LoggerOptionsAndMessageFilterTakeEffect()
+        {
+            object options = TypeDescriptor.GetProperties(Router)["LoggerOptions"].GetValue(Router);
+            object filter = TypeDescriptor.GetProperties(options)["MessageFilter"].GetValue(options);
+            TypeDescriptor.GetConverter(filter).GetProperties(new GridContext(options), filter)["Report"].SetValue(filter, true);
+            TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, true);
+            string log = Path.Combine(Framework.Installation.LogDir.FullName, "messages.log");
+            string text = null;
+            RunUntil("(?i)fill filled", "marketdata 38 QRLOG", "order 38 QRLOG buy market 3");
+            bool logged = Until(() => (text = ReadShared(log)).Contains(";IN;Report;"));
+            TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, false);
+            Assert.True(logged);
+            Assert.Contains("\"ExecType\":\"2\"", text);
+            Assert.DoesNotContain(";Tick;", text);
+        }
+
+        private static string ReadShared(string path)
+        {
+            using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
+        }
+
+        private class GridContext : ITypeDescriptorContext
+        {
+            public GridContext(object instance) { Instance = instance; }
+            public object Instance { get; private set; }
+            public IContainer Container { get { return null; } }
+            public PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+            public object GetService(Type serviceType) { return null; }
+        }
+
+        /// <summary>
+        /// Every message reads back as written: writing what was read gives the same bytes.
+        /// </summary>
+        [Fact]
+        public void MessagesRoundTrip()
+        {
+            DateTime time = new DateTime(2024, 1, 5, 9, 30, 0, DateTimeKind.Utc);
+            Tick tick = new Tick { RequestId = 3, SourceId = 2, TickType = TickType.Ask, DateTime = time, Price = 10.5, Size = 7 };
+            Level2 level2 = new Level2 { RequestId = 3, SourceId = 2, DateTime = time, Price = 10.4, Size = 9, Action = 1, Side = 1, Position = 2 };
+            Command command = new Command { CommandId = 4, CommandType = CommandType.Replace, ProviderId = 2 };
+            command[55] = "MSFT"; command[38] = 10.0; command[54] = '1'; command[102] = 3; command[60] = time; command[9000] = true;
+            ExecutionReport report = new ExecutionReport { CommandId = 5 };
+            report[150] = '2';
+            OrderCancelReject reject = new OrderCancelReject { CommandId = 6 };
+            reject[58] = "too late";
+            MsgLogon logon = new MsgLogon();
+            logon.Data.ProtocolVersion = "1.0"; logon.Data.Username = "u"; logon.Data.Password = "p";
+            MsgLogonStatus status = new MsgLogonStatus();
+            status.Data.IsLoggedIn = true; status.Data.Text = "hello";
+            MsgBrokerInfo info = new MsgBrokerInfo();
+            info.Data.ProviderId = 2;
+            BrokerAccount account = new BrokerAccount("acc") { BuyingPower = 99 };
+            account.AddField("Cash", "USD", "99");
+            BrokerOrder order = new BrokerOrder { OrderID = "O1", Symbol = "IBM", Side = '2', OrdType = '2', OrdStatus = '0', OrderQty = 5, Price = 150, StopPx = 1 };
+            order.AddCustomField("a", "b");
+            account.AddOrder(order);
+            BrokerPosition position = new BrokerPosition { Symbol = "MSFT", Qty = -3, ShortQty = 3, PutOrCall = 1, Strike = 20, MaturityDate = time };
+            position.AddCustomField("c", "d");
+            account.AddPosition(position);
+            info.Data.Accounts.Add(account);
+            Message[] messages = new Message[]
+            {
+                logon, status, new MsgHeartbeat(new Heartbeat()), new MsgLogout("bye"),
+                new MsgError(new ProviderError { Id = 1, Code = 2, Description = "bad" }), new MsgTick(tick), new MsgLevel2(level2),
+                new MsgSubscribe(3, "QRMSFT", "MSFT"), new MsgUnsubscribe(3),
+                new MsgSubscriptionStatus(new SubscriptionStatus { RequestId = 3, Status = 2, Text = "no" }),
+                new MsgCommand(command), new MsgReport(report), new MsgOrderCancelReject(reject), info,
+            };
+            foreach (Message message in messages)
+            {
+                byte[] written = Write(message);
+                Message read = TcpConnection.Read(new BinaryReader(new MemoryStream(written)));
+                Assert.IsType(message.GetType(), read);
+                Assert.Equal(written, Write(read));
+            }
+        }
+
+        /// <summary>
+        /// FieldCodec keeps each value's type; a value of a type it has no serializer for is
+        /// dropped.
+        /// </summary>
+        [Fact]
+        public void FieldSetValuesKeepTheirTypes()
+        {
+            Command command = new Command();
+            command[1] = 1; command[2] = 2.0; command[3] = "s"; command[4] = true; command[5] = 'c';
+            command[6] = new DateTime(2024, 1, 5, 0, 0, 0, DateTimeKind.Utc); command[7] = 8L; command[8] = null;
+            MsgCommand read = (MsgCommand)TcpConnection.Read(new BinaryReader(new MemoryStream(Write(new MsgCommand(command)))));
+            Assert.Equal(6, read.Data.Count);
+            for (int tag = 1; tag <= 6; tag++)
+                Assert.Equal(command[tag], read.Data[tag]);
+            Assert.Equal(DateTimeKind.Utc, ((DateTime)read.Data[6]).Kind);
+        }
+
+        private static byte[] Write(Message message)
+        {
+            MemoryStream stream = new MemoryStream();
+            TcpConnection.Write(new BinaryWriter(stream), message);
+            return stream.ToArray();
+        }
+    }
+}
