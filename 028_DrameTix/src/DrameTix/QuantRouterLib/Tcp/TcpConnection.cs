@@ -125,8 +125,9 @@ namespace DrameTix.QuantRouterLib.Tcp
 			}
 			catch (Exception ex)
 			{
-				// A link closed here ends reading with an exception that is no error.
-				if (!this.closing && this.Error != null)
+				// A link closed here, or a process that ends, stops reading with an exception that
+				// is no error.
+				if (!this.closing && !Environment.HasShutdownStarted && this.Error != null)
 				{
 					this.Error(this, new ExceptionEventArgs(ex));
 				}
