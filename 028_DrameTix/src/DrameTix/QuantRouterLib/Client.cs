@@ -12,7 +12,7 @@ namespace DrameTix.QuantRouterLib
 	/// </summary>
 	public class Client
 	{
-		public const string ProtocolVersion = "1.0";
+		private const string ProtocolVersion = "1.0";
 
 		private IConnection connection;
 		private int requestId;
