@@ -20,5 +20,7 @@ namespace DrameTix.Data
         void Add(DateTime dateTime, object obj);
 
         void Flush();
+
+        void Update(DateTime dateTime, object obj);
     }
 }

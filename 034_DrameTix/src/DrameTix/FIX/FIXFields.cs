@@ -74,5 +74,6 @@ namespace DrameTix.FIX
         public const int LegSymbol = 600;
         public const int NoUnderlyings = 711;
         public const int CFICode = 461;
+        public const int TickSize = 969;
     }
 }

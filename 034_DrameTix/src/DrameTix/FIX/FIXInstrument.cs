@@ -103,6 +103,26 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.CFICode); }
             set { SetStringValue(FIXFields.CFICode, value); }
         }
+
+        /// <summary>
+        /// The first alternative id of the source (a provider's name), or null.
+        /// </summary>
+        public FIXSecurityAltIDGroup GetSecurityAltIDGroup(string source)
+        {
+            for (int i = 0; i < this.NoSecurityAltID; i++)
+            {
+                FIXSecurityAltIDGroup group = this.GetSecurityAltIDGroup(i);
+                if (group.SecurityAltIDSource == source)
+                    return group;
+            }
+            return null;
+        }
+
+        public double TickSize
+        {
+            get { return GetDoubleValue(FIXFields.TickSize); }
+            set { SetDoubleValue(FIXFields.TickSize, value); }
+        }
     }
 
     /// <summary>

@@ -146,20 +146,6 @@ namespace DrameTix.Instruments
         }
 
         /// <summary>
-        /// The first alternative id of the source, or null.
-        /// </summary>
-        public FIXSecurityAltIDGroup GetSecurityAltIDGroup(string source)
-        {
-            for (int i = 0; i < this.NoSecurityAltID; i++)
-            {
-                FIXSecurityAltIDGroup group = this.GetSecurityAltIDGroup(i);
-                if (group.SecurityAltIDSource == source)
-                    return group;
-            }
-            return null;
-        }
-
-        /// <summary>
         /// The symbol at the provider; the instrument's own symbol where the provider has none.
         /// </summary>
         public string GetSymbol(string source)
