@@ -1502,23 +1502,23 @@ namespace DrameTix.CSI
 					// Errors and warnings also raise the provider Error event, with id 1 and 2
 					// respectively. Info and debug go to trace only.
 					EmitError( 1, -1, message );
-					Trace.TraceError( line );
+					System.Diagnostics.Trace.TraceError( line );
 					if ( log2console )
 						Console.WriteLine( line );
 					break;
 				case LogLevelEnum.Warning:
 					EmitError( 2, -1, message );
-					Trace.TraceWarning( line );
+					System.Diagnostics.Trace.TraceWarning( line );
 					if ( log2console )
 						Console.WriteLine( line );
 					break;
 				case LogLevelEnum.Info:
-					Trace.TraceInformation( line );
+					System.Diagnostics.Trace.TraceInformation( line );
 					if ( log2console )
 						Console.WriteLine( line );
 					break;
 				case LogLevelEnum.Debug:
-					Trace.TraceInformation( line );
+					System.Diagnostics.Trace.TraceInformation( line );
 					if ( log2console )
 						Console.WriteLine( line );
 					break;
