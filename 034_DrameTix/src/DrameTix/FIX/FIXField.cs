@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace DrameTix.FIX
 {
@@ -18,6 +19,32 @@ namespace DrameTix.FIX
         public abstract FIXType FIXType { get; }
 
         public abstract object GetValue();
+
+        /// <summary>
+        /// The value as text in the invariant culture, as Field reads it back.
+        /// </summary>
+        public string ToInvariantString()
+        {
+            return Convert.ToString(GetValue(), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A field of the type from its value as text, read in the invariant culture or the
+        /// current one.
+        /// </summary>
+        public static FIXField Field(FIXType type, int tag, string value, bool invariant)
+        {
+            CultureInfo culture = invariant ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture;
+            switch (type)
+            {
+                case FIXType.Bool: return new FIXBoolField(tag, bool.Parse(value));
+                case FIXType.Int: return new FIXIntField(tag, int.Parse(value, culture));
+                case FIXType.Char: return new FIXCharField(tag, value[0]);
+                case FIXType.Double: return new FIXDoubleField(tag, double.Parse(value, culture));
+                case FIXType.DateTime: return new FIXDateTimeField(tag, DateTime.Parse(value, culture));
+                default: return new FIXStringField(tag, value);
+            }
+        }
     }
 
     [Serializable]

@@ -73,5 +73,7 @@ namespace DrameTix.FIX
         public const int LegSide = 624;
         public const int LegSymbol = 600;
         public const int NoUnderlyings = 711;
+        public const int ClearingAccount = 440;
+        public const int UnderlyingMaturityDate = 542;
     }
 }

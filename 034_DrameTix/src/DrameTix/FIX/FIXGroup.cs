@@ -20,9 +20,9 @@ namespace DrameTix.FIX
         /// The fields set. A field set again keeps its place; after a RemoveField, the next new
         /// field may take the removed one's place.
         /// </summary>
-        public IEnumerable<FIXField> Fields
+        public FIXField[] Fields
         {
-            get { return fields.Values; }
+            get { return new List<FIXField>(fields.Values).ToArray(); }
         }
 
         public bool ContainsField(int tag)

@@ -153,6 +153,12 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.UnderlyingSecurityExchange); }
             set { SetStringValue(FIXFields.UnderlyingSecurityExchange, value); }
         }
+
+        public DateTime UnderlyingMaturityDate
+        {
+            get { return GetDateTimeValue(FIXFields.UnderlyingMaturityDate); }
+            set { SetDateTimeValue(FIXFields.UnderlyingMaturityDate, value); }
+        }
     }
 
     /// <summary>

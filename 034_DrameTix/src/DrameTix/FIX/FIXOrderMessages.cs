@@ -128,6 +128,12 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
         }
+
+        public string ClearingAccount
+        {
+            get { return GetStringValue(FIXFields.ClearingAccount); }
+            set { SetStringValue(FIXFields.ClearingAccount, value); }
+        }
     }
 
     /// <summary>
