@@ -8,7 +8,7 @@ namespace InstrumentSubscriptions
     /// <summary>
     /// Instrument wrapper that records whether the instrument is enabled and whether it is hedged.
     /// </summary>
-    class InstrumentSubscription : mnmTwqHmosXwWtHp7Q.iujjeq6Z5bwGKhvpw5
+    class InstrumentSubscription : InstrumentWrappers.InstrumentHolder
     {
         private bool isEnabled;
         private bool isHedged;
@@ -28,7 +28,7 @@ namespace InstrumentSubscriptions
         /// </summary>
         public Instrument WrappedInstrument
         {
-            get { return (Instrument)eVODHxOkeo(); }
+            get { return (Instrument)GetInstrument(); }
         }
 
         public bool IsEnabled

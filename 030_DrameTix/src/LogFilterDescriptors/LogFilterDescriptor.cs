@@ -12,6 +12,13 @@ namespace LogFilterDescriptors
 
         private LogType logType;
 
+        public LogFilterDescriptor(TTAPI provider, LogType logType)
+            : base(logType.ToString(), null)
+        {
+            this.provider = provider;
+            this.logType = logType;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool CanResetValue(object o)
         {

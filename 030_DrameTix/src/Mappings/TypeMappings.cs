@@ -16,11 +16,11 @@ namespace Mappings
             {
                 switch (o)
                 {
-                    case "0":
+                    case SecurityType.FUTURE:
                         return ProductType.Future;
-                    case "1":
+                    case SecurityType.OPTION:
                         return ProductType.Option;
-                    case "2":
+                    case SecurityType.MULTILEG:
                         return ProductType.Spread;
                     default:
                         return null;
@@ -33,15 +33,15 @@ namespace Mappings
                 // Compared by Id so any instance carrying the same type matches.
                 if (o.Id == ProductType.Future.Id)
                 {
-                    return "0";
+                    return SecurityType.FUTURE;
                 }
                 if (o.Id == ProductType.Option.Id)
                 {
-                    return "1";
+                    return SecurityType.OPTION;
                 }
                 if (o.Id == ProductType.Spread.Id)
                 {
-                    return "2";
+                    return SecurityType.MULTILEG;
                 }
                 // Types outside future, option and spread have no code and yield null.
                 return null;

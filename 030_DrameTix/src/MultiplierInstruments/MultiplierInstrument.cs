@@ -8,7 +8,7 @@ namespace MultiplierInstruments
     /// Instrument wrapper carrying a price multiplier. The protected constructor means only derived
     /// types can create one.
     /// </summary>
-    class MultiplierInstrument : mnmTwqHmosXwWtHp7Q.iujjeq6Z5bwGKhvpw5
+    class MultiplierInstrument : InstrumentWrappers.InstrumentHolder
     {
         private Decimal multiplier;
 

@@ -6,7 +6,7 @@ namespace NewOrders
     /// <summary>
     /// Links an order to the instrument it was placed for.
     /// </summary>
-    class NewOrderInstrument : mnmTwqHmosXwWtHp7Q.iujjeq6Z5bwGKhvpw5
+    class NewOrderInstrument : InstrumentWrappers.InstrumentHolder
     {
         private NewOrderSingle order;
 
@@ -21,7 +21,7 @@ namespace NewOrders
         /// </summary>
         public Instrument WrappedInstrument
         {
-            get { return (Instrument)eVODHxOkeo(); }
+            get { return (Instrument)GetInstrument(); }
         }
 
         public NewOrderSingle Order

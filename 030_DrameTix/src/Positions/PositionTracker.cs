@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using a3S1b0uAN2ouNUK78C;
-using ppuXH3s0qpc7J0oxeW;
 
 namespace Positions
 {

@@ -17,15 +17,15 @@ namespace TtInstrumentLookup
     /// </summary>
     static class TtInstrumentLookup2
     {
-        private static Dictionary<UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62, TradingTechnologies.TTAPI.Instrument> instruments;
-        private static Dictionary<UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62, List<LookupSubscriber>> pendingLookups;
+        private static Dictionary<InstrumentIdentities.InstrumentIdentity, TradingTechnologies.TTAPI.Instrument> instruments;
+        private static Dictionary<InstrumentIdentities.InstrumentIdentity, List<LookupSubscriber>> pendingLookups;
         private static object syncRoot;
         private static LogHandler logger;
 
         static TtInstrumentLookup2()
         {
-            instruments = new Dictionary<UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62, TradingTechnologies.TTAPI.Instrument>();
-            pendingLookups = new Dictionary<UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62, List<LookupSubscriber>>();
+            instruments = new Dictionary<InstrumentIdentities.InstrumentIdentity, TradingTechnologies.TTAPI.Instrument>();
+            pendingLookups = new Dictionary<InstrumentIdentities.InstrumentIdentity, List<LookupSubscriber>>();
             syncRoot = new object();
         }
 
@@ -45,9 +45,9 @@ namespace TtInstrumentLookup
         /// on the calling thread, on a cache hit through the dispatcher, and otherwise from
         /// OnLookupUpdate.
         /// </summary>
-        public static void RequestInstrument(TradingTechnologies.TTAPI.Session session, TradingTechnologies.TTAPI.Dispatcher dispatcher, Instrument instrument, object data, FftV3EJnoEnpo7E5gWc handler)
+        public static void RequestInstrument(TradingTechnologies.TTAPI.Session session, TradingTechnologies.TTAPI.Dispatcher dispatcher, Instrument instrument, object data, LookupResultEventHandler handler)
         {
-            UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62 productKey;
+            InstrumentIdentities.InstrumentIdentity productKey;
             decimal priceMultiplier;
             string errorString;
             if (!TryGetProductKey(instrument, out productKey, out priceMultiplier, out errorString))
@@ -70,7 +70,7 @@ namespace TtInstrumentLookup
                     List<LookupSubscriber> subscribers;
                     if (!pendingLookups.TryGetValue(productKey, out subscribers))
                     {
-                        lookup = new TradingTechnologies.TTAPI.InstrumentLookupSubscription(session, dispatcher, new TradingTechnologies.TTAPI.ProductKey(productKey.YPn4f29qsw(), productKey.Lh04NxOhrD(), productKey.Xf046iLMXM()), productKey.Xuo49hGS2S());
+                        lookup = new TradingTechnologies.TTAPI.InstrumentLookupSubscription(session, dispatcher, new TradingTechnologies.TTAPI.ProductKey(productKey.GetMarket(), productKey.GetProductType(), productKey.GetProduct()), productKey.GetSeries());
                         lookup.Tag = productKey;
                         lookup.Update += new EventHandler<TradingTechnologies.TTAPI.InstrumentLookupSubscriptionEventArgs>(OnLookupUpdate);
                         subscribers = new List<LookupSubscriber>();
@@ -90,7 +90,7 @@ namespace TtInstrumentLookup
                 return;
             }
 
-            logger(LogType.Info, StringTable.StringTable.zxJdBvnFQ4(914), new object[] { new Oa8gtdTow2ke9XV61L.LogWrapper(productKey) });
+            logger(LogType.Info, StringTable.StringTable.GetString(914), new object[] { new LogWrapper(productKey) });
             // Start runs outside the lock, so an update that arrives quickly can take syncRoot
             // without deadlocking against this caller.
             if (lookup != null)
@@ -105,9 +105,9 @@ namespace TtInstrumentLookup
         /// </summary>
         private static void OnLookupUpdate(object sender, TradingTechnologies.TTAPI.InstrumentLookupSubscriptionEventArgs e)
         {
-            logger(LogType.Info, StringTable.StringTable.zxJdBvnFQ4(988), new object[] { e.IsFinal, new Oa8gtdTow2ke9XV61L.LogWrapper(e.Error), new Oa8gtdTow2ke9XV61L.LogWrapper(e.Instrument) });
+            logger(LogType.Info, StringTable.StringTable.GetString(988), new object[] { e.IsFinal, new LogWrapper(e.Error), new LogWrapper(e.Instrument) });
             TradingTechnologies.TTAPI.InstrumentLookupSubscription lookup = (TradingTechnologies.TTAPI.InstrumentLookupSubscription)sender;
-            UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62 productKey = (UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62)lookup.Tag;
+            InstrumentIdentities.InstrumentIdentity productKey = (InstrumentIdentities.InstrumentIdentity)lookup.Tag;
             LookupSubscriber[] subscribers = null;
             List<LookupSubscriber> pending;
             lock (syncRoot)
@@ -146,48 +146,48 @@ namespace TtInstrumentLookup
         /// "CL|Dec14|0.01" gives product CL, expiry Dec14 and multiplier 0.01. Missing parts fall
         /// back to the whole symbol, the maturity date and 1.0.
         /// </summary>
-        private static bool TryGetProductKey(Instrument instrument, out UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62 ttProductKey, out Decimal priceMultiplier, out string errorString)
+        private static bool TryGetProductKey(Instrument instrument, out InstrumentIdentities.InstrumentIdentity ttProductKey, out Decimal priceMultiplier, out string errorString)
         {
-            ttProductKey = new UfYlDBqUkURQxCyWtn.fViHVUvPZPsHpVfA62();
+            ttProductKey = new InstrumentIdentities.InstrumentIdentity();
             priceMultiplier = 1.0m;
             errorString = null;
-            ttProductKey.nmZ4vM4upw(instrument.GetSecurityExchange(StringTable.StringTable.zxJdBvnFQ4(1116)));
-            if (string.IsNullOrEmpty(ttProductKey.YPn4f29qsw()))
+            ttProductKey.SetMarket(instrument.GetSecurityExchange(StringTable.StringTable.GetString(1116)));
+            if (string.IsNullOrEmpty(ttProductKey.GetMarket()))
             {
-                errorString = string.Format(StringTable.StringTable.zxJdBvnFQ4(1132), instrument.Symbol);
+                errorString = string.Format(StringTable.StringTable.GetString(1132), instrument.Symbol);
                 return false;
             }
 
-            TradingTechnologies.TTAPI.ProductType? productType = NlA53oAifU0ZVA0jH3.P1gHi4fhWTC9RskJU5.RfuM6M1pD9AuTBtC19.KnW4BMWmiI(instrument.SecurityType);
+            TradingTechnologies.TTAPI.ProductType? productType = Mappings.TypeMappings.ProductTypeCodes.FromCode(instrument.SecurityType);
             if (productType.HasValue)
             {
-                ttProductKey.Fxr4Sb1PFA(productType.Value.Name);
+                ttProductKey.SetProductType(productType.Value.Name);
             }
             else
             {
-                errorString = string.Format(StringTable.StringTable.zxJdBvnFQ4(1190), instrument.SecurityType);
+                errorString = string.Format(StringTable.StringTable.GetString(1190), instrument.SecurityType);
                 return false;
             }
 
-            string symbol = instrument.GetSymbol(StringTable.StringTable.zxJdBvnFQ4(1116));
+            string symbol = instrument.GetSymbol(StringTable.StringTable.GetString(1116));
             string[] parts = symbol.Split(new char[] { '|' });
             // A blank first part falls back to the raw symbol as it stands, without trimming.
             if (parts.Length > 0 && !string.IsNullOrWhiteSpace(parts[0]))
             {
-                ttProductKey.kNN4rd6jDM(parts[0].Trim());
+                ttProductKey.SetProduct(parts[0].Trim());
             }
             else
             {
-                ttProductKey.kNN4rd6jDM(symbol);
+                ttProductKey.SetProduct(symbol);
             }
 
             if (parts.Length > 1 && !string.IsNullOrWhiteSpace(parts[1]))
             {
-                ttProductKey.Hnf4JTTopn(parts[1].Trim());
+                ttProductKey.SetSeries(parts[1].Trim());
             }
             else
             {
-                ttProductKey.Hnf4JTTopn(instrument.MaturityDate.ToString(StringTable.StringTable.zxJdBvnFQ4(1266), CultureInfo.InvariantCulture));
+                ttProductKey.SetSeries(instrument.MaturityDate.ToString(StringTable.StringTable.GetString(1266), CultureInfo.InvariantCulture));
             }
 
             decimal multiplier;
@@ -197,7 +197,7 @@ namespace TtInstrumentLookup
                 priceMultiplier = multiplier;
             }
 
-            ttProductKey.YeS4hbaRqE();
+            ttProductKey.UpdateKey();
             return true;
         }
     }

@@ -26,8 +26,12 @@ using TtInstrumentLookup;
 using Logging;
 using Logging2;
 using nPU01jJbb9vg2WhcyLx;
+using Mappings;
+using Queues;
+using LogFilterConverters;
 using Instrument = DrameTix.Instruments.Instrument;
 using TimeInForce = DrameTix.FIX.TimeInForce;
+using ExecutionOptions = DrameTix.TT.TT_API.ExecutionOptions;
 
 namespace DrameTix.TT
 {
@@ -50,7 +54,7 @@ namespace DrameTix.TT
         private object mdLock;
 
         private LogFile logFile = null;
-        private CircularBuffer<LogEntry> logBuffer;
+        private BlockingBatchQueue<LogEntry> logBuffer;
         private volatile bool loggingEnabled;
 
         private LogType logFilter;
@@ -121,15 +125,15 @@ namespace DrameTix.TT
 
         private void OnSendParamsCompleted(object sender, LookupResultEventArgs args)
         {
-            NewOrderInstrument param = (NewOrderInstrument)args.Data();
-            NewOrderSingle order = param.Order();
+            NewOrderInstrument param = (NewOrderInstrument)args.Data;
+            NewOrderSingle order = param.Order;
             FIXNewOrderSingle fixOrder = (FIXNewOrderSingle)order;
             TradingTechnologies.TTAPI.OrderProfile op;
 
-            if ((args.Error() == null) && (args.Instrument() != null))
+            if ((args.Error == null) && (args.Instrument != null))
             {
                 OrderFeed orderFeed = null;
-                foreach (OrderFeed of in args.Instrument().GetValidOrderFeeds())
+                foreach (OrderFeed of in args.Instrument.GetValidOrderFeeds())
                 {
                     if (of.IsTradingEnabled)
                     {
@@ -142,7 +146,7 @@ namespace DrameTix.TT
                     Reject(order, "Can't create order profile (order feeds are not ready)");
                     return;
                 }
-                op = new TradingTechnologies.TTAPI.OrderProfile(orderFeed, args.Instrument());
+                op = new TradingTechnologies.TTAPI.OrderProfile(orderFeed, args.Instrument);
                 op.AccountName = (String.IsNullOrEmpty(order.Account)) ? Account : order.Account;
                 // The user tag taken from custom field 16104 on the order wins over the TTUserTag
                 // default.
@@ -166,7 +170,7 @@ namespace DrameTix.TT
                     case OrdType.Limit:
                         {
                             op.OrderType = TradingTechnologies.TTAPI.OrderType.Limit;
-                            op.LimitPrice = PriceConverter.ToTTPrice(args.Instrument(), fixOrder.Price, args.PriceMultiplier());
+                            op.LimitPrice = PriceConverter.FromDouble(args.Instrument, fixOrder.Price, args.PriceMultiplier);
                             break;
                         }
                     // A stop order is sent as a market order with the stop modifier, and a
@@ -176,15 +180,15 @@ namespace DrameTix.TT
                         {
                             op.OrderType = TradingTechnologies.TTAPI.OrderType.Market;
                             op.Modifiers = OrderModifiers.StopOrder;
-                            op.StopPrice = PriceConverter.ToTTPrice(args.Instrument(), fixOrder.StopPx, args.PriceMultiplier());
+                            op.StopPrice = PriceConverter.FromDouble(args.Instrument, fixOrder.StopPx, args.PriceMultiplier);
                             break;
                         }
                     case OrdType.StopLimit:
                         {
                             op.OrderType = TradingTechnologies.TTAPI.OrderType.Limit;
                             op.Modifiers = OrderModifiers.StopOrder;
-                            op.LimitPrice = PriceConverter.ToTTPrice(args.Instrument(), fixOrder.Price, args.PriceMultiplier());
-                            op.StopPrice = PriceConverter.ToTTPrice(args.Instrument(), fixOrder.StopPx, args.PriceMultiplier());
+                            op.LimitPrice = PriceConverter.FromDouble(args.Instrument, fixOrder.Price, args.PriceMultiplier);
+                            op.StopPrice = PriceConverter.FromDouble(args.Instrument, fixOrder.StopPx, args.PriceMultiplier);
                             break;
                         }
                     default:
@@ -206,7 +210,7 @@ namespace DrameTix.TT
                         }
                 }
 
-                op.OrderQuantity = global::TradingTechnologies.TTAPI.Quantity.FromInt(args.Instrument(), (int)fixOrder.OrderQty);
+                op.OrderQuantity = global::TradingTechnologies.TTAPI.Quantity.FromInt(args.Instrument, (int)fixOrder.OrderQty);
                 // Open/close is set only when the order carries field 77; otherwise the TT default
                 // is left in place.
                 if (order.ContainsField(77))
@@ -227,7 +231,7 @@ namespace DrameTix.TT
 
                 // Options come from the execution-options group for the instrument's exchange on
                 // this provider; ApplyOptions falls back to an empty group when none exists.
-                ApplyOptions(op, order, ExecutionOptions.GetGroup(param.WrappedInstrument().GetSecurityExchange(this.Name)));
+                ApplyOptions(op, order, ExecutionOptions.GetGroup(param.WrappedInstrument.GetSecurityExchange(this.Name)));
 
                 bool lockTaken = false;
                 try
@@ -236,7 +240,7 @@ namespace DrameTix.TT
                     // The entry is keyed by SiteOrderKey and stored before SendOrder, so the
                     // OrderAdded or OrderRejected callback that can follow the send always finds
                     // it; adding it after the send could let a fast callback miss the order.
-                    this.pendingMessages.Add(op.SiteOrderKey, new FixOrder(order, param.WrappedInstrument(), args.PriceMultiplier()));
+                    this.pendingMessages.Add(op.SiteOrderKey, new FixOrder(order, param.WrappedInstrument, args.PriceMultiplier));
                 }
                 finally
                 {
@@ -264,12 +268,12 @@ namespace DrameTix.TT
             }
             else
             {
-                OnError(args.Error());
-                // The lookup error is always reported, but the order itself is rejected only when
-                // the lookup asks for it.
-                if (args.FireErrorEvent())
+                OnError(args.Error);
+                // The lookup error is always reported, but the order itself is rejected only on
+                // the lookup's final update.
+                if (args.IsFinal)
                 {
-                    Reject(order, args.Error().Message);
+                    Reject(order, args.Error.Message);
                 }
             }
         }
@@ -401,12 +405,12 @@ namespace DrameTix.TT
                         // keeps its prices and only its quantity is amended.
                         switch (pendingMessage.GetOrdType())
                         {
-                            case OrdType.Limit: op.LimitPrice = PriceConverter.ToTTPrice(o, request.Price, pendingMessage.Multiplier()); break;
-                            case OrdType.Stop: op.StopPrice = PriceConverter.ToTTPrice(o, request.StopPx, pendingMessage.Multiplier()); break;
+                            case OrdType.Limit: op.LimitPrice = PriceConverter.FromDouble(o, request.Price, pendingMessage.Multiplier); break;
+                            case OrdType.Stop: op.StopPrice = PriceConverter.FromDouble(o, request.StopPx, pendingMessage.Multiplier); break;
                             case OrdType.StopLimit:
                                 {
-                                    op.LimitPrice = PriceConverter.ToTTPrice(o, request.Price, pendingMessage.Multiplier());
-                                    op.StopPrice = PriceConverter.ToTTPrice(o, request.StopPx, pendingMessage.Multiplier());
+                                    op.LimitPrice = PriceConverter.FromDouble(o, request.Price, pendingMessage.Multiplier);
+                                    op.StopPrice = PriceConverter.FromDouble(o, request.StopPx, pendingMessage.Multiplier);
                                     break;
                                 }
                         }
@@ -477,13 +481,13 @@ namespace DrameTix.TT
                         foreach (InstrumentPosition position in brokerAccount.GetPositions())
                         {
                             DrameTix.Providers.BrokerPosition smPosition = new DrameTix.Providers.BrokerPosition();
-                            smPosition.Symbol = position.GetInstrument().GetFormattedName(InstrumentNameFormat.TTAPI);
-                            smPosition.SecurityExchange = position.GetInstrument().Key.MarketKey.Name;
-                            smPosition.Currency = position.GetInstrument().Currency.Code;
-                            smPosition.LongQty = (double)position.GetLongQty();
-                            smPosition.ShortQty = (double)position.GetShortQty();
+                            smPosition.Symbol = position.GetInstrumentDetails().GetFormattedName(InstrumentNameFormat.TTAPI);
+                            smPosition.SecurityExchange = position.GetInstrumentDetails().Key.MarketKey.Name;
+                            smPosition.Currency = position.GetInstrumentDetails().Currency.Code;
+                            smPosition.LongQty = (double)position.GetBuyQuantity();
+                            smPosition.ShortQty = (double)position.GetSellQuantity();
                             // Net quantity is long minus short, e.g. 5 long and 2 short gives 3.
-                            smPosition.Qty = (double)(position.GetLongQty() - position.GetShortQty());
+                            smPosition.Qty = (double)(position.GetBuyQuantity() - position.GetSellQuantity());
                             smAccount.AddPosition(smPosition);
                         }
 
@@ -591,7 +595,7 @@ namespace DrameTix.TT
 
         private void OrderFill(FixOrder pendingMessage, TradingTechnologies.TTAPI.Fill fill)
         {
-            double fillPrice = PriceConverter.ToDouble(fill.MatchPrice, pendingMessage.Multiplier());
+            double fillPrice = PriceConverter.ToDouble(fill.MatchPrice, pendingMessage.Multiplier);
             int lastSize = fill.Quantity.ToInt();
             pendingMessage.ApplyFill(fillPrice, lastSize);
             DrameTix.FIX.ExecutionReport executionReport = null;
@@ -643,7 +647,7 @@ namespace DrameTix.TT
             executionReport.ClOrdID = pendingMessage.GetClOrderId();
             // OrderID is the TT SiteOrderKey once the order has been accepted or registered.
             if (pendingMessage.GetOrigClOrderId() != null) executionReport.OrderID = pendingMessage.GetOrigClOrderId();
-            if (pendingMessage.Instrument() != null) executionReport.Symbol = pendingMessage.Instrument().Symbol;
+            if (pendingMessage.GetInstrument() != null) executionReport.Symbol = pendingMessage.GetInstrument().Symbol;
             executionReport.Side = pendingMessage.GetSide();
             executionReport.OrdType = pendingMessage.GetOrdType();
             executionReport.TimeInForce = pendingMessage.GetTimeInForce();
@@ -941,7 +945,7 @@ namespace DrameTix.TT
                 return;
             }
 
-            global::TradingTechnologies.TTAPI.ProductType? productType = TTMappings.SecurityTypes.GetTT(securityType);
+            global::TradingTechnologies.TTAPI.ProductType? productType = TypeMappings.ProductTypeCodes.FromCode(securityType);
 
             if (productType == null)
             {
@@ -996,7 +1000,7 @@ namespace DrameTix.TT
                 List<FIXSecurityDefinition> securityDefinitions = new List<FIXSecurityDefinition>();
                 foreach (TradingTechnologies.TTAPI.Instrument ttInstrument in args.Added)
                 {
-                    string securityType = TTMappings.SecurityTypes.GetFIX(ttInstrument.Product.Type);
+                    string securityType = TypeMappings.ProductTypeCodes.ToCode(ttInstrument.Product.Type);
                     if (securityType != null)
                     {
                         FIXSecurityDefinition securityDefinition = new FIXSecurityDefinition();
@@ -1021,7 +1025,7 @@ namespace DrameTix.TT
                             if (securityType == SecurityType.OPTION)
                             {
                                 securityDefinition.StrikePrice = (double)ttInstrument.InstrumentDetails.StrikePrice;
-                                PutOrCall? putOrCall = TTMappings.PutOrCalls.GetFIX(ttInstrument.InstrumentDetails.OptionType);
+                                PutOrCall? putOrCall = TypeMappings.OptionTypes.ToPutOrCall(ttInstrument.InstrumentDetails.OptionType);
                                 if (putOrCall != null)
                                 {
                                     securityDefinition.PutOrCall = FIXPutOrCall.ToFIX((PutOrCall)putOrCall);
@@ -1205,13 +1209,13 @@ namespace DrameTix.TT
 
         private void OnSubscribeMDCompleted(object sender, LookupResultEventArgs args)
         {
-            InstrumentSubscription param = (InstrumentSubscription)args.Data();
+            InstrumentSubscription param = (InstrumentSubscription)args.Data;
 
-            if ((args.Error() == null) && (args.Instrument() != null))
+            if ((args.Error == null) && (args.Instrument != null))
             {
-                if (param.IsEnabled())
+                if (param.IsEnabled)
                 {
-                    TimeAndSalesSubscription tr = new TimeAndSalesSubscription(args.Instrument(), this.dispatcher);
+                    TimeAndSalesSubscription tr = new TimeAndSalesSubscription(args.Instrument, this.dispatcher);
                     bool lockTaken = false;
                     try
                     {
@@ -1219,8 +1223,8 @@ namespace DrameTix.TT
                         // Both maps are keyed so that events find the builder by series key and
                         // unsubscribes find the series key by instrument; a second subscription to
                         // the same instrument makes Add throw.
-                        this.trSubscriptions.Add(args.Instrument().Key.SeriesKey, new TradeBuilder(param.WrappedInstrument(), args.PriceMultiplier(), tr));
-                        this.trMDSubscriptions.Add(param.WrappedInstrument(), args.Instrument().Key.SeriesKey);
+                        this.trSubscriptions.Add(args.Instrument.Key.SeriesKey, new TradeBuilder(param.WrappedInstrument, args.PriceMultiplier, tr));
+                        this.trMDSubscriptions.Add(param.WrappedInstrument, args.Instrument.Key.SeriesKey);
                     }
                     finally
                     {
@@ -1230,15 +1234,15 @@ namespace DrameTix.TT
                     tr.Start();
                 }
 
-                if (param.IsHedged())
+                if (param.IsHedged)
                 {
-                    PriceSubscription p = new PriceSubscription(args.Instrument(), this.dispatcher);
+                    PriceSubscription p = new PriceSubscription(args.Instrument, this.dispatcher);
                     bool lockTaken = false;
                     try
                     {
                         Monitor.Enter(this.mdLock, ref lockTaken);
-                        this.mdSubscriptions.Add(args.Instrument().Key.SeriesKey, new QuoteBuilder(param.WrappedInstrument(), args.PriceMultiplier(), p));
-                        this.mdMDSubscriptions.Add(param.WrappedInstrument(), args.Instrument().Key.SeriesKey);
+                        this.mdSubscriptions.Add(args.Instrument.Key.SeriesKey, new QuoteBuilder(param.WrappedInstrument, args.PriceMultiplier, p));
+                        this.mdMDSubscriptions.Add(param.WrappedInstrument, args.Instrument.Key.SeriesKey);
                     }
                     finally
                     {
@@ -1253,7 +1257,7 @@ namespace DrameTix.TT
             }
             else
             {
-                OnError(args.Error());
+                OnError(args.Error);
             }
         }
 
@@ -1275,7 +1279,7 @@ namespace DrameTix.TT
                 }
                 if (exists)
                 {
-                    IFIXInstrument instrument = record.Instrument();
+                    IFIXInstrument instrument = record.GetInstrument();
 
                     foreach (TimeAndSalesData data in args.Data)
                     {
@@ -1323,7 +1327,7 @@ namespace DrameTix.TT
                 }
                 if (exists)
                 {
-                    IFIXInstrument instrument = record.Instrument();
+                    IFIXInstrument instrument = record.GetInstrument();
 
                     FieldId[] fieldIds = null;
                     switch (args.UpdateType)
@@ -1476,7 +1480,7 @@ namespace DrameTix.TT
                 // The assembly is loaded from the TTAPI directory using the simple name before the
                 // first comma of the full name; returning null lets normal resolution fail.
                 string path = string.Format(@"{0}\{1}.dll", this.TTAPIPath.Trim(), parts[0]);
-                if (File.Exists(path))
+                if (System.IO.File.Exists(path))
                 {
                     Log(LogType.Execution, "Loading assembly {0}", path);
                     Assembly assembly = Assembly.LoadFile(path);
@@ -1558,7 +1562,7 @@ namespace DrameTix.TT
         protected override void OnInitLogging()
         {
             this.logFile = new LogFile("ttlog.txt");
-            this.logBuffer = new CircularBuffer<LogEntry>();
+            this.logBuffer = new BlockingBatchQueue<LogEntry>();
             this.loggingEnabled = false;
             LogFilter = LogType.System | LogType.Instruments | LogType.Execution;
         }
@@ -1573,7 +1577,7 @@ namespace DrameTix.TT
         [DefaultValue(LogType.System | LogType.Instruments | LogType.Execution)]
         [DisplayName("Filter")]
         [Category("Logging")]
-        [TypeConverter(typeof(LoggingFilterConverter))]
+        [TypeConverter(typeof(LogFilterConverter))]
         public DrameTix.TT.TT_API.Logging.LogType LogFilter
         {
             get { return this.logFilter; }
@@ -1615,11 +1619,11 @@ namespace DrameTix.TT
             {
                 while (this.loggingEnabled)
                 {
-                    LogEntry[] logs = this.logBuffer.Dequeue(TimeSpan.FromMilliseconds(100));
+                    LogEntry[] logs = this.logBuffer.DequeueAll(TimeSpan.FromMilliseconds(100));
                     for (int i = 0; i < logs.Length; i++)
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat("{0}\t{1}\t{2}", logs[i].Timestamp(), logs[i].Level(), logs[i].Message());
+                        sb.AppendFormat("{0}\t{1}\t{2}", logs[i].Timestamp, logs[i].Level, logs[i].Message);
                         sb.Replace('\r', ' ');
                         sb.Replace('\n', ' ');
                         this.logFile.WriteLine(sb.ToString(), false);

@@ -92,7 +92,7 @@ namespace Trading.Quotes
         {
             // The feed Price is converted using this instrument's Multiplier(), so stored prices
             // are in the converted scale, not raw feed units.
-            double value = fl7HuIWAkClrhckCLI.PriceConverter.gTCDMumApj((Price)field.Value, Multiplier());
+            double value = PriceConverter.ToDouble((Price)field.Value, Multiplier);
             // Setting the flag only on a real change stops BuildQuote from emitting duplicate
             // quotes when the feed repeats a value.
             if (target != value)
@@ -127,7 +127,7 @@ namespace Trading.Quotes
             // Quote.
             changed = false;
             // The timestamp is left as DateTime.MinValue and the builder does not assign it.
-            return new Quote(DateTime.MinValue, askPrice, askSize, bidPrice, bidSize);
+            return new Quote(DateTime.MinValue, bidPrice, bidSize, askPrice, askSize);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Trading.TimeAndSales
         {
             // The trade price is converted with the same multiplier-based conversion as the quote
             // prices, so trades and quotes share one price scale.
-            price = fl7HuIWAkClrhckCLI.PriceConverter.gTCDMumApj(data.TradePrice, Multiplier());
+            price = PriceConverter.ToDouble(data.TradePrice, Multiplier);
             size = data.TradeQuantity.ToInt();
         }
 

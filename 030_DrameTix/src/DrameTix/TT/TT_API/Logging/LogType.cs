@@ -11,6 +11,8 @@ namespace DrameTix.TT.TT_API.Logging
 		None = 0,
 		System = 1,
 		Instruments = 2,
-		Execution = 4
+		Execution = 4,
+		Trading = 8,
+		Info = 16
 	}
 }
