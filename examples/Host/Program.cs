@@ -25,17 +25,17 @@ namespace Host
 @"Commands:
   list                                      the providers: Id, Name, status
   props <provider>                          a provider's properties
-  set <provider> <property> <value>         set a property
+  set <provider>|<symbol> <property> <value> set a property of a provider or instrument
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol>            subscribe to quotes and trades
+  marketdata <provider> <symbol> [<types>]  subscribe to quotes and trades (MDEntryTypes, default 012)
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
-  secdef <provider> [<symbol> [<securityType>]]
+  secdef <provider> [<symbol> [<securityType> [<exchange>]]]
   wait <seconds>                            let events arrive
   quit";
 
@@ -60,6 +60,9 @@ namespace Host
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 host.Execute(line);
             host.WaitRequests();
+            // As the host does on exit, the providers are shut down, which ends their threads.
+            foreach (IProvider provider in ProviderManager.Providers)
+                provider.Shutdown();
         }
 
         /// <summary>
@@ -166,7 +169,7 @@ namespace Host
                         PrintProperties(GetProvider(words[1]));
                         break;
                     case "set":
-                        SetProperty(GetProvider(words[1]), words[2], string.Join(" ", words, 3, words.Length - 3));
+                        SetProperty((object)InstrumentManager.Instruments[words[1]] ?? GetProvider(words[1]), words[2], string.Join(" ", words, 3, words.Length - 3));
                         break;
                     case "grid":
                         ShowProperties(GetProvider(words[1]));
@@ -181,7 +184,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]));
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012");
                         break;
                     case "order":
                         SendOrder(words);
@@ -199,7 +202,7 @@ namespace Host
                         ((IHistoricalDataProvider)GetProvider(words[1])).CancelHistoricalDataRequest(words[2]);
                         break;
                     case "secdef":
-                        RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
+                        RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null, words.Length > 4 ? words[4] : null);
                         break;
                     case "wait":
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
@@ -286,13 +289,13 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
             request.SubscriptionRequestType = '1';
             request.MarketDepth = 1;
-            foreach (char type in new char[] { '0', '1', '2' })
+            foreach (char type in entryTypes)
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
                 entryType.MDEntryType = type;
@@ -377,7 +380,7 @@ namespace Host
             thread.Start();
         }
 
-        private void RequestSecurityDefinitions(IInstrumentProvider provider, string symbol, string securityType)
+        private void RequestSecurityDefinitions(IInstrumentProvider provider, string symbol, string securityType, string exchange)
         {
             FIXSecurityDefinitionRequest request = new FIXSecurityDefinitionRequest();
             request.SecurityReqID = NextId();
@@ -386,6 +389,8 @@ namespace Host
                 request.Symbol = symbol;
             if (securityType != null)
                 request.SecurityType = securityType;
+            if (exchange != null)
+                request.SecurityExchange = exchange;
             Print("Security definition request {0}", request.SecurityReqID);
             provider.SendSecurityDefinitionRequest(request);
         }
