@@ -32,7 +32,7 @@ namespace TradingTechnologies.TTAPI
             this.dispatcher = dispatcher;
             this.username = username;
             this.universalLogin = universalLogin;
-            Session = new Session(username);
+            Session = new Session();
         }
 
         public Session Session { get; private set; }
@@ -99,12 +99,9 @@ namespace TradingTechnologies.TTAPI
     /// </summary>
     public class Session
     {
-        internal Session(string username)
+        internal Session()
         {
-            Username = username;
         }
-
-        internal string Username { get; private set; }
     }
 
     public enum ConnectionResultCode
