@@ -75,5 +75,7 @@ namespace DrameTix.FIX
         public const int NoUnderlyings = 711;
         public const int CFICode = 461;
         public const int TickSize = 969;
+        public const int ClearingAccount = 440;
+        public const int UnderlyingMaturityDate = 542;
     }
 }
