@@ -29,7 +29,8 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol>            subscribe to quotes and trades
+  marketdata <provider> <symbol> [<depth> [<entryTypes>]]
+                                            subscribe (depth 1 and entry types 012 when not given)
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
@@ -181,7 +182,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]));
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? int.Parse(words[3], CultureInfo.InvariantCulture) : 1, words.Length > 4 ? words[4] : "012");
                         break;
                     case "order":
                         SendOrder(words);
@@ -286,13 +287,13 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, int depth, string entryTypes)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
             request.SubscriptionRequestType = '1';
-            request.MarketDepth = 1;
-            foreach (char type in new char[] { '0', '1', '2' })
+            request.MarketDepth = depth;
+            foreach (char type in entryTypes)
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
                 entryType.MDEntryType = type;
@@ -325,6 +326,7 @@ namespace Host
             }
             order.ClOrdID = NextId();
             order.TransactTime = Clock.Now;
+            order.TimeInForce = TimeInForce.Day;
             orders[order.ClOrdID] = order;
             Print("Order {0} sent", order.ClOrdID);
             provider.SendNewOrderSingle(order);
@@ -353,6 +355,7 @@ namespace Host
             request.OrdType = order.OrdType;
             request.OrderQty = qty;
             request.Price = double.IsNaN(price) ? order.Price : price;
+            request.TimeInForce = order.TimeInForce;
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
             order.Provider.SendOrderCancelReplaceRequest(request);

@@ -25,6 +25,17 @@ namespace QuickFixBridge
 
 		private MarketDataScheduler loginManager;
 
+		public QuickFix42Bridge(OSLFIX provider) : base(provider)
+		{
+			this.dictionaryById = new Dictionary<string, MarketDataSubscription>();
+			this.dictionaryBySubject = new Dictionary<Instrument, string>();
+			this.dictionaryLock = new object();
+			this.securityDefinitions = new Dictionary<string, Placeholder>();
+			this.securityDefinitionsLock = new object();
+			this.loginManager = new MarketDataScheduler();
+			this.loginManager.RequestReceived += doLogin;
+		}
+
 		#region QuickFix.Application
 
 		public override void onLogon(SessionID sessionID)
@@ -394,7 +405,7 @@ namespace QuickFixBridge
 				try
 				{
 					// A full refresh replaces the whole book, so old levels are dropped first.
-					newSubscriptionRoutine.GetBook().Clear();
+					newSubscriptionRoutine.GetBook().ClearLevels();
 					int value = o.getNoMDEntries().getValue();
 					// QuickFIX repeating groups are indexed from 1.
 					for (int i = 1; i <= value; i++)
@@ -406,11 +417,11 @@ namespace QuickFixBridge
 						var @string = fullRefreshNoMDEntriesGroup.getString(270);
 						double value2;
 						if (double.TryParse(@string, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value2))
-							newSubscriptionRoutine.GetBook().Add(fullRefreshNoMDEntriesGroup.getMDEntryType().getValue(), value2, (int)fullRefreshNoMDEntriesGroup.getMDEntrySize().getValue());
+							newSubscriptionRoutine.GetBook().AddLevel(fullRefreshNoMDEntriesGroup.getMDEntryType().getValue(), value2, (int)fullRefreshNoMDEntriesGroup.getMDEntrySize().getValue());
 						
 						fullRefreshNoMDEntriesGroup.Dispose();
 					}
-					var dataObjects = newSubscriptionRoutine.GetBook().Commit();
+					var dataObjects = newSubscriptionRoutine.GetBook().BuildDataObjects();
 					foreach (IDataObject current in dataObjects)
 					{
 						// Items are stamped with the local clock, not a venue time.
@@ -450,9 +461,9 @@ namespace QuickFixBridge
 			newOrder.set(new ClOrdID(o.ClOrdID));
 			newOrder.set(new HandlInst(o.HandlInst));
 			newOrder.set(new Symbol(security.GetFirstText()));
-			newOrder.set(new Side(o.Side));
+			newOrder.set(new QuickFix.Side(o.Side));
 			newOrder.set(new TransactTime(o.TransactTime));
-			newOrder.set(new OrdType(o.OrdType));
+			newOrder.set(new QuickFix.OrdType(o.OrdType));
 			newOrder.set(new Account(o.Account));
 			// A price is sent only for OrdType '2' (limit).
 			if (o.OrdType == '2')
@@ -460,7 +471,7 @@ namespace QuickFixBridge
 			newOrder.set(new IDSource(security.GetSecondText()));
 			newOrder.set(new SecurityID(security.GetThirdText()));
 			newOrder.set(new OrderQty(o.OrderQty));
-			newOrder.set(new TimeInForce(o.TimeInForce));
+			newOrder.set(new QuickFix.TimeInForce(o.TimeInForce));
 			newOrder.set(new ExDestination(security.GetFourthText()));
 			// ClientID is copied from tag 109 of the framework message.
 			newOrder.set(new ClientID(o.GetStringValue(109)));
@@ -485,7 +496,7 @@ namespace QuickFixBridge
 			request.set(new SecurityID(security.GetThirdText()));
 			request.set(new Symbol(security.GetFirstText()));
 			request.set(new IDSource(security.GetSecondText()));
-			request.set(new Side(o.Side));
+			request.set(new QuickFix.Side(o.Side));
 			// Tag 100 is ExDestination, set here by its raw tag number.
 			request.setString(100, security.GetFourthText());
 			request.set(new OrderQty(o.OrderQty));
@@ -510,9 +521,9 @@ namespace QuickFixBridge
 			request.set(new OrigClOrdID(o.OrigClOrdID));
 			request.set(new HandlInst(o.HandlInst));
 			request.set(new Symbol(security.GetFirstText()));
-			request.set(new Side(o.Side));
+			request.set(new QuickFix.Side(o.Side));
 			request.set(new TransactTime(o.TransactTime));
-			request.set(new OrdType(o.OrdType));
+			request.set(new QuickFix.OrdType(o.OrdType));
 			request.set(new Account(o.Account));
 			// A price is sent only for OrdType '2' (limit).
 			if (o.OrdType == '2')
@@ -520,7 +531,7 @@ namespace QuickFixBridge
 			request.set(new IDSource(security.GetSecondText()));
 			request.set(new SecurityID(security.GetThirdText()));
 			request.set(new OrderQty(o.OrderQty));
-			request.set(new TimeInForce(o.TimeInForce));
+			request.set(new QuickFix.TimeInForce(o.TimeInForce));
 			request.set(new ExDestination(security.GetFourthText()));
 			request.set(new ClientID(o.GetStringValue(109)));
 
@@ -529,7 +540,7 @@ namespace QuickFixBridge
 
 		public override void onMessage(QuickFix42.ExecutionReport o, SessionID sessionID)
 		{
-			ExecutionReport response = new ExecutionReport();
+			FIXExecutionReport response = new ExecutionReport();
 
 			if (o.isSetOrdStatus())
 				response.OrdStatus = o.getOrdStatus().getValue();
@@ -591,7 +602,7 @@ namespace QuickFixBridge
 
 			try
 			{
-				EmitExecutionReport(response);
+				EmitExecutionReport((ExecutionReport)response);
 			}
 			catch (Exception ex)
 			{
@@ -601,7 +612,7 @@ namespace QuickFixBridge
 
 		public override void onMessage(QuickFix42.OrderCancelReject o, SessionID sessionID)
 		{
-			OrderCancelReject response = new OrderCancelReject();
+			FIXOrderCancelReject response = new OrderCancelReject();
 
 			if (o.isSetOrigClOrdID())
 				response.OrigClOrdID = o.getOrigClOrdID().getValue();
@@ -622,7 +633,7 @@ namespace QuickFixBridge
 
 			try
 			{
-				EmitOrderCancelReject(response);
+				EmitOrderCancelReject((OrderCancelReject)response);
 			}
 			catch (Exception ex)
 			{

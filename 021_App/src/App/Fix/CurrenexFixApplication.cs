@@ -18,6 +18,12 @@ namespace App.Fix
 		private Dictionary<Instrument, MarketDataBookBase> books;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CurrenexFixApplication(Currenex provider) : base(provider)
+		{
+			books = new Dictionary<Instrument, MarketDataBookBase>();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void toAdmin(QuickFix.Message o, SessionID s)
 		{
 			// Each session gets its own password, chosen by comparing the session against the
@@ -200,7 +206,7 @@ namespace App.Fix
 			newOrderSingle.set(new TransactTime(o.TransactTime));
 			newOrderSingle.set(new Symbol(instrument.GetSymbol(((QuickFIX42Provider)provider).Name)));
 			newOrderSingle.set(new QuickFix.Currency(instrument.GetCurrency(((QuickFIX42Provider)provider).Name)));
-			newOrderSingle.set(new Side(o.Side));
+			newOrderSingle.set(new QuickFix.Side(o.Side));
 			// Platform order types are mapped to the venue's codes: market to C, limit to F,
 			// trailing stop to V. Stop types also carry the side in tag 7534, and trailing stops
 			// carry the amount in tag 7587. Any other type is sent without an order type.
@@ -234,7 +240,7 @@ namespace App.Fix
 			newOrderSingle.set(new OrderQty(o.OrderQty));
 			if (o.ContainsField(59))
 			{
-				newOrderSingle.set(new TimeInForce(o.TimeInForce));
+				newOrderSingle.set(new QuickFix.TimeInForce(o.TimeInForce));
 				// Time in force X needs an expiry in seconds in tag 7558.
 				if (o.TimeInForce == 'X')
 					newOrderSingle.setInt(7558, o.ExpireSeconds);
@@ -258,7 +264,7 @@ namespace App.Fix
 			if (o.ContainsField(37))
 				orderCancelRequest.set(new OrderID(o.OrderID));
 			orderCancelRequest.set(new Symbol(InstrumentManager.Instruments[o.Symbol].GetSymbol(((QuickFIX42Provider)provider).Name)));
-			orderCancelRequest.set(new Side(o.Side));
+			orderCancelRequest.set(new QuickFix.Side(o.Side));
 			orderCancelRequest.set(new TransactTime(o.TransactTime));
 			// The original order type is copied raw, without mapping it to venue codes.
 			if (o.ContainsField(40))
@@ -281,7 +287,7 @@ namespace App.Fix
 			orderCancelReplaceRequest.set(new ClOrdID(o.ClOrdID));
 			orderCancelReplaceRequest.set(new HandlInst(o.HandlInst));
 			orderCancelReplaceRequest.set(new Symbol(InstrumentManager.Instruments[o.Symbol].GetSymbol(((QuickFIX42Provider)provider).Name)));
-			orderCancelReplaceRequest.set(new Side(o.Side));
+			orderCancelReplaceRequest.set(new QuickFix.Side(o.Side));
 			orderCancelReplaceRequest.set(new TransactTime(o.TransactTime));
 			// Quantity is optional on replace, so an unchanged size can be left out.
 			if (o.ContainsField(38))
@@ -325,7 +331,7 @@ namespace App.Fix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void onMessage(QuickFix42.ExecutionReport o, SessionID s)
 		{
-			var executionReport = new DrameTix.FIX.ExecutionReport();
+			FIXExecutionReport executionReport = new DrameTix.FIX.ExecutionReport();
 			executionReport.OrderID = ((StringField)o.getOrderID()).getValue();
 			executionReport.ClOrdID = ((StringField)o.getClOrdID()).getValue();
 			executionReport.OrigClOrdID = ((StringField)o.getOrigClOrdID()).getValue();
@@ -381,7 +387,7 @@ namespace App.Fix
 			// into the FIX engine callback.
 			try
 			{
-				base.EmitExecutionReport(executionReport);
+				base.EmitExecutionReport((DrameTix.FIX.ExecutionReport)executionReport);
 			}
 			catch (Exception ex)
 			{
@@ -392,7 +398,7 @@ namespace App.Fix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void onMessage(QuickFix42.OrderCancelReject o, SessionID s)
 		{
-			var fromCancelReject = new DrameTix.FIX.OrderCancelReject();
+			FIXOrderCancelReject fromCancelReject = new DrameTix.FIX.OrderCancelReject();
 			fromCancelReject.ClOrdID = ((StringField)o.getClOrdID()).getValue();
 			fromCancelReject.OrigClOrdID = ((StringField)o.getOrigClOrdID()).getValue();
 			fromCancelReject.OrderID = ((StringField)o.getOrderID()).getValue();
@@ -407,7 +413,7 @@ namespace App.Fix
 			fromCancelReject.OrdStatus = '\0';
 			try
 			{
-				base.EmitOrderCancelReject(fromCancelReject);
+				base.EmitOrderCancelReject((DrameTix.FIX.OrderCancelReject)fromCancelReject);
 			}
 			catch (Exception ex)
 			{

@@ -199,7 +199,7 @@ namespace DrameTix.CX
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override QuickFIX42CommonApplication CreateApplicationInstance()
 		{
-            return new CurrenexFixApplication(this);
+            return new App.Fix.CurrenexFixApplication(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -73,5 +73,12 @@ namespace DrameTix.FIX
         public const int LegSide = 624;
         public const int LegSymbol = 600;
         public const int NoUnderlyings = 711;
+        public const int CommType = 13;
+        public const int ExecTransType = 20;
+        public const int AggregatedBook = 266;
+        // The platform's own tags: an order's expiry in seconds and its trailing amount, as the
+        // Currenex provider sends them.
+        public const int ExpireSeconds = 7558;
+        public const int TrailingAmt = 7587;
     }
 }

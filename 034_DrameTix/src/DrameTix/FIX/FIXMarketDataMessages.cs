@@ -61,6 +61,11 @@ namespace DrameTix.FIX
         {
             AddGroup(FIXFields.NoRelatedSym, group);
         }
+        public bool AggregatedBook
+        {
+            get { return GetBoolValue(FIXFields.AggregatedBook); }
+            set { SetBoolValue(FIXFields.AggregatedBook, value); }
+        }
     }
 
     /// <summary>

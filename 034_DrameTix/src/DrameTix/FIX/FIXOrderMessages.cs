@@ -128,6 +128,18 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
         }
+
+        public int ExpireSeconds
+        {
+            get { return GetIntValue(FIXFields.ExpireSeconds); }
+            set { SetIntValue(FIXFields.ExpireSeconds, value); }
+        }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
+        }
     }
 
     /// <summary>
@@ -291,6 +303,12 @@ namespace DrameTix.FIX
         {
             get { return GetDateTimeValue(FIXFields.ExpireTime); }
             set { SetDateTimeValue(FIXFields.ExpireTime, value); }
+        }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
     }
 
@@ -485,6 +503,18 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
+        }
+
+        public char ExecTransType
+        {
+            get { return GetCharValue(FIXFields.ExecTransType); }
+            set { SetCharValue(FIXFields.ExecTransType, value); }
+        }
+
+        public char CommType
+        {
+            get { return GetCharValue(FIXFields.CommType); }
+            set { SetCharValue(FIXFields.CommType, value); }
         }
     }
 

@@ -1,0 +1,8 @@
+namespace oxYPI9xDBVJEoUZFsZ
+{
+    internal enum SortDirection
+    {
+        Ascending,
+        Descending,
+    }
+}

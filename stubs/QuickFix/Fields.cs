@@ -1,0 +1,146 @@
+// Stand-in for the old QuickFix .NET API's named fields (FIX 4.2 tags) and the getters of the
+// messages and groups that hold them: getX throws FieldNotFound where isSetX is false.
+using System;
+
+namespace QuickFix
+{
+    public class Account : StringField { public Account(string value) : base(1, value) { } }
+    public class AvgPx : DoubleField { public AvgPx(double value) : base(6, value) { } }
+    public class ClOrdID : StringField { public ClOrdID(string value) : base(11, value) { } }
+    public class Commission : DoubleField { public Commission(double value) : base(12, value) { } }
+    public class CommType : CharField { public CommType(char value) : base(13, value) { } }
+    public class CumQty : DoubleField { public CumQty(double value) : base(14, value) { } }
+    public class Currency : StringField { public Currency(string value) : base(15, value) { } }
+    public class ExecID : StringField { public ExecID(string value) : base(17, value) { } }
+    public class ExecTransType : CharField { public ExecTransType(char value) : base(20, value) { } }
+    public class HandlInst : CharField { public HandlInst(char value) : base(21, value) { } }
+    public class IDSource : StringField { public IDSource(string value) : base(22, value) { } }
+    public class LastPx : DoubleField { public LastPx(double value) : base(31, value) { } }
+    public class LastShares : DoubleField { public LastShares(double value) : base(32, value) { } }
+    public class OrderID : StringField { public OrderID(string value) : base(37, value) { } }
+    public class OrderQty : DoubleField { public OrderQty(double value) : base(38, value) { } }
+    public class OrdStatus : CharField { public OrdStatus(char value) : base(39, value) { } }
+    public class OrdType : CharField { public OrdType(char value) : base(40, value) { } }
+    public class OrigClOrdID : StringField { public OrigClOrdID(string value) : base(41, value) { } }
+    public class Price : DoubleField { public Price(double value) : base(44, value) { } }
+    public class SecurityID : StringField { public SecurityID(string value) : base(48, value) { } }
+    public class Side : CharField { public Side(char value) : base(54, value) { } }
+    public class Symbol : StringField { public Symbol(string value) : base(55, value) { } }
+    public class Text : StringField { public Text(string value) : base(58, value) { } }
+    public class TimeInForce : CharField { public TimeInForce(char value) : base(59, value) { } }
+    public class TransactTime : UtcTimeStampField { public TransactTime(DateTime value) : base(60, value) { } }
+    public class StopPx : DoubleField { public StopPx(double value) : base(99, value) { } }
+    public class ExDestination : StringField { public ExDestination(string value) : base(100, value) { } }
+    public class CxlRejReason : IntField { public CxlRejReason(int value) : base(102, value) { } }
+    public class OrdRejReason : IntField { public OrdRejReason(int value) : base(103, value) { } }
+    public class ClientID : StringField { public ClientID(string value) : base(109, value) { } }
+    public class NoRelatedSym : IntField { public NoRelatedSym(int value) : base(146, value) { } }
+    public class ExecType : CharField { public ExecType(char value) : base(150, value) { } }
+    public class LeavesQty : DoubleField { public LeavesQty(double value) : base(151, value) { } }
+    public class SecurityType : StringField { public SecurityType(string value) : base(167, value) { } }
+    public class SecurityExchange : StringField { public SecurityExchange(string value) : base(207, value) { } }
+    public class MDReqID : StringField { public MDReqID(string value) : base(262, value) { } }
+    public class SubscriptionRequestType : CharField { public SubscriptionRequestType(char value) : base(263, value) { } }
+    public class MarketDepth : IntField { public MarketDepth(int value) : base(264, value) { } }
+    public class MDUpdateType : IntField { public MDUpdateType(int value) : base(265, value) { } }
+    public class AggregatedBook : BooleanField { public AggregatedBook(bool value) : base(266, value) { } }
+    public class NoMDEntryTypes : IntField { public NoMDEntryTypes(int value) : base(267, value) { } }
+    public class NoMDEntries : IntField { public NoMDEntries(int value) : base(268, value) { } }
+    public class MDEntryType : CharField { public MDEntryType(char value) : base(269, value) { } }
+    public class MDEntryPx : DoubleField { public MDEntryPx(double value) : base(270, value) { } }
+    public class MDEntrySize : DoubleField { public MDEntrySize(double value) : base(271, value) { } }
+    public class MDEntryID : StringField { public MDEntryID(string value) : base(278, value) { } }
+    public class MDUpdateAction : CharField { public MDUpdateAction(char value) : base(279, value) { } }
+    public class SecurityReqID : StringField { public SecurityReqID(string value) : base(320, value) { } }
+    public class SecurityRequestType : IntField { public SecurityRequestType(int value) : base(321, value) { } }
+    public class SecurityResponseID : StringField { public SecurityResponseID(string value) : base(322, value) { } }
+    public class TotalNumSecurities : IntField { public TotalNumSecurities(int value) : base(393, value) { } }
+    public class CxlRejResponseTo : CharField { public CxlRejResponseTo(char value) : base(434, value) { } }
+    public class Password : StringField { public Password(string value) : base(554, value) { } }
+
+    public partial class FieldMap
+    {
+        public Account getAccount() { return new Account(getString(1)); }
+        public bool isSetAccount() { return isSetField(1); }
+        public AvgPx getAvgPx() { return new AvgPx(getDouble(6)); }
+        public bool isSetAvgPx() { return isSetField(6); }
+        public ClOrdID getClOrdID() { return new ClOrdID(getString(11)); }
+        public bool isSetClOrdID() { return isSetField(11); }
+        public Commission getCommission() { return new Commission(getDouble(12)); }
+        public bool isSetCommission() { return isSetField(12); }
+        public CommType getCommType() { return new CommType(getChar(13)); }
+        public bool isSetCommType() { return isSetField(13); }
+        public CumQty getCumQty() { return new CumQty(getDouble(14)); }
+        public bool isSetCumQty() { return isSetField(14); }
+        public Currency getCurrency() { return new Currency(getString(15)); }
+        public bool isSetCurrency() { return isSetField(15); }
+        public ExecID getExecID() { return new ExecID(getString(17)); }
+        public bool isSetExecID() { return isSetField(17); }
+        public ExecTransType getExecTransType() { return new ExecTransType(getChar(20)); }
+        public bool isSetExecTransType() { return isSetField(20); }
+        public IDSource getIDSource() { return new IDSource(getString(22)); }
+        public bool isSetIDSource() { return isSetField(22); }
+        public LastPx getLastPx() { return new LastPx(getDouble(31)); }
+        public bool isSetLastPx() { return isSetField(31); }
+        public LastShares getLastShares() { return new LastShares(getDouble(32)); }
+        public bool isSetLastShares() { return isSetField(32); }
+        public OrderID getOrderID() { return new OrderID(getString(37)); }
+        public bool isSetOrderID() { return isSetField(37); }
+        public OrderQty getOrderQty() { return new OrderQty(getDouble(38)); }
+        public bool isSetOrderQty() { return isSetField(38); }
+        public OrdStatus getOrdStatus() { return new OrdStatus(getChar(39)); }
+        public bool isSetOrdStatus() { return isSetField(39); }
+        public OrdType getOrdType() { return new OrdType(getChar(40)); }
+        public bool isSetOrdType() { return isSetField(40); }
+        public OrigClOrdID getOrigClOrdID() { return new OrigClOrdID(getString(41)); }
+        public bool isSetOrigClOrdID() { return isSetField(41); }
+        public Price getPrice() { return new Price(getDouble(44)); }
+        public bool isSetPrice() { return isSetField(44); }
+        public SecurityID getSecurityID() { return new SecurityID(getString(48)); }
+        public bool isSetSecurityID() { return isSetField(48); }
+        public Side getSide() { return new Side(getChar(54)); }
+        public bool isSetSide() { return isSetField(54); }
+        public Symbol getSymbol() { return new Symbol(getString(55)); }
+        public bool isSetSymbol() { return isSetField(55); }
+        public Text getText() { return new Text(getString(58)); }
+        public bool isSetText() { return isSetField(58); }
+        public TimeInForce getTimeInForce() { return new TimeInForce(getChar(59)); }
+        public bool isSetTimeInForce() { return isSetField(59); }
+        public StopPx getStopPx() { return new StopPx(getDouble(99)); }
+        public bool isSetStopPx() { return isSetField(99); }
+        public CxlRejReason getCxlRejReason() { return new CxlRejReason(getInt(102)); }
+        public bool isSetCxlRejReason() { return isSetField(102); }
+        public OrdRejReason getOrdRejReason() { return new OrdRejReason(getInt(103)); }
+        public bool isSetOrdRejReason() { return isSetField(103); }
+        public ExecType getExecType() { return new ExecType(getChar(150)); }
+        public bool isSetExecType() { return isSetField(150); }
+        public LeavesQty getLeavesQty() { return new LeavesQty(getDouble(151)); }
+        public bool isSetLeavesQty() { return isSetField(151); }
+        public SecurityType getSecurityType() { return new SecurityType(getString(167)); }
+        public bool isSetSecurityType() { return isSetField(167); }
+        public SecurityExchange getSecurityExchange() { return new SecurityExchange(getString(207)); }
+        public bool isSetSecurityExchange() { return isSetField(207); }
+        public MDReqID getMDReqID() { return new MDReqID(getString(262)); }
+        public bool isSetMDReqID() { return isSetField(262); }
+        public NoMDEntries getNoMDEntries() { return new NoMDEntries(getInt(268)); }
+        public bool isSetNoMDEntries() { return isSetField(268); }
+        public MDEntryType getMDEntryType() { return new MDEntryType(getChar(269)); }
+        public bool isSetMDEntryType() { return isSetField(269); }
+        public MDEntryPx getMDEntryPx() { return new MDEntryPx(getDouble(270)); }
+        public bool isSetMDEntryPx() { return isSetField(270); }
+        public MDEntrySize getMDEntrySize() { return new MDEntrySize(getDouble(271)); }
+        public bool isSetMDEntrySize() { return isSetField(271); }
+        public MDEntryID getMDEntryID() { return new MDEntryID(getString(278)); }
+        public bool isSetMDEntryID() { return isSetField(278); }
+        public MDUpdateAction getMDUpdateAction() { return new MDUpdateAction(getChar(279)); }
+        public bool isSetMDUpdateAction() { return isSetField(279); }
+        public SecurityReqID getSecurityReqID() { return new SecurityReqID(getString(320)); }
+        public bool isSetSecurityReqID() { return isSetField(320); }
+        public SecurityResponseID getSecurityResponseID() { return new SecurityResponseID(getString(322)); }
+        public bool isSetSecurityResponseID() { return isSetField(322); }
+        public TotalNumSecurities getTotalNumSecurities() { return new TotalNumSecurities(getInt(393)); }
+        public bool isSetTotalNumSecurities() { return isSetField(393); }
+        public CxlRejResponseTo getCxlRejResponseTo() { return new CxlRejResponseTo(getChar(434)); }
+        public bool isSetCxlRejResponseTo() { return isSetField(434); }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using DrameTix.Data;
+using DrameTix.Providers;
+using Xunit;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The FIX 4.2 providers OSLFIX (EVBEDEX) and Currenex (Id 28, named by a hidden string) driven
+    /// by the example host against the stand-in venue, and what they rest on: the stand-in
+    /// engine's messages and the providers' books.
+    /// </summary>
+    public class FIXApplicationTests : IClassFixture<FIXApplicationTests.VenueFixture>
+    {
+        public class VenueFixture : IDisposable
+        {
+            public readonly FixVenue.Venue Venue = new FixVenue.Venue(0, new string[] { "EURUSD", "USDJPY" });
+
+            public VenueFixture()
+            {
+                Venue.Start();
+                foreach (string provider in new string[] { "EVBEDEX", "28" })
+                    foreach (string session in new string[] { "Price", "Order" })
+                        TestHost.Run("set " + provider + " " + session + "SocketConnectHost 127.0.0.1", "set " + provider + " " + session + "SocketConnectPort " + Venue.Port);
+                // Session ids are unique in a process.
+                TestHost.Run("set 28 PriceSenderCompID CX", "set 28 OrderSenderCompID CX");
+                TestHost.Run("instrument OSLEUR FX EVBEDEX EURUSD:8:EURUSD", "instrument OSLJPY FX EVBEDEX USDJPY:8:USDJPY", "instrument OSLXAU FX EVBEDEX XAUUSD:8:XAUUSD",
+                    "instrument CXEUR FX 28 EURUSD", "instrument CXJPY FX 28 USDJPY", "instrument CXXAU FX 28 XAUUSD");
+                Connect("EVBEDEX");
+                Connect("28");
+            }
+
+            public void Connect(string provider)
+            {
+                TestHost.Run("connect " + provider);
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!ProviderManager.Providers.Cast<IProvider>().Single(p => p.Name == provider || p.Id.ToString() == provider).IsConnected && watch.Elapsed.TotalSeconds < 5)
+                    Thread.Sleep(20);
+            }
+
+            public void Dispose()
+            {
+                TestHost.Run("disconnect EVBEDEX", "disconnect 28");
+                Venue.Stop();
+            }
+        }
+
+        private readonly VenueFixture venue;
+
+        public FIXApplicationTests(VenueFixture venue)
+        {
+            this.venue = venue;
+        }
+
+        /// <summary>
+        /// What the host has printed once all the texts are there, or after five seconds.
+        /// </summary>
+        private static string WaitFor(params string[] texts)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            string output;
+            while (true)
+            {
+                lock (TestHost.Output)
+                    output = TestHost.Output.ToString();
+                if (texts.All(output.Contains) || watch.Elapsed.TotalSeconds > 5)
+                    return output;
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// The ClOrdID of the order, cancel or replace the command sends.
+        /// </summary>
+        private static string Send(string command)
+        {
+            return Regex.Match(TestHost.Run(command), @"(?:Order|Cancel|Replace) (H\d+)").Groups[1].Value;
+        }
+
+        [Fact]
+        public void OslfixQuotesDepthAndTradesForTwoInstruments()
+        {
+            // Depth 1 gives quotes, depth 0 the book, entry type 2 first the trades.
+            TestHost.Run("marketdata EVBEDEX OSLEUR", "marketdata EVBEDEX OSLJPY 0", "marketdata EVBEDEX OSLEUR 1 2", "marketdata EVBEDEX OSLXAU");
+            string output = WaitFor("EVBEDEX: quote OSLEUR", "EVBEDEX: depth OSLJPY", "EVBEDEX: trade OSLEUR", "Unknown symbol XAUUSD");
+            Assert.Contains("EVBEDEX: quote OSLEUR", output);
+            Assert.Contains("EVBEDEX: depth OSLJPY", output);
+            Assert.Contains("EVBEDEX: trade OSLEUR", output);
+            Assert.Contains("Unknown symbol XAUUSD", output);
+        }
+
+        [Fact]
+        public void CurrenexBookAndTopOfBook()
+        {
+            TestHost.Run("marketdata 28 CXEUR", "set 28 MarketDepth TopOfBook", "marketdata 28 CXJPY", "set 28 MarketDepth FullBook", "marketdata 28 CXXAU");
+            string output = WaitFor("S36: quote CXJPY", "S36: depth CXEUR", "S36: quote CXEUR", "rejected: Unknown symbol XAUUSD");
+            Assert.Contains("S36: depth CXEUR", output);
+            Assert.Contains("S36: quote CXEUR", output);
+            Assert.DoesNotContain("S36: depth CXJPY", output);
+            Assert.Contains("rejected: Unknown symbol XAUUSD", output);
+        }
+
+        [Theory]
+        [InlineData("EVBEDEX", "OSL")]
+        [InlineData("28", "CX")]
+        public void OrdersFillWorkCancelReplaceAndReject(string provider, string prefix)
+        {
+            string market = Send("order " + provider + " " + prefix + "EUR buy market 100000");
+            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", WaitFor("report " + market + " Fill"));
+            string working = Send("order " + provider + " " + prefix + "EUR buy limit 100000 0.5");
+            Assert.Contains("report " + working + " New NEW filled 0", WaitFor("report " + working + " New"));
+            Assert.Contains("Canceled CANCELED", WaitFor(Send("cancel " + working) + " Canceled"));
+            string replaced = Send("order " + provider + " " + prefix + "JPY sell limit 100000 9.5");
+            WaitFor("report " + replaced + " New");
+            string replace = Send("replace " + replaced + " 200000 0.6");
+            string output = WaitFor("report " + replace + " Replace", "report " + replace + " Fill");
+            Assert.Contains("report " + replace + " Replace REPLACED filled 0 of 200000", output);
+            Assert.Contains("report " + replace + " Fill FILLED filled 200000 of 200000", output);
+            string cancel = Send("cancel " + market);
+            Assert.Contains("cancel reject " + cancel + " (TooLateToCancel) Too late to cancel", WaitFor("cancel reject " + cancel));
+            string unknown = Send("order " + provider + " " + prefix + "XAU buy market 100000");
+            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
+        }
+
+        [Fact]
+        public void OslfixSecurityDefinitions()
+        {
+            TestHost.Run("secdef EVBEDEX");
+            string output = WaitFor("of 2: USDJPY", "of 2: EURUSD");
+            Assert.Contains("of 2: EURUSD", output);
+        }
+
+        [Fact]
+        public void LogoutAndLogonAgain()
+        {
+            Assert.Contains("EVBEDEX: status Disconnected", TestHost.Run("disconnect EVBEDEX"));
+            venue.Connect("EVBEDEX");
+            Assert.True(ProviderManager.Providers["EVBEDEX"].IsConnected);
+        }
+
+        [Fact]
+        public void MessagesRoundTripWithGroupsLengthAndChecksum()
+        {
+            QuickFix42.MarketDataIncrementalRefresh refresh = new QuickFix42.MarketDataIncrementalRefresh();
+            refresh.set(new QuickFix.MDReqID("R1"));
+            foreach (double price in new double[] { 1.25, 1.5 })
+            {
+                QuickFix.Group entry = new QuickFix42.MarketDataIncrementalRefresh.NoMDEntries();
+                entry.set(new QuickFix.MDEntryPx(price));
+                entry.set(new QuickFix.MDUpdateAction('0'));
+                entry.set(new QuickFix.MDEntryType('1'));
+                refresh.addGroup(entry);
+            }
+            string text = refresh.ToString();
+            // The delimiter (MDUpdateAction) leads each group; BodyLength counts from MsgType to the
+            // checksum field, and the checksum is the byte sum modulo 256.
+            Assert.Contains("\u0001268=2\u0001279=0\u0001270=1.25\u0001269=1\u0001279=0\u0001270=1.5\u0001", text);
+            int body = text.IndexOf("35=", StringComparison.Ordinal);
+            int checkSum = text.IndexOf("\u000110=", StringComparison.Ordinal) + 1;
+            Assert.StartsWith("8=FIX.4.2\u00019=" + (checkSum - body) + "\u0001", text);
+            Assert.EndsWith("10=" + (text.Substring(0, checkSum).Sum(c => c) % 256).ToString("000") + "\u0001", text);
+            QuickFix.Message read = new QuickFix42.MessageFactory().create("FIX.4.2", "X");
+            read.setString(text);
+            QuickFix42.MarketDataIncrementalRefresh.NoMDEntries second = new QuickFix42.MarketDataIncrementalRefresh.NoMDEntries();
+            read.getGroup(2, second);
+            Assert.Equal(2, read.getNoMDEntries().getValue());
+            Assert.Equal(1.5, second.getMDEntryPx().getValue());
+            Assert.Equal("R1", read.getMDReqID().getValue());
+        }
+
+        [Fact]
+        public void FullRefreshBookSortsSidesAndDropsRepeats()
+        {
+            MarketDataBooks.MarketDataBook book = new MarketDataBooks.MarketDataBook();
+            foreach (int repeat in new int[] { 0, 1 })
+            {
+                book.ClearLevels();
+                book.AddLevel('0', 1.1, 100);
+                book.AddLevel('0', 1.2, 200);
+                book.AddLevel('1', 1.3, 300);
+                book.AddLevel('2', 1.25, 50);
+                IDataObject[] objects = book.BuildDataObjects();
+                string[] expected = { "Trade", "Bid DeleteThru", "Bid New 1.2", "Bid New 1.1", "Ask DeleteThru", "Ask New 1.3", "Quote 1.2 1.3" };
+                // The same trade and best prices again give no trade and no quote.
+                Assert.Equal(repeat == 0 ? expected : expected.Skip(1).Take(5).ToArray(), objects.Select(Describe).ToArray());
+            }
+        }
+
+        [Fact]
+        public void IncrementalBookKeepsLevelsByEntryId()
+        {
+            MarketDepthConversion.MarketDepthConverter book = new MarketDepthConversion.MarketDepthConverter();
+            book.AddEntry("b1", '0', '0', 1.1, 100);
+            book.AddEntry("a1", '0', '1', 1.2, 100);
+            book.AddEntry("b2", '0', '0', 1.15, 50);
+            Assert.Equal(new string[] { "Bid New 1.1 at 0", "Ask New 1.2 at 0", "Quote 1.1 1.2", "Bid New 1.15 at 0", "Quote 1.15 1.2" }, book.GetDataObjects().Select(Describe).ToArray());
+            book.Clear();
+            book.AddEntry("b1", '0', '0', 1.1, 70);
+            book.AddEntry("b2", '2', '0', 1.15, 50);
+            book.AddEntry("x", '2', '1', 1.3, 10);
+            Assert.Equal(new string[] { "Bid Update 1.1 at 1", "Bid Delete 1.15 at 0", "Quote 1.1 1.2", "Error" }, book.GetDataObjects().Select(Describe).ToArray());
+        }
+
+        private static string Describe(IDataObject data)
+        {
+            MarketDepth depth = data as MarketDepth;
+            if (depth != null)
+                return depth.Side + " " + depth.Operation + (depth.Price < 0 ? "" : FormattableString.Invariant($" {depth.Price}")) + (depth.Position < 0 ? "" : " at " + depth.Position);
+            Quote quote = data as Quote;
+            if (quote != null)
+                return FormattableString.Invariant($"Quote {quote.Bid} {quote.Ask}");
+            return data is Trade ? "Trade" : "Error";
+        }
+    }
+}
