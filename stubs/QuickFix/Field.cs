@@ -118,11 +118,6 @@ namespace QuickFix
             this.value = value;
         }
 
-        public bool getValue()
-        {
-            return value;
-        }
-
         public override string getString()
         {
             return value ? "Y" : "N";
@@ -138,11 +133,6 @@ namespace QuickFix
         public UtcTimeStampField(int tag, DateTime value) : base(tag)
         {
             this.value = value;
-        }
-
-        public DateTime getValue()
-        {
-            return value;
         }
 
         public override string getString()

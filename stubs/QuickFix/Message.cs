@@ -84,16 +84,6 @@ namespace QuickFix
             return double.Parse(getString(tag), CultureInfo.InvariantCulture);
         }
 
-        public bool getBoolean(int tag)
-        {
-            return getString(tag) == "Y";
-        }
-
-        public DateTime getUtcTimeStamp(int tag)
-        {
-            return DateTime.ParseExact(getString(tag), new string[] { UtcTimeStampField.Format, "yyyyMMdd-HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
-        }
-
         /// <summary>
         /// Adds a copy of the group and sets its count field.
         /// </summary>
