@@ -29,8 +29,8 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol> [<depth> [<entryTypes>]]
-                                            subscribe (depth 1 and entry types 012 when not given)
+  marketdata <provider> <symbol> [<types> [<depth>]]
+                                            subscribe (MDEntryTypes, default 012; MarketDepth, default 1)
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
@@ -182,7 +182,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? int.Parse(words[3], CultureInfo.InvariantCulture) : 1, words.Length > 4 ? words[4] : "012");
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012", words.Length > 4 ? int.Parse(words[4], CultureInfo.InvariantCulture) : 1);
                         break;
                     case "order":
                         SendOrder(words);
@@ -287,7 +287,7 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, int depth, string entryTypes)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();

@@ -59,11 +59,9 @@ namespace FixVenue
                             return;
                 }
             }
-            catch (IOException)
+            catch (Exception)
             {
-            }
-            catch (ObjectDisposedException)
-            {
+                // The connection closed, or a message the venue can't read: the session ends.
             }
             finally
             {

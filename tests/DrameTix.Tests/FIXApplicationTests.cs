@@ -85,7 +85,7 @@ namespace DrameTix.Tests
         public void OslfixQuotesDepthAndTradesForTwoInstruments()
         {
             // Depth 1 gives quotes, depth 0 the book, entry type 2 first the trades.
-            TestHost.Run("marketdata EVBEDEX OSLEUR", "marketdata EVBEDEX OSLJPY 0", "marketdata EVBEDEX OSLEUR 1 2", "marketdata EVBEDEX OSLXAU");
+            TestHost.Run("marketdata EVBEDEX OSLEUR", "marketdata EVBEDEX OSLJPY 012 0", "marketdata EVBEDEX OSLEUR 2", "marketdata EVBEDEX OSLXAU");
             string output = WaitFor("EVBEDEX: quote OSLEUR", "EVBEDEX: depth OSLJPY", "EVBEDEX: trade OSLEUR", "Unknown symbol XAUUSD");
             Assert.Contains("EVBEDEX: quote OSLEUR", output);
             Assert.Contains("EVBEDEX: depth OSLJPY", output);
