@@ -29,7 +29,8 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol> [<types>]  subscribe to quotes and trades (MDEntryTypes, default 012)
+  marketdata <provider> <symbol> [<types> [<depth>]]
+                                            subscribe (MDEntryTypes, default 012; MarketDepth, default 1)
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
@@ -185,7 +186,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012");
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012", words.Length > 4 ? int.Parse(words[4], CultureInfo.InvariantCulture) : 1);
                         break;
                     case "order":
                         SendOrder(words);
@@ -293,12 +294,12 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
             request.SubscriptionRequestType = '1';
-            request.MarketDepth = 1;
+            request.MarketDepth = depth;
             foreach (char type in entryTypes)
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
@@ -332,6 +333,7 @@ namespace Host
             }
             order.ClOrdID = NextId();
             order.TransactTime = Clock.Now;
+            order.TimeInForce = TimeInForce.Day;
             orders[order.ClOrdID] = order;
             Print("Order {0} sent", order.ClOrdID);
             provider.SendNewOrderSingle(order);
@@ -360,6 +362,7 @@ namespace Host
             request.OrdType = order.OrdType;
             request.OrderQty = qty;
             request.Price = double.IsNaN(price) ? order.Price : price;
+            request.TimeInForce = order.TimeInForce;
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
             order.Provider.SendOrderCancelReplaceRequest(request);

@@ -77,5 +77,12 @@ namespace DrameTix.FIX
         public const int TickSize = 969;
         public const int ClearingAccount = 440;
         public const int UnderlyingMaturityDate = 542;
+        public const int CommType = 13;
+        public const int ExecTransType = 20;
+        public const int AggregatedBook = 266;
+        // The platform's own tags: an order's expiry in seconds and its trailing amount, as the
+        // Currenex provider sends them.
+        public const int ExpireSeconds = 7558;
+        public const int TrailingAmt = 7587;
     }
 }
