@@ -1240,10 +1240,10 @@ namespace DrameTix.GS
             switch (order.TimeInForce)
             {
                 case DrameTix.FIX.TimeInForce.Day:
-                    order1.dwTimeInForce = 99999U;
+                    order1.dwTimeInForce = 99999;
                     break;
                 case DrameTix.FIX.TimeInForce.ImmediateOrCancel:
-                    order1.dwTimeInForce = 0U;
+                    order1.dwTimeInForce = 0;
                     break;
             }
             // An empty Account leaves the account chosen by InitOrder in place.

@@ -15,6 +15,7 @@ namespace DrameTix.Execution
         private Instrument instrument;
         private IExecutionProvider provider;
         private Portfolio portfolio;
+        private double cumQty;
 
         public SingleOrder()
         {
@@ -48,6 +49,15 @@ namespace DrameTix.Execution
         {
             get { return this.portfolio; }
             set { this.portfolio = value; }
+        }
+
+        /// <summary>
+        /// The quantity filled so far; 0 until a fill is booked to the order.
+        /// </summary>
+        public double CumQty
+        {
+            get { return this.cumQty; }
+            set { this.cumQty = value; }
         }
     }
 }
