@@ -29,7 +29,7 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol>            subscribe to quotes and trades
+  marketdata <provider> <symbol> [<types>]  subscribe to quotes and trades (MDEntryTypes, 012: bid, offer, trade)
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
@@ -181,7 +181,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]));
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012");
                         break;
                     case "order":
                         SendOrder(words);
@@ -286,13 +286,13 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string types)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
             request.SubscriptionRequestType = '1';
             request.MarketDepth = 1;
-            foreach (char type in new char[] { '0', '1', '2' })
+            foreach (char type in types)
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
                 entryType.MDEntryType = type;
