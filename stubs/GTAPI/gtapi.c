@@ -16,11 +16,14 @@
  *   the other side, fills up to the quote's size at its price, the rest at later ticks; each fill
  *   raises the trade callback. Cancelling an open ticket raises the cancel callback. An order
  *   placed while logged out gets the stock's error callback.
+ * - Account: the session's user, with a buying power of 1000000 that its fills use up or free,
+ *   and its tickets, cancels, shares and the amounts bought and sold.
  */
 #include <arpa/inet.h>
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 #include <time.h>
 #include <unistd.h>
@@ -56,6 +59,20 @@ typedef struct {
 } GTOrder32;
 
 typedef struct { int nErrCode, dwOrderSeqNo; char szStock[LEN_STOCK], szText[80]; } GTErrMsg32;
+
+typedef struct {
+    char szAccountID[LEN_ID], szAccountCode[LEN_ID], szReconcileID[LEN_ID], szGroupID[LEN_ID], szAccountName[33];
+    int nType, nSortNo, nTraderType, nDiscretion;
+    double dblBPScale, dblMaintExcess, dblInitialBP, dblInitialEquity, dblCurrentBP, dblCurrentEquity, dblCurrentAmount;
+    int nCurrentTickets, nCurrentPartialFills, nCurrentCancel, nCurrentShares;
+    double dblRiskRate;
+    int nMaxOpenPosPerDay;
+    double dblMaxAmountPerDay;
+    int nMaxTicketsPerDay, nMaxSharesPerDay;
+    double dblMaxAmountPerTicket;
+    int nMaxSharesPerTicket, nMaxSharesPerPos;
+    double dblMaxLossPerDay, dblPLRealized, dblCurrentLong, dblCurrentShort;
+} GTAccount32;
 
 /* The head that the order records share. */
 #define ORDER_HEAD \
@@ -182,13 +199,15 @@ typedef int (*StockCallback)(uint hStock, const void *record);
 #define MAX_STOCKS 256
 #define MAX_ORDERS 4096
 #define TICK_MS 100
+#define BUYING_POWER 1000000.0
 
 typedef struct {
     int used, loggedIn;
     char user[LEN_ID];
     char address[3][256];
     SessionCallback callbacks[100];
-    int nextTraderSeqNo;
+    int nextTraderSeqNo, tickets, partialFills, cancels, shares;
+    double bought, sold;
 } Session;
 
 typedef struct {
@@ -315,6 +334,7 @@ static void quote(Stock *s)
 static void match(Order *o)
 {
     Stock *s = get_stock(o->stock);
+    Session *session = get_session(s->session);
     GTLevel132 *q = &s->level1;
     int buy = o->side == 'B', shares = buy ? q->nAskSize : q->nBidSize;
     double price = buy ? q->dblAskPrice : q->dblBidPrice;
@@ -325,6 +345,9 @@ static void match(Order *o)
         shares = o->remaining;
     o->remaining -= shares;
     o->open = o->remaining > 0;
+    session->partialFills += o->open;
+    session->shares += shares;
+    *(buy ? &session->bought : &session->sold) += price * shares;
     memset(&t, 0, sizeof t);
     t.dwTicketNo = o->ticket;
     t.dwTraderSeqNo = o->traderSeqNo;
@@ -675,6 +698,7 @@ int gtPlaceOrder(uint hStock, GTOrder32 *pOrder32)
         GTPending32 p;
         o->ticket = o->traderSeqNo;
         o->open = 1;
+        session->tickets++;
         memset(&p, 0, sizeof p);
         p.dwTicketNo = o->ticket;
         p.dwTraderSeqNo = o->traderSeqNo;
@@ -708,6 +732,7 @@ int gtCancelTicket(uint hSession, int dwTicketNo)
         {
             GTCancel32 c;
             o->open = 0;
+            get_session(hSession)->cancels++;
             memset(&c, 0, sizeof c);
             c.dwTicketNo = o->ticket;
             c.dwTraderSeqNo = o->traderSeqNo;
@@ -726,4 +751,35 @@ int gtCancelTicket(uint hSession, int dwTicketNo)
     }
     leave();
     return result;
+}
+
+/* The session's account, in a block that gtFreeAccount32 frees. */
+GTAccount32 *gtGetAccount32(uint hSession)
+{
+    Session *s;
+    GTAccount32 *a = calloc(1, sizeof *a);
+    enter();
+    if (a && (s = get_session(hSession)))
+    {
+        copy(a->szAccountID, s->user, LEN_ID);
+        copy(a->szAccountName, s->user, sizeof a->szAccountName);
+        a->dblBPScale = 1;
+        a->dblInitialBP = a->dblInitialEquity = a->dblCurrentEquity = BUYING_POWER;
+        a->dblCurrentBP = BUYING_POWER - s->bought + s->sold;
+        a->dblCurrentAmount = s->bought + s->sold;
+        a->dblCurrentLong = s->bought;
+        a->dblCurrentShort = s->sold;
+        a->nCurrentTickets = s->tickets;
+        a->nCurrentPartialFills = s->partialFills;
+        a->nCurrentCancel = s->cancels;
+        a->nCurrentShares = s->shares;
+    }
+    leave();
+    return a;
+}
+
+int gtFreeAccount32(uint hSession, GTAccount32 *pAccount32)
+{
+    free(pAccount32);
+    return 0;
 }
