@@ -30,7 +30,7 @@ namespace Host
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
   marketdata <provider> <symbol>            subscribe to quotes and trades
-  order <provider> <symbol> buy|sell market|limit <qty> [<price>]
+  order <provider> <symbol> buy|sell market|limit|stop|stoplimit <qty> [<price>] [<stopPx>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
@@ -319,6 +319,16 @@ namespace Host
                 case "limit":
                     order = new LimitOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty, price);
                     break;
+                case "stop":
+                    order = new MarketOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty);
+                    order.OrdType = OrdType.Stop;
+                    order.StopPx = price;
+                    break;
+                case "stoplimit":
+                    order = new LimitOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty, price);
+                    order.OrdType = OrdType.StopLimit;
+                    order.StopPx = double.Parse(words[7], CultureInfo.InvariantCulture);
+                    break;
                 default:
                     order = new MarketOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty);
                     break;
@@ -326,6 +336,7 @@ namespace Host
             order.ClOrdID = NextId();
             order.TransactTime = Clock.Now;
             orders[order.ClOrdID] = order;
+            OrderManager.Orders.All.Add(order);
             Print("Order {0} sent", order.ClOrdID);
             provider.SendNewOrderSingle(order);
         }
@@ -353,6 +364,7 @@ namespace Host
             request.OrdType = order.OrdType;
             request.OrderQty = qty;
             request.Price = double.IsNaN(price) ? order.Price : price;
+            request.TimeInForce = order.TimeInForce;
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
             order.Provider.SendOrderCancelReplaceRequest(request);

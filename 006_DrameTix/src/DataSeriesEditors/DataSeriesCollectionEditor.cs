@@ -8,6 +8,9 @@ using DrameTix.Data;
 namespace DataSeriesEditors {
 	internal class DataSeriesCollectionEditor : CollectionEditor {
 
+		public DataSeriesCollectionEditor(Type type) : base(type) {
+		}
+
 		/// <summary>
 		/// Returns an array of series, or null on cancel, rather than a single series.
 		/// GetObjectsFromInstance splits that array into entries.

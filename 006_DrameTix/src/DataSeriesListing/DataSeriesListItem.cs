@@ -10,6 +10,11 @@ namespace DataSeriesListing {
 	/// </summary>
 	internal class DataSeriesListItem : ListViewItem {
         private IDataSeries dataSeries;
+
+        internal DataSeriesListItem(IDataSeries dataSeries) : base(dataSeries.Name) {
+            this.dataSeries = dataSeries;
+        }
+
         internal IDataSeries GetDataSeries() {
             return dataSeries;
         }

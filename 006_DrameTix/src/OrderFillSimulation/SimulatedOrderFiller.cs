@@ -110,11 +110,11 @@ namespace OrderFillSimulation
 				if (((NewOrderSingle)singleOrder).OrdType == OrdType.Market)
 				{
 					if (provider.FillOnQuote && !open || provider.TriggerOnQuote && open)
-						if(provider.FillOnQuoteMode == FillOnQuoteMode.MarketOrder)
+						if(provider.FillOnQuoteMode == FillOnQuoteMode.LastQuote)
 							this.TryFill(instrument.Quote, null, null);
 
 					if (provider.FillOnTrade && !open || provider.TriggerOnTrade && open)
-						if(provider.FillOnTradeMode == FillOnTradeMode.MarketOrder)
+						if(provider.FillOnTradeMode == FillOnTradeMode.LastTrade)
 							this.TryFill(null, instrument.Trade, null);
 
 					// A market order fills on the current bar only for LastBarClose or a forced
@@ -129,12 +129,12 @@ namespace OrderFillSimulation
 				{
 					if (instrument.Quote != null)
 						if (provider.FillOnQuote && !open || provider.TriggerOnQuote && open)
-							if(provider.FillOnQuoteMode == FillOnQuoteMode.MarketOrder)
+							if(provider.FillOnQuoteMode == FillOnQuoteMode.LastQuote)
 								this.TryFill(instrument.Quote, null, null);
 
 					if (instrument.Trade != null)
 						if (provider.FillOnTrade && !open || provider.TriggerOnTrade && open)
-							if(provider.FillOnTradeMode == FillOnTradeMode.MarketOrder)
+							if(provider.FillOnTradeMode == FillOnTradeMode.LastTrade)
 								this.TryFill(null, instrument.Trade, null);
 
 					if (instrument.Bar != null)

@@ -14,6 +14,14 @@ namespace OrderListItems
     {
         DrameTix.Simulation.OrderEntry orderEntry;
         Color foreColor;
+
+        public OrderListViewItem (DrameTix.Simulation.OrderEntry orderEntry)
+            : base (new string [8])
+        {
+            this.orderEntry = orderEntry;
+            this.foreColor = this.ForeColor;
+            RefreshSubItems ();
+        }
         [MethodImpl (MethodImplOptions.NoInlining)]
         public DrameTix.Simulation.OrderEntry GetOrderEntry ()
         {

@@ -328,7 +328,7 @@ namespace DrameTix.Simulation
             set { base.MarketDataFilter = value; }
         }
 
-        event DrameTix.FIX.MarketDataRequestRejectEventHandler IMarketDataProvider.MarketDataRequestReject
+        event MarketDataRequestRejectEventHandler IMarketDataProvider.MarketDataRequestReject
         {
             add { base.MarketDataRequestReject += value; }
             remove { base.MarketDataRequestReject -= value; }

@@ -51,5 +51,11 @@ namespace DrameTix.Execution
                 return order;
             }
         }
+
+        public void Add(SingleOrder order)
+        {
+            lock (orders)
+                orders[order.ClOrdID] = order;
+        }
     }
 }

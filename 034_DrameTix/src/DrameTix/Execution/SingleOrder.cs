@@ -49,5 +49,62 @@ namespace DrameTix.Execution
             get { return this.portfolio; }
             set { this.portfolio = value; }
         }
+
+        // The order's state, as the execution reports of its provider give it.
+
+        public OrdStatus OrdStatus { get; private set; }
+
+        public double CumQty { get; private set; }
+
+        public double LeavesQty { get; private set; }
+
+        public double AvgPx { get; private set; }
+
+        public bool IsDone
+        {
+            get { return OrdStatus == OrdStatus.Filled || OrdStatus == OrdStatus.Cancelled || OrdStatus == OrdStatus.Rejected; }
+        }
+
+        /// <summary>
+        /// Takes the state of a report for this order; a replace also gives the order its new
+        /// quantity and prices.
+        /// </summary>
+        public void OnExecutionReport(ExecutionReport report)
+        {
+            OrdStatus = report.OrdStatus;
+            CumQty = report.CumQty;
+            LeavesQty = report.LeavesQty;
+            AvgPx = report.AvgPx;
+            if (report.ExecType == ExecType.Replace)
+            {
+                OrderQty = report.OrderQty;
+                Price = report.Price;
+                StopPx = report.StopPx;
+            }
+        }
+
+        // How the simulated execution fills the order: FillOnBarMode and StrategyFill, where set,
+        // take the place of the provider's settings; a stop limit or trailing order is
+        // IsStopLimitReady once its stop has been reached.
+
+        public int FillOnBarMode
+        {
+            get { return GetIntValue(FIXFields.FillOnBarMode); }
+            set { SetIntValue(FIXFields.FillOnBarMode, value); }
+        }
+
+        public bool StrategyFill
+        {
+            get { return GetBoolValue(FIXFields.StrategyFill); }
+            set { SetBoolValue(FIXFields.StrategyFill, value); }
+        }
+
+        public double StrategyPrice { get; set; }
+
+        public string StrategyComponent { get; set; }
+
+        public bool ForceMarketOrder { get; set; }
+
+        public bool IsStopLimitReady { get; set; }
     }
 }

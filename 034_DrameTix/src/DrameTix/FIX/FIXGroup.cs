@@ -131,5 +131,11 @@ namespace DrameTix.FIX
         {
             return groups[countTag][index];
         }
+
+        public bool GetBoolValue(int tag)
+        {
+            FIXBoolField field = GetField<FIXBoolField>(tag);
+            return field != null && field.Value;
+        }
     }
 }

@@ -128,6 +128,18 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
         }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
+        }
+
+        /// <summary>
+        /// The volume that must trade at a limit order's price before the simulated execution
+        /// fills it: the queue ahead of the order. Not sent.
+        /// </summary>
+        public int TradeVolumeDelay { get; set; }
     }
 
     /// <summary>
@@ -291,6 +303,12 @@ namespace DrameTix.FIX
         {
             get { return GetDateTimeValue(FIXFields.ExpireTime); }
             set { SetDateTimeValue(FIXFields.ExpireTime, value); }
+        }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
     }
 
@@ -485,6 +503,18 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
+        }
+
+        public char CommType
+        {
+            get { return GetCharValue(FIXFields.CommType); }
+            set { SetCharValue(FIXFields.CommType, value); }
+        }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
     }
 

@@ -108,6 +108,12 @@ namespace DrameTix.FIX
             get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
             set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
         }
+
+        public new CommType CommType
+        {
+            get { return FIXCommType.FromFIX(base.CommType); }
+            set { base.CommType = FIXCommType.ToFIX(value); }
+        }
     }
 
     [Serializable]

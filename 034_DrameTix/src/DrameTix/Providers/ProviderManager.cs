@@ -1,5 +1,7 @@
 using System;
 using System.Threading;
+using DrameTix.Execution;
+using DrameTix.FIX;
 using DrameTix.Instruments;
 
 namespace DrameTix.Providers
@@ -75,7 +77,11 @@ namespace DrameTix.Providers
                     marketDataProvider.NewBarOpen += OnNewBarOpen;
                 }
                 if (provider is IExecutionProvider)
+                {
                     executionProviders.Register(provider);
+                    // The orders keep the state their providers report.
+                    ((IExecutionProvider)provider).ExecutionReport += OnExecutionReport;
+                }
                 if (provider is IHistoricalDataProvider)
                     historicalDataProviders.Register(provider);
                 if (provider is IInstrumentProvider)
@@ -120,6 +126,18 @@ namespace DrameTix.Providers
             Instrument instrument = args.Instrument as Instrument;
             if (instrument != null)
                 instrument.OnNewBarOpen(sender, args);
+        }
+
+        /// <summary>
+        /// The orders of OrderManager keep the state their providers report; a replace is
+        /// reported under the new ClOrdID, its order found by the original one.
+        /// </summary>
+        private static void OnExecutionReport(object sender, ExecutionReportEventArgs args)
+        {
+            ExecutionReport report = args.ExecutionReport;
+            SingleOrder order = OrderManager.Orders.All[report.ClOrdID] ?? OrderManager.Orders.All[report.OrigClOrdID];
+            if (order != null)
+                order.OnExecutionReport(report);
         }
     }
 }

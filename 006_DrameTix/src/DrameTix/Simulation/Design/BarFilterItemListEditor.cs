@@ -16,6 +16,10 @@ namespace DrameTix.Simulation.Design
 
         public static event EventHandler ListChanged;
 
+        public BarFilterItemListEditor(Type type) : base(type)
+        {
+        }
+
         protected override CollectionForm CreateCollectionForm()
         {
             // Keeps the form so the close handler can read its DialogResult.
