@@ -210,13 +210,14 @@ namespace DrameTix.Simulation
 
         protected override void OnSend(DrameTix.FIX.FIXMarketDataRequest request)
         {
-            // Only the first symbol and the first entry type of the request are looked at.
+            // Only the first symbol of the request is looked at.
             Instrument instrument = InstrumentManager.Instruments[request.GetRelatedSymGroup(0).Symbol];
             bool trades = false;
             bool quotes = false;
             // FIX entry types: '2' is trade, '0' is bid and '1' is offer. Bid and offer turn on
             // quotes only for top-of-book depth 1.
-            switch (request.GetMDEntryTypesGroup(0).MDEntryType)
+            for (int i = 0; i < request.NoMDEntryTypes; i++)
+            switch (request.GetMDEntryTypesGroup(i).MDEntryType)
             {
                 case '2':
                     trades = true;

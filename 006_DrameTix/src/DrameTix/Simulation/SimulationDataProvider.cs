@@ -9,7 +9,7 @@ namespace DrameTix.Simulation
     /// <summary>
     /// Sends the data its simulator replays as the market data of the instruments: each series
     /// belongs to the instrument named before the first dot of its name ("MSFT.Trade"), and its
-    /// trades, quotes and bars are sent for that instrument.
+    /// trades, quotes and bars are sent for that instrument (a bar as its open, then as itself).
     /// </summary>
     public class SimulationDataProvider : Provider, IMarketDataProvider
     {
@@ -58,7 +58,10 @@ namespace DrameTix.Simulation
             else if (args.Object is Quote)
                 OnNewQuote(instrument, (Quote)args.Object);
             else if (args.Object is Bar)
+            {
+                OnNewBarOpen(instrument, (Bar)args.Object);
                 OnNewBar(instrument, (Bar)args.Object);
+            }
         }
     }
 }
