@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using DrameTix.Data;
+using DrameTix.File;
 using DrameTix.FIX;
 using DrameTix.Instruments;
 using DrameTix.Providers;
@@ -16,10 +18,11 @@ namespace DrameTix.Tests
 {
     /// <summary>
     /// The simulation plug-ins in the example host. Market data reaches the orders as it does in a
-    /// simulation: series written to the store and replayed by the simulation data provider.
+    /// simulation: series written to a store and replayed by the simulation data provider.
     /// </summary>
     public class SimulationTests : IDisposable
     {
+        private static readonly DataFile store = new DataFile(Path.Combine(TestEnvironment.ConfigHome, "simulation"));
         private static int series;
         private readonly SimulationExecutionProvider execution;
         private readonly SimulationDataProvider data;
@@ -55,7 +58,7 @@ namespace DrameTix.Tests
         {
             if (InstrumentManager.Instruments[symbol] == null)
                 TestHost.Run("instrument " + symbol + " CS");
-            IDataSeries dataSeries = DataManager.AddDataSeries(InstrumentManager.Instruments[symbol], "Feed" + ++series);
+            IDataSeries dataSeries = store.Series.Add(symbol + ".Feed" + ++series);
             foreach (DrameTix.Data.IDataObject obj in objects)
                 dataSeries.Add(obj.DateTime, obj);
             data.Simulator.InputSeries.Clear();
@@ -255,6 +258,9 @@ namespace DrameTix.Tests
             Feed("SIM7");
             simulator.SimulationMode = SimulationMode.UserDefinedSpeed;
             simulator.InputSeries.Clear();
+            // Other tests write the framework's store folder: the store is begun anew there.
+            foreach (FileInfo file in Framework.Installation.QUANTDAT.GetFiles())
+                file.Delete();
             IDataSeries slow = DataManager.AddDataSeries(InstrumentManager.Instruments["SIM7"], "Slow");
             slow.Add(DateTime.Now, Trade(1));
             slow.Add(DateTime.Now.AddMinutes(1), Trade(2));
