@@ -15,6 +15,7 @@ namespace DrameTix.Execution
         private Instrument instrument;
         private IExecutionProvider provider;
         private Portfolio portfolio;
+        private double cumQty;
 
         public SingleOrder()
         {
@@ -50,11 +51,18 @@ namespace DrameTix.Execution
             set { this.portfolio = value; }
         }
 
-        // The order's state, as the execution reports of its provider give it.
+        /// <summary>
+        /// The quantity filled so far; 0 until a fill is booked to the order.
+        /// </summary>
+        public double CumQty
+        {
+            get { return this.cumQty; }
+            set { this.cumQty = value; }
+        }
+
+        // The rest of the order's state, as the execution reports of its provider give it.
 
         public OrdStatus OrdStatus { get; private set; }
-
-        public double CumQty { get; private set; }
 
         public double LeavesQty { get; private set; }
 

@@ -74,9 +74,9 @@ namespace DrameTix.FIX
         public const int LegSymbol = 600;
         public const int NoUnderlyings = 711;
         public const int CommType = 13;
-        // PegDifference: the distance a trailing order keeps from the market.
-        public const int TrailingAmt = 211;
-        // Tags of the platform's own: the fill rules an order gives the simulated execution.
+        // The platform's own tags: the trailing amount of an order, as the Currenex provider
+        // sends it, and the fill rules an order gives the simulated execution.
+        public const int TrailingAmt = 7587;
         public const int StrategyFill = 11103;
         public const int FillOnBarMode = 11201;
     }
