@@ -119,7 +119,7 @@ namespace OrderFillSimulation
 
 					// A market order fills on the current bar only for LastBarClose or a forced
 					// market order. Otherwise it waits for the bar events subscribed below.
-					if ((provider.FillOnBar && !open || provider.TriggerOnBar && open) &&
+					if (instrument.Bar != null && (provider.FillOnBar && !open || provider.TriggerOnBar && open) &&
 						(fillOnBarMode == FillOnBarMode.LastBarClose || singleOrder.ForceMarketOrder))
 						if (provider.BarFilter.Contains(instrument.Bar.BarType, instrument.Bar.Size))
 					this.TryFill(null, null, instrument.Bar);
