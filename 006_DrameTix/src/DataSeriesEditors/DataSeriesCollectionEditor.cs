@@ -36,5 +36,19 @@ namespace DataSeriesEditors {
 			return arrayList;
 		}
 
+		/// <summary>
+		/// Mono's collection form keeps what CreateInstance returns as one item, without
+		/// GetObjectsFromInstance, so the arrays of series are split here too.
+		/// </summary>
+		protected override Object SetItems(Object editValue, Object[] value) {
+			ArrayList arrayList = new ArrayList();
+			foreach (Object item in value)
+				if (item is ICollection)
+					arrayList.AddRange(GetObjectsFromInstance(item));
+				else
+					arrayList.Add(item);
+			return base.SetItems(editValue, arrayList.ToArray());
+		}
+
 	}
 }
