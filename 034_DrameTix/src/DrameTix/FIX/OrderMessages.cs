@@ -111,7 +111,7 @@ namespace DrameTix.FIX
 
         public new CommType CommType
         {
-            get { return FIXCommType.FromFIX(base.CommType); }
+            get { return ContainsField(FIXFields.CommType) ? FIXCommType.FromFIX(base.CommType) : default(CommType); }
             set { base.CommType = FIXCommType.ToFIX(value); }
         }
     }
