@@ -31,7 +31,7 @@ namespace Host
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
   marketdata <provider> <symbol> [<types> [<depth>]]
                                             subscribe (MDEntryTypes, default 012; MarketDepth, default 1)
-  order <provider> <symbol> buy|sell market|limit <qty> [<price>]
+  order <provider> <symbol> buy|sell market|limit|stop|stoplimit <qty> [<price>] [<stopPx>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
   broker <provider>                         the broker's accounts, open orders and positions
@@ -327,6 +327,16 @@ namespace Host
                 case "limit":
                     order = new LimitOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty, price);
                     break;
+                case "stop":
+                    order = new MarketOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty);
+                    order.OrdType = OrdType.Stop;
+                    order.StopPx = price;
+                    break;
+                case "stoplimit":
+                    order = new LimitOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty, price);
+                    order.OrdType = OrdType.StopLimit;
+                    order.StopPx = double.Parse(words[7], CultureInfo.InvariantCulture);
+                    break;
                 default:
                     order = new MarketOrder(provider, PortfolioManager.DefaultPortfolio, instrument, side, qty);
                     break;
@@ -335,6 +345,7 @@ namespace Host
             order.TransactTime = Clock.Now;
             order.TimeInForce = TimeInForce.Day;
             orders[order.ClOrdID] = order;
+            OrderManager.Orders.All.Add(order);
             Print("Order {0} sent", order.ClOrdID);
             provider.SendNewOrderSingle(order);
         }

@@ -8,6 +8,9 @@ using DrameTix.Data;
 namespace DataSeriesEditors {
 	internal class DataSeriesCollectionEditor : CollectionEditor {
 
+		public DataSeriesCollectionEditor(Type type) : base(type) {
+		}
+
 		/// <summary>
 		/// Returns an array of series, or null on cancel, rather than a single series.
 		/// GetObjectsFromInstance splits that array into entries.
@@ -31,6 +34,20 @@ namespace DataSeriesEditors {
 				return null;
 			ArrayList arrayList = new ArrayList(instance as ICollection);
 			return arrayList;
+		}
+
+		/// <summary>
+		/// Mono's collection form keeps what CreateInstance returns as one item, without
+		/// GetObjectsFromInstance, so the arrays of series are split here too.
+		/// </summary>
+		protected override Object SetItems(Object editValue, Object[] value) {
+			ArrayList arrayList = new ArrayList();
+			foreach (Object item in value)
+				if (item is ICollection)
+					arrayList.AddRange(GetObjectsFromInstance(item));
+				else
+					arrayList.Add(item);
+			return base.SetItems(editValue, arrayList.ToArray());
 		}
 
 	}

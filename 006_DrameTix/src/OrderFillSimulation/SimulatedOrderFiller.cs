@@ -110,16 +110,16 @@ namespace OrderFillSimulation
 				if (((NewOrderSingle)singleOrder).OrdType == OrdType.Market)
 				{
 					if (provider.FillOnQuote && !open || provider.TriggerOnQuote && open)
-						if(provider.FillOnQuoteMode == FillOnQuoteMode.MarketOrder)
+						if(provider.FillOnQuoteMode == FillOnQuoteMode.LastQuote)
 							this.TryFill(instrument.Quote, null, null);
 
 					if (provider.FillOnTrade && !open || provider.TriggerOnTrade && open)
-						if(provider.FillOnTradeMode == FillOnTradeMode.MarketOrder)
+						if(provider.FillOnTradeMode == FillOnTradeMode.LastTrade)
 							this.TryFill(null, instrument.Trade, null);
 
 					// A market order fills on the current bar only for LastBarClose or a forced
 					// market order. Otherwise it waits for the bar events subscribed below.
-					if ((provider.FillOnBar && !open || provider.TriggerOnBar && open) &&
+					if (instrument.Bar != null && (provider.FillOnBar && !open || provider.TriggerOnBar && open) &&
 						(fillOnBarMode == FillOnBarMode.LastBarClose || singleOrder.ForceMarketOrder))
 						if (provider.BarFilter.Contains(instrument.Bar.BarType, instrument.Bar.Size))
 					this.TryFill(null, null, instrument.Bar);
@@ -129,12 +129,12 @@ namespace OrderFillSimulation
 				{
 					if (instrument.Quote != null)
 						if (provider.FillOnQuote && !open || provider.TriggerOnQuote && open)
-							if(provider.FillOnQuoteMode == FillOnQuoteMode.MarketOrder)
+							if(provider.FillOnQuoteMode == FillOnQuoteMode.LastQuote)
 								this.TryFill(instrument.Quote, null, null);
 
 					if (instrument.Trade != null)
 						if (provider.FillOnTrade && !open || provider.TriggerOnTrade && open)
-							if(provider.FillOnTradeMode == FillOnTradeMode.MarketOrder)
+							if(provider.FillOnTradeMode == FillOnTradeMode.LastTrade)
 								this.TryFill(null, instrument.Trade, null);
 
 					if (instrument.Bar != null)

@@ -81,8 +81,10 @@ namespace DrameTix.FIX
         public const int ExecTransType = 20;
         public const int AggregatedBook = 266;
         // The platform's own tags: an order's expiry in seconds and its trailing amount, as the
-        // Currenex provider sends them.
+        // Currenex provider sends them, and the fill rules an order gives the simulated execution.
         public const int ExpireSeconds = 7558;
         public const int TrailingAmt = 7587;
+        public const int StrategyFill = 11103;
+        public const int FillOnBarMode = 11201;
     }
 }

@@ -146,6 +146,12 @@ namespace DrameTix.FIX
             get { return GetDoubleValue(FIXFields.TrailingAmt); }
             set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
+
+        /// <summary>
+        /// The volume that must trade at a limit order's price before the simulated execution
+        /// fills it: the queue ahead of the order. Not sent.
+        /// </summary>
+        public int TradeVolumeDelay { get; set; }
     }
 
     /// <summary>
@@ -521,6 +527,12 @@ namespace DrameTix.FIX
         {
             get { return GetCharValue(FIXFields.CommType); }
             set { SetCharValue(FIXFields.CommType, value); }
+        }
+
+        public double TrailingAmt
+        {
+            get { return GetDoubleValue(FIXFields.TrailingAmt); }
+            set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
     }
 

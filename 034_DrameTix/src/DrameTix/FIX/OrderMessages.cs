@@ -114,6 +114,12 @@ namespace DrameTix.FIX
             get { return ContainsField(FIXFields.TimeInForce) ? FIXTimeInForce.FromFIX(base.TimeInForce) : default(TimeInForce); }
             set { base.TimeInForce = FIXTimeInForce.ToFIX(value); }
         }
+
+        public new CommType CommType
+        {
+            get { return ContainsField(FIXFields.CommType) ? FIXCommType.FromFIX(base.CommType) : default(CommType); }
+            set { base.CommType = FIXCommType.ToFIX(value); }
+        }
     }
 
     [Serializable]
