@@ -67,6 +67,7 @@ namespace DrameTix.Data
             set { this.barType = value; }
         }
 
+        [View]
         public long Size
         {
             get { return this.size; }
@@ -85,36 +86,42 @@ namespace DrameTix.Data
             set { this.endTime = value; }
         }
 
+        [PriceView]
         public double Open
         {
             get { return this.open; }
             set { this.open = value; }
         }
 
+        [PriceView]
         public double High
         {
             get { return this.high; }
             set { this.high = value; }
         }
 
+        [PriceView]
         public double Low
         {
             get { return this.low; }
             set { this.low = value; }
         }
 
+        [PriceView]
         public double Close
         {
             get { return this.close; }
             set { this.close = value; }
         }
 
+        [View]
         public long Volume
         {
             get { return this.volume; }
             set { this.volume = value; }
         }
 
+        [View]
         public long OpenInt
         {
             get { return this.openInt; }

@@ -20,5 +20,11 @@ namespace DrameTix.Data
         void Add(DateTime dateTime, object obj);
 
         void Flush();
+
+        int IndexOf(DateTime dateTime, SearchOption option);
+
+        void RemoveAt(int index);
+
+        void Update(int index, object obj);
     }
 }

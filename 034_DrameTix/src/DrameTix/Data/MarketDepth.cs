@@ -58,18 +58,21 @@ namespace DrameTix.Data
             set { this.operation = value; }
         }
 
+        [View]
         public MDSide Side
         {
             get { return this.side; }
             set { this.side = value; }
         }
 
+        [PriceView]
         public double Price
         {
             get { return this.price; }
             set { this.price = value; }
         }
 
+        [View]
         public int Size
         {
             get { return this.size; }

@@ -42,24 +42,28 @@ namespace DrameTix.Data
             set { this.providerId = value; }
         }
 
+        [PriceView]
         public double Bid
         {
             get { return this.bid; }
             set { this.bid = value; }
         }
 
+        [View]
         public int BidSize
         {
             get { return this.bidSize; }
             set { this.bidSize = value; }
         }
 
+        [PriceView]
         public double Ask
         {
             get { return this.ask; }
             set { this.ask = value; }
         }
 
+        [View]
         public int AskSize
         {
             get { return this.askSize; }

@@ -34,12 +34,14 @@ namespace DrameTix.Data
             set { this.providerId = value; }
         }
 
+        [PriceView]
         public double Price
         {
             get { return this.price; }
             set { this.price = value; }
         }
 
+        [View]
         public int Size
         {
             get { return this.size; }

@@ -11,6 +11,10 @@ namespace DrameTix.Execution
         {
             get { return orders; }
         }
+
+        public static bool RemoveDoneOrders { get; set; }
+
+        public static bool EnablePartialTransactions { get; set; }
     }
 
     /// <summary>

@@ -489,5 +489,21 @@ namespace DrameTix.File
                 }
             }
         }
+
+        /// <summary>
+        /// The folder that holds the store's files.
+        /// </summary>
+        public DirectoryInfo Directory
+        {
+            get { return directory; }
+        }
+
+        /// <summary>
+        /// The object types the file can hold, by the id its records carry.
+        /// </summary>
+        public IDictionary<int, Type> RegisteredTypes
+        {
+            get { return new Dictionary<int, Type>(types); }
+        }
     }
 }

@@ -217,5 +217,10 @@ namespace DrameTix.Instruments
         {
             return this.Symbol;
         }
+
+        /// <summary>
+        /// The numeric format of the instrument's prices: "F2" shows two decimals.
+        /// </summary>
+        public string PriceDisplay { get; set; } = "F2";
     }
 }
