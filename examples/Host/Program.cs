@@ -11,6 +11,12 @@ using DrameTix.Execution;
 using DrameTix.FIX;
 using DrameTix.Instruments;
 using DrameTix.Providers;
+using DrameTix.Data;
+using DrameTix.File;
+using DrameTix.Shared.Configuration;
+using DrameTix.Shared.Controls;
+using DrameTix.Shared.Data.Export.CSV;
+using DrameTix.Shared.Data.Management.QuantServer;
 
 namespace Host
 {
@@ -36,6 +42,9 @@ namespace Host
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
   secdef <provider> [<symbol> [<securityType>]]
+  dialog <name> [<series>|<symbol>]         open a shared dialog: SeriesManager, ObjectViewer <series>,
+                                            BarMaker <series>, Export [<series>], NewInstrument,
+                                            NewTrade|NewQuote|NewDaily <symbol>, GacBrowser
   wait <seconds>                            let events arrive
   quit";
 
@@ -200,6 +209,9 @@ namespace Host
                         break;
                     case "secdef":
                         RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
+                        break;
+                    case "dialog":
+                        ShowDialog(words[1], words.Length > 2 ? words[2] : null);
                         break;
                     case "wait":
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
@@ -388,6 +400,94 @@ namespace Host
                 request.SecurityType = securityType;
             Print("Security definition request {0}", request.SecurityReqID);
             provider.SendSecurityDefinitionRequest(request);
+        }
+
+        /// <summary>
+        /// Opens a dialog of DrameTix.Shared as the host does, with the store's series or the
+        /// instrument it needs, and takes in what it gives back.
+        /// </summary>
+        private void ShowDialog(string name, string argument)
+        {
+            switch (name.ToLowerInvariant())
+            {
+                case "seriesmanager":
+                    ShowDialog(new SeriesManagerForm());
+                    break;
+                case "objectviewer":
+                    ShowDialog(new ObjectViewer(GetSeries(argument)));
+                    break;
+                case "barmaker":
+                    ShowDialog(new BarMakerForm(DataManager.Server.File, GetSeries(argument)));
+                    break;
+                case "export":
+                    if (argument == null)
+                    {
+                        ExportSeriesForm exportAll = new ExportSeriesForm();
+                        exportAll.SetDataSeriesList(DataManager.Server.GetDataSeries());
+                        ShowDialog(exportAll);
+                        break;
+                    }
+                    ExportSingleSeriesForm export = new ExportSingleSeriesForm();
+                    export.SetDataSeries(GetSeries(argument));
+                    ShowDialog(export);
+                    break;
+                case "newinstrument":
+                    NewInstrumentForm newInstrument = new NewInstrumentForm();
+                    if (ShowDialog(newInstrument) == DialogResult.OK)
+                        AddInstrument(new string[] { "instrument", newInstrument.Symbol, newInstrument.SecurityType });
+                    break;
+                case "newtrade":
+                    NewTradeForm newTrade = new NewTradeForm();
+                    newTrade.SetInstrument(GetInstrument(argument));
+                    if (ShowDialog(newTrade) == DialogResult.OK)
+                        AddToSeries(GetInstrument(argument), "Trade", newTrade.GetTrade());
+                    break;
+                case "newquote":
+                    NewQuoteForm newQuote = new NewQuoteForm();
+                    newQuote.SetInstrument(GetInstrument(argument));
+                    if (ShowDialog(newQuote) == DialogResult.OK)
+                        AddToSeries(GetInstrument(argument), "Quote", newQuote.GetQuote());
+                    break;
+                case "newdaily":
+                    NewDailyForm newDaily = new NewDailyForm();
+                    newDaily.SetInstrument(GetInstrument(argument));
+                    if (ShowDialog(newDaily) == DialogResult.OK)
+                        AddToSeries(GetInstrument(argument), "Daily", newDaily.GetDaily());
+                    break;
+                case "gacbrowser":
+                    GacBrowserForm gacBrowser = new GacBrowserForm();
+                    if (ShowDialog(gacBrowser) == DialogResult.OK)
+                        foreach (AssemblyName assembly in gacBrowser.SelectedAssemblies)
+                            Print("Selected {0}", assembly.FullName);
+                    break;
+                default:
+                    throw new ArgumentException("No dialog " + name + "; type help");
+            }
+        }
+
+        private static DialogResult ShowDialog(Form form)
+        {
+            using (form)
+                return form.ShowDialog();
+        }
+
+        private static FileSeries GetSeries(string name)
+        {
+            FileSeries series = name == null ? null : DataManager.Server.File.Series[name];
+            if (series == null)
+                throw new ArgumentException("No series " + name + " in the data store");
+            return series;
+        }
+
+        /// <summary>
+        /// Adds the object to the instrument's series of that name, which is made when missing.
+        /// </summary>
+        private void AddToSeries(Instrument instrument, string name, DrameTix.Data.IDataObject obj)
+        {
+            IDataSeries series = DataManager.GetDataSeries(instrument, name) ?? DataManager.AddDataSeries(instrument, name);
+            series.Add(obj.DateTime, obj);
+            series.Flush();
+            Print("{0}: {1} objects, the last {2}", series.Name, series.Count, obj);
         }
 
         private string NextId()

@@ -11,6 +11,13 @@ namespace DataObjectProperties
         private PropertyInfo property;
         private object defaultValue;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DataObjectPropertyDescriptor(PropertyInfo property, object defaultValue) : base(property.Name, null)
+        {
+            this.property = property;
+            this.defaultValue = defaultValue;
+        }
+
         /// <summary>
         /// Reset is never offered; ResetValue below throws if it is called anyway.
         /// </summary>

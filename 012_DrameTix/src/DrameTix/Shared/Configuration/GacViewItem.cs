@@ -11,6 +11,16 @@ namespace DrameTix.Shared.Configuration
         /// </summary>
         private AssemblyName assemblyName;
 
+        /// <summary>
+        /// Name, version and public key token; the tooltip gives the full name.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GacViewItem(AssemblyName assemblyName) : base(new string[] { assemblyName.Name, assemblyName.Version.ToString(), System.BitConverter.ToString(assemblyName.GetPublicKeyToken() ?? new byte[0]).Replace("-", "").ToLowerInvariant() })
+        {
+            this.assemblyName = assemblyName;
+            this.ToolTipText = assemblyName.FullName;
+        }
+
         public AssemblyName AssemblyName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,6 +9,7 @@ namespace DrameTix.Shared.Controls
     using System.Reflection;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
+    using IDataObject = DrameTix.Data.IDataObject;
 
     /// <summary>
     /// Shows an IDataSeries in a virtual ListView: a row-number column, a DateTime column, then one

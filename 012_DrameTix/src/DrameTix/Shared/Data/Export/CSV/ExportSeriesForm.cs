@@ -408,13 +408,13 @@ namespace DrameTix.Shared.Data.Export.CSV
 					{
 						// One folder per type, named after the enum value, under the chosen
 						// directory.
-						DirectoryInfo dir = new DirectoryInfo( String.Format(@"{0}\{1}", this.textBoxDir.Text, type));
+						DirectoryInfo dir = new DirectoryInfo( Path.Combine( this.textBoxDir.Text, type.ToString()));
 						if( !dir.Exists)
 							dir.Create();
 
 						// The file is named after the series, and an existing file of that name is
 						// overwritten.
-						StreamWriter swriter = new StreamWriter( String.Format( @"{0}\{1}.txt", dir.FullName, s.Name));
+						StreamWriter swriter = new StreamWriter( Path.Combine( dir.FullName, s.Name + ".txt"));
 
 						switch( type)
 						{

@@ -11,6 +11,11 @@ namespace DrameTix.Shared.Data.Management.QuantServer
   {
     private DataFile file;
 
+    public FileNode(DataFile file, int imageIndex) : base(file.Name, imageIndex, imageIndex)
+    {
+      this.file = file;
+    }
+
     public DataFile File
     {
       get
