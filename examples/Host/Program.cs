@@ -473,7 +473,7 @@ namespace Host
 
         private static FileSeries GetSeries(string name)
         {
-            FileSeries series = name == null ? null : DataManager.Server.File.Series[name];
+            FileSeries series = DataManager.Server.File.Series[name];
             if (series == null)
                 throw new ArgumentException("No series " + name + " in the data store");
             return series;

@@ -15,7 +15,7 @@ namespace DrameTix.Shared.Configuration
         /// Name, version and public key token; the tooltip gives the full name.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public GacViewItem(AssemblyName assemblyName) : base(new string[] { assemblyName.Name, assemblyName.Version.ToString(), System.BitConverter.ToString(assemblyName.GetPublicKeyToken() ?? new byte[0]).Replace("-", "").ToLowerInvariant() })
+        public GacViewItem(AssemblyName assemblyName) : base(new string[] { assemblyName.Name, assemblyName.Version.ToString(), System.BitConverter.ToString(assemblyName.GetPublicKeyToken()).Replace("-", "").ToLowerInvariant() })
         {
             this.assemblyName = assemblyName;
             this.ToolTipText = assemblyName.FullName;

@@ -18,12 +18,12 @@ namespace DrameTix.Shared.Data.Management.QuantServer
 		public RegisteredTypesForm(DataFile file)
 		{
 			InitializeComponent();
-			List<int> ids = new List<int>(file.RegisteredTypes.Keys);
+			IDictionary<int, Type> types = file.RegisteredTypes;
+			List<int> ids = new List<int>(types.Keys);
 			ids.Sort();
 			foreach (int id in ids)
 			{
-				Type type = file.RegisteredTypes[id];
-				listView.Items.Add(new ListViewItem(new string[] { id.ToString(), type == null ? "?" : type.FullName }));
+				listView.Items.Add(new ListViewItem(new string[] { id.ToString(), types[id].FullName }));
 			}
 		}
 
