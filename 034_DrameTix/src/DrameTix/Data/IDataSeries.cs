@@ -22,5 +22,10 @@ namespace DrameTix.Data
         void Flush();
 
         void Update(DateTime dateTime, object obj);
+        int IndexOf(DateTime dateTime, SearchOption option);
+
+        void RemoveAt(int index);
+
+        void Update(int index, object obj);
     }
 }
