@@ -11,6 +11,7 @@ using DrameTix.Execution;
 using DrameTix.FIX;
 using DrameTix.Instruments;
 using DrameTix.Providers;
+using OpenQuant.API.Engine;
 
 namespace Host
 {
@@ -29,13 +30,14 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol>            subscribe to quotes and trades
+  marketdata <provider> <symbol> [depth] [stop]  subscribe to quotes (or the order book) and trades, or stop
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
   secdef <provider> [<symbol> [<securityType>]]
+  scenario <class>                          run a user scenario (OpenQuant.API)
   wait <seconds>                            let events arrive
   quit";
 
@@ -85,7 +87,11 @@ namespace Host
                         continue;
                     try
                     {
-                        Attach((IProvider)Activator.CreateInstance(type));
+                        IProvider provider = (IProvider)Activator.CreateInstance(type);
+                        // A provider of the other host's API (OpenQuant.API) is registered by its
+                        // host; the others have added themselves, and Add returns true for them.
+                        ProviderManager.Add(provider);
+                        Attach(provider);
                     }
                     catch (Exception ex)
                     {
@@ -181,7 +187,7 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]));
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), Array.IndexOf(words, "depth") > 2, Array.IndexOf(words, "stop") > 2);
                         break;
                     case "order":
                         SendOrder(words);
@@ -200,6 +206,9 @@ namespace Host
                         break;
                     case "secdef":
                         RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
+                        break;
+                    case "scenario":
+                        RunScenario(words[1]);
                         break;
                     case "wait":
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
@@ -286,12 +295,16 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument)
+        /// <summary>
+        /// Depth asks for the full book (FIX market depth 0) instead of the top (1); stop ends the
+        /// subscription.
+        /// </summary>
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, bool depth, bool stop)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
-            request.SubscriptionRequestType = '1';
-            request.MarketDepth = 1;
+            request.SubscriptionRequestType = stop ? '2' : '1';
+            request.MarketDepth = depth ? 0 : 1;
             foreach (char type in new char[] { '0', '1', '2' })
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
@@ -388,6 +401,26 @@ namespace Host
                 request.SecurityType = securityType;
             Print("Security definition request {0}", request.SecurityReqID);
             provider.SendSecurityDefinitionRequest(request);
+        }
+
+        /// <summary>
+        /// Creates the scenario class of the assemblies loaded beside the host and runs it, as the
+        /// other host runs a solution's scenario.
+        /// </summary>
+        private void RunScenario(string name)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(name);
+                if (type != null && typeof(Scenario).IsAssignableFrom(type))
+                {
+                    Scenario scenario = (Scenario)Activator.CreateInstance(type);
+                    scenario.Started += delegate { Print("Scenario {0} started", name); };
+                    scenario.Run();
+                    return;
+                }
+            }
+            throw new ArgumentException("No scenario " + name);
         }
 
         private string NextId()

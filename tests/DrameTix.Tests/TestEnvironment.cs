@@ -25,6 +25,8 @@ namespace DrameTix.Tests
             ConfigHome = Path.Combine(Path.GetTempPath(), "drametix-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ConfigHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+            // Mono's machine registry: what a test writes there stays in the test's folder.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(ConfigHome, "registry"));
             Framework.Init();
         }
     }

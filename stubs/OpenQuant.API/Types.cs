@@ -1,0 +1,158 @@
+// Stand-in for the plug-in API of another host application (OpenQuant.API): the data types its
+// plug-ins use, over the platform's own (see UserProvider.cs).
+using System;
+using DrameTix.Data;
+using DrameTix.Providers;
+
+namespace OpenQuant.API
+{
+    /// <summary>
+    /// The platform's instrument as a plug-in sees it.
+    /// </summary>
+    public class Instrument
+    {
+        internal readonly DrameTix.Instruments.Instrument instrument;
+
+        internal Instrument(DrameTix.Instruments.Instrument instrument)
+        {
+            this.instrument = instrument;
+        }
+
+        public string Symbol
+        {
+            get { return instrument.Symbol; }
+        }
+
+        /// <summary>
+        /// Futures for the security type FUT, FX for FX, a stock for any other.
+        /// </summary>
+        public InstrumentType Type
+        {
+            get
+            {
+                switch (instrument.SecurityType)
+                {
+                    case "FUT":
+                        return InstrumentType.Futures;
+                    case "FX":
+                        return InstrumentType.FX;
+                    default:
+                        return InstrumentType.Stock;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The symbol at a provider (by its name); the instrument's own where it has none there.
+        /// </summary>
+        public string GetSymbol(string providerName)
+        {
+            return instrument.GetSymbol(providerName);
+        }
+    }
+
+    public enum InstrumentType
+    {
+        Stock,
+        Futures,
+        FX,
+    }
+
+    /// <summary>
+    /// A price and size at a time; plug-ins keep order book levels in it and read only those two.
+    /// </summary>
+    public class Trade
+    {
+        public Trade(DateTime dateTime, double price, int size)
+        {
+            Price = price;
+            Size = size;
+        }
+
+        public double Price { get; private set; }
+
+        public int Size { get; private set; }
+    }
+
+    public enum BidAsk
+    {
+        Bid = MDSide.Bid,
+        Ask = MDSide.Ask,
+    }
+
+    /// <summary>
+    /// Init clears the side of the book, Add inserts a level, Update changes one.
+    /// </summary>
+    public enum OrderBookAction
+    {
+        Add = MDOperation.Insert,
+        Update = MDOperation.Update,
+        Init = MDOperation.Reset,
+    }
+
+    [Flags]
+    public enum SubscriptionDataType
+    {
+        Null = 0,
+        Quote = 1,
+        Trade = 2,
+        OrderBook = 4,
+    }
+
+    public enum DataType
+    {
+        Trade = HistoricalDataType.Trade,
+        Quote = HistoricalDataType.Quote,
+        Bar = HistoricalDataType.Bar,
+        Daily = HistoricalDataType.Daily,
+    }
+
+    /// <summary>
+    /// The host's request for history, as the plug-in sees it; it counts what the plug-in
+    /// returns.
+    /// </summary>
+    public class HistoricalDataRequest
+    {
+        internal readonly DrameTix.Providers.HistoricalDataRequest request;
+        internal int count;
+
+        internal HistoricalDataRequest(DrameTix.Providers.HistoricalDataRequest request, Instrument instrument)
+        {
+            this.request = request;
+            Instrument = instrument;
+        }
+
+        public Instrument Instrument { get; private set; }
+
+        public DataType DataType
+        {
+            get { return (DataType)request.DataType; }
+        }
+
+        public DateTime BeginDate
+        {
+            get { return request.BeginDate; }
+        }
+
+        public DateTime EndDate
+        {
+            get { return request.EndDate; }
+        }
+
+        /// <summary>
+        /// Seconds per bar.
+        /// </summary>
+        public long BarSize
+        {
+            get { return request.BarSize; }
+        }
+    }
+
+    public static class Clock
+    {
+        public static DateTime Now
+        {
+            get { return DrameTix.Clock.Now; }
+        }
+    }
+}
