@@ -30,15 +30,18 @@ namespace Host
   grid <provider>                           the provider's properties in a PropertyGrid window
   connect <provider> | disconnect <provider>
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
-  marketdata <provider> <symbol> [depth] [stop]  subscribe to quotes (or the order book) and trades, or stop
+  marketdata <provider> <symbol> [<types> [<depth>]]
+                                            subscribe (MDEntryTypes, default 012; MarketDepth, default 1)
+  unsubscribe <provider> <symbol> [<types> [<depth>]]
+                                            end a subscription made with the same types and depth
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
   secdef <provider> [<symbol> [<securityType>]]
-  scenario <class>                          run a user scenario (OpenQuant.API)
   wait <seconds>                            let events arrive
+  scenario <class>                          run a user scenario (OpenQuant.API)
   quit";
 
         private readonly TextWriter output;
@@ -187,7 +190,8 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), Array.IndexOf(words, "depth") > 2, Array.IndexOf(words, "stop") > 2);
+                    case "unsubscribe":
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012", words.Length > 4 ? int.Parse(words[4], CultureInfo.InvariantCulture) : 1, words[0].Equals("unsubscribe", StringComparison.OrdinalIgnoreCase));
                         break;
                     case "order":
                         SendOrder(words);
@@ -207,11 +211,11 @@ namespace Host
                     case "secdef":
                         RequestSecurityDefinitions((IInstrumentProvider)GetProvider(words[1]), words.Length > 2 ? words[2] : null, words.Length > 3 ? words[3] : null);
                         break;
-                    case "scenario":
-                        RunScenario(words[1]);
-                        break;
                     case "wait":
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
+                        break;
+                    case "scenario":
+                        RunScenario(words[1]);
                         break;
                     default:
                         Print("Unknown command {0}; type help", words[0]);
@@ -295,17 +299,13 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        /// <summary>
-        /// Depth asks for the full book (FIX market depth 0) instead of the top (1); stop ends the
-        /// subscription.
-        /// </summary>
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, bool depth, bool stop)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth, bool unsubscribe)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
-            request.SubscriptionRequestType = stop ? '2' : '1';
-            request.MarketDepth = depth ? 0 : 1;
-            foreach (char type in new char[] { '0', '1', '2' })
+            request.SubscriptionRequestType = unsubscribe ? '2' : '1';
+            request.MarketDepth = depth;
+            foreach (char type in entryTypes)
             {
                 FIXMDEntryTypesGroup entryType = new FIXMDEntryTypesGroup();
                 entryType.MDEntryType = type;

@@ -69,7 +69,8 @@ namespace DrameTix.Tests
         public void StreamsTwoSymbolsAndStopsOne()
         {
             string[] items = { "quote IQ1", "trade IQ1", "depth IQ1", "quote IQ2", "trade IQ2", "depth IQ2" };
-            TestHost.Run("marketdata IQFeed IQ1", "marketdata IQFeed IQ1 depth", "marketdata IQFeed IQ2", "marketdata IQFeed IQ2 depth");
+            // Quotes and trades, then the book: bid and offer at the market depth of the whole book.
+            TestHost.Run("marketdata IQFeed IQ1", "marketdata IQFeed IQ1 01 0", "marketdata IQFeed IQ2", "marketdata IQFeed IQ2 01 0");
             string output = WaitFor(text => items.All(text.Contains));
             foreach (string item in items)
                 Assert.Contains("IQFeed: " + item, output);
@@ -77,11 +78,11 @@ namespace DrameTix.Tests
             Assert.Matches("depth IQ2 .* Bid \\w+ 4 Price", output);
             Assert.DoesNotMatch("depth IQ1 .* Bid \\w+ 1 Price", output);
 
-            TestHost.Run("marketdata IQFeed IQ1 stop", "marketdata IQFeed IQ1 depth stop");
+            TestHost.Run("unsubscribe IQFeed IQ1", "unsubscribe IQFeed IQ1 01 0");
             WaitFor(text => text.Contains("trade IQ2"));
             TestHost.Run();
             output = WaitFor(text => text.Contains("trade IQ2") && text.Contains("depth IQ2"));
-            TestHost.Run("marketdata IQFeed IQ2 stop", "marketdata IQFeed IQ2 depth stop");
+            TestHost.Run("unsubscribe IQFeed IQ2", "unsubscribe IQFeed IQ2 01 0");
             Assert.Contains("quote IQ2", output);
             Assert.DoesNotContain("IQ1", output);
         }
