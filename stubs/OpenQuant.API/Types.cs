@@ -99,6 +99,10 @@ namespace OpenQuant.API
         OrderBook = 4,
     }
 
+    /// <summary>
+    /// The values are the platform's history types, so a request of another (Tick) reaches the
+    /// plug-in as a type it has no name for.
+    /// </summary>
     public enum DataType
     {
         Trade = HistoricalDataType.Trade,
