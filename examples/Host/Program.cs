@@ -17,6 +17,7 @@ using DrameTix.Shared.Configuration;
 using DrameTix.Shared.Controls;
 using DrameTix.Shared.Data.Export.CSV;
 using DrameTix.Shared.Data.Management.QuantServer;
+using OpenQuant.API.Engine;
 
 namespace Host
 {
@@ -37,6 +38,8 @@ namespace Host
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
   marketdata <provider> <symbol> [<types> [<depth>]]
                                             subscribe (MDEntryTypes, default 012; MarketDepth, default 1)
+  unsubscribe <provider> <symbol> [<types> [<depth>]]
+                                            end a subscription made with the same types and depth
   order <provider> <symbol> buy|sell market|limit|stop|stoplimit <qty> [<price>] [<stopPx>]
   cancel <clOrdID>
   replace <clOrdID> <qty> [<price>]
@@ -48,6 +51,7 @@ namespace Host
                                             BarMaker <series>, Export [<series>], NewInstrument,
                                             NewTrade|NewQuote|NewDaily <symbol>, GacBrowser
   wait <seconds>                            let events arrive
+  scenario <class>                          run a user scenario (OpenQuant.API)
   quit";
 
         private readonly TextWriter output;
@@ -99,7 +103,11 @@ namespace Host
                         continue;
                     try
                     {
-                        Attach((IProvider)Activator.CreateInstance(type));
+                        IProvider provider = (IProvider)Activator.CreateInstance(type);
+                        // A provider of the other host's API (OpenQuant.API) is registered by its
+                        // host; the others have added themselves, and Add returns true for them.
+                        ProviderManager.Add(provider);
+                        Attach(provider);
                     }
                     catch (Exception ex)
                     {
@@ -195,7 +203,8 @@ namespace Host
                         AddInstrument(words);
                         break;
                     case "marketdata":
-                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012", words.Length > 4 ? int.Parse(words[4], CultureInfo.InvariantCulture) : 1);
+                    case "unsubscribe":
+                        RequestMarketData((IMarketDataProvider)GetProvider(words[1]), GetInstrument(words[2]), words.Length > 3 ? words[3] : "012", words.Length > 4 ? int.Parse(words[4], CultureInfo.InvariantCulture) : 1, words[0].Equals("unsubscribe", StringComparison.OrdinalIgnoreCase));
                         break;
                     case "order":
                         SendOrder(words);
@@ -223,6 +232,9 @@ namespace Host
                         break;
                     case "wait":
                         Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
+                        break;
+                    case "scenario":
+                        RunScenario(words[1]);
                         break;
                     default:
                         Print("Unknown command {0}; type help", words[0]);
@@ -306,11 +318,11 @@ namespace Host
             Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
         }
 
-        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth)
+        private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth, bool unsubscribe)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
             request.MDReqID = NextId();
-            request.SubscriptionRequestType = '1';
+            request.SubscriptionRequestType = unsubscribe ? '2' : '1';
             request.MarketDepth = depth;
             foreach (char type in entryTypes)
             {
@@ -447,6 +459,26 @@ namespace Host
                 request.SecurityExchange = exchange;
             Print("Security definition request {0}", request.SecurityReqID);
             provider.SendSecurityDefinitionRequest(request);
+        }
+
+        /// <summary>
+        /// Creates the scenario class of the assemblies loaded beside the host and runs it, as the
+        /// other host runs a solution's scenario.
+        /// </summary>
+        private void RunScenario(string name)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(name);
+                if (type != null && typeof(Scenario).IsAssignableFrom(type))
+                {
+                    Scenario scenario = (Scenario)Activator.CreateInstance(type);
+                    scenario.Started += delegate { Print("Scenario {0} started", name); };
+                    scenario.Run();
+                    return;
+                }
+            }
+            throw new ArgumentException("No scenario " + name);
         }
 
         /// <summary>
