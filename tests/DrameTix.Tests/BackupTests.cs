@@ -11,8 +11,13 @@ namespace DrameTix.Tests
 {
     using File = System.IO.File;
 
-    public class BackupTests
+    public class BackupTests : IDisposable
     {
+        public void Dispose()
+        {
+            TestEnvironment.ClearStore();
+        }
+
         private static readonly string[] StoreFiles = { "file.xml", ".data", "instrument.sdf", "portfolio.sdf" };
 
         private static DirectoryInfo FillStore()

@@ -15,8 +15,13 @@ namespace DrameTix.Tests
 {
     using File = System.IO.File;
 
-    public class DatabaseManagerJobsTests
+    public class DatabaseManagerJobsTests : IDisposable
     {
+        public void Dispose()
+        {
+            TestEnvironment.ClearStore();
+        }
+
         private static readonly DateTime T0 = new DateTime(2024, 3, 4, 9, 30, 0);
 
         /// <summary>

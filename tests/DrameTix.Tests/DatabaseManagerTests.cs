@@ -11,8 +11,13 @@ namespace DrameTix.Tests
 {
     using File = System.IO.File;
 
-    public class DatabaseManagerTests
+    public class DatabaseManagerTests : IDisposable
     {
+        public void Dispose()
+        {
+            TestEnvironment.ClearStore();
+        }
+
         [Fact]
         public void OverviewListsEachFileSizeAndTheTotal()
         {

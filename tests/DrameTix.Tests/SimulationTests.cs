@@ -259,8 +259,7 @@ namespace DrameTix.Tests
             simulator.SimulationMode = SimulationMode.UserDefinedSpeed;
             simulator.InputSeries.Clear();
             // Other tests write the framework's store folder: the store is begun anew there.
-            foreach (FileInfo file in Framework.Installation.QUANTDAT.GetFiles())
-                file.Delete();
+            TestEnvironment.ClearStore();
             IDataSeries slow = DataManager.AddDataSeries(InstrumentManager.Instruments["SIM7"], "Slow");
             slow.Add(DateTime.Now, Trade(1));
             slow.Add(DateTime.Now.AddMinutes(1), Trade(2));

@@ -29,5 +29,16 @@ namespace DrameTix.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(ConfigHome, "registry"));
             Framework.Init();
         }
+
+        /// <summary>
+        /// Empties the framework's store folder. Tests that write files there that are no store,
+        /// or a store of their own, call it at their end, so the tests that open the framework's
+        /// store (DataManager) find it readable.
+        /// </summary>
+        public static void ClearStore()
+        {
+            foreach (FileInfo file in Framework.Installation.QUANTDAT.GetFiles())
+                file.Delete();
+        }
     }
 }
