@@ -9,6 +9,10 @@ namespace Clients
     /// </summary>
     internal class ClientOptions : CodeRecord
     {
+        public ClientOptions() : base(69, "N")
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining), SpecialName]
         public override string GetLabel()
         {

@@ -6,6 +6,10 @@ namespace ClusterProfiles
 	/// </summary>
 	internal class ClusterProfileSettings : CodeRecords.CodeRecord
 	{
+		public ClusterProfileSettings() : base(69, "H")
+		{
+		}
+
 		public override string GetLabel()
 		{
 			return ReadTrimmedAscii(18, 1);

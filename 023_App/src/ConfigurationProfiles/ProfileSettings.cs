@@ -6,6 +6,10 @@ namespace ConfigurationProfiles
 	/// </summary>
 	internal class ProfileSettings : CodeRecords.CodeRecord
 	{
+		public ProfileSettings() : base(57, "F")
+		{
+		}
+
 		public override string GetLabel()
 		{
 			return ReadTrimmedAscii(18, 1);

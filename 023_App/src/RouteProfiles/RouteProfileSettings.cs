@@ -6,6 +6,10 @@ namespace RouteProfiles
 	/// </summary>
 	internal class RouteProfileSettings : CodeRecords.CodeRecord
 	{
+		public RouteProfileSettings() : base(73, "Z")
+		{
+		}
+
 		public override string GetLabel()
 		{
 			return ReadTrimmedAscii(18, 1);

@@ -6,6 +6,10 @@ namespace SensorProfiles
 	/// </summary>
 	internal class DeviceProfileSettings : CodeRecords.CodeRecord
 	{
+		public DeviceProfileSettings() : base(75, "I")
+		{
+		}
+
 		public override string GetLabel()
 		{
 			return ReadTrimmedAscii(18, 1);

@@ -8,8 +8,12 @@ namespace Sessions
     /// fields run back to back from offset 18 to 65, so moving or widening one shifts every field
     /// after it.
     /// </summary>
-    internal class SessionOptions : CodeRecord
+    internal class SessionSettings : CodeRecord
     {
+        public SessionSettings() : base(65, "B")
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining), SpecialName]
         public override string GetLabel()
         {

@@ -5,6 +5,10 @@ namespace StreamProfiles
 	/// </summary>
 	internal class StreamProfileSettings : CodeRecords.CodeRecord
 	{
+		public StreamProfileSettings() : base(58, "O")
+		{
+		}
+
 		public override string GetLabel()
 		{
 			return ReadTrimmedAscii(18, 1);

@@ -10,9 +10,9 @@ namespace App.Factories {
         public T Create<T> () where T : TimedEntry, new()
         {
             T entry = new T ();
-            // The new view is attached to whatever GetData, teEmntpiaU and GetLength return for
+            // The new view is attached to whatever GetData, GetStart and GetLength return for
             // this entry.
-            entry.Attach (GetData (), teEmntpiaU (), GetLength ());
+            entry.Attach (GetData (), GetStart (), GetLength ());
             return entry;
         }
     }

@@ -22,7 +22,7 @@ using ClusterProfiles;
 using CodeLookup;
 using CodeMappings;
 using CodeRecords;
-using Collections;
+using BlockingQueues;
 using ConfigurationProfiles;
 using Counters;
 using Diagnostics;
@@ -215,17 +215,17 @@ namespace DrameTix.LS
 			switch (order.Side)
 			{
 			case Side.Buy:
-				lsOrder.SetLabel("BUY");
+				lsOrder.SetLabel("B");
 				break;
 
 			case Side.Sell:
 				// A plain Sell is sent as a short sale when the order text contains "CLAF", in any
 				// letter case.
-				lsOrder.SetLabel((((FIXNewOrderSingle)order).Text.ToUpper().Contains("CLAF")) ? "SHRT" : "SELL");
+				lsOrder.SetLabel((((FIXNewOrderSingle)order).Text.ToUpper().Contains("CLAF")) ? "T" : "S");
 				break;
 
 			case Side.SellShort:
-				lsOrder.SetLabel("SHRT");
+				lsOrder.SetLabel("T");
 				break;
 
 			default:
@@ -271,7 +271,7 @@ namespace DrameTix.LS
 			if (String.IsNullOrWhiteSpace(((FIXNewOrderSingle)order).Account))
 			{
 				if (Account == 0)
-					lsOrder.ClearTotal();
+					lsOrder.ShortFormat();
 				else
 					lsOrder.SetTotal(Account);
 			}
@@ -327,7 +327,7 @@ namespace DrameTix.LS
 				lsOrderCancelRequest.SetName(lsOrder.GetOrigClOrdId());
 				if (String.IsNullOrWhiteSpace(((FIXOrderCancelRequest)request).Account))
 				{
-					lsOrderCancelRequest.ClearTotal();
+					lsOrderCancelRequest.ShortFormat();
 				}
 				else
 				{
@@ -335,7 +335,7 @@ namespace DrameTix.LS
 					if (Int32.TryParse(((FIXOrderCancelRequest)request).Account, out account))
 						lsOrderCancelRequest.Capacity = account;
 					else
-						lsOrderCancelRequest.ClearTotal();
+						lsOrderCancelRequest.ShortFormat();
 				}
 				socket.Send(new RecordPacket(lsOrderCancelRequest));
 			}
@@ -374,7 +374,7 @@ namespace DrameTix.LS
 				lsOrderCancelReplaceRequest.SetAmount(((FIXOrderCancelReplaceRequest)request).Price);
 				if (String.IsNullOrWhiteSpace(((FIXOrderCancelReplaceRequest)request).Account))
 				{
-					lsOrderCancelReplaceRequest.ClearTotal();
+					lsOrderCancelReplaceRequest.ShortFormat();
 				}
 				else
 				{
@@ -382,7 +382,7 @@ namespace DrameTix.LS
 					if (Int32.TryParse(((FIXOrderCancelReplaceRequest)request).Account, out account))
 						lsOrderCancelReplaceRequest.SetTotal(account);
 					else
-						lsOrderCancelReplaceRequest.ClearTotal();
+						lsOrderCancelReplaceRequest.ShortFormat();
 				}
 
 				// Stored under the new id, because the server's accept or cancel reject for the
@@ -510,11 +510,11 @@ namespace DrameTix.LS
 
 				int floatPos = 0;
 				String stringPos = holding.GetSymbol();
-				// The side text gives the sign: LONG is positive and SHORT negative. Any other
-				// value stores a flat position of 0.
-				if (stringPos == "LONG")
+				// The one-character side gives the sign: L (long) is positive and S (short)
+				// negative. Any other value stores a flat position of 0.
+				if (stringPos == "L")
 					floatPos = holding.GetQuantity();
-				else if (stringPos == "SHORT")
+				else if (stringPos == "S")
 					floatPos = -holding.GetQuantity();
 
 				Quote position = new Quote();
@@ -559,7 +559,7 @@ namespace DrameTix.LS
 			bool found;
 			lock (locker)
 			{
-				found = clordidLsOrders.TryGetValue(msgJ.GetOrderId(), out lsOrder);
+				found = clordidLsOrders.TryGetValue(msgJ.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -582,7 +582,7 @@ namespace DrameTix.LS
 			bool found;
 			lock (locker)
 			{
-				found = clordidLsOrders.TryGetValue(msgA.GetOrderId(), out lsOrder);
+				found = clordidLsOrders.TryGetValue(msgA.Name, out lsOrder);
 			}
 			// A hit on the active map means a new order was accepted. Otherwise the id may belong
 			// to a pending replace.
@@ -594,7 +594,7 @@ namespace DrameTix.LS
 			}
 			lock (locker)
 			{
-				found = lsOrdersPendingCancelReplace.TryGetValue(msgA.GetOrderId(), out lsOrder);
+				found = lsOrdersPendingCancelReplace.TryGetValue(msgA.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -604,14 +604,14 @@ namespace DrameTix.LS
 				// carry over.
 				lock (locker)
 				{
-					lsOrdersPendingCancelReplace.Remove(msgA.GetOrderId());
+					lsOrdersPendingCancelReplace.Remove(msgA.Name);
 					origClordidLsOrders.Remove(((FIXOrderCancelReplaceRequest)lsOrder.GetCancelReplaceRequest()).OrigClOrdID);
 					clordidLsOrders.Remove(lsOrder.GetOrigClOrdId());
 					origClordidLsOrders.Add(((FIXOrderCancelReplaceRequest)lsOrder.GetCancelReplaceRequest()).ClOrdID, lsOrder);
-					clordidLsOrders.Add(msgA.GetOrderId(), lsOrder);
+					clordidLsOrders.Add(msgA.Name, lsOrder);
 				}
 				lsOrder.SetClOrdId(((FIXOrderCancelReplaceRequest)lsOrder.GetCancelReplaceRequest()).ClOrdID);
-				lsOrder.SetOrigClOrdId(msgA.GetOrderId());
+				lsOrder.SetOrigClOrdId(msgA.Name);
 				// Leaves is the new order quantity minus what has already filled. Replacing to 500
 				// after 200 filled leaves 300.
 				lsOrder.SetLeavesQty((int)((FIXOrderCancelReplaceRequest)lsOrder.GetCancelReplaceRequest()).OrderQty - lsOrder.GetCumQty());
@@ -632,7 +632,7 @@ namespace DrameTix.LS
 			bool found;
 			lock (locker)
 			{
-				found = clordidLsOrders.TryGetValue(msgE.GetOrderId(), out lsOrder);
+				found = clordidLsOrders.TryGetValue(msgE.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -667,7 +667,7 @@ namespace DrameTix.LS
 			bool found;
 			lock (locker)
 			{
-				found = clordidLsOrders.TryGetValue(msgC.GetOrderId(), out lsOrder);
+				found = clordidLsOrders.TryGetValue(msgC.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -701,7 +701,7 @@ namespace DrameTix.LS
 			bool found;
 			lock (locker)
 			{
-				found = clordidLsOrders.TryGetValue(msgQ.GetOrderId(), out lsOrder);
+				found = clordidLsOrders.TryGetValue(msgQ.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -718,7 +718,7 @@ namespace DrameTix.LS
 			}
 			lock (locker)
 			{
-				found = lsOrdersPendingCancelReplace.TryGetValue(msgQ.GetOrderId(), out lsOrder);
+				found = lsOrdersPendingCancelReplace.TryGetValue(msgQ.Name, out lsOrder);
 			}
 			if (found)
 			{
@@ -726,7 +726,7 @@ namespace DrameTix.LS
 				{
 					// A rejected replace leaves the order tracked under its old ids. Only the
 					// pending entry goes away.
-					lsOrdersPendingCancelReplace.Remove(msgQ.GetOrderId());
+					lsOrdersPendingCancelReplace.Remove(msgQ.Name);
 				}
 				Reject(lsOrder.GetCancelReplaceRequest(), CxlRejReason.BrokerOption, StringMapper.MapCode(msgQ.GetTitle()));
 				lsOrder.SetCancelReplaceRequest(null);
@@ -744,13 +744,13 @@ namespace DrameTix.LS
 		}
 
 		/// <summary>
-		/// The id is the seconds since midnight, a dot, then the counter padded to ten digits. At
-		/// 34200.5 seconds with counter 7 this gives "34200.5.0000000007". Interlocked keeps the id
-		/// unique across threads within one run.
+		/// The id is the whole seconds since midnight, a dot, then the counter padded to ten digits,
+		/// at most the 16 characters of a record's name. At 34200.5 seconds with counter 7 this gives
+		/// "34200.0000000007". Interlocked keeps the id unique across threads within one run.
 		/// </summary>
 		private String GetClOrdID()
 		{
-			return String.Format("{0}.{1,10:D10}", DateTime.Now.TimeOfDay.TotalSeconds, Interlocked.Increment(ref counter));
+			return String.Format("{0}.{1,10:D10}", (int)DateTime.Now.TimeOfDay.TotalSeconds, Interlocked.Increment(ref counter));
 		}
 
 		/// <summary>
@@ -894,7 +894,7 @@ namespace DrameTix.LS
 
 		private void ErrorHandler(object sender, ErrorEventArgs args)
 		{
-			OnError(args.GetErrorInfo().GetDescription());
+			OnError(args.GetErrorInfo().GetException().Message);
 			// Any socket error leaves the provider Disconnected, so a later Connect starts over.
 			if (Status != ProviderStatus.Disconnected)
 			{
@@ -1019,7 +1019,7 @@ namespace DrameTix.LS
 				{
 					// The one-second timeout returns null when nothing has arrived, so the loop
 					// keeps polling.
-					Packet lsReceived = queue.Dequeue(TimeSpan.FromSeconds(1));
+					Packet lsReceived = queue.Dequeue((int)TimeSpan.FromSeconds(1).TotalMilliseconds);
 					if (lsReceived != null)
 					{
 						if (LoggingEnabled)

@@ -8,8 +8,19 @@ namespace App.Settings.Compact {
     /// rank 0x29, total 0x2e. The record ends at 0x38.
     /// </summary>
     class CompactSettings : CodeRecord {
+        public CompactSettings () : this ("X")
+        {
+        }
+
+        /// <summary>
+        /// For the channel records, which share this layout under codes of their own.
+        /// </summary>
+        protected CompactSettings (string code) : base (0x38, code)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string lLTVobl5Hc ()
+        public override string GetLabel ()
         {
             // Reads the 1-byte field at 0x12 that SetLabel writes.
             return ReadTrimmedAscii (0x12, 1);
@@ -30,11 +41,11 @@ namespace App.Settings.Compact {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetQuantity (int o)
         {
-            vqumBCifLu (0x13, 6, o);
+            WriteIntLeftPadded (0x13, 6, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string OUSV0W8bkq ()
+        public override string GetNote ()
         {
             // Offset 0x19 here, against 0x1f in the other settings views, because the priority
             // field is absent.
@@ -69,7 +80,7 @@ namespace App.Settings.Compact {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetRank (int o)
         {
-            vqumBCifLu (0x29, 5, o);
+            WriteIntLeftPadded (0x29, 5, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -81,7 +92,7 @@ namespace App.Settings.Compact {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetTotal (int o)
         {
-            vqumBCifLu (0x2e, 10, o);
+            WriteIntLeftPadded (0x2e, 10, o);
         }
     }
 }

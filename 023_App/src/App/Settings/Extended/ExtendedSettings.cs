@@ -8,8 +8,12 @@ namespace App.Settings.Extended {
     /// description, and a 1-byte tag at 0x39 pushes total to 0x3a, so the record ends at 0x44.
     /// </summary>
     class ExtendedSettings : CodeRecord {
+        public ExtendedSettings () : base (0x44, "A")
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string lLTVobl5Hc ()
+        public override string GetLabel ()
         {
             // Reads the 1-byte field at 0x12 that SetLabel writes.
             return ReadTrimmedAscii (0x12, 1);
@@ -30,7 +34,7 @@ namespace App.Settings.Extended {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetQuantity (int o)
         {
-            vqumBCifLu (0x13, 6, o);
+            WriteIntLeftPadded (0x13, 6, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -42,11 +46,11 @@ namespace App.Settings.Extended {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPriority (int o)
         {
-            vqumBCifLu (0x19, 6, o);
+            WriteIntLeftPadded (0x19, 6, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string OUSV0W8bkq ()
+        public override string GetNote ()
         {
             // Reads the 6-byte field at 0x1f that SetNote writes.
             return ReadTrimmedAscii (0x1f, 6);
@@ -93,7 +97,7 @@ namespace App.Settings.Extended {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetRank (int o)
         {
-            vqumBCifLu (0x34, 5, o);
+            WriteIntLeftPadded (0x34, 5, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -121,7 +125,7 @@ namespace App.Settings.Extended {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetTotal (int o)
         {
-            vqumBCifLu (0x3a, 10, o);
+            WriteIntLeftPadded (0x3a, 10, o);
         }
     }
 }

@@ -9,8 +9,12 @@ namespace App.Settings.Primary {
     /// 0x34 (5), total 0x39 (10), ending at 0x43.
     /// </summary>
     class ProcessingSettings : CodeRecord {
+        public ProcessingSettings () : base (0x43, "U")
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string lLTVobl5Hc ()
+        public override string GetLabel ()
         {
             // Reads the same 1-byte field at 0x12 that SetLabel writes.
             return ReadTrimmedAscii (0x12, 1);
@@ -33,7 +37,7 @@ namespace App.Settings.Primary {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetQuantity (int o)
         {
-            vqumBCifLu (0x13, 6, o);
+            WriteIntLeftPadded (0x13, 6, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -45,11 +49,11 @@ namespace App.Settings.Primary {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPriority (int o)
         {
-            vqumBCifLu (0x19, 6, o);
+            WriteIntLeftPadded (0x19, 6, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string OUSV0W8bkq ()
+        public override string GetNote ()
         {
             // Reads the 6-byte field at 0x1f that SetNote writes.
             return ReadTrimmedAscii (0x1f, 6);
@@ -95,7 +99,7 @@ namespace App.Settings.Primary {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetRank (int o)
         {
-            vqumBCifLu (0x34, 5, o);
+            WriteIntLeftPadded (0x34, 5, o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,7 +112,7 @@ namespace App.Settings.Primary {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetTotal (int o)
         {
-            vqumBCifLu (0x39, 10, o);
+            WriteIntLeftPadded (0x39, 10, o);
         }
     }
 }

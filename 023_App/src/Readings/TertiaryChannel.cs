@@ -1,0 +1,12 @@
+namespace Readings
+{
+    /// <summary>
+    /// Order record for EDGX: the CompactSettings layout under code G.
+    /// </summary>
+    internal class TertiaryChannel : App.Settings.Compact.CompactSettings
+    {
+        public TertiaryChannel() : base("G")
+        {
+        }
+    }
+}
