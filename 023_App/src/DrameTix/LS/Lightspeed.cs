@@ -889,6 +889,7 @@ namespace DrameTix.LS
 				SetStatus(ProviderStatus.Disconnecting);
 				socket.Send(new HeaderPacket());
 				socket.Disconnect();
+				SetStatus(ProviderStatus.Disconnected);
 			}
 		}
 
