@@ -107,8 +107,9 @@ namespace Networking
                 // A fresh 1024-byte buffer is passed as AsyncState so the callback can read the
                 // bytes it received.
                 byte[] array = new byte[1024];
-                // async receive
-                socket.BeginReceive(array, 0, array.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), array);
+                // async receive; the callback is told the socket it was started on
+                Socket receiving = socket;
+                receiving.BeginReceive(array, 0, array.Length, SocketFlags.None, delegate (IAsyncResult result) { ReceiveCallback(receiving, result); }, array);
             }
         }
 
@@ -116,15 +117,16 @@ namespace Networking
         /// 收到数据使执行回调函数
         /// </summary>
         /// <param name="result">异步调用状态</param>
-        private void ReceiveCallback(IAsyncResult result)
+        private void ReceiveCallback(Socket receiving, IAsyncResult result)
         {
             try
             {
                 // get received bytes length
-                int num = socket.EndReceive(result);
+                int num = receiving.EndReceive(result);
                 // A zero-byte read means the peer closed; no further receive is posted and no
-                // event is raised.
-                if (num > 0)
+                // event is raised. The same goes for a socket that Disconnect has dropped, so it
+                // touches no later connection.
+                if (num > 0 && receiving == socket)
                 {
                     // get the data received
                     // 获取接收数据
@@ -151,7 +153,11 @@ namespace Networking
             catch (Exception ex)
             {
                 // An exception ends the receive loop because StartReceive is not called again.
-                RaiseError(ex);
+                // Only the current socket's errors are raised.
+                if (receiving == socket)
+                {
+                    RaiseError(ex);
+                }
             }
         }
 
