@@ -10,7 +10,8 @@ namespace PacketFactories
 {
     /// <summary>
     /// Makes the packet of a received line: the class of the line's tag, attached to the line's
-    /// bytes. A tag the provider does not know, or an empty line, gives a FooterPacket.
+    /// bytes. A tag the provider does not know gives a FooterPacket, and so does an empty line,
+    /// whose missing tag the provider then reports as an error.
     /// </summary>
     internal static class PacketFactory
     {

@@ -744,9 +744,10 @@ namespace DrameTix.LS
 		}
 
 		/// <summary>
-		/// The id is the whole seconds since midnight, a dot, then the counter padded to ten digits,
-		/// at most the 16 characters of a record's name. At 34200.5 seconds with counter 7 this gives
-		/// "34200.0000000007". Interlocked keeps the id unique across threads within one run.
+		/// The id is the whole seconds since midnight, a dot, then the counter padded to ten
+		/// digits: at most the 16 characters of a record's name. At 34200.5 seconds with counter 7
+		/// this gives "34200.0000000007". Interlocked keeps the id unique across threads within one
+		/// run.
 		/// </summary>
 		private String GetClOrdID()
 		{
