@@ -28,6 +28,10 @@ namespace DrameTix.FIXApplication
     {
         [Description("FIX.4.2")]
         FIX42,
+        [Description("FIX.4.3")]
+        FIX43,
+        [Description("FIX.4.4")]
+        FIX44,
     }
 
     public static class BeginStringEnumExtensions

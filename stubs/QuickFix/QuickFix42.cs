@@ -1,6 +1,6 @@
 // Stand-in for the old QuickFix .NET API's FIX 4.2 messages (namespace QuickFix42): the messages
-// the providers send and receive, with their repeating groups, the factory that makes them from
-// their MsgType and the cracker that hands each to its onMessage.
+// the providers send and receive, with their repeating groups, and the factory that makes them from
+// their MsgType.
 namespace QuickFix42
 {
     public class Message : QuickFix.Message
@@ -30,7 +30,25 @@ namespace QuickFix42
 
     public class SecurityDefinitionRequest : Message { public SecurityDefinitionRequest() : base("c") { } }
 
-    public class SecurityDefinition : Message { public SecurityDefinition() : base("d") { } }
+    public class SecurityDefinition : Message
+    {
+        public SecurityDefinition() : base("d")
+        {
+        }
+
+        protected override QuickFix.Group newGroup(int countTag)
+        {
+            return countTag == 146 ? new NoRelatedSym() : null;
+        }
+
+        public class NoRelatedSym : QuickFix.Group
+        {
+            // The legs: UnderlyingSymbol, UnderlyingSecurityID, UnderlyingSecurityExchange,
+            // UnderlyingSecurityType, UnderlyingMaturityMonthYear, UnderlyingStrikePrice,
+            // UnderlyingOptAttribute, RatioQty, Side.
+            public NoRelatedSym() : base(146, 311, new int[] { 311, 309, 308, 310, 313, 316, 317, 319, 54 }) { }
+        }
+    }
 
     public class MarketDataRequestReject : Message { public MarketDataRequestReject() : base("Y") { } }
 
@@ -123,39 +141,6 @@ namespace QuickFix42
                 case "W": return new MarketDataSnapshotFullRefresh();
                 case "X": return new MarketDataIncrementalRefresh();
                 default: return new Message(msgType);
-            }
-        }
-    }
-
-    /// <summary>
-    /// Hands a received message to the onMessage of its type; a type with no override throws
-    /// UnsupportedMessageType.
-    /// </summary>
-    public class MessageCracker
-    {
-        public virtual void onMessage(SecurityDefinition message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public virtual void onMessage(MarketDataRequestReject message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public virtual void onMessage(MarketDataSnapshotFullRefresh message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public virtual void onMessage(MarketDataIncrementalRefresh message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public virtual void onMessage(ExecutionReport message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public virtual void onMessage(OrderCancelReject message, QuickFix.SessionID sessionID) { throw new QuickFix.UnsupportedMessageType(); }
-
-        public void crack(QuickFix.Message message, QuickFix.SessionID sessionID)
-        {
-            switch (message)
-            {
-                case SecurityDefinition m: onMessage(m, sessionID); break;
-                case MarketDataRequestReject m: onMessage(m, sessionID); break;
-                case MarketDataSnapshotFullRefresh m: onMessage(m, sessionID); break;
-                case MarketDataIncrementalRefresh m: onMessage(m, sessionID); break;
-                case ExecutionReport m: onMessage(m, sessionID); break;
-                case OrderCancelReject m: onMessage(m, sessionID); break;
-                default: throw new QuickFix.UnsupportedMessageType();
             }
         }
     }

@@ -196,6 +196,8 @@ namespace QuickFix
             switch (beginString)
             {
                 case "FIX.4.2": return new QuickFix42.MessageFactory().create(beginString, msgType);
+                case "FIX.4.3": return new QuickFix43.MessageFactory().create(beginString, msgType);
+                case "FIX.4.4": return new QuickFix44.MessageFactory().create(beginString, msgType);
                 default: throw new UnsupportedMessageType();
             }
         }
@@ -618,17 +620,22 @@ namespace QuickFix
     }
 
     /// <summary>
-    /// Starts a session for each session of the settings; each needs SocketConnectHost,
-    /// SocketConnectPort, FileStorePath and FileLogPath.
+    /// Starts a session for each session of the settings; each needs a BeginString of the FIX
+    /// versions the messages are written for, SocketConnectHost, SocketConnectPort, FileStorePath
+    /// and FileLogPath.
     /// </summary>
     public class SocketInitiator
     {
+        private static readonly string[] BeginStrings = { "FIX.4.2", "FIX.4.3", "FIX.4.4" };
+
         private readonly List<Session> sessions = new List<Session>();
 
         public SocketInitiator(Application application, MessageStoreFactory storeFactory, SessionSettings settings, LogFactory logFactory, MessageFactory messageFactory)
         {
             foreach (SessionID sessionID in settings.getSessions())
             {
+                if (Array.IndexOf(BeginStrings, sessionID.getBeginString()) < 0)
+                    throw new ConfigError("BeginString must be one of " + string.Join(", ", BeginStrings) + ": " + sessionID.getBeginString());
                 Dictionary dictionary = settings.get(sessionID);
                 if (dictionary.getLong("SocketConnectPort") <= 0)
                     throw new ConfigError("SocketConnectPort not defined for " + sessionID);
