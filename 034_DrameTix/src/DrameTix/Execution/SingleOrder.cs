@@ -10,7 +10,7 @@ namespace DrameTix.Execution
     /// portfolio. Setting the instrument writes its symbol (and its security type, exchange and
     /// currency where it has them) into the order's FIX fields, where providers read them.
     /// </summary>
-    public class SingleOrder : NewOrderSingle
+    public class SingleOrder : NewOrderSingle, IOrder
     {
         private Instrument instrument;
         private IExecutionProvider provider;

@@ -84,5 +84,20 @@ namespace DrameTix.FIX
         // Currenex provider sends them.
         public const int ExpireSeconds = 7558;
         public const int TrailingAmt = 7587;
+        public const int SenderSubID = 50;
+        public const int DeliverToCompID = 128;
+        public const int Product = 460;
+        public const int SecondaryClOrdID = 526;
+        public const int Rule80A = 47;
+        public const int OpenClose = 77;
+        public const int OnBehalfOfSubID = 116;
+        public const int CustomerOrFirm = 204;
+        public const int OptAttribute = 206;
+        public const int UnderlyingMaturityMonthYear = 313;
+        public const int UnderlyingStrikePrice = 316;
+        public const int UnderlyingOptAttribute = 317;
+        public const int RatioQty = 319;
+        public const int ExecRestatementReason = 378;
+        public const int MultiLegReportingType = 442;
     }
 }

@@ -185,6 +185,24 @@ namespace DrameTix.FIX
             get { return GetDateTimeValue(FIXFields.UnderlyingMaturityDate); }
             set { SetDateTimeValue(FIXFields.UnderlyingMaturityDate, value); }
         }
+
+        public string UnderlyingMaturityMonthYear
+        {
+            get { return GetStringValue(FIXFields.UnderlyingMaturityMonthYear); }
+            set { SetStringValue(FIXFields.UnderlyingMaturityMonthYear, value); }
+        }
+
+        public double UnderlyingStrikePrice
+        {
+            get { return GetDoubleValue(FIXFields.UnderlyingStrikePrice); }
+            set { SetDoubleValue(FIXFields.UnderlyingStrikePrice, value); }
+        }
+
+        public char UnderlyingOptAttribute
+        {
+            get { return GetCharValue(FIXFields.UnderlyingOptAttribute); }
+            set { SetCharValue(FIXFields.UnderlyingOptAttribute, value); }
+        }
     }
 
     /// <summary>

@@ -8,5 +8,16 @@ namespace DrameTix.FIX
     [Serializable]
     public class FIXMessage : FIXGroup
     {
+        public string SenderSubID
+        {
+            get { return GetStringValue(FIXFields.SenderSubID); }
+            set { SetStringValue(FIXFields.SenderSubID, value); }
+        }
+
+        public string DeliverToCompID
+        {
+            get { return GetStringValue(FIXFields.DeliverToCompID); }
+            set { SetStringValue(FIXFields.DeliverToCompID, value); }
+        }
     }
 }

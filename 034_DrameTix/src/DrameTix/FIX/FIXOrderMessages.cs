@@ -146,6 +146,24 @@ namespace DrameTix.FIX
             get { return GetDoubleValue(FIXFields.TrailingAmt); }
             set { SetDoubleValue(FIXFields.TrailingAmt, value); }
         }
+
+        public string SecondaryClOrdID
+        {
+            get { return GetStringValue(FIXFields.SecondaryClOrdID); }
+            set { SetStringValue(FIXFields.SecondaryClOrdID, value); }
+        }
+
+        public char Rule80A
+        {
+            get { return GetCharValue(FIXFields.Rule80A); }
+            set { SetCharValue(FIXFields.Rule80A, value); }
+        }
+
+        public int CustomerOrFirm
+        {
+            get { return GetIntValue(FIXFields.CustomerOrFirm); }
+            set { SetIntValue(FIXFields.CustomerOrFirm, value); }
+        }
     }
 
     /// <summary>
@@ -315,6 +333,18 @@ namespace DrameTix.FIX
         {
             get { return GetDoubleValue(FIXFields.TrailingAmt); }
             set { SetDoubleValue(FIXFields.TrailingAmt, value); }
+        }
+
+        public char Rule80A
+        {
+            get { return GetCharValue(FIXFields.Rule80A); }
+            set { SetCharValue(FIXFields.Rule80A, value); }
+        }
+
+        public int CustomerOrFirm
+        {
+            get { return GetIntValue(FIXFields.CustomerOrFirm); }
+            set { SetIntValue(FIXFields.CustomerOrFirm, value); }
         }
     }
 
@@ -487,10 +517,10 @@ namespace DrameTix.FIX
             set { SetDoubleValue(FIXFields.AvgPx, value); }
         }
 
-        public string TradeDate
+        public DateTime TradeDate
         {
-            get { return GetStringValue(FIXFields.TradeDate); }
-            set { SetStringValue(FIXFields.TradeDate, value); }
+            get { return GetDateTimeValue(FIXFields.TradeDate); }
+            set { SetDateTimeValue(FIXFields.TradeDate, value); }
         }
 
         public DateTime TransactTime
@@ -521,6 +551,54 @@ namespace DrameTix.FIX
         {
             get { return GetCharValue(FIXFields.CommType); }
             set { SetCharValue(FIXFields.CommType, value); }
+        }
+
+        public int Product
+        {
+            get { return GetIntValue(FIXFields.Product); }
+            set { SetIntValue(FIXFields.Product, value); }
+        }
+
+        public char MultiLegReportingType
+        {
+            get { return GetCharValue(FIXFields.MultiLegReportingType); }
+            set { SetCharValue(FIXFields.MultiLegReportingType, value); }
+        }
+
+        public string MaturityMonthYear
+        {
+            get { return GetStringValue(FIXFields.MaturityMonthYear); }
+            set { SetStringValue(FIXFields.MaturityMonthYear, value); }
+        }
+
+        public double StrikePrice
+        {
+            get { return GetDoubleValue(FIXFields.StrikePrice); }
+            set { SetDoubleValue(FIXFields.StrikePrice, value); }
+        }
+
+        public char OptAttribute
+        {
+            get { return GetCharValue(FIXFields.OptAttribute); }
+            set { SetCharValue(FIXFields.OptAttribute, value); }
+        }
+
+        public double MinQty
+        {
+            get { return GetDoubleValue(FIXFields.MinQty); }
+            set { SetDoubleValue(FIXFields.MinQty, value); }
+        }
+
+        public double MaxShow
+        {
+            get { return GetDoubleValue(FIXFields.MaxShow); }
+            set { SetDoubleValue(FIXFields.MaxShow, value); }
+        }
+
+        public int ExecRestatementReason
+        {
+            get { return GetIntValue(FIXFields.ExecRestatementReason); }
+            set { SetIntValue(FIXFields.ExecRestatementReason, value); }
         }
     }
 
@@ -583,6 +661,12 @@ namespace DrameTix.FIX
         {
             get { return GetStringValue(FIXFields.Text); }
             set { SetStringValue(FIXFields.Text, value); }
+        }
+
+        public string SecondaryOrderID
+        {
+            get { return GetStringValue(FIXFields.SecondaryOrderID); }
+            set { SetStringValue(FIXFields.SecondaryOrderID, value); }
         }
     }
 }

@@ -198,5 +198,11 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.CFICode); }
             set { SetStringValue(FIXFields.CFICode, value); }
         }
+
+        public char OptAttribute
+        {
+            get { return GetCharValue(FIXFields.OptAttribute); }
+            set { SetCharValue(FIXFields.OptAttribute, value); }
+        }
     }
 }

@@ -14,5 +14,7 @@ namespace DrameTix.Providers.Records
         public bool Trades { get; set; }
 
         public bool Quotes { get; set; }
+
+        public bool Level2 { get; set; }
     }
 }
