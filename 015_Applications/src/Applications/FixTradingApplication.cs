@@ -309,7 +309,7 @@ namespace Applications
             }
             newOrderSingle.setField(new QuickFix.Side(request.Side));
             newOrderSingle.setField(new QuickFix.Symbol(instrument.GetSymbol(((QuickFIX43Provider)provider).Name)));
-            newOrderSingle.setField(new TimeInForce(request.TimeInForce));
+            newOrderSingle.setField(new QuickFix.TimeInForce(request.TimeInForce));
             newOrderSingle.setField(new TransactTime(request.TransactTime));
             // Stop price is set only for stop ('3') and stop-limit ('4') orders.
             if (request.OrdType == '3' || request.OrdType == '4')
@@ -347,7 +347,7 @@ namespace Applications
             orderCancelReplaceRequest.setField(new OrigClOrdID(request.OrigClOrdID));
             orderCancelReplaceRequest.setField(new QuickFix.Side(request.Side));
             orderCancelReplaceRequest.setField(new QuickFix.Symbol(instrument.GetSymbol(((QuickFIX43Provider)provider).Name)));
-            orderCancelReplaceRequest.setField(new TimeInForce(request.TimeInForce));
+            orderCancelReplaceRequest.setField(new QuickFix.TimeInForce(request.TimeInForce));
             orderCancelReplaceRequest.setField(new TransactTime(request.TransactTime));
             if (request.OrdType == '2' || request.OrdType == '4')
             {

@@ -2,7 +2,7 @@ using DrameTix.FIX;
 using System.ComponentModel;
 using Applications;
 using DrameTix.FIXApplication;
-using DrameTix.Framework;
+using static DrameTix.Framework;
 using DrameTix.Instruments;
 using DrameTix.Providers;
 

@@ -1,0 +1,14 @@
+namespace igfuOwohVbSY5pb4Ah
+{
+    /// <summary>
+    /// The provider's hidden strings. The texts are not in the repository: each key gives a
+    /// placeholder made only of the key ("S182").
+    /// </summary>
+    internal static class ResourceStrings
+    {
+        internal static string iRQF35eX17(int key)
+        {
+            return "S" + key;
+        }
+    }
+}
