@@ -206,7 +206,7 @@ namespace QuickFixBridge
 				if (reqExists)
 				{
 					quoteRequests.Remove(quoteReqID);
-					instrumentToQuoteReqID.Remove(req.Instrument);
+					instrumentToQuoteReqID.Remove((Instrument)req.Instrument);
 				}
 			}
 
@@ -258,7 +258,7 @@ namespace QuickFixBridge
 				{
 					// Each quote set replaces the whole book. Entries missing from this batch do
 					// not survive from the previous one.
-					req.Book.Clear();
+					req.Book.ClearUpdates();
 
 					// populate quote entries
 					for (int j = 1; j <= nqs.getNoQuoteEntries().getValue(); j++)
@@ -272,12 +272,12 @@ namespace QuickFixBridge
 						int? bidSize = nqe.isSetBidSize() ? (int?)nqe.getBidSize().getValue() : (int?)null;
 						int? offerSize = nqe.isSetOfferSize() ? (int?)nqe.getOfferSize().getValue() : (int?)null;
 
-						req.Book.SetQuote(nqe.getQuoteEntryID().getValue(), bidPrice, bidSize,
+						req.Book.UpdateQuote(nqe.getQuoteEntryID().getValue(), bidPrice, bidSize,
 																			offerPrice, offerSize);
 						nqe.Dispose();
 					}
 
-					IDataObject[] objects = req.Book.GetDataObjects();
+					IDataObject[] objects = req.Book.GetUpdates();
 
 					DateTime now = Clock.Now;
 					foreach (IDataObject o_q in objects)
@@ -415,7 +415,7 @@ namespace QuickFixBridge
 				return;
 			}
 
-			DrameTix.FIX.ExecutionReport executionReport = new DrameTix.FIX.ExecutionReport();
+			FIXExecutionReport executionReport = new DrameTix.FIX.ExecutionReport();
 			executionReport.ClOrdID = clOrdID;
 
 			if (o.isSetExecID())
@@ -486,7 +486,7 @@ namespace QuickFixBridge
 				executionReport.OrigClOrdID = executionReport.ClOrdID;
 			}
 
-			OnExecutionReport(executionReport);
+			OnExecutionReport((DrameTix.FIX.ExecutionReport)executionReport);
 		}
 	}
 }

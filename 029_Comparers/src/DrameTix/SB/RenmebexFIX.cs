@@ -28,11 +28,13 @@ namespace DrameTix.SB
         public override string URL
         { get { return "Send an email to connectapi@broker.example"; } }
 
-        /// <summary>
-        /// Messages go out as FIX 4.2 even though the title also names 4.4.
-        /// </summary>
         public override string BeginString
-        { get { return BeginStringEnum.FIX42.Description(); } }
+        { get { return BeginStringEnum.FIX44.Description(); } }
+
+        protected override QuickFIXApplication CreateApplication()
+        {
+            return new QuickFixBridge.FixMarketDataApplication();
+        }
 
         private string account;
         [Category("Execution (Defaults)")]

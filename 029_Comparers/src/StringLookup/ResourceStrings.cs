@@ -1,0 +1,14 @@
+namespace StringLookup
+{
+    /// <summary>
+    /// The provider's hidden strings. The texts are not in the repository: each key gives a
+    /// placeholder made only of the key ("S100").
+    /// </summary>
+    internal static class ResourceStrings
+    {
+        internal static string lsDtWaeZT(int key)
+        {
+            return "S" + key;
+        }
+    }
+}
