@@ -6,6 +6,7 @@ using DrameTix;
 using DrameTix.Data;
 using DrameTix.Instruments;
 using DrameTix.FIX;
+using FIXFieldTag = DrameTix.FIX.FIXFields;
 using DrameTix.Execution;
 using DrameTix.Providers;
 using DrameTix.FIXApplication;
@@ -334,18 +335,18 @@ namespace FixMarketDataGateway
             {
                 // The full refresh replaces the whole book, and an empty bid and ask are raised
                 // first so old levels on the platform are cleared.
-                requestInfo.Depth().ClearWithoutIDO();
+                requestInfo.Depth().Reset();
 
                 for (int i = 1; i <= o.getNoMDEntries().getValue(); i++)
                 {
                     QuickFix42.MarketDataSnapshotFullRefresh.NoMDEntries mde = new QuickFix42.MarketDataSnapshotFullRefresh.NoMDEntries();
                     o.getGroup((uint)i, mde);
                     // Snapshot entries carry no position, so -1 is passed for the position.
-                    requestInfo.Depth().AddWithoutIDO(QuickFix.MDUpdateAction.NEW, mde.getMDEntryType().getValue(), -1, (Price2)mde.getMDEntryPx().getValue(), (int)mde.getMDEntrySize().getValue());
+                    requestInfo.Depth().AddEntry(QuickFix.MDUpdateAction.NEW, mde.getMDEntryType().getValue(), -1, (Price2)mde.getMDEntryPx().getValue(), (int)mde.getMDEntrySize().getValue());
                     mde.Dispose();
                 }
 
-                IDataObject[] list = requestInfo.Depth().Flush();
+                IDataObject[] list = requestInfo.Depth().GetDataObjects();
                 OnNewEmptyMarketDepth(requestInfo);
                 OnDataObjectReceived(requestInfo, list);
             }
@@ -364,7 +365,7 @@ namespace FixMarketDataGateway
 
             if (exists)
             {
-                requestInfo.Depth().ClearWithoutIDO();
+                requestInfo.Depth().Reset();
 
                 for (int i = 1; i <= o.getNoMDEntries().getValue(); i++)
                 {
@@ -376,11 +377,11 @@ namespace FixMarketDataGateway
                     int pos = mde.isSetMDEntryPositionNo() ? mde.getMDEntryPositionNo().getValue() - 1 : -1;
                     double price = mde.isSetMDEntryPx() ? mde.getMDEntryPx().getValue() : -1;
                     int size = mde.isSetMDEntrySize() ? (int)mde.getMDEntrySize().getValue() : -1;
-                    requestInfo.Depth().AddWithoutIDO(mde.getMDUpdateAction().getValue(), mde.getMDEntryType().getValue(), pos, (Price2)price, size);
+                    requestInfo.Depth().AddEntry(mde.getMDUpdateAction().getValue(), mde.getMDEntryType().getValue(), pos, (Price2)price, size);
                     mde.Dispose();
                 }
 
-                IDataObject[] list = requestInfo.Depth().Flush();
+                IDataObject[] list = requestInfo.Depth().GetDataObjects();
                 OnDataObjectReceived(requestInfo, list);
             }
         }
@@ -506,7 +507,7 @@ namespace FixMarketDataGateway
             TTFIX ttfix = (TTFIX)this.provider;
             // Configured execution options for the venue fill only tags the order did not set, so
             // values from the order win; fields of other FIX types are skipped.
-            ExecutionOptionsGroup group = ttfix.ExecutionOptions.GetExecutionOptionsGroup(info.Venue());
+            ExecutionOptionsGroup group = ttfix.ExecutionOptions.GetGroup(info.Venue());
             if (group != null)
             {
                 foreach (FIXField field in group.Fields)
@@ -641,7 +642,7 @@ namespace FixMarketDataGateway
             {
                 return;
             }
-            DrameTix.FIX.ExecutionReport report = new DrameTix.FIX.ExecutionReport();
+            FIXExecutionReport report = new DrameTix.FIX.ExecutionReport();
             report.ExecID = o.getExecID().getValue();
             report.OrderID = o.getOrderID().getValue();
             
@@ -792,12 +793,12 @@ namespace FixMarketDataGateway
                     report.AvgPx = (double)((Price2)report.AvgPx * scalingFactor);
             }
 
-			OnExecutionReport( report);
+			OnExecutionReport((DrameTix.FIX.ExecutionReport)report);
 		}
 		
 		public override void onMessage( QuickFix42.OrderCancelReject o, QuickFix.SessionID aa)
 		{			
-			DrameTix.FIX.OrderCancelReject report = new DrameTix.FIX.OrderCancelReject();			
+			FIXOrderCancelReject report = new DrameTix.FIX.OrderCancelReject();			
 			
 			report.TransactTime = Clock.Now;
             
@@ -818,7 +819,7 @@ namespace FixMarketDataGateway
 			if (o.isSetText())
 				report.Text = o.getText().getValue();
 
-			OnOrderCancelReject( report);
+			OnOrderCancelReject((DrameTix.FIX.OrderCancelReject)report);
 		}
 
         void OnAccountReport(QuickFix.Message message)
@@ -904,7 +905,7 @@ namespace FixMarketDataGateway
         {
             OrderEntry pos8 = new OrderEntry(open);
 
-            pos8.Fields().SetSecurityExchange(message.getString(FIXFieldTag.SecurityExchange));
+            pos8.Fields().SetExchange(message.getString(FIXFieldTag.SecurityExchange));
             pos8.Fields().SetSecurityType(message.getString(FIXFieldTag.SecurityType));
             pos8.Fields().SetSymbol(message.getString(FIXFieldTag.Symbol));
 
@@ -942,7 +943,7 @@ namespace FixMarketDataGateway
                         BrokerPosition brokerPosition = new BrokerPosition();
                         account.AddPosition(brokerPosition);
 
-                        brokerPosition.SecurityExchange = pos.Fields().SecurityExchange();
+                        brokerPosition.SecurityExchange = pos.Fields().Exchange();
                         brokerPosition.SecurityType = pos.Fields().SecurityType();
                         brokerPosition.Symbol = pos.Fields().Symbol();
 

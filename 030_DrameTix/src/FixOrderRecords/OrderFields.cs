@@ -19,6 +19,11 @@ namespace FixOrderRecords {
         /// </summary>
         double? price;
         string comment;
+        string securityType;
+        string symbol;
+        string maturityDate;
+        int? putOrCall;
+        double? strike;
 
         [MethodImpl (MethodImplOptions.NoInlining)]
         public string Account ()
@@ -104,6 +109,66 @@ namespace FixOrderRecords {
         public void SetComment (string o)
         {
             comment = o;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public string SecurityType ()
+        {
+            return securityType;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public void SetSecurityType (string o)
+        {
+            securityType = o;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public string Symbol ()
+        {
+            return symbol;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public void SetSymbol (string o)
+        {
+            symbol = o;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public string MaturityDate ()
+        {
+            return maturityDate;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public void SetMaturityDate (string o)
+        {
+            maturityDate = o;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public int? PutOrCall ()
+        {
+            return putOrCall;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public void SetPutOrCall (int? value)
+        {
+            putOrCall = value;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public double? Strike ()
+        {
+            return strike;
+        }
+
+        [MethodImpl (MethodImplOptions.NoInlining)]
+        public void SetStrike (double? value)
+        {
+            strike = value;
         }
     }
 }

@@ -6,6 +6,7 @@ using DrameTix.FIX;
 using DrameTix.FIXApplication;
 using DrameTix.Providers;
 using DrameTix.TT.Common;
+using ExecutionOptions = DrameTix.TT.FIX.ExecutionOptions;
 
 namespace DrameTix.TT
 {
@@ -148,6 +149,12 @@ namespace DrameTix.TT
 			}
 			// Defaults must be applied before the base send, which writes the order out.
 			base.OnSend(order);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override QuickFIXApplication CreateApplication()
+		{
+			return new FixMarketDataGateway.FixGatewayApplication();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,4 +1,5 @@
 using DrameTix.FIX;
+using FIXTags = DrameTix.FIX.FIXFields;
 
 using DrameTix.TT.Common;
 

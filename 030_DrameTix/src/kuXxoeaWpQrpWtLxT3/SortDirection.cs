@@ -1,0 +1,8 @@
+namespace kuXxoeaWpQrpWtLxT3
+{
+    internal enum SortDirection
+    {
+        Ascending,
+        Descending,
+    }
+}
