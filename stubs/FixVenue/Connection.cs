@@ -122,6 +122,7 @@ namespace FixVenue
                     Console.WriteLine("Logout {0}", header.getString(49) + "->" + header.getString(56));
                     return false;
                 case "0":
+                case "b":
                     return true;
                 case "V":
                     OnMarketDataRequest(message);
@@ -223,11 +224,16 @@ namespace FixVenue
         /// <summary>
         /// A full refresh of the book and the last trade, or the changes to the levels sent before
         /// as an incremental refresh: deleted levels, then new and changed ones, each level
-        /// identified by its side and price.
+        /// identified by its side and price. A request without entry types gets mass quotes.
         /// </summary>
         private void SendUpdate(Subscription subscription, int step)
         {
             Book book = Venue.GetBook(subscription.Symbol, step, subscription.MarketDepth);
+            if (subscription.EntryTypes.Length == 0)
+            {
+                SendMassQuote(subscription, book);
+                return;
+            }
             Dictionary<string, KeyValuePair<double, int>> levels = new Dictionary<string, KeyValuePair<double, int>>();
             Dictionary<string, char> types = new Dictionary<string, char>();
             foreach (char type in subscription.EntryTypes)
@@ -264,6 +270,32 @@ namespace FixVenue
                     return;
             }
             Send(message);
+        }
+
+        /// <summary>
+        /// The book as one quote set, named by the request's MDReqID, with a quote entry for each
+        /// level (its number from 1 the entry's id) that holds the bid and the offer of the level;
+        /// the client acknowledges each mass quote by its QuoteID.
+        /// </summary>
+        private void SendMassQuote(Subscription subscription, Book book)
+        {
+            Message massQuote = Create("i");
+            massQuote.setString(117, venue.NextId("Q"));
+            QuickFix.Group quoteSet = new QuickFix44.MassQuote.NoQuoteSets();
+            quoteSet.setString(302, subscription.MDReqID);
+            quoteSet.setInt(304, book.Bids.Count);
+            for (int level = 0; level < book.Bids.Count; level++)
+            {
+                QuickFix.Group entry = new QuickFix44.MassQuote.NoQuoteSets.NoQuoteEntries();
+                entry.setInt(299, level + 1);
+                entry.setInt(134, book.Bids[level].Value);
+                entry.setInt(135, book.Asks[level].Value);
+                entry.setDouble(188, book.Bids[level].Key);
+                entry.setDouble(190, book.Asks[level].Key);
+                quoteSet.addGroup(entry);
+            }
+            massQuote.addGroup(quoteSet);
+            Send(massQuote);
         }
 
         private QuickFix.Group Entry(char action, string id, KeyValuePair<double, int> level)
@@ -425,7 +457,7 @@ namespace FixVenue
             report.setChar(20, '0');
             report.setChar(150, execType);
             report.setChar(39, order.OrdStatus);
-            foreach (int tag in new int[] { 1, 15, 59 })
+            foreach (int tag in new int[] { 1, 15, 59, 167, 460 })
                 if (order.Request.isSetField(tag) && order.Request.getString(tag) != "")
                     report.setString(tag, order.Request.getString(tag));
             report.setString(55, order.Symbol);
