@@ -10,9 +10,9 @@ using Xunit;
 namespace DrameTix.Tests
 {
     /// <summary>
-    /// The FIX 4.2 providers OSLFIX (EVBEDEX) and Currenex (Id 28, named by a hidden string) driven
-    /// by the example host against the stand-in venue, and what they rest on: the stand-in
-    /// engine's messages and the providers' books.
+    /// The FIX providers OSLFIX (EVBEDEX) and Currenex (Id 28, named by a hidden string) on FIX 4.2,
+    /// Integral on FIX 4.3 and Renmebex on FIX 4.4 driven by the example host against the stand-in
+    /// venue, and what they rest on: the stand-in engine's messages and the providers' books.
     /// </summary>
     public class FIXApplicationTests : IClassFixture<FIXApplicationTests.VenueFixture>
     {
@@ -23,15 +23,23 @@ namespace DrameTix.Tests
             public VenueFixture()
             {
                 Venue.Start();
-                foreach (string provider in new string[] { "EVBEDEX", "28" })
+                foreach (string provider in new string[] { "EVBEDEX", "28", "Integral", "RenmebexSB" })
                     foreach (string session in new string[] { "Price", "Order" })
                         TestHost.Run("set " + provider + " " + session + "SocketConnectHost 127.0.0.1", "set " + provider + " " + session + "SocketConnectPort " + Venue.Port);
                 // Session ids are unique in a process.
                 TestHost.Run("set 28 PriceSenderCompID CX", "set 28 OrderSenderCompID CX");
                 TestHost.Run("instrument OSLEUR FX EVBEDEX EURUSD:8:EURUSD", "instrument OSLJPY FX EVBEDEX USDJPY:8:USDJPY", "instrument OSLXAU FX EVBEDEX XAUUSD:8:XAUUSD",
                     "instrument CXEUR FX 28 EURUSD", "instrument CXJPY FX 28 USDJPY", "instrument CXXAU FX 28 XAUUSD");
+                // Integral and Renmebex send the instrument's currency with each order.
+                foreach (string prefix in new string[] { "ID", "SB" })
+                    TestHost.Run("instrument " + prefix + "EUR FX " + (prefix == "ID" ? "Integral" : "RenmebexSB") + " EURUSD", "set " + prefix + "EUR Currency USD",
+                        "instrument " + prefix + "JPY FX " + (prefix == "ID" ? "Integral" : "RenmebexSB") + " USDJPY", "set " + prefix + "JPY Currency JPY",
+                        "instrument " + prefix + "XAU FX " + (prefix == "ID" ? "Integral" : "RenmebexSB") + " XAUUSD", "set " + prefix + "XAU Currency USD");
+                TestHost.Run("set RenmebexSB PriceUsername trader", "set RenmebexSB PricePassword secret", "set RenmebexSB OrderUsername trader", "set RenmebexSB OrderPassword secret");
                 Connect("EVBEDEX");
                 Connect("28");
+                Connect("Integral");
+                Connect("RenmebexSB");
             }
 
             public void Connect(string provider)
@@ -44,7 +52,7 @@ namespace DrameTix.Tests
 
             public void Dispose()
             {
-                TestHost.Run("disconnect EVBEDEX", "disconnect 28");
+                TestHost.Run("disconnect EVBEDEX", "disconnect 28", "disconnect Integral", "disconnect RenmebexSB");
                 Venue.Stop();
             }
         }
@@ -107,6 +115,7 @@ namespace DrameTix.Tests
         [Theory]
         [InlineData("EVBEDEX", "OSL")]
         [InlineData("28", "CX")]
+        [InlineData("Integral", "ID")]
         public void OrdersFillWorkCancelReplaceAndReject(string provider, string prefix)
         {
             string market = Send("order " + provider + " " + prefix + "EUR buy market 100000");
@@ -124,6 +133,47 @@ namespace DrameTix.Tests
             Assert.Contains("cancel reject " + cancel + " (TooLateToCancel) Too late to cancel", WaitFor("cancel reject " + cancel));
             string unknown = Send("order " + provider + " " + prefix + "XAU buy market 100000");
             Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
+        }
+
+        [Fact]
+        public void IntegralQuotesForTwoInstruments()
+        {
+            TestHost.Run("marketdata Integral IDEUR", "marketdata Integral IDJPY", "marketdata Integral IDXAU");
+            string output = WaitFor("Integral: quote IDEUR", "Integral: quote IDJPY", "rejected: Unknown symbol XAUUSD");
+            Assert.Contains("Integral: quote IDEUR", output);
+            Assert.Contains("Integral: quote IDJPY", output);
+            Assert.Contains("rejected: Unknown symbol XAUUSD", output);
+        }
+
+        [Fact]
+        public void RenmebexQuotesFromMassQuotesForTwoInstruments()
+        {
+            TestHost.Run("marketdata RenmebexSB SBEUR", "marketdata RenmebexSB SBJPY", "marketdata RenmebexSB SBXAU");
+            string output = WaitFor("RenmebexSB: quote SBEUR", "RenmebexSB: quote SBJPY", "error Market data request for SBXAU rejected: Unknown symbol XAUUSD");
+            Assert.Contains("RenmebexSB: quote SBEUR", output);
+            Assert.Contains("RenmebexSB: quote SBJPY", output);
+            Assert.Contains("error Market data request for SBXAU rejected: Unknown symbol XAUUSD", output);
+        }
+
+        [Fact]
+        public void RenmebexOrdersFillAndRejectWhileCancelsAndReplacesAreRejectedHere()
+        {
+            string market = Send("order RenmebexSB SBEUR buy market 100000");
+            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", WaitFor("report " + market + " Fill"));
+            string working = Send("order RenmebexSB SBJPY sell limit 100000 9.5");
+            Assert.Contains("report " + working + " New NEW filled 0", WaitFor("report " + working + " New"));
+            // Both are refused before they are sent.
+            string output = TestHost.Run("replace " + working + " 200000 2.5", "cancel " + working);
+            Assert.Equal(2, Regex.Matches(output, "cancel reject " + working + @" \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
+            string unknown = Send("order RenmebexSB SBXAU buy market 100000");
+            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
+        }
+
+        [Fact]
+        public void TtfixSessionsHaveAHiddenBeginString()
+        {
+            Assert.Contains("S624: error BeginString must be one of FIX.4.2, FIX.4.3, FIX.4.4: S780", TestHost.Run("set 10 PriceSocketConnectPort " + venue.Venue.Port, "set 10 OrderSocketConnectPort " + venue.Venue.Port, "connect 10"));
+            Assert.False(ProviderManager.Providers["S624"].IsConnected);
         }
 
         [Fact]
@@ -203,6 +253,31 @@ namespace DrameTix.Tests
             book.AddEntry("b2", '2', '0', 1.15, 50);
             book.AddEntry("x", '2', '1', 1.3, 10);
             Assert.Equal(new string[] { "Bid Update 1.1 at 1", "Bid Delete 1.15 at 0", "Quote 1.1 1.2", "Error" }, book.GetDataObjects().Select(Describe).ToArray());
+        }
+
+        [Fact]
+        public void IntegralQuoteNeedsBothSidesAndOnlyNewEntries()
+        {
+            QuoteBuilding.QuoteBuilder builder = new QuoteBuilding.QuoteBuilder();
+            builder.AddEntry('0', '0', "b", 1.1, 100);
+            Assert.Empty(builder.ToDataObjects());
+            builder.ClearEntries();
+            builder.AddEntry('0', '1', "a", 1.2, 200);
+            builder.AddEntry('2', '0', "b", null, null);
+            Assert.Equal(new string[] { "Quote 1.1 1.2", "Error" }, builder.ToDataObjects().Select(Describe).ToArray());
+        }
+
+        [Fact]
+        public void RenmebexBookMovesAQuoteEntryAsDeleteAndInsert()
+        {
+            x0ffLpcoYSdsmHsp1d.DepthBook book = new x0ffLpcoYSdsmHsp1d.DepthBook();
+            book.UpdateQuote("1", 1.1, 100, 1.2, 100);
+            book.ClearUpdates();
+            // A new price without a size keeps the entry's size; a size alone updates the level.
+            book.UpdateQuote("1", 1.15, null, null, 50);
+            IDataObject[] updates = book.GetUpdates();
+            Assert.Equal(new string[] { "Bid Delete 1.1 at 0", "Bid New 1.15 at 0", "Quote 1.15 1.2", "Ask Update 1.2 at 0", "Quote 1.15 1.2" }, updates.Select(Describe).ToArray());
+            Assert.Equal(100, ((MarketDepth)updates[1]).Size);
         }
 
         private static string Describe(IDataObject data)
