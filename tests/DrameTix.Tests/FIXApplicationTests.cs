@@ -135,24 +135,19 @@ namespace DrameTix.Tests
             Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
         }
 
-        [Fact]
-        public void IntegralQuotesForTwoInstruments()
+        /// <summary>
+        /// Integral's best bid and offer from incremental refreshes, Renmebex's from mass quotes.
+        /// </summary>
+        [Theory]
+        [InlineData("Integral", "ID", "Integral: market data request H")]
+        [InlineData("RenmebexSB", "SB", "RenmebexSB: error Market data request for SBXAU")]
+        public void QuotesForTwoInstruments(string provider, string prefix, string reject)
         {
-            TestHost.Run("marketdata Integral IDEUR", "marketdata Integral IDJPY", "marketdata Integral IDXAU");
-            string output = WaitFor("Integral: quote IDEUR", "Integral: quote IDJPY", "rejected: Unknown symbol XAUUSD");
-            Assert.Contains("Integral: quote IDEUR", output);
-            Assert.Contains("Integral: quote IDJPY", output);
-            Assert.Contains("rejected: Unknown symbol XAUUSD", output);
-        }
-
-        [Fact]
-        public void RenmebexQuotesFromMassQuotesForTwoInstruments()
-        {
-            TestHost.Run("marketdata RenmebexSB SBEUR", "marketdata RenmebexSB SBJPY", "marketdata RenmebexSB SBXAU");
-            string output = WaitFor("RenmebexSB: quote SBEUR", "RenmebexSB: quote SBJPY", "error Market data request for SBXAU rejected: Unknown symbol XAUUSD");
-            Assert.Contains("RenmebexSB: quote SBEUR", output);
-            Assert.Contains("RenmebexSB: quote SBJPY", output);
-            Assert.Contains("error Market data request for SBXAU rejected: Unknown symbol XAUUSD", output);
+            TestHost.Run("marketdata " + provider + " " + prefix + "EUR", "marketdata " + provider + " " + prefix + "JPY", "marketdata " + provider + " " + prefix + "XAU");
+            string output = WaitFor(provider + ": quote " + prefix + "EUR", provider + ": quote " + prefix + "JPY", "rejected: Unknown symbol XAUUSD");
+            Assert.Contains(provider + ": quote " + prefix + "EUR", output);
+            Assert.Contains(provider + ": quote " + prefix + "JPY", output);
+            Assert.Matches(Regex.Escape(reject) + @"\S* rejected: Unknown symbol XAUUSD", output);
         }
 
         [Fact]
