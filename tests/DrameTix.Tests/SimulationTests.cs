@@ -233,7 +233,7 @@ namespace DrameTix.Tests
                 Find<ToolStrip>(list).Items[0].PerformClick();
                 return DialogResult.OK;
             });
-            OrderEntry entry = service.OrderEntries.Single();
+            DrameTix.Simulation.OrderEntry entry = service.OrderEntries.Single();
             entry.Instrument = InstrumentManager.Instruments["SIM6"];
             entry.OrderQty = 5;
             entry.DateTime = DateTime.Now.AddSeconds(0.3);
