@@ -48,5 +48,16 @@ namespace XTAPI
         [System.Runtime.InteropServices.DispId(108)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
         object get_TickPriceEx([System.Runtime.InteropServices.In] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object vValue, enumRoundPriceType roundPriceType, int lTickOffset, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Optional] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string sOutType);
+        /// <summary>
+        /// The members the XTAPI provider calls beyond the ones above. The type library is not in the
+        /// repository, so they follow the declared members and carry no DispId.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+        object get_Get([System.Runtime.InteropServices.In] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object vKey);
+        string SeriesKey { get; }
+        string Exchange { get; set; }
+        string Product { get; set; }
+        string ProdType { get; set; }
+        string Contract { get; set; }
     }
 }

@@ -33,5 +33,11 @@ namespace XTAPI
         /// <dispid>102</dispid>
         [System.Runtime.InteropServices.DispId(102)]
         int DeleteOrder();
+        /// <summary>
+        /// The members the XTAPI provider calls beyond the ones above. The type library is not in the
+        /// repository, so they follow the declared members and carry no DispId.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+        object get_Get([System.Runtime.InteropServices.In] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object vKey);
     }
 }

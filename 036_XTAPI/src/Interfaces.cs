@@ -236,6 +236,11 @@ public interface ITTOrderSet : IEnumerable {
   [DispId(0x0000006C)]
   [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
   void UpdateXTOrder([MarshalAs(UnmanagedType.Interface), In] TTOrderProfile pOrderProfile);
+  /// <summary>
+  /// The members the XTAPI provider calls beyond the ones above. The type library is not in the
+  /// repository, so they follow the declared members and carry no DispId.
+  /// </summary>
+  TTOrderTrackerObj NextOrderTracker { [return: MarshalAs(UnmanagedType.Interface)] get; }
 }
 
 [ComImport]
@@ -247,6 +252,13 @@ public interface ITTOrderTrackerObj {
   [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
   [return: MarshalAs(UnmanagedType.Struct)]
   Object get_GetIsChanged([MarshalAs(UnmanagedType.Struct), In] Object vKey);
+  /// <summary>
+  /// The members the XTAPI provider calls beyond the ones above. The type library is not in the
+  /// repository, so they follow the declared members and carry no DispId.
+  /// </summary>
+  Int32 HasNewOrder { get; }
+  TTOrderObj NewOrder { [return: MarshalAs(UnmanagedType.Interface)] get; }
+  TTOrderObj OldOrder { [return: MarshalAs(UnmanagedType.Interface)] get; }
 }
 
 /// <summary>

@@ -186,5 +186,11 @@ namespace XTAPI
         /// </summary>
         [DispId(0x65), MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Struct)]
         object get_IsValidGet([In, MarshalAs(UnmanagedType.Struct)] object vKey);
+        /// <summary>
+        /// The members the XTAPI provider calls beyond the ones above. The type library is not in the
+        /// repository, so they follow the declared members and carry no DispId.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object get_Get([In, MarshalAs(UnmanagedType.Struct)] object vKey);
     }
 }

@@ -105,5 +105,18 @@ namespace XTAPI
 		public extern virtual int GetMarketIDFromExch([In][MarshalAs(UnmanagedType.BStr)] string sExchange);
 		[DispId(111), MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void AuditXTServices();
+		/// <summary>
+		/// The _ITTGateEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnStatusUpdate(_ITTGateEvents_OnStatusUpdateEventHandler handler);
+		public virtual extern void remove_OnStatusUpdate(_ITTGateEvents_OnStatusUpdateEventHandler handler);
+		public virtual extern void add_OnExchangeStateUpdate(_ITTGateEvents_OnExchangeStateUpdateEventHandler handler);
+		public virtual extern void remove_OnExchangeStateUpdate(_ITTGateEvents_OnExchangeStateUpdateEventHandler handler);
+		public virtual extern void add_OnExchangeMessage(_ITTGateEvents_OnExchangeMessageEventHandler handler);
+		public virtual extern void remove_OnExchangeMessage(_ITTGateEvents_OnExchangeMessageEventHandler handler);
+		public virtual extern void add_OnLoginFailed(_ITTGateEvents_OnLoginFailedEventHandler handler);
+		public virtual extern void remove_OnLoginFailed(_ITTGateEvents_OnLoginFailedEventHandler handler);
+		public virtual extern void add_OnSessionRollMessage(_ITTGateEvents_OnSessionRollMessageEventHandler handler);
+		public virtual extern void remove_OnSessionRollMessage(_ITTGateEvents_OnSessionRollMessageEventHandler handler);
 	}
 }

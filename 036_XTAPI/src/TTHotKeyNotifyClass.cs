@@ -19,5 +19,10 @@ namespace XTAPI
 		public extern virtual void AddHotKey([In][MarshalAs(UnmanagedType.BStr)] string sName, [In][MarshalAs(UnmanagedType.BStr)] string sKey, [In] int iMode);
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
 		public extern virtual void DelHotKey([In][MarshalAs(UnmanagedType.BStr)] string sName);
+		/// <summary>
+		/// The _ITTHotKeyNotifyEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnHotKey(_ITTHotKeyNotifyEvents_OnHotKeyEventHandler handler);
+		public virtual extern void remove_OnHotKey(_ITTHotKeyNotifyEvents_OnHotKeyEventHandler handler);
 	}
 }

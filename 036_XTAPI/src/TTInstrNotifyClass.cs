@@ -38,5 +38,22 @@ namespace XTAPI
 		[DispId(103), MethodImpl(MethodImplOptions.InternalCall)]
 		[return: MarshalAs(UnmanagedType.Struct)]
 		public extern virtual object get_IsValidUpdateFilter([In][MarshalAs(UnmanagedType.Struct)] object vKey);
+		/// <summary>
+		/// The _ITTInstrNotifyEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnNotifyFound(_ITTInstrNotifyEvents_OnNotifyFoundEventHandler handler);
+		public virtual extern void remove_OnNotifyFound(_ITTInstrNotifyEvents_OnNotifyFoundEventHandler handler);
+		public virtual extern void add_OnNotifyUpdate(_ITTInstrNotifyEvents_OnNotifyUpdateEventHandler handler);
+		public virtual extern void remove_OnNotifyUpdate(_ITTInstrNotifyEvents_OnNotifyUpdateEventHandler handler);
+		public virtual extern void add_OnNotifyDepthData(_ITTInstrNotifyEvents_OnNotifyDepthDataEventHandler handler);
+		public virtual extern void remove_OnNotifyDepthData(_ITTInstrNotifyEvents_OnNotifyDepthDataEventHandler handler);
+		public virtual extern void add_OnOrderSetUpdate(_ITTInstrNotifyEvents_OnOrderSetUpdateEventHandler handler);
+		public virtual extern void remove_OnOrderSetUpdate(_ITTInstrNotifyEvents_OnOrderSetUpdateEventHandler handler);
+		public virtual extern void add_OnNotifyNotFound(_ITTInstrNotifyEvents_OnNotifyNotFoundEventHandler handler);
+		public virtual extern void remove_OnNotifyNotFound(_ITTInstrNotifyEvents_OnNotifyNotFoundEventHandler handler);
+		public virtual extern void add_OnPriceListUpdate(_ITTInstrNotifyEvents_OnPriceListUpdateEventHandler handler);
+		public virtual extern void remove_OnPriceListUpdate(_ITTInstrNotifyEvents_OnPriceListUpdateEventHandler handler);
+		public virtual extern void add_OnInstrumentExpiryChanged(_ITTInstrNotifyEvents_OnInstrumentExpiryChangedEventHandler handler);
+		public virtual extern void remove_OnInstrumentExpiryChanged(_ITTInstrNotifyEvents_OnInstrumentExpiryChangedEventHandler handler);
 	}
 }

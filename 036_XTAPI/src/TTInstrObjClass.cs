@@ -55,5 +55,15 @@ namespace XTAPI
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(108)]
 		[return: MarshalAs(UnmanagedType.Struct)]
 		public extern virtual object get_TickPriceEx([In][MarshalAs(UnmanagedType.Struct)] object vValue, enumRoundPriceType roundPriceType, int lTickOffset, [Optional][In][MarshalAs(UnmanagedType.BStr)] string sOutType);
+		/// <summary>
+		/// The members the XTAPI provider calls, as on the interface.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.Struct)]
+		public extern virtual object get_Get([In][MarshalAs(UnmanagedType.Struct)] object vKey);
+		public extern virtual string SeriesKey { get; }
+		public extern virtual string Exchange { get; set; }
+		public extern virtual string Product { get; set; }
+		public extern virtual string ProdType { get; set; }
+		public extern virtual string Contract { get; set; }
 	}
 }

@@ -36,5 +36,10 @@ namespace XTAPI
 		/// </summary>
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(102)]
 		public extern virtual int DeleteOrder();
+		/// <summary>
+		/// The members the XTAPI provider calls, as on the interface.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.Struct)]
+		public extern virtual object get_Get([In][MarshalAs(UnmanagedType.Struct)] object vKey);
 	}
 }

@@ -159,6 +159,37 @@ namespace XTAPI
 		public virtual extern object get_SiteKeyLookupEx([In, MarshalAs(UnmanagedType.BStr)] string sSiteKey);
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x6c)]
 		public virtual extern void UpdateXTOrder([In, MarshalAs(UnmanagedType.Interface)] TTOrderProfile pOrderProfile);
+		/// <summary>
+		/// The _ITTOrderSetEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnOrderSetUpdate(_ITTOrderSetEvents_OnOrderSetUpdateEventHandler handler);
+		public virtual extern void remove_OnOrderSetUpdate(_ITTOrderSetEvents_OnOrderSetUpdateEventHandler handler);
+		public virtual extern void add_OnOrderFillData(_ITTOrderSetEvents_OnOrderFillDataEventHandler handler);
+		public virtual extern void remove_OnOrderFillData(_ITTOrderSetEvents_OnOrderFillDataEventHandler handler);
+		public virtual extern void add_OnOrderFillBlockStart(_ITTOrderSetEvents_OnOrderFillBlockStartEventHandler handler);
+		public virtual extern void remove_OnOrderFillBlockStart(_ITTOrderSetEvents_OnOrderFillBlockStartEventHandler handler);
+		public virtual extern void add_OnOrderFillBlockEnd(_ITTOrderSetEvents_OnOrderFillBlockEndEventHandler handler);
+		public virtual extern void remove_OnOrderFillBlockEnd(_ITTOrderSetEvents_OnOrderFillBlockEndEventHandler handler);
+		public virtual extern void add_OnOrderRejected(_ITTOrderSetEvents_OnOrderRejectedEventHandler handler);
+		public virtual extern void remove_OnOrderRejected(_ITTOrderSetEvents_OnOrderRejectedEventHandler handler);
+		public virtual extern void add_OnOrderSubmitted(_ITTOrderSetEvents_OnOrderSubmittedEventHandler handler);
+		public virtual extern void remove_OnOrderSubmitted(_ITTOrderSetEvents_OnOrderSubmittedEventHandler handler);
+		public virtual extern void add_OnOrderHeld(_ITTOrderSetEvents_OnOrderHeldEventHandler handler);
+		public virtual extern void remove_OnOrderHeld(_ITTOrderSetEvents_OnOrderHeldEventHandler handler);
+		public virtual extern void add_OnOrderUpdated(_ITTOrderSetEvents_OnOrderUpdatedEventHandler handler);
+		public virtual extern void remove_OnOrderUpdated(_ITTOrderSetEvents_OnOrderUpdatedEventHandler handler);
+		public virtual extern void add_OnOrderDeleted(_ITTOrderSetEvents_OnOrderDeletedEventHandler handler);
+		public virtual extern void remove_OnOrderDeleted(_ITTOrderSetEvents_OnOrderDeletedEventHandler handler);
+		public virtual extern void add_OnOrderActionRejected(_ITTOrderSetEvents_OnOrderActionRejectedEventHandler handler);
+		public virtual extern void remove_OnOrderActionRejected(_ITTOrderSetEvents_OnOrderActionRejectedEventHandler handler);
+		public virtual extern void add_OnOrderFilled(_ITTOrderSetEvents_OnOrderFilledEventHandler handler);
+		public virtual extern void remove_OnOrderFilled(_ITTOrderSetEvents_OnOrderFilledEventHandler handler);
+		public virtual extern void add_OnOrderInstrumentChanged(_ITTOrderSetEvents_OnOrderInstrumentChangedEventHandler handler);
+		public virtual extern void remove_OnOrderInstrumentChanged(_ITTOrderSetEvents_OnOrderInstrumentChangedEventHandler handler);
+		/// <summary>
+		/// The members the XTAPI provider calls, as on the interface.
+		/// </summary>
+		public virtual extern TTOrderTrackerObj NextOrderTracker { [return: MarshalAs(UnmanagedType.Interface)] get; }
 	}
 
 	[ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("5490F5C3-E404-4B1C-9B96-293560F0EA88")]
@@ -166,6 +197,12 @@ namespace XTAPI
 	{
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)] [return: MarshalAs(UnmanagedType.Struct)]
 		public virtual extern object get_GetIsChanged([In, MarshalAs(UnmanagedType.Struct)] object vKey);
+		/// <summary>
+		/// The members the XTAPI provider calls, as on the interface.
+		/// </summary>
+		public virtual extern int HasNewOrder { get; }
+		public virtual extern TTOrderObj NewOrder { [return: MarshalAs(UnmanagedType.Interface)] get; }
+		public virtual extern TTOrderObj OldOrder { [return: MarshalAs(UnmanagedType.Interface)] get; }
 	}
 
 	/// <summary>
@@ -183,6 +220,19 @@ namespace XTAPI
 		public virtual extern void SetAdminLogon([In, MarshalAs(UnmanagedType.BStr)] string sAdminExchange, [In, MarshalAs(UnmanagedType.BStr)] string sAdminMember, [In, MarshalAs(UnmanagedType.BStr)] string sAdminGroup, [In, MarshalAs(UnmanagedType.BStr)] string sAdminTrader, [In, MarshalAs(UnmanagedType.BStr)] string sPassword);
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x65)]
 		public virtual extern void PublishManualFill([In, MarshalAs(UnmanagedType.Interface)] TTManualFill pManualFill);
+		/// <summary>
+		/// The _ITTRiskManagerEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnDataLoaded(_ITTRiskManagerEvents_OnDataLoadedEventHandler handler);
+		public virtual extern void remove_OnDataLoaded(_ITTRiskManagerEvents_OnDataLoadedEventHandler handler);
+		public virtual extern void add_OnDataChanged(_ITTRiskManagerEvents_OnDataChangedEventHandler handler);
+		public virtual extern void remove_OnDataChanged(_ITTRiskManagerEvents_OnDataChangedEventHandler handler);
+		public virtual extern void add_OnPublishComplete(_ITTRiskManagerEvents_OnPublishCompleteEventHandler handler);
+		public virtual extern void remove_OnPublishComplete(_ITTRiskManagerEvents_OnPublishCompleteEventHandler handler);
+		public virtual extern void add_OnLoginFailed(_ITTRiskManagerEvents_OnLoginFailedEventHandler handler);
+		public virtual extern void remove_OnLoginFailed(_ITTRiskManagerEvents_OnLoginFailedEventHandler handler);
+		public virtual extern void add_OnSODDataDownloaded(_ITTRiskManagerEvents_OnSODDataDownloadedEventHandler handler);
+		public virtual extern void remove_OnSODDataDownloaded(_ITTRiskManagerEvents_OnSODDataDownloadedEventHandler handler);
 	}
 
 	[Guid("9F9E6631-268E-11D9-9669-0800200C9A66"), ClassInterface(ClassInterfaceType.None), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate)]

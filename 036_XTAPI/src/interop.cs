@@ -176,6 +176,11 @@ namespace XTAPI
 		[DispId(14)] 
 		[return: MarshalAs(UnmanagedType.Struct)]
 		public virtual extern Object GetDestKeys();
+		/// <summary>
+		/// The _IOrderAllocEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnOrderAllocMessage(_IOrderAllocEvents_OnOrderAllocMessageEventHandler handler);
+		public virtual extern void remove_OnOrderAllocMessage(_IOrderAllocEvents_OnOrderAllocMessageEventHandler handler);
 	}
 
 	/// <summary>
@@ -268,6 +273,11 @@ namespace XTAPI
 		/// </summary>
 		[DispId(3)] 
 		public virtual extern void Reset();
+		/// <summary>
+		/// The _ITTDropHandlerEvents_Event methods, served by its event provider.
+		/// </summary>
+		public virtual extern void add_OnNotifyDrop(_ITTDropHandlerEvents_OnNotifyDropEventHandler handler);
+		public virtual extern void remove_OnNotifyDrop(_ITTDropHandlerEvents_OnNotifyDropEventHandler handler);
 	}
 
 	/// <summary>
@@ -296,5 +306,10 @@ namespace XTAPI
 		[DispId(101)] 
 		[return: MarshalAs(UnmanagedType.Struct)]
 		public virtual extern Object get_IsValidGet([In, MarshalAs(UnmanagedType.Struct)]  Object vKey);
+		/// <summary>
+		/// The members the XTAPI provider calls, as on the interface.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.Struct)]
+		public virtual extern Object get_Get([In, MarshalAs(UnmanagedType.Struct)] Object vKey);
 	}
 }
