@@ -26,6 +26,23 @@ internal class InstrumentKey2
         this.key = string.Format(StringTable.StringTable.GetString(0x121c), new object[] { symbol, exchange, currency, account });
     }
 
+    /// <summary>
+    /// The key of no instrument: its empty key equals no key built from parts.
+    /// </summary>
+    public InstrumentKey2()
+    {
+        this.key = string.Empty;
+    }
+
+    /// <summary>
+    /// The key of an X_TRADER instrument, from the parts XTAPI builds its keys of a request from:
+    /// exchange, product, product type and contract.
+    /// </summary>
+    public InstrumentKey2(XTAPI.TTInstrObj instrument)
+        : this(instrument.Exchange, instrument.Product, instrument.ProdType, instrument.Contract)
+    {
+    }
+
     public string Symbol
     {
         get

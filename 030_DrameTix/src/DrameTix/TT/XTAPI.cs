@@ -8,7 +8,6 @@ namespace DrameTix.TT
     using DrameTix;
     using DrameTix.Data;
     using DrameTix.FIX;
-    using DrameTix.FIXApplication;
     using DrameTix.Instruments;
     using DrameTix.Providers;
     using System;
@@ -19,7 +18,7 @@ namespace DrameTix.TT
     using System.Globalization;
     using System.Linq;
     using System.Threading;
-    using global::Text.Lookup;
+    using TextLookup;
     using TtObjectSelectors;
     using global::XTAPI;
 
@@ -995,7 +994,7 @@ namespace DrameTix.TT
             }
             string exchange = instrument.GetSecurityExchange("XTAPI");
             string product = instrument.GetSymbol("XTAPI");
-            string productType = LabelResolver.TranslateKey(group.GetStringValue(0xa7));
+            string productType = TextLookup2.Translate(group.GetStringValue(0xa7));
             string contract = group.GetDateTimeValue(0x21d).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
             string separator = this.ProductContractSeparator;
             // The split runs only when the symbol holds the separator. Otherwise the contract

@@ -40,6 +40,15 @@ namespace DrameTix.FIX
         /// 0 takes the provider's default route.
         /// </summary>
         public int Route { get; set; }
+
+        /// <summary>
+        /// The order's id at the broker (37), once the provider has one.
+        /// </summary>
+        public string OrderID
+        {
+            get { return GetStringValue(FIXFields.OrderID); }
+            set { SetStringValue(FIXFields.OrderID, value); }
+        }
     }
 
     [Serializable]

@@ -1,0 +1,14 @@
+namespace StringResources
+{
+    /// <summary>
+    /// The provider's hidden strings. The texts are not in the repository: each key gives a
+    /// placeholder made only of the key ("S1160").
+    /// </summary>
+    internal static class ResourceLookup
+    {
+        internal static string GetString(int key)
+        {
+            return "S" + key;
+        }
+    }
+}
