@@ -48,16 +48,8 @@ namespace DrameTix.Tests
         /// </summary>
         private static string RunUntil(string text, params string[] commands)
         {
-            string output = TestHost.Run(commands);
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!output.Contains(text) && watch.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(20);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
-            Assert.Contains(text, output);
-            return output;
+            TestHost.Run(commands);
+            return TestHost.WaitFor(text);
         }
 
         [Fact]

@@ -1,4 +1,7 @@
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
+using Xunit;
 
 namespace DrameTix.Tests
 {
@@ -31,6 +34,24 @@ namespace DrameTix.Tests
             host.WaitRequests();
             lock (Output)
                 return Output.ToString();
+        }
+
+        /// <summary>
+        /// Waits until the host has printed the text since the last run, and returns what it
+        /// printed.
+        /// </summary>
+        public static string WaitFor(string text)
+        {
+            string output = "";
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!output.Contains(text) && watch.ElapsedMilliseconds < 5000)
+            {
+                Thread.Sleep(20);
+                lock (Output)
+                    output = Output.ToString();
+            }
+            Assert.Contains(text, output);
+            return output;
         }
     }
 }

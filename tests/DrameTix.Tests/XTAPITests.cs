@@ -94,23 +94,6 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// Waits until the host has printed the text, and returns what it printed.
-        /// </summary>
-        private static string WaitFor(string text)
-        {
-            string output = "";
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!output.Contains(text) && watch.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(20);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
-            Assert.Contains(text, output);
-            return output;
-        }
-
-        /// <summary>
         /// Tracks an order of 150 as sent under the site order key.
         /// </summary>
         private void Track(string localKey, string clOrdID)
@@ -124,9 +107,9 @@ namespace DrameTix.Tests
         {
             Assert.Contains("  42 XTAPI", TestHost.Run("list"));
             TestHost.Run("marketdata XTAPI CL|Jun27");
-            WaitFor("XTAPI: error Connection error");
+            TestHost.WaitFor("XTAPI: error Connection error");
             TestHost.Run("connect XTAPI");
-            WaitFor("XTAPI: error ole32.dll");
+            TestHost.WaitFor("XTAPI: error ole32.dll");
             Assert.False(xtapi.IsConnected);
         }
 
@@ -139,7 +122,7 @@ namespace DrameTix.Tests
             request.AddGroup(new FIXMDEntryTypesGroup { MDEntryType = '0' });
             request.AddGroup(new FIXRelatedSymGroup { Symbol = "CL|Jun27", SecurityType = "FUT" });
             Call("ProcessRequest", request);
-            string output = WaitFor("XTAPI: error ole32.dll");
+            string output = TestHost.WaitFor("XTAPI: error ole32.dll");
             Assert.Contains("XTAPI: error Unknown order X0", output);
             Assert.Contains("XTAPI: error Unsupported order type TrailingStop", output);
         }
@@ -219,10 +202,10 @@ namespace DrameTix.Tests
                 name == "get_Get" ? new object[] { 2.5, 10, 2.75, 20 } : name == "get_SeriesKey" ? "CL Jun27" : (object)"CME");
             Field<Dictionary<InstrumentKey2, Instrument>>("quoteSubscriptions")[new InstrumentKey2(instrument)] = InstrumentManager.Instruments["CL|Jun27"];
             Call("OnQuoteUpdate", null, instrument);
-            WaitFor("XTAPI: quote CL|Jun27");
+            TestHost.WaitFor("XTAPI: quote CL|Jun27");
             Call("OnQuoteInstrumentNotFound", null, instrument);
             Call("OnQuoteUpdate", null, instrument);
-            string output = WaitFor("XTAPI: error Instrument subscribe rejected for CL Jun27");
+            string output = TestHost.WaitFor("XTAPI: error Instrument subscribe rejected for CL Jun27");
             Assert.Equal(1, output.Split(new string[] { "XTAPI: quote" }, StringSplitOptions.None).Length - 1);
         }
     }
