@@ -77,5 +77,6 @@ namespace DrameTix.FIX
         public const int TickSize = 969;
         public const int ClearingAccount = 440;
         public const int UnderlyingMaturityDate = 542;
+        public const int SecuritySubType = 762;
     }
 }

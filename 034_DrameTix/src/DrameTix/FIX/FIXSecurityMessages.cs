@@ -198,5 +198,17 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.CFICode); }
             set { SetStringValue(FIXFields.CFICode, value); }
         }
+
+        public string SecuritySubType
+        {
+            get { return GetStringValue(FIXFields.SecuritySubType); }
+            set { SetStringValue(FIXFields.SecuritySubType, value); }
+        }
+
+        public double TickSize
+        {
+            get { return GetDoubleValue(FIXFields.TickSize); }
+            set { SetDoubleValue(FIXFields.TickSize, value); }
+        }
     }
 }
