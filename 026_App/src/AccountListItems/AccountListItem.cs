@@ -11,6 +11,18 @@ namespace AccountListItems
 	{
 		private Account account;
 
+		/// <summary>
+		/// Row of one account: name, type, spec and net liquidating value.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AccountListItem(Account account) : base(account.Name)
+		{
+			this.SetAccount(account);
+			this.SubItems.Add(account.Type.ToString());
+			this.SubItems.Add(account.Spec);
+			this.SubItems.Add(account.TotalBalance.NetLiquidatingValue.ToString("N2"));
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Account GetAccount()
 		{

@@ -1288,8 +1288,8 @@ namespace DrameTix.OEC {
                                 report.OrdStatus = OrdStatus.Replaced;
                                 report.ClOrdID = repl.ClOrdID;
                                 report.OrigClOrdID = repl.OrigClOrdID;
-                                report.Side = repl.Side;
-                                report.OrdType = repl.OrdType;
+                                ((FIXExecutionReport)report).Side = repl.Side;
+                                ((FIXExecutionReport)report).OrdType = repl.OrdType;
                                 report.OrderQty = repl.OrderQty;
                                 report.Price = repl.Price;
                                 report.StopPx = repl.StopPx;

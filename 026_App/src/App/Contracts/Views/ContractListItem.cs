@@ -7,14 +7,23 @@ namespace App.Contracts.Views
 	{
 		private Contract c;
 
+		/// <summary>
+		/// Row of one contract: symbol, type, tick size, currency and expiration date.
+		/// </summary>
+		public ContractListItem(Contract c) : base(c.Symbol)
+		{
+			SetContract(c);
+			SubItems.Add(c.Type.ToString());
+			SubItems.Add(c.TickSize.ToString("0.########"));
+			SubItems.Add(c.Currency.Name);
+			SubItems.Add(c.HasExpiration ? c.ExpirationDate.ToShortDateString() : "");
+		}
+
 		public Contract GetContract()
 		{
 			return c;
 		}
 
-		/// <summary>
-		/// Private and never called here, so the contract stays null unless set by reflection.
-		/// </summary>
 		private void SetContract(Contract c)
 		{
 			this.c = c;
