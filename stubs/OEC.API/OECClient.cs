@@ -65,7 +65,7 @@ namespace OEC.API
         }
 
         /// <summary>
-        /// The application's key at OEC; the stand-in's market asks for none.
+        /// The application's key at OEC's servers; the stand-in does not read it.
         /// </summary>
         public string UUID { get; set; }
 
