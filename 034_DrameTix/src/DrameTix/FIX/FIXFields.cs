@@ -101,5 +101,6 @@ namespace DrameTix.FIX
         public const int RatioQty = 319;
         public const int ExecRestatementReason = 378;
         public const int MultiLegReportingType = 442;
+        public const int SecuritySubType = 762;
     }
 }

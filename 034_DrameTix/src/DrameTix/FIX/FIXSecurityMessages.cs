@@ -204,5 +204,17 @@ namespace DrameTix.FIX
             get { return GetCharValue(FIXFields.OptAttribute); }
             set { SetCharValue(FIXFields.OptAttribute, value); }
         }
+
+        public string SecuritySubType
+        {
+            get { return GetStringValue(FIXFields.SecuritySubType); }
+            set { SetStringValue(FIXFields.SecuritySubType, value); }
+        }
+
+        public double TickSize
+        {
+            get { return GetDoubleValue(FIXFields.TickSize); }
+            set { SetDoubleValue(FIXFields.TickSize, value); }
+        }
     }
 }
