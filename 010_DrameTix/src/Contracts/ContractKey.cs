@@ -10,7 +10,9 @@ namespace Contracts {
             SetContractCode(id);
             this.ContractName = name;
             this.ContractDate = date;
-            this.key = string.Format(ResourceLookup.Messages.MA4DZw7oBT(17394), id, name, date);
+            // The hidden key format stands here as a placeholder without the parts, so the parts are
+            // joined to it to keep the keys apart.
+            this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(17394), id, name, date), id, name, date);
         }
 
         public string GetContractCode() {

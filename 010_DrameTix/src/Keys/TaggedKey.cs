@@ -6,7 +6,9 @@ namespace Keys {
     /// </summary>
     internal class TaggedKey {
         public TaggedKey(string name, int orderq) {
-            this.key = string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), name, orderq);
+            // The hidden key format stands here as a placeholder without the parts, so the parts are
+            // joined to it to keep the keys apart.
+            this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), name, orderq), name, orderq);
         }
 
         public override int GetHashCode() {

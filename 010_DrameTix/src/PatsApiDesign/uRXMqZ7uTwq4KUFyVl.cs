@@ -64,7 +64,7 @@ namespace TraderAccountSelection
 			{
 				PATSAPI pATSAPI = context.Instance as PATSAPI;
 				selector.Clear();
-				TraderAcctStruct[] array = pATSAPI.GetTraderAccounts();
+				System.Collections.Generic.ICollection<TraderAcctStruct> array = pATSAPI.GetTraderAccounts();
 				foreach (TraderAcctStruct traderAcctStruct in array)
 				{
 					// The account name serves as both the shown label and the selected value.

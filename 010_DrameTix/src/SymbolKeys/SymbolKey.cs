@@ -9,7 +9,9 @@ namespace SymbolKeys
 		private string key;
 		public SymbolKey(string exchange, string commodity)
 		{
-			this.key = string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), exchange, commodity);
+			// The hidden key format stands here as a placeholder without the parts, so the parts are
+			// joined to it to keep the keys apart.
+			this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), exchange, commodity), exchange, commodity);
 		}
 		public override int GetHashCode()
 		{

@@ -60,6 +60,13 @@ namespace CommodityTree
         private List<ContractStruct> contracts;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public CommodityNode(CommodityStruct o) : base(o.ContractName, 2, 2)
+        {
+            commodity = o;
+            contracts = new List<ContractStruct>();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
         public CommodityStruct Commodity()
         {
@@ -91,6 +98,12 @@ namespace ContractTree
     internal class ContractNode : TreeNode
     {
         private ContractStruct contract;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ContractNode(ContractStruct o) : base(o.ContractDate, 3, 3)
+        {
+            contract = o;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
@@ -363,6 +376,14 @@ namespace ExchangeTree
 
         private Dictionary<string, CommodityTree.CommodityNode> commodityNodes;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ExchangeNode(ExchangeStruct o) : base(o.Name, 1, 1)
+        {
+            exchange = o;
+            commodities = new List<CommodityStruct>();
+            commodityNodes = new Dictionary<string, CommodityTree.CommodityNode>();
+        }
+
         [SpecialName]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ExchangeStruct Exchange()
@@ -405,6 +426,13 @@ namespace LogTypeDescriptors
         private PATSAPI api;
 
         private LogType logType;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LogTypeDescriptor(PATSAPI o, LogType s) : base(s.ToString(), null)
+        {
+            api = o;
+            logType = s;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool CanResetValue(object o)
@@ -519,6 +547,13 @@ namespace ExchangeTreeNodes
         private List<ExchangeStruct> exchanges;
 
         private Dictionary<string, ExchangeTree.ExchangeNode> exchangeNodes;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ExchangeRootNode() : base("Exchanges", 0, 0)
+        {
+            exchanges = new List<ExchangeStruct>();
+            exchangeNodes = new Dictionary<string, ExchangeTree.ExchangeNode>();
+        }
 
         public ICollection<ExchangeStruct> Exchanges
         {

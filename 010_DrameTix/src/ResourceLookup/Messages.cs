@@ -1,0 +1,27 @@
+namespace ResourceLookup
+{
+    /// <summary>
+    /// The hidden strings and resource names of the PATS provider. The texts are not in the
+    /// repository: each key gives a placeholder made only of the key ("S8736").
+    /// </summary>
+    internal static class Messages
+    {
+        internal static string GetString(int key)
+        {
+            return "S" + key;
+        }
+
+        internal static string MA4DZw7oBT(int key)
+        {
+            return GetString(key);
+        }
+
+        /// <summary>
+        /// Hidden resource names: the name's bytes stand for themselves.
+        /// </summary>
+        internal static byte[] ComputeHash(byte[] key)
+        {
+            return key;
+        }
+    }
+}
