@@ -31,7 +31,7 @@ namespace Host
   instrument <symbol> <securityType> [<provider> <providerSymbol> [<exchange> [<currency>]]]
   marketdata <provider> <symbol>            subscribe to quotes and trades
   order <provider> <symbol> buy|sell market|limit <qty> [<price>]
-  cancel <clOrdID>
+  cancel <clOrdID>                          a replaced order goes by its replace's ClOrdID
   replace <clOrdID> <qty> [<price>]
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
@@ -187,10 +187,10 @@ namespace Host
                         SendOrder(words);
                         break;
                     case "cancel":
-                        CancelOrder(GetOrder(words[1]));
+                        CancelOrder(GetOrder(words[1]), words[1]);
                         break;
                     case "replace":
-                        ReplaceOrder(GetOrder(words[1]), double.Parse(words[2], CultureInfo.InvariantCulture), words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : double.NaN);
+                        ReplaceOrder(GetOrder(words[1]), words[1], double.Parse(words[2], CultureInfo.InvariantCulture), words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : double.NaN);
                         break;
                     case "history":
                         RequestHistory(words);
@@ -330,31 +330,32 @@ namespace Host
             provider.SendNewOrderSingle(order);
         }
 
-        private void CancelOrder(SingleOrder order)
+        private void CancelOrder(SingleOrder order, string origClOrdID)
         {
             OrderCancelRequest request = new OrderCancelRequest();
             request.ClOrdID = NextId();
-            request.OrigClOrdID = order.ClOrdID;
+            request.OrigClOrdID = origClOrdID;
             request.Symbol = order.Symbol;
             request.Side = order.Side;
             request.OrderQty = order.OrderQty;
             request.TransactTime = Clock.Now;
-            Print("Cancel {0} for order {1}", request.ClOrdID, order.ClOrdID);
+            Print("Cancel {0} for order {1}", request.ClOrdID, origClOrdID);
             order.Provider.SendOrderCancelRequest(request);
         }
 
-        private void ReplaceOrder(SingleOrder order, double qty, double price)
+        private void ReplaceOrder(SingleOrder order, string origClOrdID, double qty, double price)
         {
             OrderCancelReplaceRequest request = new OrderCancelReplaceRequest();
             request.ClOrdID = NextId();
-            request.OrigClOrdID = order.ClOrdID;
+            request.OrigClOrdID = origClOrdID;
             request.Symbol = order.Symbol;
             request.Side = order.Side;
             request.OrdType = order.OrdType;
             request.OrderQty = qty;
             request.Price = double.IsNaN(price) ? order.Price : price;
             request.TransactTime = Clock.Now;
-            Print("Replace {0} for order {1}", request.ClOrdID, order.ClOrdID);
+            Print("Replace {0} for order {1}", request.ClOrdID, origClOrdID);
+            orders[request.ClOrdID] = order;
             order.Provider.SendOrderCancelReplaceRequest(request);
         }
 
