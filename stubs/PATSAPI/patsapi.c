@@ -20,10 +20,11 @@
 #pragma GCC diagnostic ignored "-Wformat-truncation"
 #define PUT(field, text) snprintf((field), sizeof(field), "%s", (text))
 
-/* Callback ids, as the provider registers them. */
-enum { CB_HOST_LINK = 1, CB_PRICE_LINK = 2, CB_LOGON = 3, CB_ORDER = 5, CB_FORCED_LOGOUT = 6,
-       CB_DOWNLOAD = 7, CB_FILL = 9, CB_CONTRACT_ADDED = 11, CB_CONTRACT_DELETED = 12,
-       CB_TICKER = 17, CB_COMMODITY = 32, CB_COUNT = 33 };
+#define COUNT(a) (int)(sizeof(a) / sizeof(a[0]))
+
+/* Callback ids, as the provider registers them (it registers ids up to 32). */
+enum { CB_HOST_LINK = 1, CB_PRICE_LINK = 2, CB_LOGON = 3, CB_ORDER = 5, CB_DOWNLOAD = 7, CB_FILL = 9,
+       CB_TICKER = 17, CB_COUNT = 33 };
 
 /* Link states and order statuses, as the provider reads them. */
 enum { LINK_CONNECTED = 3 };
@@ -32,14 +33,13 @@ enum { ORDER_SENT = 2, ORDER_WORKING = 3, ORDER_REJECTED = 4, ORDER_CANCELLED = 
 enum { LOGON_OK = 1, LOGON_REFUSED = 2 };
 
 enum { ERR_NOT_INITIALISED = 1, ERR_NOT_LOGGED_ON, ERR_INDEX, ERR_CONTRACT, ERR_COMMODITY, ERR_ORDER,
-       ERR_FILL, ERR_TRADER, ERR_ORDER_TYPE, ERR_LOTS, ERR_PRICE, ERR_NOT_WORKING, ERR_ADDRESS,
-       ERR_CALLBACK, ERR_TOO_MANY };
+       ERR_FILL, ERR_TRADER, ERR_ORDER_TYPE, ERR_LOTS, ERR_PRICE, ERR_NOT_WORKING, ERR_CALLBACK,
+       ERR_TOO_MANY };
 
 static const char *errorMessages[] = { "", "API not initialised", "Not logged on", "Index out of range",
     "Unknown contract", "Unknown commodity", "Unknown order", "Unknown fill", "Unknown trader account",
     "Order type not offered by the exchange", "Invalid number of lots", "Invalid price",
-    "Order is not working", "Host or price address not set", "Unknown callback id",
-    "Too many orders or fills" };
+    "Order is not working", "Unknown callback id", "Too many orders or fills" };
 
 /* The host's reference data. */
 static const ExchangeStruct exchanges[] = {
@@ -57,7 +57,6 @@ static const struct { const char *exchange, *name, *date, *expiry, *margin; } co
     { "CME", "CL", "JAN25", "20241219", "6000.00" },
     { "EUREX", "FDAX", "DEC24", "20241220", "30000.00" },
 };
-#define CONTRACT_COUNT (int)(sizeof(contracts) / sizeof(contracts[0]))
 static const TraderAcctStruct traders[] = {
     { "TRADER1", "BO1", 'Y', 100000 },
     { "TRADER2", "BO2", 'N', 0 },
@@ -67,8 +66,6 @@ static const struct { const char *name; int id; unsigned char prices; } orderTyp
     { "MARKET", 1, 0 },
     { "LIMIT", 2, 1 },
 };
-#define COUNT(a) (int)(sizeof(a) / sizeof(a[0]))
-
 /* One state of an order; OFSeqNumber indexes them. */
 typedef struct {
     unsigned char status;
@@ -100,10 +97,9 @@ static pthread_once_t started = PTHREAD_ONCE_INIT;
 static void *callbacks[CB_COUNT];
 static Event queue[1024];
 static int queueHead, queueCount, dispatching;
-static char environment, hostAddress[256], priceAddress[256];
 static int initialised, ready, loggedOn;
 static LogonStatusStruct logonStatus;
-static int subscribed[CONTRACT_COUNT], ticks[CONTRACT_COUNT];
+static int subscribed[COUNT(contracts)], ticks[COUNT(contracts)];
 static Order orders[512];
 static int orderCount;
 static Fill fills[1024];
@@ -194,7 +190,7 @@ static void *tick(void *unused)
     for (;;) {
         usleep(200000);
         pthread_mutex_lock(&lock);
-        for (int i = 0; i < CONTRACT_COUNT; i++) {
+        for (int i = 0; i < COUNT(contracts); i++) {
             if (!loggedOn || !subscribed[i] || queueCount > 256)
                 continue;
             int n = ++ticks[i];
@@ -228,7 +224,7 @@ static void start(void)
 
 static int findContract(const char *exchange, const char *name, const char *date)
 {
-    for (int i = 0; i < CONTRACT_COUNT; i++)
+    for (int i = 0; i < COUNT(contracts); i++)
         if (!strcmp(contracts[i].exchange, exchange) && !strcmp(contracts[i].name, name) && !strcmp(contracts[i].date, date))
             return i;
     return -1;
@@ -317,7 +313,6 @@ int ptInitialise(char env, const char *apiVersion, const char *applicationId, co
 {
     pthread_once(&started, start);
     pthread_mutex_lock(&lock);
-    environment = env;
     initialised = 1;
     pthread_mutex_unlock(&lock);
     return 0;
@@ -331,20 +326,17 @@ int ptSetSuperTAS(char enabled)
 /* The caller frees the text it is given, so each message is a copy. */
 char *ptGetErrorMessage(int code)
 {
-    char text[64];
-    snprintf(text, sizeof text, "%s", code > 0 && code < COUNT(errorMessages) ? errorMessages[code] : "Unknown error");
-    return strdup(text);
+    return strdup(code > 0 && code < COUNT(errorMessages) ? errorMessages[code] : "Unknown error");
 }
 
+/* The host and price server stand in this process, so any address reaches them. */
 int ptSetHostAddress(const char *address, const char *port)
 {
-    snprintf(hostAddress, sizeof hostAddress, "%s", address ? address : "");
     return 0;
 }
 
 int ptSetPriceAddress(const char *address, const char *port)
 {
-    snprintf(priceAddress, sizeof priceAddress, "%s", address ? address : "");
     return 0;
 }
 
@@ -374,15 +366,13 @@ void ptEnable(int mask)
 {
 }
 
-/* Opens the host link. A demo client ('D') needs no addresses; the others need both. */
+/* Opens the host link. */
 int ptReady(void)
 {
     int result = 0;
     pthread_mutex_lock(&lock);
     if (!initialised)
         result = ERR_NOT_INITIALISED;
-    else if (environment != 'D' && (!hostAddress[0] || !priceAddress[0]))
-        result = ERR_ADDRESS;
     else {
         ready = 1;
         postLink(CB_HOST_LINK, 0, LINK_CONNECTED);
@@ -483,13 +473,13 @@ int ptGetOrderType(int index, OrderTypeStruct *orderType, AmendOrderTypesStruct 
 
 int ptCountContracts(int *count)
 {
-    *count = CONTRACT_COUNT;
+    *count = COUNT(contracts);
     return 0;
 }
 
 int ptGetContract(int index, ContractStruct *contract)
 {
-    if (index < 0 || index >= CONTRACT_COUNT)
+    if (index < 0 || index >= COUNT(contracts))
         return ERR_INDEX;
     const CommodityStruct *commodity = commodityOf(index);
     memset(contract, 0, sizeof *contract);
@@ -751,12 +741,12 @@ int ptBuyingPowerRemaining(const char *exchange, const char *name, const char *d
         pthread_mutex_unlock(&lock);
         return ERR_TRADER;
     }
-    int net[CONTRACT_COUNT] = { 0 };
+    int net[COUNT(contracts)] = { 0 };
     for (int i = 0; i < fillCount; i++)
         if (!strcmp(fills[i].fill.TraderAccount, account))
             net[fills[i].contract] += (fills[i].fill.BuyOrSell == 'B' ? 1 : -1) * fills[i].fill.Lots;
     double power = trader->LossLimit;
-    for (int i = 0; i < CONTRACT_COUNT; i++)
+    for (int i = 0; i < COUNT(contracts); i++)
         power -= abs(net[i]) * atof(contracts[i].margin);
     snprintf(buyingPower, 16, "%.2f", power);
     pthread_mutex_unlock(&lock);

@@ -16,7 +16,8 @@ namespace DrameTix
                 name += ".log";
             DirectoryInfo logDir = Framework.Installation.LogDir;
             logDir.Create();
-            this.writer = new StreamWriter(Path.Combine(logDir.FullName, name), true);
+            // Shared, so a writer still closing the log doesn't keep the next one from opening it.
+            this.writer = new StreamWriter(new FileStream(Path.Combine(logDir.FullName, name), FileMode.Append, FileAccess.Write, FileShare.ReadWrite));
             this.writer.AutoFlush = true;
         }
 

@@ -1,0 +1,156 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using DrameTix.Providers;
+using Xunit;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The example host drives the PATS provider (Id 21) on the stand-in of the native PATS API,
+    /// which logs a user on five seconds after the host link comes up.
+    /// </summary>
+    public class PatsTests : IClassFixture<PatsTests.HostFixture>
+    {
+        public class HostFixture : IDisposable
+        {
+            public HostFixture()
+            {
+                TestHost.Run("instrument PS1 FUT 21 ES|DEC24 CME", "instrument PS2 FUT 21 FDAX|DEC24 EUREX", "set 21 UserID alice");
+            }
+
+            /// <summary>
+            /// Logging off stops the stand-in's callbacks, which must not reach a runtime that is
+            /// shutting down.
+            /// </summary>
+            public void Dispose()
+            {
+                TestHost.Run("disconnect 21");
+            }
+        }
+
+        private static IProvider Pats
+        {
+            get { return ProviderManager.Providers[(byte)21]; }
+        }
+
+        public PatsTests(HostFixture host)
+        {
+            if (Pats.Status != ProviderStatus.Connected)
+                Until("status ONLINE", "set 21 Password secret", "connect 21");
+        }
+
+        /// <summary>
+        /// Runs the host's commands and waits a few seconds for a line with the expected text.
+        /// </summary>
+        private static string Until(string expected, params string[] commands)
+        {
+            string output = TestHost.Run(commands);
+            for (int i = 0; i < 100 && !output.Contains(expected); i++)
+            {
+                Thread.Sleep(100);
+                lock (TestHost.Output)
+                    output = TestHost.Output.ToString();
+            }
+            Assert.Contains(expected, output);
+            return output;
+        }
+
+        [Fact]
+        public void ContractBrowserListsTheContracts()
+        {
+            PropertyDescriptor property = TypeDescriptor.GetProperties(Pats)["SessionData"];
+            UITypeEditor editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
+            EditorHost host = new EditorHost(Pats, property);
+            editor.EditValue(host, host, null);
+            Assert.Equal(new string[] { @"Exchanges\CME\CL\JAN25", @"Exchanges\CME\ES\DEC24", @"Exchanges\CME\ES\MAR25", @"Exchanges\EUREX\FDAX\DEC24" },
+                Array.FindAll(host.Contracts, path => path.Split('\\').Length == 4));
+        }
+
+        [Fact]
+        public void MarketDataStreamsForTwoContracts()
+        {
+            Until("quote PS2", "marketdata 21 PS1", "marketdata 21 PS2");
+            Until("quote PS1");
+        }
+
+        [Fact]
+        public void OrdersFillWorkAmendAndCancel()
+        {
+            Until("Fill FILLED filled 2 of 2", "order 21 PS1 buy market 2");
+            string order = Regex.Match(Until("New NEW filled 0 of 3", "order 21 PS2 buy limit 3 100"), @"Order (H\d+) sent").Groups[1].Value;
+            string replace = Regex.Match(Until("Replace REPLACED filled 0 of 4", "replace " + order + " 4 101.5"), @"Replace (H\d+) for").Groups[1].Value;
+            Until(replace + " Canceled CANCELED", "cancel " + replace);
+            // A filled or cancelled order is no longer known; an amend that crosses the market fills.
+            Until("cancel reject " + replace + " (UnknownOrder)", "cancel " + replace);
+            order = Regex.Match(Until("New NEW filled 0 of 1", "order 21 PS1 sell limit 1 100000"), @"Order (H\d+) sent").Groups[1].Value;
+            Until("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
+        }
+
+        [Fact]
+        public void OrdersTheHostRefusesAreRejected()
+        {
+            Until("Rejected filled 0 of 1 at 0 Trader account may not trade", "set 21 TraderAccount TRADER2", "order 21 PS1 buy market 1");
+            Until("Rejected filled 0 of 1 at 0 Unknown trader account", "set 21 TraderAccount NOBODY", "order 21 PS1 buy market 1", "set 21 TraderAccount TRADER1");
+        }
+
+        [Fact]
+        public void RefusedLogonGivesItsError()
+        {
+            Until("error Invalid user ID or password", "disconnect 21", "set 21 Password", "connect 21");
+            Assert.Equal(ProviderStatus.Connecting, Pats.Status);
+            TestHost.Run("disconnect 21");
+        }
+
+        /// <summary>
+        /// Opens an editor as a property grid would, and shows its dialog only until it is filled.
+        /// </summary>
+        private class EditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            private readonly object instance;
+            private readonly PropertyDescriptor property;
+            public string[] Contracts;
+
+            public EditorHost(object instance, PropertyDescriptor property)
+            {
+                this.instance = instance;
+                this.property = property;
+            }
+
+            public IContainer Container { get { return null; } }
+            public object Instance { get { return instance; } }
+            public PropertyDescriptor PropertyDescriptor { get { return property; } }
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() { return true; }
+            public object GetService(Type type) { return type == typeof(IWindowsFormsEditorService) ? this : null; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+
+            public DialogResult ShowDialog(Form dialog)
+            {
+                dialog.Shown += delegate
+                {
+                    TreeView tree = (TreeView)dialog.Controls.Find("S2146", true)[0];
+                    Contracts = Array.ConvertAll(Flatten(tree.Nodes), node => node.FullPath);
+                    dialog.Close();
+                };
+                return dialog.ShowDialog();
+            }
+
+            private static TreeNode[] Flatten(TreeNodeCollection nodes)
+            {
+                System.Collections.Generic.List<TreeNode> all = new System.Collections.Generic.List<TreeNode>();
+                foreach (TreeNode node in nodes)
+                {
+                    all.Add(node);
+                    all.AddRange(Flatten(node.Nodes));
+                }
+                return all.ToArray();
+            }
+        }
+    }
+}
