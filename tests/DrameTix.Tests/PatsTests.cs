@@ -11,8 +11,8 @@ using Xunit;
 namespace DrameTix.Tests
 {
     /// <summary>
-    /// The example host drives the PATS provider (Id 21) on the stand-in of the native PATS API,
-    /// which logs a user on five seconds after the host link comes up.
+    /// The example host drives the PATS provider (Id 21) on the stand-in of the native PATS API;
+    /// the provider logs on five seconds after the host link comes up.
     /// </summary>
     public class PatsTests : IClassFixture<PatsTests.HostFixture>
     {
