@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading;
 using DrameTix.Data;
 using DrameTix.Providers;
 using Xunit;
@@ -45,9 +43,7 @@ namespace DrameTix.Tests
             public void Connect(string provider)
             {
                 TestHost.Run("connect " + provider);
-                Stopwatch watch = Stopwatch.StartNew();
-                while (!ProviderManager.Providers.Cast<IProvider>().Single(p => p.Name == provider || p.Id.ToString() == provider).IsConnected && watch.Elapsed.TotalSeconds < 5)
-                    Thread.Sleep(20);
+                TestHost.Until(() => ProviderManager.Providers.Cast<IProvider>().Single(p => p.Name == provider || p.Id.ToString() == provider).IsConnected);
             }
 
             public void Dispose()
@@ -69,16 +65,9 @@ namespace DrameTix.Tests
         /// </summary>
         private static string WaitFor(params string[] texts)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            string output;
-            while (true)
-            {
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-                if (texts.All(output.Contains) || watch.Elapsed.TotalSeconds > 5)
-                    return output;
-                Thread.Sleep(20);
-            }
+            string output = null;
+            TestHost.Until(() => texts.All((output = TestHost.Printed()).Contains));
+            return output;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using System.Threading;
 using DrameTix.Providers;
 using Xunit;
 
@@ -34,22 +33,6 @@ namespace DrameTix.Tests
             TestHost.Run("disconnect 12");
         }
 
-        /// <summary>
-        /// Waits up to five seconds for the host to print the text; returns what it printed since
-        /// the last run.
-        /// </summary>
-        private static string WaitFor(string text)
-        {
-            string output = "";
-            for (int i = 0; i < 50 && !output.Contains(text); i++)
-            {
-                Thread.Sleep(100);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
-            return output;
-        }
-
         private static string Connect()
         {
             return TestHost.Run("set 12 Password secret", "connect 12");
@@ -72,8 +55,8 @@ namespace DrameTix.Tests
             // The first entry type decides: bid and offer first give quotes only, a trade first
             // gives prints only; GSB reaches the stand-in as GSB.X.
             TestHost.Run("marketdata 12 GSA", "marketdata 12 GSB 2");
-            WaitFor("trade GSB");
-            string output = WaitFor("quote GSA");
+            TestHost.WaitFor("trade GSB");
+            string output = TestHost.WaitFor("quote GSA");
             Assert.Matches(@"S42: quote GSA \S+ \S+ Bid=[\d.]+ BidSize=\d+ Ask=[\d.]+ AskSize=\d+", output);
             Assert.Matches(@"S42: trade GSB \S+ \S+ Price=[\d.]+ Size=\d+", output);
             Assert.DoesNotContain("trade GSA", output);
@@ -86,7 +69,7 @@ namespace DrameTix.Tests
             Connect();
             // No quote offers 2000 shares: the order fills over several ticks.
             TestHost.Run("order 12 GSA buy market 2000");
-            string output = WaitFor("Fill FILLED filled 2000 of 2000");
+            string output = TestHost.WaitFor("Fill FILLED filled 2000 of 2000");
             Assert.Contains("New NEW filled 0 of 2000 at 0", output);
             Assert.Matches(@"Partial PARTIALLY_FILLED filled \d+ of 2000 at [\d.]+", output);
             Assert.Matches(@"Fill FILLED filled 2000 of 2000 at [\d.]+", output);

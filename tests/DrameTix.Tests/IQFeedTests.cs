@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Microsoft.Win32;
 using Xunit;
 
@@ -49,13 +48,8 @@ namespace DrameTix.Tests
         /// </summary>
         private static string WaitFor(Predicate<string> done)
         {
-            string output = "";
-            for (int i = 0; i < 100 && !done(output); i++)
-            {
-                Thread.Sleep(50);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
+            string output = null;
+            TestHost.Until(() => done(output = TestHost.Printed()));
             return output;
         }
 

@@ -43,31 +43,7 @@ namespace DrameTix.Tests
         public LightspeedTests(ServerFixture fixture)
         {
             TestHost.Run("set 39 Port " + fixture.Server.Port, "set 39 Password secret", "connect 39");
-            Assert.True(Until(() => Lightspeed.IsConnected));
-        }
-
-        private static bool Until(Func<bool> condition)
-        {
-            for (int i = 0; i < 50 && !condition(); i++)
-                Thread.Sleep(100);
-            return condition();
-        }
-
-        /// <summary>
-        /// Runs the commands and returns the host's output once it holds the text (or after 5 s).
-        /// </summary>
-        private static string RunUntil(string text, params string[] commands)
-        {
-            TestHost.Run(commands);
-            return WaitFor(text);
-        }
-
-        private static string WaitFor(string text)
-        {
-            string output = null;
-            Until(() => (output = TestHost.Output.ToString()).Contains(text));
-            Assert.Contains(text, output);
-            return output;
+            Assert.True(TestHost.Until(() => Lightspeed.IsConnected));
         }
 
         /// <summary>
@@ -76,7 +52,7 @@ namespace DrameTix.Tests
         private static string Order(string command, string report)
         {
             string id = Regex.Match(TestHost.Run(command), "Order (H\\d+) sent").Groups[1].Value;
-            WaitFor(id + " " + report);
+            TestHost.WaitFor(id + " " + report);
             return id;
         }
 
@@ -85,11 +61,11 @@ namespace DrameTix.Tests
         {
             TestHost.Run("disconnect 39");
             Assert.Equal(ProviderStatus.Disconnected, Lightspeed.Status);
-            RunUntil("Lightspeed: error server rejected: access denied", "set 39 Password wrong", "connect 39");
+            TestHost.RunUntil("Lightspeed: error server rejected: access denied", "set 39 Password wrong", "connect 39");
             Assert.False(Lightspeed.IsConnected);
             TestHost.Run("disconnect 39", "set 39 Password secret");
-            RunUntil("Lightspeed: error required system but got a S", "connect 39");
-            Assert.True(Until(() => Lightspeed.IsConnected));
+            TestHost.RunUntil("Lightspeed: error required system but got a S", "connect 39");
+            Assert.True(TestHost.Until(() => Lightspeed.IsConnected));
         }
 
         [Fact]
@@ -108,8 +84,8 @@ namespace DrameTix.Tests
         {
             string first = Order("order 39 LSB buy limit 20 100", "New NEW filled 0 of 20");
             string second = Order("order 39 LSB buy limit 10 99", "New NEW filled 0 of 10");
-            RunUntil("Replace REPLACED filled 0 of 30 at 0", "replace " + first + " 30 101");
-            RunUntil("Canceled CANCELED filled 0 of 10 at 0 U", "cancel " + second);
+            TestHost.RunUntil("Replace REPLACED filled 0 of 30 at 0", "replace " + first + " 30 101");
+            TestHost.RunUntil("Canceled CANCELED filled 0 of 10 at 0 U", "cancel " + second);
             Assert.Contains("cannot find order to be cancelled (" + second + ")", TestHost.Run("cancel " + second));
         }
 
@@ -123,7 +99,7 @@ namespace DrameTix.Tests
             Order("order 39 LSC buy market 0", "REJECTED Rejected filled 0 of 0 at 0 Q");
             string limit = Order("order 39 LSC sell limit 10 20", "New NEW filled 0 of 10");
             Order("order 39 LSC buy market 6", "Fill FILLED filled 6 of 6 at 20");
-            RunUntil("cancel reject " + limit + " (BrokerOption) Q", "replace " + limit + " 5 20");
+            TestHost.RunUntil("cancel reject " + limit + " (BrokerOption) Q", "replace " + limit + " 5 20");
             Assert.Contains("Rejected filled 0 of 1 at 0 exchange is not recognized (LSE)", TestHost.Run("order 39 LSD buy market 1"));
         }
 
@@ -153,7 +129,7 @@ namespace DrameTix.Tests
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             TestHost.Run("disconnect 39", "set 39 Port " + ((IPEndPoint)listener.LocalEndpoint).Port, "connect 39");
-            Assert.True(Until(() => listener.Pending()));
+            Assert.True(TestHost.Until(() => listener.Pending()));
             using (TcpClient client = listener.AcceptTcpClient())
             {
                 client.NoDelay = true;
@@ -164,11 +140,11 @@ namespace DrameTix.Tests
                 Thread.Sleep(200);
                 Assert.False(Lightspeed.IsConnected);
                 Write(client, "         1\n");
-                Assert.True(Until(() => Lightspeed.IsConnected));
+                Assert.True(TestHost.Until(() => Lightspeed.IsConnected));
                 Write(client, "+one\n+two\nH\n");
                 Assert.Equal("R", reader.ReadLine());
                 Write(client, "S1234\nZend\n+three\n");
-                string output = WaitFor("server message: three");
+                string output = TestHost.WaitFor("server message: three");
                 Assert.Contains("server message: one", output);
                 Assert.Contains("server message: two", output);
                 Assert.Contains("Lightspeed: error System.IndexOutOfRangeException", output);

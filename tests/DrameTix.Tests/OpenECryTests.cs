@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using System.Diagnostics;
 using System.Drawing.Design;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using AccountBalances;
@@ -45,9 +43,7 @@ namespace DrameTix.Tests
             private string Front(string baseSymbol)
             {
                 global::OEC.API.Contract front = null;
-                Stopwatch watch = Stopwatch.StartNew();
-                while ((front = Provider.GetOecClient().Contracts.Values.Find(delegate (global::OEC.API.Contract c) { return c.BaseSymbol == baseSymbol; })) == null && watch.ElapsedMilliseconds < 5000)
-                    Thread.Sleep(20);
+                TestHost.Until(() => (front = Provider.GetOecClient().Contracts.Values.Find(delegate (global::OEC.API.Contract c) { return c.BaseSymbol == baseSymbol; })) != null);
                 return front.Symbol;
             }
 
@@ -66,26 +62,7 @@ namespace DrameTix.Tests
 
         private static void WaitConnected(IProvider provider, bool connected = true)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (provider.IsConnected != connected && watch.ElapsedMilliseconds < 5000)
-                Thread.Sleep(20);
-        }
-
-        /// <summary>
-        /// Runs the commands and waits until the host has printed the text.
-        /// </summary>
-        private static string RunUntil(string text, params string[] commands)
-        {
-            string output = TestHost.Run(commands);
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!output.Contains(text) && watch.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(20);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
-            Assert.Contains(text, output);
-            return output;
+            TestHost.Until(() => provider.IsConnected == connected);
         }
 
         private static string OrderId(string output)
@@ -121,7 +98,7 @@ namespace DrameTix.Tests
         {
             TestHost.Run("disconnect 22");
             WaitConnected(host.Provider, false);
-            RunUntil("PROVIDER_NAME: error Login failed. Reason: InvalidUserOrPassword", "set 22 Username", "connect 22");
+            TestHost.RunUntil("PROVIDER_NAME: error Login failed. Reason: InvalidUserOrPassword", "set 22 Username", "connect 22");
             TestHost.Run("set 22 Username trader", "connect 22");
             WaitConnected(host.Provider);
         }
@@ -142,15 +119,15 @@ namespace DrameTix.Tests
                 Assert.Equal(new string[] { "ES", "ES", "NQ", "NQ", "OES", "OES" }, indices.Contracts.ConvertAll(delegate (global::OEC.API.Contract c) { return c.BaseSymbol; }).ToArray());
                 Assert.Equal("trader", Find<ListView>(Find<TabControl>(form).TabPages[1]).Items[0].Text);
                 string symbol = indices.Contracts[3].Symbol;
-                RunUntil("quote " + symbol, "instrument " + symbol + " FUT", "marketdata 22 " + symbol);
+                TestHost.RunUntil("quote " + symbol, "instrument " + symbol + " FUT", "marketdata 22 " + symbol);
             }
         }
 
         [Fact]
         public void QuotesAndTradesOfTwoContracts()
         {
-            RunUntil("trade " + host.CL, "marketdata 22 " + host.ES, "marketdata 22 " + host.CL);
-            Match quote = Regex.Match(RunUntil("quote " + host.ES), "quote " + host.ES + " .* Bid=([0-9.]+) BidSize=[0-9]+ Ask=([0-9.]+) AskSize=[0-9]+");
+            TestHost.RunUntil("trade " + host.CL, "marketdata 22 " + host.ES, "marketdata 22 " + host.CL);
+            Match quote = Regex.Match(TestHost.RunUntil("quote " + host.ES), "quote " + host.ES + " .* Bid=([0-9.]+) BidSize=[0-9]+ Ask=([0-9.]+) AskSize=[0-9]+");
             Assert.True(quote.Success);
             // The bid is a tick (0.25) under the ask.
             Assert.Equal(0.25, double.Parse(quote.Groups[2].Value, CultureInfo.InvariantCulture) - double.Parse(quote.Groups[1].Value, CultureInfo.InvariantCulture));
@@ -159,22 +136,22 @@ namespace DrameTix.Tests
         [Fact]
         public void OrdersFillWorkAreReplacedAndCancelled()
         {
-            RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.ES + " buy market 2");
-            string buy = OrderId(RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " buy limit 1 1"));
-            RunUntil("Replace REPLACED filled 0 of 3", "replace " + buy + " 3 2");
-            string sell = OrderId(RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " sell limit 1 100000"));
-            RunUntil("Canceled CANCELED filled 0 of 1", "cancel " + sell);
+            TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.ES + " buy market 2");
+            string buy = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " buy limit 1 1"));
+            TestHost.RunUntil("Replace REPLACED filled 0 of 3", "replace " + buy + " 3 2");
+            string sell = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " sell limit 1 100000"));
+            TestHost.RunUntil("Canceled CANCELED filled 0 of 1", "cancel " + sell);
             // A sell limit under the market crosses it and fills at the bid.
-            RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " sell limit 1 1");
+            TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " sell limit 1 1");
         }
 
         [Fact]
         public void RejectedOrdersAndCancels()
         {
-            RunUntil("Rejected filled 0 of 0 at 0 The order's quantity must be positive", "order 22 " + host.ES + " buy market 0");
-            string filled = OrderId(RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " buy market 1"));
-            RunUntil(" is Completed", "cancel " + filled);
-            RunUntil("Rejected filled 0 of 1 at 0 Unable to determine account", "set 22 Account nobody", "order 22 " + host.ES + " buy market 1");
+            TestHost.RunUntil("Rejected filled 0 of 0 at 0 The order's quantity must be positive", "order 22 " + host.ES + " buy market 0");
+            string filled = OrderId(TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " buy market 1"));
+            TestHost.RunUntil(" is Completed", "cancel " + filled);
+            TestHost.RunUntil("Rejected filled 0 of 1 at 0 Unable to determine account", "set 22 Account nobody", "order 22 " + host.ES + " buy market 1");
             TestHost.Run("set 22 Account trader");
         }
 
@@ -187,7 +164,7 @@ namespace DrameTix.Tests
                 form.LoadAccount(account);
                 ListView balances = Find<ListView>(form);
                 double margin = double.Parse(balances.Items[0].SubItems[4].Text, NumberStyles.Number);
-                Assert.Contains("position CL -2", RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.CL + " sell market 2") + TestHost.Run("broker 22"));
+                Assert.Contains("position CL -2", TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.CL + " sell market 2") + TestHost.Run("broker 22"));
                 form.LoadAccount(account);
                 // A row for US dollars, a blank row, and the total; crude oil takes 6,000 a lot.
                 Assert.Equal(3, balances.Items.Count);
@@ -199,7 +176,7 @@ namespace DrameTix.Tests
         [Fact]
         public void SecurityDefinitionsMatchSymbolAndExchangeByPrefix()
         {
-            string output = RunUntil("of 2: OES OPT CME USD", "secdef 22 oe OPT c");
+            string output = TestHost.RunUntil("of 2: OES OPT CME USD", "secdef 22 oe OPT c");
             Assert.DoesNotContain("FUT", output);
         }
 
@@ -207,9 +184,9 @@ namespace DrameTix.Tests
         public void HistoryOfDailyBarsAndTooShortBars()
         {
             // Monday to Saturday: the five weekdays.
-            string output = RunUntil("completed", "history 22 " + host.ES + " daily 2025-01-06 2025-01-11");
+            string output = TestHost.RunUntil("completed", "history 22 " + host.ES + " daily 2025-01-06 2025-01-11");
             Assert.Equal(5, Regex.Matches(output, " bar 01/(0[6-9]|10)/2025").Count);
-            RunUntil("error: Bars are at least one minute long", "history 22 " + host.ES + " bar 2025-01-06 2025-01-07 30");
+            TestHost.RunUntil("error: Bars are at least one minute long", "history 22 " + host.ES + " bar 2025-01-06 2025-01-07 30");
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using DrameTix.Providers;
@@ -41,23 +40,7 @@ namespace DrameTix.Tests
         public PatsTests(HostFixture host)
         {
             if (Pats.Status != ProviderStatus.Connected)
-                Until("status ONLINE", "set 21 Password secret", "connect 21");
-        }
-
-        /// <summary>
-        /// Runs the host's commands and waits a few seconds for a line with the expected text.
-        /// </summary>
-        private static string Until(string expected, params string[] commands)
-        {
-            string output = TestHost.Run(commands);
-            for (int i = 0; i < 100 && !output.Contains(expected); i++)
-            {
-                Thread.Sleep(100);
-                lock (TestHost.Output)
-                    output = TestHost.Output.ToString();
-            }
-            Assert.Contains(expected, output);
-            return output;
+                TestHost.RunUntil("status ONLINE", "set 21 Password secret", "connect 21");
         }
 
         [Fact]
@@ -74,34 +57,34 @@ namespace DrameTix.Tests
         [Fact]
         public void MarketDataStreamsForTwoContracts()
         {
-            Until("quote PS2", "marketdata 21 PS1", "marketdata 21 PS2");
-            Until("quote PS1");
+            TestHost.RunUntil("quote PS2", "marketdata 21 PS1", "marketdata 21 PS2");
+            TestHost.RunUntil("quote PS1");
         }
 
         [Fact]
         public void OrdersFillWorkAmendAndCancel()
         {
-            Until("Fill FILLED filled 2 of 2", "order 21 PS1 buy market 2");
-            string order = Regex.Match(Until("New NEW filled 0 of 3", "order 21 PS2 buy limit 3 100"), @"Order (H\d+) sent").Groups[1].Value;
-            string replace = Regex.Match(Until("Replace REPLACED filled 0 of 4", "replace " + order + " 4 101.5"), @"Replace (H\d+) for").Groups[1].Value;
-            Until(replace + " Canceled CANCELED", "cancel " + replace);
+            TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 21 PS1 buy market 2");
+            string order = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 3", "order 21 PS2 buy limit 3 100"), @"Order (H\d+) sent").Groups[1].Value;
+            string replace = Regex.Match(TestHost.RunUntil("Replace REPLACED filled 0 of 4", "replace " + order + " 4 101.5"), @"Replace (H\d+) for").Groups[1].Value;
+            TestHost.RunUntil(replace + " Canceled CANCELED", "cancel " + replace);
             // A filled or cancelled order is no longer known; an amend that crosses the market fills.
-            Until("cancel reject " + replace + " (UnknownOrder)", "cancel " + replace);
-            order = Regex.Match(Until("New NEW filled 0 of 1", "order 21 PS1 sell limit 1 100000"), @"Order (H\d+) sent").Groups[1].Value;
-            Until("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
+            TestHost.RunUntil("cancel reject " + replace + " (UnknownOrder)", "cancel " + replace);
+            order = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 1", "order 21 PS1 sell limit 1 100000"), @"Order (H\d+) sent").Groups[1].Value;
+            TestHost.RunUntil("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
         }
 
         [Fact]
         public void OrdersTheHostRefusesAreRejected()
         {
-            Until("Rejected filled 0 of 1 at 0 Trader account may not trade", "set 21 TraderAccount TRADER2", "order 21 PS1 buy market 1");
-            Until("Rejected filled 0 of 1 at 0 Unknown trader account", "set 21 TraderAccount NOBODY", "order 21 PS1 buy market 1", "set 21 TraderAccount TRADER1");
+            TestHost.RunUntil("Rejected filled 0 of 1 at 0 Trader account may not trade", "set 21 TraderAccount TRADER2", "order 21 PS1 buy market 1");
+            TestHost.RunUntil("Rejected filled 0 of 1 at 0 Unknown trader account", "set 21 TraderAccount NOBODY", "order 21 PS1 buy market 1", "set 21 TraderAccount TRADER1");
         }
 
         [Fact]
         public void RefusedLogonGivesItsError()
         {
-            Until("error Invalid user ID or password", "disconnect 21", "set 21 Password", "connect 21");
+            TestHost.RunUntil("error Invalid user ID or password", "disconnect 21", "set 21 Password", "connect 21");
             Assert.Equal(ProviderStatus.Connecting, Pats.Status);
             TestHost.Run("disconnect 21");
         }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Threading;
 using DrameTix.QuantRouterLib.Data;
 using DrameTix.QuantRouterLib.Messages;
 using DrameTix.QuantRouterLib.Tcp;
@@ -41,14 +40,7 @@ namespace DrameTix.Tests
         public QuantRouterTests(RouterFixture fixture)
         {
             TestHost.Run("set 38 Password secret", "connect 38");
-            Until(() => Router.IsConnected);
-        }
-
-        private static bool Until(Func<bool> condition)
-        {
-            for (int i = 0; i < 50 && !condition(); i++)
-                Thread.Sleep(100);
-            return condition();
+            TestHost.Until(() => Router.IsConnected);
         }
 
         /// <summary>
@@ -58,7 +50,7 @@ namespace DrameTix.Tests
         {
             TestHost.Run(commands);
             string output = null;
-            Until(() => Regex.IsMatch(output = TestHost.Output.ToString(), pattern));
+            TestHost.Until(() => Regex.IsMatch(output = TestHost.Output.ToString(), pattern));
             return output;
         }
 
@@ -71,13 +63,13 @@ namespace DrameTix.Tests
         public void WrongPasswordGivesTheRoutersErrorAndOrdersAreRejectedOffline()
         {
             TestHost.Run("disconnect 38");
-            Until(() => !Router.IsConnected);
+            TestHost.Until(() => !Router.IsConnected);
             string output = RunUntil("error Invalid", "set 38 Password wrong", "connect 38");
             Assert.Contains("S340: error Invalid user name or password", output);
             Assert.False(Router.IsConnected);
             Assert.Matches("(?i)rejected filled 0 of 5 at 0 Not connected to Quant Router", TestHost.Run("order 38 QRMSFT buy market 5"));
             TestHost.Run("set 38 Password secret", "connect 38");
-            Assert.True(Until(() => Router.IsConnected));
+            Assert.True(TestHost.Until(() => Router.IsConnected));
             Assert.Contains("38 S340             LoggedIn", TestHost.Run("list"));
         }
 
@@ -116,7 +108,7 @@ namespace DrameTix.Tests
         {
             string id = ClOrdID(RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100"));
             string output = null;
-            Until(() => (output = TestHost.Run("broker 38")).Contains("Buy Limit 7 at 100"));
+            TestHost.Until(() => (output = TestHost.Run("broker 38")).Contains("Buy Limit 7 at 100"));
             Assert.Matches(@"Account tester: buying power \d+", output);
             Assert.Contains("Cash = ", output);
             Assert.Contains("order O", output);
@@ -136,7 +128,7 @@ namespace DrameTix.Tests
             string log = Path.Combine(Framework.Installation.LogDir.FullName, "messages.log");
             string text = null;
             RunUntil("(?i)fill filled", "marketdata 38 QRLOG", "order 38 QRLOG buy market 3");
-            bool logged = Until(() => (text = ReadShared(log)).Contains(";IN;Report;"));
+            bool logged = TestHost.Until(() => (text = ReadShared(log)).Contains(";IN;Report;"));
             TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, false);
             Assert.True(logged);
             Assert.Contains("\"ExecType\":\"2\"", text);

@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using System.Threading;
 using DrameTix.Providers;
 using Xunit;
 
@@ -24,9 +22,7 @@ namespace DrameTix.Tests
                 TestHost.Run("set TT TTAPIPath " + AppDomain.CurrentDomain.BaseDirectory, "set TT Username trader", "set TT Password secret", "connect TT");
                 foreach (string product in new string[] { "CL", "ES" })
                     TestHost.Run("instrument " + product + "|" + Contract + " FUT", "set " + product + "|" + Contract + " SecurityExchange CME");
-                Stopwatch watch = Stopwatch.StartNew();
-                while (!ProviderManager.Providers["TT"].IsConnected && watch.ElapsedMilliseconds < 5000)
-                    Thread.Sleep(20);
+                TestHost.Until(() => ProviderManager.Providers["TT"].IsConnected);
             }
 
             public void Dispose()
@@ -43,15 +39,6 @@ namespace DrameTix.Tests
             es = "ES|" + host.Contract;
         }
 
-        /// <summary>
-        /// Runs the commands and waits until the host has printed the text.
-        /// </summary>
-        private static string RunUntil(string text, params string[] commands)
-        {
-            TestHost.Run(commands);
-            return TestHost.WaitFor(text);
-        }
-
         [Fact]
         public void LoginNeedsAUserName()
         {
@@ -62,7 +49,7 @@ namespace DrameTix.Tests
         [Fact]
         public void SecurityDefinitionsListTheProductsContracts()
         {
-            RunUntil("of 2: CL FUT CME USD", "secdef TT CL FUT CME");
+            TestHost.RunUntil("of 2: CL FUT CME USD", "secdef TT CL FUT CME");
             Assert.Contains("error Definition request rejected [SecurityExchange field is not defined]", TestHost.Run("secdef TT CL FUT"));
         }
 
@@ -70,7 +57,7 @@ namespace DrameTix.Tests
         public void QuotesOfOneInstrumentAndTradesOfAnother()
         {
             // The first entry type decides: 0 (bid) gives quotes, 2 (trade) gives trades.
-            string output = RunUntil("TT: trade " + es, "marketdata TT " + cl + " 012", "marketdata TT " + es + " 2");
+            string output = TestHost.RunUntil("TT: trade " + es, "marketdata TT " + cl + " 012", "marketdata TT " + es + " 2");
             Match quote = Regex.Match(output, "TT: quote " + Regex.Escape(cl) + " .* Bid=([0-9.]+) BidSize=[1-7] Ask=([0-9.]+) AskSize=[1-7]");
             Assert.True(quote.Success, output);
             Assert.True(double.Parse(quote.Groups[1].Value, CultureInfo.InvariantCulture) < double.Parse(quote.Groups[2].Value, CultureInfo.InvariantCulture), quote.Value);
@@ -82,7 +69,7 @@ namespace DrameTix.Tests
         public void MarketOrderFillsAtTwoLevels()
         {
             // The best level holds at most 7 lots, so 10 fill in two parts, the second a tick worse.
-            string output = RunUntil("Fill FILLED filled 10 of 10", "order TT " + cl + " buy market 10");
+            string output = TestHost.RunUntil("Fill FILLED filled 10 of 10", "order TT " + cl + " buy market 10");
             Assert.Contains("New NEW filled 0 of 10", output);
             Assert.Matches("Partial PARTIALLY_FILLED filled [1-7] of 10", output);
         }
@@ -90,23 +77,23 @@ namespace DrameTix.Tests
         [Fact]
         public void WorkingOrderIsReplaced()
         {
-            string id = Regex.Match(RunUntil("New NEW filled 0 of 2", "order TT " + cl + " buy limit 2 1.5"), "Order (H[0-9]+) sent").Groups[1].Value;
-            RunUntil("Replace REPLACED filled 0 of 4 at 0 Order changed", "replace " + id + " 4 1.25");
+            string id = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 2", "order TT " + cl + " buy limit 2 1.5"), "Order (H[0-9]+) sent").Groups[1].Value;
+            TestHost.RunUntil("Replace REPLACED filled 0 of 4 at 0 Order changed", "replace " + id + " 4 1.25");
         }
 
         [Fact]
         public void WorkingOrderIsCancelled()
         {
-            string id = Regex.Match(RunUntil("New NEW filled 0 of 1", "order TT " + es + " sell limit 1 5000"), "Order (H[0-9]+) sent").Groups[1].Value;
-            RunUntil("execution report " + id + " Canceled CANCELED filled 0 of 1 at 0 Order deleted", "cancel " + id);
+            string id = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 1", "order TT " + es + " sell limit 1 5000"), "Order (H[0-9]+) sent").Groups[1].Value;
+            TestHost.RunUntil("execution report " + id + " Canceled CANCELED filled 0 of 1 at 0 Order deleted", "cancel " + id);
         }
 
         [Fact]
         public void RejectedOrders()
         {
-            RunUntil("Rejected filled 0 of 0 at 0 Order quantity must be above zero", "order TT " + cl + " buy market 0");
+            TestHost.RunUntil("Rejected filled 0 of 0 at 0 Order quantity must be above zero", "order TT " + cl + " buy market 0");
             // An expired contract is not found, and the order is rejected.
-            RunUntil("Rejected filled 0 of 1 at 0 Instrument CME FUTURE CL Jan20 not found", "instrument CL|Jan20 FUT", "set CL|Jan20 SecurityExchange CME", "order TT CL|Jan20 sell market 1");
+            TestHost.RunUntil("Rejected filled 0 of 1 at 0 Instrument CME FUTURE CL Jan20 not found", "instrument CL|Jan20 FUT", "set CL|Jan20 SecurityExchange CME", "order TT CL|Jan20 sell market 1");
         }
     }
 }

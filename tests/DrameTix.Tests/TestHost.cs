@@ -37,21 +37,44 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
+        /// Waits up to ten seconds for the condition; returns whether it holds.
+        /// </summary>
+        public static bool Until(System.Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 10000)
+                Thread.Sleep(20);
+            return condition();
+        }
+
+        /// <summary>
+        /// What the host has printed since the last run.
+        /// </summary>
+        public static string Printed()
+        {
+            lock (Output)
+                return Output.ToString();
+        }
+
+        /// <summary>
         /// Waits until the host has printed the text since the last run, and returns what it
         /// printed.
         /// </summary>
         public static string WaitFor(string text)
         {
-            string output = "";
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!output.Contains(text) && watch.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(20);
-                lock (Output)
-                    output = Output.ToString();
-            }
+            string output = null;
+            Until(() => (output = Printed()).Contains(text));
             Assert.Contains(text, output);
             return output;
+        }
+
+        /// <summary>
+        /// Runs the commands, then waits for the text as WaitFor does.
+        /// </summary>
+        public static string RunUntil(string text, params string[] commands)
+        {
+            Run(commands);
+            return WaitFor(text);
         }
     }
 }
