@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using DrameTix.Shared.Help;
-
 namespace DrameTix.Shared.Data.Import.CSV
 {
 	public class CustomFormatDialog : Form

@@ -1284,7 +1284,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// A missing or unreadable template file yields an empty collection, so the list and
 			// the save dialog still work. Parse errors are reported to the user and traced at
 			// Error level.
-			if (File.Exists(path)) {
+			if (System.IO.File.Exists(path)) {
 				try {
 					TemplateXmlDocument templateXmlDocument = new TemplateXmlDocument();
                     templateXmlDocument.Load(Framework.Installation.IniDir.FullName + "/template.ini");
