@@ -16,6 +16,8 @@ using DrameTix.File;
 using DrameTix.Shared.Configuration;
 using DrameTix.Shared.Controls;
 using DrameTix.Shared.Data.Export.CSV;
+using DrameTix.Shared.Data.Import.CSV;
+using DrameTix.Shared.Data.Import.TAQ;
 using DrameTix.Shared.Data.Management.QuantServer;
 
 namespace Host
@@ -47,6 +49,7 @@ namespace Host
   dialog <name> [<series>|<symbol>]         open a shared dialog: SeriesManager, ObjectViewer <series>,
                                             BarMaker <series>, Export [<series>], NewInstrument,
                                             NewTrade|NewQuote|NewDaily <symbol>, GacBrowser
+                                            CsvImport <files, * and ? allowed>, TaqImport
   wait <seconds>                            let events arrive
   quit";
 
@@ -507,6 +510,14 @@ namespace Host
                         foreach (AssemblyName assembly in gacBrowser.SelectedAssemblies)
                             Print("Selected {0}", assembly.FullName);
                     break;
+                case "csvimport":
+                    ShowDialog(new ImportWizard(GetFiles(argument)));
+                    PrintSeries();
+                    break;
+                case "taqimport":
+                    ShowDialog(new TAQImportForm());
+                    PrintSeries();
+                    break;
                 default:
                     throw new ArgumentException("No dialog " + name + "; type help");
             }
@@ -524,6 +535,24 @@ namespace Host
             if (series == null)
                 throw new ArgumentException("No series " + name + " in the data store");
             return series;
+        }
+
+        /// <summary>
+        /// The files a path names, with * and ? in its last part, in the order of their names.
+        /// </summary>
+        private static FileInfo[] GetFiles(string path)
+        {
+            string[] files = Directory.GetFiles(Path.GetDirectoryName(Path.Combine(Environment.CurrentDirectory, path)), Path.GetFileName(path));
+            if (files.Length == 0)
+                throw new ArgumentException("No file " + path);
+            Array.Sort(files);
+            return Array.ConvertAll(files, file => new FileInfo(file));
+        }
+
+        private void PrintSeries()
+        {
+            foreach (FileSeries series in DataManager.Server.File.Series)
+                Print("{0}: {1} objects", series.Name, series.Count);
         }
 
         /// <summary>
