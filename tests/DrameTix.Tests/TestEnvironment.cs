@@ -26,6 +26,8 @@ namespace DrameTix.Tests
             Directory.CreateDirectory(ConfigHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
             Framework.Init();
+            // The framework's store is opened before a test rewrites the files of its folder.
+            Instruments.DataManager.Server.Flush();
         }
     }
 }
