@@ -84,7 +84,7 @@ namespace DrameTix.Shared.Data.Import.TAQ
 		{
 			try
 			{
-				List<object[]> days = new List<object[]>();
+				List<Day> days = new List<Day>();
 				int total = 0;
 				using (BinaryReader indexReader = new BinaryReader(this.settings.TAQIndexFile.OpenRead()))
 				{
@@ -97,7 +97,7 @@ namespace DrameTix.Shared.Data.Import.TAQ
 						Instrument instrument = this.GetInstrument(symbol);
 						if (instrument == null)
 							continue;
-						days.Add(new object[] { instrument, this.GetDate(date), begin, end });
+						days.Add(new Day(instrument, this.GetDate(date), begin, end));
 						total += end - begin + 1;
 					}
 				}
@@ -105,23 +105,23 @@ namespace DrameTix.Shared.Data.Import.TAQ
 				int done = 0;
 				using (this.dataReader = new BinaryReader(this.settings.TAQDataFile.OpenRead()))
 				{
-					foreach (object[] day in days)
+					foreach (Day day in days)
 					{
-						Instrument instrument = (Instrument)day[0];
-						DateTime date = (DateTime)day[1];
-						IDataSeries series = DataManager.GetDataSeries(instrument, name) ?? DataManager.AddDataSeries(instrument, name);
-						for (int i = (int)day[2]; i <= (int)day[3] && !this.stopping; i++)
+						if (this.stopping)
+							break;
+						IDataSeries series = DataManager.GetDataSeries(day.Instrument, name) ?? DataManager.AddDataSeries(day.Instrument, name);
+						for (int i = day.Begin; i <= day.End && !this.stopping; i++)
 						{
 							if (this.settings.DataType == DataType.Quotes)
 							{
 								IQuoteRecord record = this.ReadQuoteDataRecord(i);
-								DateTime dateTime = date.AddSeconds(record.Time);
+								DateTime dateTime = day.Date.AddSeconds(record.Time);
 								series.Add(dateTime, new Quote(dateTime, record.Bid, record.BidSize, record.Ask, record.AskSize));
 							}
 							else
 							{
 								ITradeRecord record = this.ReadTradeDataRecord(i);
-								DateTime dateTime = date.AddSeconds(record.Time);
+								DateTime dateTime = day.Date.AddSeconds(record.Time);
 								series.Add(dateTime, new Trade(dateTime, record.Price, record.Size));
 							}
 							done++;
@@ -164,6 +164,26 @@ namespace DrameTix.Shared.Data.Import.TAQ
 					return Array.IndexOf(this.settings.Symbols, symbol) >= 0 ? instrument : null;
 				default:
 					return instrument;
+			}
+		}
+
+		/// <summary>
+		/// An index record of a chosen symbol: its instrument, the date, and the numbers of its
+		/// first and last data records.
+		/// </summary>
+		private class Day
+		{
+			public Instrument Instrument;
+			public DateTime Date;
+			public int Begin;
+			public int End;
+
+			public Day(Instrument instrument, DateTime date, int begin, int end)
+			{
+				this.Instrument = instrument;
+				this.Date = date;
+				this.Begin = begin;
+				this.End = end;
 			}
 		}
 	}
