@@ -28,6 +28,8 @@ namespace DrameTix.Tests
             // Mono's machine registry: what a test writes there stays in the test's folder.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(ConfigHome, "registry"));
             Framework.Init();
+            // The framework's store is opened before a test rewrites the files of its folder.
+            Instruments.DataManager.Server.Flush();
         }
 
         /// <summary>
