@@ -1,5 +1,3 @@
-using StClientLib;
-
 using DrameTix.Data;
 using DrameTix.Instruments;
 

@@ -28,5 +28,10 @@ namespace DrameTix.Xml
         {
             return GetEnumerator();
         }
+
+        protected T AppendChildNode()
+        {
+            return AppendChildNode<T>();
+        }
     }
 }

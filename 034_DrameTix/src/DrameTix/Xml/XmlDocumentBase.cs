@@ -47,5 +47,14 @@ namespace DrameTix.Xml
                 throw new XmlException(String.Format("The document's root is '{0}', not '{1}'.", loaded.DocumentElement.Name, rootName));
             document = loaded;
         }
+
+        /// <summary>
+        /// A document whose root carries no version.
+        /// </summary>
+        protected XmlDocumentBase(string rootName)
+            : this(rootName, 0)
+        {
+            document.DocumentElement.RemoveAttribute(ATTR_VERSION);
+        }
     }
 }

@@ -82,5 +82,10 @@ namespace DrameTix.Xml
             parent.AppendChild(node.element);
             return node;
         }
+
+        protected DoubleValueXmlNode GetDoubleValueNode(string name)
+        {
+            return Attach(element, new DoubleValueXmlNode(name));
+        }
     }
 }
