@@ -128,10 +128,10 @@ namespace DrameTix.Tests
             string log = Path.Combine(Framework.Installation.LogDir.FullName, "messages.log");
             string text = null;
             RunUntil("(?i)fill filled", "marketdata 38 QRLOG", "order 38 QRLOG buy market 3");
-            bool logged = TestHost.Until(() => (text = ReadShared(log)).Contains(";IN;Report;"));
+            // The fill's report is logged as it came in.
+            bool logged = TestHost.Until(() => (text = ReadShared(log)).Contains(";IN;Report;") && text.Contains("\"ExecType\":\"2\""));
             TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, false);
             Assert.True(logged);
-            Assert.Contains("\"ExecType\":\"2\"", text);
             Assert.DoesNotContain(";Tick;", text);
         }
 
