@@ -2,6 +2,7 @@
 // plug-ins use, over the platform's own (see UserProvider.cs).
 using System;
 using DrameTix.Data;
+using DrameTix.FIX;
 using DrameTix.Providers;
 
 namespace OpenQuant.API
@@ -48,6 +49,19 @@ namespace OpenQuant.API
         public string GetSymbol(string providerName)
         {
             return instrument.GetSymbol(providerName);
+        }
+
+        /// <summary>
+        /// The exchange at a provider (by its name); the instrument's own where it has none there.
+        /// </summary>
+        public string GetExchange(string providerName)
+        {
+            return instrument.GetSecurityExchange(providerName);
+        }
+
+        public string Currency
+        {
+            get { return instrument.Currency; }
         }
     }
 
@@ -150,6 +164,80 @@ namespace OpenQuant.API
         {
             get { return request.BarSize; }
         }
+    }
+
+    public enum OrderSide
+    {
+        Buy = Side.Buy,
+        Sell = Side.Sell,
+    }
+
+    public enum OrderType
+    {
+        Market = OrdType.Market,
+        Limit = OrdType.Limit,
+        Stop = OrdType.Stop,
+        StopLimit = OrdType.StopLimit,
+    }
+
+    /// <summary>
+    /// The values are the platform's order states, which the host reports.
+    /// </summary>
+    public enum OrderStatus
+    {
+        PendingNew = OrdStatus.PendingNew,
+        New = OrdStatus.New,
+        PartiallyFilled = OrdStatus.PartiallyFilled,
+        Filled = OrdStatus.Filled,
+        PendingCancel = OrdStatus.PendingCancel,
+        Cancelled = OrdStatus.Cancelled,
+        PendingReplace = OrdStatus.PendingReplace,
+        Replaced = OrdStatus.Replaced,
+        Rejected = OrdStatus.Rejected,
+    }
+
+    /// <summary>
+    /// The host's order as the plug-in sees it, and the state the plug-in has reported for it: a
+    /// replace takes its quantity and price once the plug-in reports it done.
+    /// </summary>
+    public class Order
+    {
+        internal readonly NewOrderSingle order;
+        // The ClOrdID the order goes by (a replace's, once replaced); the ClOrdID of the cancel or
+        // replace the plug-in was last asked for, and that replace (null after a cancel).
+        internal string clOrdID;
+        internal string requestClOrdID;
+        internal OrderCancelReplaceRequest replace;
+        internal double cumQty;
+        internal double avgPx;
+
+        internal Order(NewOrderSingle order, Instrument instrument)
+        {
+            this.order = order;
+            clOrdID = order.ClOrdID;
+            Instrument = instrument;
+            Qty = order.OrderQty;
+            Price = order.Price;
+            Status = OrderStatus.PendingNew;
+        }
+
+        public Instrument Instrument { get; private set; }
+
+        public OrderSide Side
+        {
+            get { return (OrderSide)order.Side; }
+        }
+
+        public OrderType Type
+        {
+            get { return (OrderType)order.OrdType; }
+        }
+
+        public double Qty { get; internal set; }
+
+        public double Price { get; internal set; }
+
+        public OrderStatus Status { get; internal set; }
     }
 
     public static class Clock

@@ -2,8 +2,8 @@
 // here. That host runs on this platform and drives a plug-in's UserProvider through the platform's
 // provider interfaces; so does this class: it implements them (explicitly, so none of their names
 // reaches the plug-in's code) over a platform provider that raises the events, hands Connect,
-// market data requests and history requests to the plug-in's overrides, and turns what the plug-in
-// emits into the provider's events. Only the members the plug-ins in the build call are here.
+// market data requests, history requests and orders to the plug-in's overrides, and turns what
+// the plug-in emits into the provider's events. Only the members the plug-ins in the build call are here.
 using System;
 using System.Collections.Generic;
 using DrameTix.Data;
@@ -13,7 +13,7 @@ using DrameTix.Providers;
 
 namespace OpenQuant.API.Plugins
 {
-    public abstract class UserProvider : IMarketDataProvider, IHistoricalDataProvider
+    public abstract class UserProvider : IMarketDataProvider, IHistoricalDataProvider, IExecutionProvider
     {
         protected string name;
         protected string description;
@@ -25,6 +25,9 @@ namespace OpenQuant.API.Plugins
 
         // The host's history requests by RequestId, while the plug-in answers them.
         private readonly Dictionary<string, HistoricalDataRequest> requests = new Dictionary<string, HistoricalDataRequest>();
+
+        // The host's orders by ClOrdID, and by the ClOrdID of each of their replaces.
+        private readonly Dictionary<string, Order> orders = new Dictionary<string, Order>();
 
         protected UserProvider()
         {
@@ -43,11 +46,37 @@ namespace OpenQuant.API.Plugins
         {
         }
 
+        /// <summary>
+        /// A plug-in that tells the kinds of data apart overrides this; one that doesn't overrides
+        /// Subscribe(Instrument), which this calls for each kind.
+        /// </summary>
         protected virtual void Subscribe(OpenQuant.API.Instrument instrument, SubscriptionDataType subscriptionDataType)
         {
+            Subscribe(instrument);
         }
 
         protected virtual void Unsubscribe(OpenQuant.API.Instrument instrument, SubscriptionDataType subscriptionDataType)
+        {
+            Unsubscribe(instrument);
+        }
+
+        protected virtual void Subscribe(OpenQuant.API.Instrument instrument)
+        {
+        }
+
+        protected virtual void Unsubscribe(OpenQuant.API.Instrument instrument)
+        {
+        }
+
+        protected virtual void Send(Order order)
+        {
+        }
+
+        protected virtual void Cancel(Order order)
+        {
+        }
+
+        protected virtual void Replace(Order order, double newQty, double newPrice, double newStopPrice)
         {
         }
 
@@ -126,6 +155,100 @@ namespace OpenQuant.API.Plugins
             provider.OnHistoricalDataRequestError(request.request, request.count, message);
         }
 
+        protected void EmitAccepted(Order order)
+        {
+            Report(order, order.clOrdID, ExecType.New, OrderStatus.New, null);
+        }
+
+        protected void EmitRejected(Order order, string text)
+        {
+            Report(order, order.clOrdID, ExecType.Rejected, OrderStatus.Rejected, text);
+        }
+
+        protected void EmitPendingCancel(Order order)
+        {
+            Report(order, order.requestClOrdID, ExecType.PendingCancel, OrderStatus.PendingCancel, null);
+        }
+
+        protected void EmitCancelled(Order order)
+        {
+            Report(order, order.requestClOrdID, ExecType.Cancelled, OrderStatus.Cancelled, null);
+        }
+
+        protected void EmitPendingReplace(Order order)
+        {
+            Report(order, order.requestClOrdID, ExecType.PendingReplace, OrderStatus.PendingReplace, null);
+        }
+
+        /// <summary>
+        /// The order takes the quantity, price and ClOrdID of the replace it was asked for.
+        /// </summary>
+        protected void EmitReplaced(Order order)
+        {
+            order.Qty = order.replace.OrderQty;
+            order.Price = order.replace.Price;
+            order.clOrdID = order.replace.ClOrdID;
+            Report(order, order.clOrdID, ExecType.Replace, OrderStatus.Replaced, null);
+        }
+
+        /// <summary>
+        /// One fill of the order, at its price and quantity.
+        /// </summary>
+        protected void EmitFilled(Order order, double price, int qty)
+        {
+            order.avgPx = (order.avgPx * order.cumQty + price * qty) / (order.cumQty + qty);
+            order.cumQty += qty;
+            if (order.cumQty < order.Qty)
+                Report(order, order.clOrdID, ExecType.PartialFill, OrderStatus.PartiallyFilled, null);
+            else
+                Report(order, order.clOrdID, ExecType.Fill, OrderStatus.Filled, null);
+        }
+
+        /// <summary>
+        /// Refuses the cancel or replace the order was last asked for; the order keeps the status
+        /// given.
+        /// </summary>
+        protected void EmitCancelReject(Order order, OrderStatus status, string text)
+        {
+            OrderCancelReject reject = new OrderCancelReject();
+            reject.TransactTime = Clock.Now;
+            reject.ClOrdID = order.requestClOrdID;
+            reject.OrigClOrdID = order.clOrdID;
+            reject.CxlRejResponseTo = order.replace != null ? CxlRejResponseTo.OrderCancelReplaceRequest : CxlRejResponseTo.OrderCancelRequest;
+            reject.CxlRejReason = CxlRejReason.BrokerOption;
+            reject.OrdStatus = (OrdStatus)status;
+            reject.Text = text;
+            order.Status = status;
+            provider.OnOrderCancelReject(reject);
+        }
+
+        /// <summary>
+        /// Reports the order's state under a ClOrdID; one other than the order's own gives the
+        /// order's own as OrigClOrdID, by which the host finds the order.
+        /// </summary>
+        private void Report(Order order, string clOrdID, ExecType execType, OrderStatus status, string text)
+        {
+            order.Status = status;
+            ExecutionReport report = new ExecutionReport();
+            report.TransactTime = Clock.Now;
+            report.ClOrdID = clOrdID;
+            if (clOrdID != order.order.ClOrdID)
+                report.OrigClOrdID = order.order.ClOrdID;
+            report.Symbol = order.order.Symbol;
+            report.Side = order.order.Side;
+            report.OrdType = order.order.OrdType;
+            report.OrderQty = order.Qty;
+            report.Price = order.Price;
+            report.CumQty = order.cumQty;
+            report.LeavesQty = status == OrderStatus.Cancelled || status == OrderStatus.Rejected ? 0 : order.Qty - order.cumQty;
+            report.AvgPx = order.avgPx;
+            report.ExecType = execType;
+            report.OrdStatus = (OrdStatus)status;
+            if (text != null)
+                report.Text = text;
+            provider.OnExecutionReport(report);
+        }
+
         private void Forget(HistoricalDataRequest request)
         {
             lock (requests)
@@ -170,6 +293,45 @@ namespace OpenQuant.API.Plugins
             lock (requests)
                 requests[request.RequestId] = userRequest;
             RequestHistoricalData(userRequest);
+        }
+
+        private void Send(NewOrderSingle order)
+        {
+            Order userOrder = new Order(order, new OpenQuant.API.Instrument(InstrumentManager.Instruments[order.Symbol]));
+            lock (orders)
+                orders[order.ClOrdID] = userOrder;
+            Send(userOrder);
+        }
+
+        private void Cancel(OrderCancelRequest request)
+        {
+            Order order;
+            lock (orders)
+                if (!orders.TryGetValue(request.OrigClOrdID, out order))
+                {
+                    provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
+                    return;
+                }
+            order.requestClOrdID = request.ClOrdID;
+            order.replace = null;
+            Cancel(order);
+        }
+
+        private void Replace(OrderCancelReplaceRequest request)
+        {
+            Order order;
+            lock (orders)
+            {
+                if (!orders.TryGetValue(request.OrigClOrdID, out order))
+                {
+                    provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
+                    return;
+                }
+                orders[request.ClOrdID] = order;
+            }
+            order.requestClOrdID = request.ClOrdID;
+            order.replace = request;
+            Replace(order, request.OrderQty, request.Price, request.StopPx);
         }
 
         private void Cancel(string requestId)
@@ -255,11 +417,39 @@ namespace OpenQuant.API.Plugins
             provider.CancelHistoricalDataRequest(requestId);
         }
 
+        event ExecutionReportEventHandler IExecutionProvider.ExecutionReport { add { provider.ExecutionReport += value; } remove { provider.ExecutionReport -= value; } }
+        event OrderCancelRejectEventHandler IExecutionProvider.OrderCancelReject { add { provider.OrderCancelReject += value; } remove { provider.OrderCancelReject -= value; } }
+
+        void IExecutionProvider.SendNewOrderSingle(NewOrderSingle order)
+        {
+            provider.SendNewOrderSingle(order);
+        }
+
+        void IExecutionProvider.SendOrderCancelRequest(OrderCancelRequest request)
+        {
+            provider.SendOrderCancelRequest(request);
+        }
+
+        void IExecutionProvider.SendOrderCancelReplaceRequest(OrderCancelReplaceRequest request)
+        {
+            provider.SendOrderCancelReplaceRequest(request);
+        }
+
+        BrokerInfo IExecutionProvider.GetBrokerInfo()
+        {
+            return provider.GetBrokerInfo();
+        }
+
+        void IExecutionProvider.RegisterOrder(NewOrderSingle order)
+        {
+            provider.RegisterOrder(order);
+        }
+
         /// <summary>
         /// The platform's provider under the plug-in: its status and events, and its checks of
         /// requests before they reach the plug-in.
         /// </summary>
-        private class PlatformProvider : Provider, IMarketDataProvider, IHistoricalDataProvider
+        private class PlatformProvider : Provider, IMarketDataProvider, IHistoricalDataProvider, IExecutionProvider
         {
             private readonly UserProvider owner;
 
@@ -293,6 +483,21 @@ namespace OpenQuant.API.Plugins
                 owner.Cancel(requestId);
             }
 
+            protected override void OnSend(NewOrderSingle order)
+            {
+                owner.Send(order);
+            }
+
+            protected override void OnSend(OrderCancelRequest request)
+            {
+                owner.Cancel(request);
+            }
+
+            protected override void OnSend(OrderCancelReplaceRequest request)
+            {
+                owner.Replace(request);
+            }
+
             internal new void SetStatus(ProviderStatus status)
             {
                 base.SetStatus(status);
@@ -301,6 +506,26 @@ namespace OpenQuant.API.Plugins
             internal new void OnError(string message)
             {
                 base.OnError(message);
+            }
+
+            internal new void OnExecutionReport(ExecutionReport report)
+            {
+                base.OnExecutionReport(report);
+            }
+
+            internal new void OnOrderCancelReject(OrderCancelReject reject)
+            {
+                base.OnOrderCancelReject(reject);
+            }
+
+            internal new void Reject(OrderCancelRequest request, CxlRejReason reason, string text)
+            {
+                base.Reject(request, reason, text);
+            }
+
+            internal new void Reject(OrderCancelReplaceRequest request, CxlRejReason reason, string text)
+            {
+                base.Reject(request, reason, text);
             }
 
             internal new void OnNewTrade(IFIXInstrument instrument, DrameTix.Data.Trade trade)

@@ -18,6 +18,11 @@ namespace OpenQuant.Midania.Messages
         public const Byte ETX = 3;
 
         /// <summary>
+        /// Length of the header that starts every message (see HeaderMessage).
+        /// </summary>
+        public const Int32 headerLen = HeaderMessage.totalLen;
+
+        /// <summary>
         /// This method gets a message and surrounds it with the begin message symbol SOH and the end message symbol ETX.
         /// </summary>
         /// <param name="input">Byte array containing the data to be modified</param>
