@@ -102,8 +102,9 @@ namespace OpenQuant.Midania
         private EventWaitHandle receiveDone;
         private StreamWriter swLog;
         /// <summary>
-        /// Keyed by the full platform symbol. The quote and trade handlers look it up by the market
-        /// data identifier the gateway sends back, so the two must match.
+        /// Keyed, like quoteBidAsk and topics, by the shortened symbol the topic asks for. The
+        /// quote and trade handlers look it up by the market data identifier the gateway sends
+        /// back, so the two must match.
         /// </summary>
         private Dictionary<string, Instrument> subscribedInstrument;
         private Dictionary<string, BidAskPair> quoteBidAsk;
@@ -166,8 +167,8 @@ namespace OpenQuant.Midania
             // topics.
             symbol = symbol.Split('@')[0] + "@" + symbol.Split('@')[1];
             string exchange = instrument.GetExchange(name);
-            // Throws ArgumentException if the shortened symbol already has a topic. Subscribe only
-            // guards against a repeat of the full symbol.
+            // Throws ArgumentException if the shortened symbol already has a topic. Subscribe
+            // guards against a repeat of it.
             topics.Add(symbol, topicNumber);
 
             NICreateTopicMessage niCreateTopicMessage = new NICreateTopicMessage();
@@ -319,9 +320,8 @@ namespace OpenQuant.Midania
                 clientSocket = null;
             }
 
-            // Host must be a literal IPv4 address. A host name such as the "localhost" default
-            // makes IPAddress.Parse throw FormatException.
-            IPAddress ip = IPAddress.Parse(Host);
+            // Host is an IPv4 address or a name, such as the "localhost" default, that has one.
+            IPAddress ip = Array.Find(Dns.GetHostAddresses(Host), address => address.AddressFamily == AddressFamily.InterNetwork);
             IPEndPoint remoteEP = new IPEndPoint(ip, Port);
             clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
@@ -392,9 +392,9 @@ namespace OpenQuant.Midania
 
         protected override void Subscribe(Instrument instrument)
         {
-            // Duplicates are checked on the full symbol, while topics are keyed on the shortened
-            // form.
+            // Keyed on the shortened form, as the topics are.
             string symbol = instrument.GetSymbol(name);
+            symbol = symbol.Split('@')[0] + "@" + symbol.Split('@')[1];
             string exchange = instrument.GetExchange(name);
 
             if (subscribedInstrument.ContainsKey(symbol))
@@ -416,6 +416,7 @@ namespace OpenQuant.Midania
         protected override void Unsubscribe(Instrument instrument)
         {
             string symbol = instrument.GetSymbol(name);
+            symbol = symbol.Split('@')[0] + "@" + symbol.Split('@')[1];
             string exchange = instrument.GetExchange(name);
             if (!subscribedInstrument.ContainsKey(symbol))
             {
