@@ -505,10 +505,10 @@ namespace OpenQuant.Midania
 
             byte[] nINewOrdersByte = nINewOrders.GetBytes();
             byte[] niNewOrdersPRequestWithSeparator = Message.AddSeparator(nINewOrdersByte);
-            SendCommand(clientSocket, niNewOrdersPRequestWithSeparator);
-            // The order is registered after sending. A reply processed before this line would not
-            // find it.
+            // The order is registered before sending, so the reply, which the dispatch thread may
+            // handle before SendCommand returns, finds it.
             ordersByClientNum.Add(clientOrderNumber, order);
+            SendCommand(clientSocket, niNewOrdersPRequestWithSeparator);
 
         }
         protected override void Cancel(Order order)

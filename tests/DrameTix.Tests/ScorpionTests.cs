@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using OpenQuant.Midania;
+using OpenQuant.Midania.Design;
+using Xunit;
+
+namespace DrameTix.Tests
+{
+    /// <summary>
+    /// The example host drives the Scorpion plug-in (031, Id 118) through the stand-in of the
+    /// other host's API, against the stand-in gateway, which its Port setting points at (its Host
+    /// stays the default, localhost).
+    /// </summary>
+    public class ScorpionTests : IClassFixture<ScorpionTests.ServerFixture>
+    {
+        public class ServerFixture : IDisposable
+        {
+            public readonly ScorpionServer.Server Server = new ScorpionServer.Server(0, "secret");
+
+            public ServerFixture()
+            {
+                Server.Start();
+                // The log folder, as picked in the editor of LogPath.
+                FileBrowserEditor.logFilesDir = TestEnvironment.ConfigHome + "/";
+                TestHost.Run("set 118 Port " + Server.Port, "set 118 Username trader", "set 118 Password secret", "set 118 Account " + ScorpionServer.Server.AccountNumber,
+                    "instrument SCA CS 118 TEVA@TASE@IL0006290147 TASE", "instrument SCB CS 118 ICL@TASE@IL0002810146 TASE", "set SCA Currency ILS", "set SCB Currency ILS", "connect 118");
+                TestHost.WaitFor("Midania Scorpion: status ONLINE");
+            }
+
+            public void Dispose()
+            {
+                TestHost.Run("disconnect 118");
+                Server.Stop();
+            }
+        }
+
+        public ScorpionTests(ServerFixture fixture)
+        {
+        }
+
+        /// <summary>
+        /// Sends an order and waits for its report; returns its ClOrdID.
+        /// </summary>
+        private static string Order(string command, string report)
+        {
+            string id = Regex.Match(TestHost.Run(command), "Order (H\\d+) sent").Groups[1].Value;
+            TestHost.WaitFor("report " + id + " " + report);
+            return id;
+        }
+
+        [Fact]
+        public void StreamsQuotesAndTradesOfTwoSymbolsAndStopsOne()
+        {
+            TestHost.Run("marketdata 118 SCA", "marketdata 118 SCB");
+            TestHost.WaitFor("trade SCA");
+            TestHost.WaitFor("trade SCB");
+            // Each side's update is a quote of its own, with the other side's last values.
+            Assert.Matches("quote SCB .* Bid=\\d+\\.?\\d* BidSize=\\d+ Ask=[1-9]", TestHost.WaitFor("quote SCB"));
+            TestHost.Run("unsubscribe 118 SCA");
+            TestHost.WaitFor("trade SCB");
+            TestHost.Run();
+            string output = TestHost.WaitFor("trade SCB");
+            TestHost.Run("unsubscribe 118 SCB");
+            Assert.DoesNotContain("SCA", output);
+        }
+
+        /// <summary>
+        /// A market order is filled at the ask; a limit order below the market works, is replaced
+        /// by one above it and then filled at its new quantity; another is cancelled, and a cancel
+        /// of a filled order is refused.
+        /// </summary>
+        [Fact]
+        public void OrdersAreFilledWorkedReplacedAndCancelled()
+        {
+            string market = Order("order 118 SCA buy market 100", "Fill FILLED filled 100 of 100 at 114.");
+            string limit = Order("order 118 SCA buy limit 10 1", "New NEW filled 0 of 10 at 0");
+            string replace = Regex.Match(TestHost.Run("replace " + limit + " 15 500"), "Replace (H\\d+)").Groups[1].Value;
+            Assert.Contains("report " + replace + " Replace REPLACED filled 0 of 15", TestHost.WaitFor(replace + " Fill FILLED filled 15 of 15 at 114."));
+            string working = Order("order 118 SCB sell limit 20 500", "New NEW filled 0 of 20");
+            TestHost.Run("cancel " + working);
+            Assert.Contains("PendingCancel PendingCancel filled 0 of 20", TestHost.WaitFor("Canceled CANCELED filled 0 of 20"));
+            TestHost.Run("cancel " + market);
+            TestHost.WaitFor("(BrokerOption) Order is not working");
+        }
+
+        /// <summary>
+        /// The gateway rejects an order of no quantity; the provider itself an order type it has
+        /// no name for and an account the gateway did not list.
+        /// </summary>
+        [Fact]
+        public void RejectsOfTheGatewayAndOfTheProvider()
+        {
+            Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
+            Assert.Contains("Support only Market and Limit orders", TestHost.Run("order 118 SCA buy stop 10 5"));
+            Assert.Contains("Rejected filled 0 of 10 at 0 Unknown Account", TestHost.Run("set 118 Account 1", "order 118 SCA buy market 10", "set 118 Account " + ScorpionServer.Server.AccountNumber));
+        }
+
+        /// <summary>
+        /// A message split across reads, and two in one read, come out whole and without their
+        /// SOH and ETX.
+        /// </summary>
+        [Fact]
+        public void MessagesAreFramedAcrossReads()
+        {
+            Queue<byte[]> reads = new Queue<byte[]>(new string[] { "\u0001ab", "c", "d\u0003\u0001ef\u0003\u0001g", "h\u0003" }.Select(Encoding.ASCII.GetBytes));
+            byte[] buffer = new byte[0];
+            Queue<byte[]> messages = new Queue<byte[]>();
+            new Scorpion().GetMessagesFromReceiveData(reads, ref buffer, messages);
+            Assert.Equal(new string[] { "abcd", "ef", "gh" }, messages.Select(Encoding.ASCII.GetString));
+        }
+    }
+}
