@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using OpenQuant.Midania;
 using OpenQuant.Midania.Design;
@@ -105,11 +104,11 @@ namespace DrameTix.Tests
         [Fact]
         public void MessagesAreFramedAcrossReads()
         {
-            Queue<byte[]> reads = new Queue<byte[]>(new string[] { "\u0001ab", "c", "d\u0003\u0001ef\u0003\u0001g", "h\u0003" }.Select(Encoding.ASCII.GetBytes));
+            Queue<byte[]> reads = new Queue<byte[]>(new string[] { "\u0001ab", "c", "d\u0003\u0001ef\u0003\u0001g", "h\u0003" }.Select(System.Text.Encoding.ASCII.GetBytes));
             byte[] buffer = new byte[0];
             Queue<byte[]> messages = new Queue<byte[]>();
             new Scorpion().GetMessagesFromReceiveData(reads, ref buffer, messages);
-            Assert.Equal(new string[] { "abcd", "ef", "gh" }, messages.Select(Encoding.ASCII.GetString));
+            Assert.Equal(new string[] { "abcd", "ef", "gh" }, messages.Select(System.Text.Encoding.ASCII.GetString));
         }
     }
 }
