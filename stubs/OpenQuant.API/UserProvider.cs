@@ -3,7 +3,8 @@
 // provider interfaces; so does this class: it implements them (explicitly, so none of their names
 // reaches the plug-in's code) over a platform provider that raises the events, hands Connect,
 // market data requests, history requests and orders to the plug-in's overrides, and turns what
-// the plug-in emits into the provider's events. Only the members the plug-ins in the build call are here.
+// the plug-in emits into the provider's events. Only the members the plug-ins in the build call
+// are here.
 using System;
 using System.Collections.Generic;
 using DrameTix.Data;
@@ -305,33 +306,39 @@ namespace OpenQuant.API.Plugins
 
         private void Cancel(OrderCancelRequest request)
         {
-            Order order;
-            lock (orders)
-                if (!orders.TryGetValue(request.OrigClOrdID, out order))
-                {
-                    provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
-                    return;
-                }
-            order.requestClOrdID = request.ClOrdID;
-            order.replace = null;
-            Cancel(order);
+            Order order = Find(request.OrigClOrdID, request.ClOrdID, null);
+            if (order == null)
+                provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
+            else
+                Cancel(order);
         }
 
         private void Replace(OrderCancelReplaceRequest request)
         {
+            Order order = Find(request.OrigClOrdID, request.ClOrdID, request);
+            if (order == null)
+                provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
+            else
+                Replace(order, request.OrderQty, request.Price, request.StopPx);
+        }
+
+        /// <summary>
+        /// The order a cancel or replace is for, which is now asked for it (a replace also finds
+        /// it by its own ClOrdID from then on); null for an order the plug-in never got.
+        /// </summary>
+        private Order Find(string origClOrdID, string clOrdID, OrderCancelReplaceRequest replace)
+        {
             Order order;
             lock (orders)
             {
-                if (!orders.TryGetValue(request.OrigClOrdID, out order))
-                {
-                    provider.Reject(request, CxlRejReason.UnknownOrder, "Unknown order " + request.OrigClOrdID);
-                    return;
-                }
-                orders[request.ClOrdID] = order;
+                if (!orders.TryGetValue(origClOrdID, out order))
+                    return null;
+                if (replace != null)
+                    orders[clOrdID] = order;
             }
-            order.requestClOrdID = request.ClOrdID;
-            order.replace = request;
-            Replace(order, request.OrderQty, request.Price, request.StopPx);
+            order.requestClOrdID = clOrdID;
+            order.replace = replace;
+            return order;
         }
 
         private void Cancel(string requestId)
