@@ -10,6 +10,7 @@ namespace DrameTix.MBT
 		public const string PROVIDER_TITLE = "MetroBanc Trading";
 
 		public const string UNABLE_TO_SEND_REQUEST_DISCONNECTED = "Unable to send request - not connected to server";
+		public const string LOGIN_FAILED = "MBTrading - login failed, check Login and Password";
 
 		/// <summary>
 		/// Compared against the order's SecurityType to decide whether expiry and strike fields are

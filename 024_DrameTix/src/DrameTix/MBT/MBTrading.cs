@@ -58,12 +58,12 @@ namespace DrameTix.MBT
 		/// Holds trackers keyed by the submit reply token until the broker sends MBTORDER_TOKEN
 		/// with the real order number.
 		/// </summary>
-		iep0hIflhwLORgetwG sendOrderMap = new iep0hIflhwLORgetwG();
+		OrderTrackerRegistry sendOrderMap = new OrderTrackerRegistry();
 		/// <summary>
 		/// Holds trackers keyed by broker order number; cancel and replace can only find orders
 		/// that have reached this map.
 		/// </summary>
-		iep0hIflhwLORgetwG cancelMap = new iep0hIflhwLORgetwG();
+		OrderTrackerRegistry cancelMap = new OrderTrackerRegistry();
 
 		/// <summary>
 		/// Keyed by broker order number; an entry lives from a successful Replace call until the
@@ -1146,8 +1146,8 @@ namespace DrameTix.MBT
 						er.Price = replacement.Price;
 						er.StopPx = replacement.StopPx;
 						er.OrderQty = replacement.OrderQty;
-						er.OrdType = replacement.OrdType;
-						er.TimeInForce = replacement.TimeInForce;
+						((FIXExecutionReport)er).OrdType = replacement.OrdType;
+						((FIXExecutionReport)er).TimeInForce = replacement.TimeInForce;
 					}
 					else
 					{

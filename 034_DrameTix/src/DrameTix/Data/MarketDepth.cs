@@ -79,6 +79,17 @@ namespace DrameTix.Data
             set { this.size = value; }
         }
 
+        /// <summary>
+        /// A level of the provider's book, quoted by the market maker at the source.
+        /// </summary>
+        public MarketDepth(DateTime dateTime, byte providerId, string marketMaker, string source, int position, MDOperation operation, MDSide side, double price, int size) : this(dateTime, marketMaker, position, operation, side, price, size)
+        {
+            this.providerId = providerId;
+            Source = source;
+        }
+
+        public string Source { get; set; }
+
         public override string ToString()
         {
             return string.Format("{0} {1} {2} {3} Price={4} Size={5}", this.dateTime, this.side, this.operation, this.position, this.price, this.size);

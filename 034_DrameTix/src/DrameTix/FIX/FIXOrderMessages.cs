@@ -170,6 +170,18 @@ namespace DrameTix.FIX
             get { return GetIntValue(FIXFields.CustomerOrFirm); }
             set { SetIntValue(FIXFields.CustomerOrFirm, value); }
         }
+
+        public DateTime MaturityDate
+        {
+            get { return GetDateTimeValue(FIXFields.MaturityDate); }
+            set { SetDateTimeValue(FIXFields.MaturityDate, value); }
+        }
+
+        public double StrikePrice
+        {
+            get { return GetDoubleValue(FIXFields.StrikePrice); }
+            set { SetDoubleValue(FIXFields.StrikePrice, value); }
+        }
     }
 
     /// <summary>
