@@ -27,7 +27,7 @@ namespace MBTORDERSLib
     /// </summary>
     public class MbtOrderClient
     {
-        internal const int Buy = 10000, Sell = 10001, SellShort = 10002;
+        internal const int Buy = 10000, Sell = 10001;
         internal const int ImmediateOrCancel = 10010;
         internal const int Limit = 10030, Market = 10031, Stop = 10032, StopLimit = 10033;
 

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using DrameTix.Providers;
 using Xunit;
 
@@ -82,7 +81,7 @@ namespace DrameTix.Tests
         [Fact]
         public void FormListsAccountsAndRoutesAndItsPicksCarryAnOrder()
         {
-            EditorService service = new EditorService();
+            OpenECryTests.EditorService service = new OpenECryTests.EditorService(Provider);
             ((UITypeEditor)TypeDescriptor.GetProperties(Provider)["SessionData"].GetEditor(typeof(UITypeEditor))).EditValue(service, service, null);
             using (Form form = service.Shown)
             {
@@ -127,29 +126,6 @@ namespace DrameTix.Tests
             string filled = OrderId(RunUntil("Fill FILLED filled 10 of 10", "order 6 MBTA buy market 10"));
             RunUntil("MBTrading: error MBTrading - unable to send cancel order request, ClOrdID = " + filled, "cancel " + filled);
             RunUntil("(UnknownOrder) Order", "replace " + filled + " 20");
-        }
-
-        /// <summary>
-        /// The property grid's side of an editor: the edited provider, and the dialog it shows.
-        /// </summary>
-        private class EditorService : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            public Form Shown;
-
-            public object Instance { get { return Provider; } }
-            public IContainer Container { get { return null; } }
-            public PropertyDescriptor PropertyDescriptor { get { return null; } }
-            public void OnComponentChanged() { }
-            public bool OnComponentChanging() { return true; }
-            public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) { }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                Shown = dialog;
-                return DialogResult.OK;
-            }
         }
     }
 }

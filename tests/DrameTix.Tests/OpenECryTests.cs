@@ -215,7 +215,7 @@ namespace DrameTix.Tests
         /// <summary>
         /// The property grid's side of an editor: the edited provider, and the dialog it shows.
         /// </summary>
-        private class EditorService : ITypeDescriptorContext, IWindowsFormsEditorService
+        internal class EditorService : ITypeDescriptorContext, IWindowsFormsEditorService
         {
             public Form Shown;
 
