@@ -27,9 +27,9 @@ namespace MBTORDERSLib
     /// </summary>
     public class MbtOrderClient
     {
-        internal const int Buy = 10000, Sell = 10001;
-        internal const int ImmediateOrCancel = 10010;
-        internal const int Limit = 10030, Market = 10031, Stop = 10032, StopLimit = 10033;
+        private const int Buy = 10000, Sell = 10001;
+        private const int ImmediateOrCancel = 10010;
+        private const int Limit = 10030, Market = 10031, Stop = 10032, StopLimit = 10033;
 
         private readonly MbtComMgr comMgr;
         private readonly Dictionary<string, MbtOpenOrder> orders = new Dictionary<string, MbtOpenOrder>();
