@@ -1069,7 +1069,7 @@ namespace P2ClientGateMTA
         // CA1033：因為此型別不能被其他型別繼承，所以沒有需要覆寫的繼承子型別
         public void Dispose()
         {
-            this.Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }
@@ -1178,6 +1178,13 @@ namespace P2ClientGateMTA
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
         [System.Runtime.InteropServices.DispIdAttribute(10)]
         public virtual extern long get_FieldAsLONGLONG([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string Name);
+
+        /// <summary>
+        /// The members the Plaza2 provider calls, as on the interface.
+        /// </summary>
+        public virtual extern string DestAddr { get; set; }
+        public virtual extern object get_Field(string Name);
+        public virtual extern void set_Field(string Name, object pVal);
     }
     
     [System.Runtime.InteropServices.GuidAttribute("EAB94E8C-7106-42F7-BB04-C57ACD895DE3")]
@@ -1286,6 +1293,16 @@ namespace P2ClientGateMTA
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(20)]
         public virtual extern ulong GetObjID();
+
+        /// <summary>
+        /// The members the Plaza2 provider calls, as on the interface, and the IP2ConnectionEvent_Event
+        /// methods, served by its event provider.
+        /// </summary>
+        public virtual extern string Host { get; set; }
+        public virtual extern uint Port { get; set; }
+        public virtual extern string AppName { get; set; }
+        public virtual extern void add_ConnectionStatusChanged(IP2ConnectionEvent_ConnectionStatusChangedEventHandler handler);
+        public virtual extern void remove_ConnectionStatusChanged(IP2ConnectionEvent_ConnectionStatusChangedEventHandler handler);
     }
 }
 #pragma warning restore 1591
