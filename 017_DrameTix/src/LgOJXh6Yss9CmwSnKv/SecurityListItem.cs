@@ -11,6 +11,12 @@ namespace LgOJXh6Yss9CmwSnKv
     {
         private SecurityInfo security;
 
+        public SecurityListItem(SecurityInfo security)
+            : base(new string[] { security.SECCODE, security.SECNAME }, 0)
+        {
+            this.SetSecurity(security);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining), SpecialName]
         public SecurityInfo Security()
         {

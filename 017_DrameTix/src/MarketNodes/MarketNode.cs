@@ -11,6 +11,15 @@ namespace MarketNodes
         private Dictionary<String, ProviderNode> markets;
 
         /// <summary>
+        /// The root: it has no record, and lists every security.
+        /// </summary>
+        public MarketNode()
+            : base(null, string.Empty, 0)
+        {
+            this.markets = new Dictionary<String, ProviderNode>();
+        }
+
+        /// <summary>
         /// Dictionary.Add throws on a duplicate MARKETID before the node joins the tree, which
         /// keeps the map and the child nodes in step.
         /// </summary>

@@ -2,13 +2,19 @@ using System;
 using System.Collections.Generic;
 using SecurityTree;
 using BoardModel;
-using SfBfsqRVsPGX8thaNt;
+using BoardNodes;
 
 namespace ProviderNodes
 {
     partial class ProviderNode : SecurityNode
     {
         private Dictionary<String, BoardNode> boards;
+
+        public ProviderNode(MarketModel.MarketRecord record)
+            : base(record, record.MARKETNAME, 0)
+        {
+            this.boards = new Dictionary<String, BoardNode>();
+        }
 
         /// <summary>
         /// Dictionary.Add throws on a duplicate BOARDID before the node joins the tree, which keeps

@@ -10,6 +10,12 @@ namespace SessionNodes
 
 		private Dictionary<int, SessionNode> sessionsByOptionId;
 
+		public SessionTreeNode()
+		{
+			sessionsById = new Dictionary<int, SessionNode>();
+			sessionsByOptionId = new Dictionary<int, SessionNode>();
+		}
+
 		/// <summary>
 		/// Indexes the node by sess_id and by opt_sess_id; a repeated id makes Add throw.
 		/// </summary>

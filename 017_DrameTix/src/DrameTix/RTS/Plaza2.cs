@@ -149,7 +149,7 @@ namespace DrameTix.RTS {
         /// </summary>
         void InitLogging() {
             if (logFile == null) {
-                logFile = new LogFile(StringTable.lh5bTia31V(2652));
+                logFile = new LogFile(StringTable.GetString(2652));
                 ThreadPool.QueueUserWorkItem(ProcessLogData);
             }
         }
@@ -492,20 +492,20 @@ namespace DrameTix.RTS {
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    request = MessageFactory.TiltRthjGv<OrderEntryMessage>(messageFactory, StringTable.lh5bTia31V(3228));
+                    request = MessageFactory.CreateMessage<OrderEntryMessage>(messageFactory, StringTable.GetString(3228));
                     break;
 
                 case "OPT":
-                    request = MessageFactory.TiltRthjGv<CancelRequestMessage>(messageFactory, StringTable.lh5bTia31V(3254));
+                    request = MessageFactory.CreateMessage<CancelRequestMessage>(messageFactory, StringTable.GetString(3254));
                     break;
             }
 
             if (request == null) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3280), instrument.SecurityType));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3280), instrument.SecurityType));
                 return;
             }
 
-            request.lopme6HSCs(gateAddress);
+            request.SetDestination(gateAddress);
             request.isin = instrument.GetSymbol(Name);
 
             // A blank order account falls back to the trimmed DefaultAccount. Only the last three
@@ -514,7 +514,7 @@ namespace DrameTix.RTS {
             // An account shorter than three characters is rejected here, before Substring is
             // called, because Substring would throw on it.
             if (account.Length < 3) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3344), account));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3344), account));
                 return;
             }
             request.client_code = account.Substring(account.Length - 3);
@@ -536,7 +536,7 @@ namespace DrameTix.RTS {
                     break;
             }
             if (!type.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3460), order.TimeInForce));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3460), order.TimeInForce));
                 return;
             }
             request.type = type.Value;
@@ -547,7 +547,7 @@ namespace DrameTix.RTS {
                 case Side.SELL: direction = 2; break;
             }
             if (!direction.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3522), order.Side));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3522), order.Side));
                 return;
             }
             request.dir = direction.Value;
@@ -562,7 +562,7 @@ namespace DrameTix.RTS {
                 case OrdType.LIMIT: price = order.Price; break;
             }
             if (!price.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3570), order.OrdType));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3570), order.OrdType));
                 return;
             }
             request.price = price.Value;
@@ -609,12 +609,12 @@ namespace DrameTix.RTS {
                 if (lockTaken) Monitor.Exit(queryLocker);
             }
             if (orderRecord == null) {
-                RejectCancelRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.lh5bTia31V(3624), request.OrigClOrdID));
+                RejectCancelRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.GetString(3624), request.OrigClOrdID));
                 return;
             }
 
             if (orderRecord.GetCancelRequest() != null) {
-                RejectCancelRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.lh5bTia31V(3730));
+                RejectCancelRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.GetString(3730));
                 return;
             }
 
@@ -633,24 +633,24 @@ namespace DrameTix.RTS {
 
         void SendOrderCancelRequest_l(OrderCancelRequest request, OrderState orderRecord) {
             Instrument instrument = InstrumentManager.Instruments[request.Symbol];
-            Rb96ungigWMAIMm56J fortsOrderCancel = null;
+            OrderIdMessage fortsOrderCancel = null;
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    fortsOrderCancel = MessageFactory.TiltRthjGv<OrderIdNotice>(messageFactory, StringTable.lh5bTia31V(3764));
+                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdNotice>(messageFactory, StringTable.GetString(3764));
                     break;
 
                 case "OPT":
-                    fortsOrderCancel = MessageFactory.TiltRthjGv<OrderIdRequest>(messageFactory, StringTable.lh5bTia31V(3790));
+                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdRequest>(messageFactory, StringTable.GetString(3790));
                     break;
             }
 
             if (fortsOrderCancel == null) {
-                EmitError(string.Format(StringTable.lh5bTia31V(3280), instrument.SecurityType));
+                EmitError(string.Format(StringTable.GetString(3280), instrument.SecurityType));
                 return;
             }
 
-            fortsOrderCancel.lopme6HSCs(gateAddress);
+            fortsOrderCancel.SetDestination(gateAddress);
             fortsOrderCancel.order_id = orderRecord.GetSequenceNumber();
 
             // The exchange order id doubles as the eventParam. OnCancelReply relies on this to
@@ -674,11 +674,11 @@ namespace DrameTix.RTS {
                 if (lockTaken) Monitor.Exit(queryLocker);
             }
             if (orderRecord == null) {
-                RejectCancelReplaceRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.lh5bTia31V(3816), request.OrigClOrdID));
+                RejectCancelReplaceRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.GetString(3816), request.OrigClOrdID));
                 return;
             }
-            if (orderRecord.U4l4xQODiv() != null) {
-                RejectCancelReplaceRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.lh5bTia31V(3730));
+            if (orderRecord.GetReplaceRequest() != null) {
+                RejectCancelReplaceRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.GetString(3730));
                 return;
             }
 
@@ -701,11 +701,11 @@ namespace DrameTix.RTS {
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    fortsOrderAmend = MessageFactory.TiltRthjGv<RegimeChangeMessage>(messageFactory, StringTable.lh5bTia31V(3910));
+                    fortsOrderAmend = MessageFactory.CreateMessage<RegimeChangeMessage>(messageFactory, StringTable.GetString(3910));
                     break;
 
                 case "OPT":
-                    fortsOrderAmend = MessageFactory.TiltRthjGv<OrderParamsRequest>(messageFactory, StringTable.lh5bTia31V(3938));
+                    fortsOrderAmend = MessageFactory.CreateMessage<OrderParamsRequest>(messageFactory, StringTable.GetString(3938));
                     break;
             }
 
@@ -714,7 +714,7 @@ namespace DrameTix.RTS {
                 return;
             }
 
-            fortsOrderAmend.lopme6HSCs(gateAddress);
+            fortsOrderAmend.SetDestination(gateAddress);
             fortsOrderAmend.regime = 3;
 
             fortsOrderAmend.order_id1 = orderRecord.GetSequenceNumber();
@@ -945,10 +945,10 @@ namespace DrameTix.RTS {
 
         void EmitOrderReplaced(OrderState o) {
             ExecutionReport report = CreateExecutionReport(o, ExecType.REPLACE, OrdStatus.REPLACED);
-            report.OrigClOrdID = o.U4l4xQODiv().OrigClOrdID;
-            report.ClOrdID = o.U4l4xQODiv().ClOrdID;
-            report.Price = o.U4l4xQODiv().Price;
-            report.OrderQty = o.U4l4xQODiv().OrderQty;
+            report.OrigClOrdID = o.GetReplaceRequest().OrigClOrdID;
+            report.ClOrdID = o.GetReplaceRequest().ClOrdID;
+            report.Price = o.GetReplaceRequest().Price;
+            report.OrderQty = o.GetReplaceRequest().OrderQty;
             EmitExecutionReport(report);
         }
 
@@ -1057,13 +1057,13 @@ namespace DrameTix.RTS {
                             orderId2orderRecordDictionary.Add(reply.order_id, orderRecord);
                         }
                         else
-                            actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                            actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.GetString(7148), reply.code, reply.message));
                     }
                     else
-                        actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.lh5bTia31V(7192), errCode));
+                        actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.GetString(7192), errCode));
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7044), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7044), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1086,13 +1086,13 @@ namespace DrameTix.RTS {
                         if (reply.code == 0)
                             actionAtUnlock = () => EmitOrderPendingCancel(orderRecord);
                         else
-                            actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                            actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7148), reply.code, reply.message));
                     }
                     else
-                        actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                        actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7192), errCode));
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7218), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7218), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1122,10 +1122,10 @@ namespace DrameTix.RTS {
 
                             // Leaves is recomputed from the amended quantity minus what is already
                             // filled. For example, amending to 10 after 4 were filled gives 6.
-                            orderRecord.SetLeavesQty((int)orderRecord.U4l4xQODiv().OrderQty - orderRecord.GetCumQty());
+                            orderRecord.SetLeavesQty((int)orderRecord.GetReplaceRequest().OrderQty - orderRecord.GetCumQty());
                             // The replace state is cleared only after EmitOrderReplaced has run.
                             // That method reads OrigClOrdID, ClOrdID, Price and OrderQty through
-                            // U4l4xQODiv(), so the order of these two calls matters.
+                            // GetReplaceRequest(), so the order of these two calls matters.
                             actionAtUnlock = () => {
                                 EmitOrderReplaced(orderRecord);
                                 orderRecord.SetReplaceRequest(null);
@@ -1133,20 +1133,20 @@ namespace DrameTix.RTS {
                         }
                         else {
                             actionAtUnlock = () => {
-                                RejectCancelReplaceRequest(orderRecord.U4l4xQODiv(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                                RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7148), reply.code, reply.message));
                                 orderRecord.SetReplaceRequest(null);
                             };
                         }
                     }
                     else {
                         actionAtUnlock = () => {
-                            RejectCancelReplaceRequest(orderRecord.U4l4xQODiv(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                            RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7192), errCode));
                             orderRecord.SetReplaceRequest(null);
                         };
                     }
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7322), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7322), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1181,7 +1181,7 @@ namespace DrameTix.RTS {
             list.AddRange(CreateFortsSecurities(snapshot.orders, "FOR", symbol, securityType, securityExchange));
             list.AddRange(CreateFortsSecurities(snapshot.trades, "OPT", symbol, securityType, securityExchange));
 
-            list.AddRange(CreateStockSecurities(snapshot.R8fsus5qIA, "STOCK_SHARES", symbol, securityType, securityExchange));
+            list.AddRange(CreateStockSecurities(snapshot.securities, "STOCK_SHARES", symbol, securityType, securityExchange));
             list.AddRange(CreateStockSecurities(snapshot.secondarySecurities, "STOCK_BONDS", symbol, securityType, securityExchange));
 
             foreach (FIXSecurityDefinition security in list) {
@@ -1440,7 +1440,7 @@ namespace DrameTix.RTS {
 
                     switch (i.SecurityType) {
                         case "STOCK_SHARES":
-                            stockInstruments = snapshot.R8fsus5qIA;
+                            stockInstruments = snapshot.securities;
                             break;
 
                         case "STOCK_BONDS":
@@ -1507,7 +1507,7 @@ namespace DrameTix.RTS {
 
                         if (tradesRequested) observed.SetIsEnabled(true);
                         if (quotesRequested) observed.SetIsPaused(true);
-                        if (depthRequested) observed.jPOtep1TOl(true);
+                        if (depthRequested) observed.SetIsLocked(true);
                     }
                     break;
 
@@ -1518,7 +1518,7 @@ namespace DrameTix.RTS {
                         if (observedInstruments.TryGetValue(outInstrumentId, out holder)) {
                             if (tradesRequested) holder.SetIsEnabled(false);
                             if (quotesRequested) holder.SetIsPaused(false);
-                            if (depthRequested) holder.jPOtep1TOl(false);
+                            if (depthRequested) holder.SetIsLocked(false);
 
                             // The entry is removed only when GetIsEnabled, GetIsPaused and
                             // GetIsLocked are all false. Publishing then skips the instrument
@@ -1646,7 +1646,7 @@ namespace DrameTix.RTS {
                 if (tableName == "orders") {
                     OrderRecord update = RecordMapper.CreateRecord<OrderRecord>(record, stream.TableSet.get_FieldList(tableName));
                     KeyBase book = new PairKey(update.SECBOARD, update.SECCODE);
-                    sbyte dir = SideParser.koraQ0e5Rq(update.BUYSELL);
+                    sbyte dir = SideParser.ToSide(update.BUYSELL);
                     packetsStorage.Upsert(book, update.replID, update.replRev, update.replAct, dir, (double)update.PRICE, update.QUANTITY);
                 }
             }
@@ -1837,7 +1837,7 @@ namespace DrameTix.RTS {
             try {
                 // Every pending cached request is sent through SendMarketDataRequest again
                 // whenever the cache reports a change.
-                FIXMarketDataRequest[] requests = marketDataRequests.zagsCEJrD<FIXMarketDataRequest>();
+                FIXMarketDataRequest[] requests = marketDataRequests.GetItems<FIXMarketDataRequest>();
 
                 foreach (FIXMarketDataRequest request in requests)
                     SendMarketDataRequest(request);
@@ -1885,7 +1885,7 @@ namespace DrameTix.RTS {
         public string Name { get { return ("RTS"); } }
 
         [Category("Info")]
-        public string Title { get { return StringTable.lh5bTia31V(4642); } }
+        public string Title { get { return StringTable.GetString(4642); } }
 
         [Category("Info")]
         public string URL { get { return "www.drametix.com"; } }
@@ -1909,7 +1909,7 @@ namespace DrameTix.RTS {
                     return;
                 }
 
-                Thread connectThread = new Thread(new ParameterizedThreadStart(LLdOuQH15L));
+                Thread connectThread = new Thread(new ParameterizedThreadStart(RunConnection));
                 connectThread.Name = @"RTS-ConnectThread";
                 // The thread is MTA because the P2ClientGateMTA COM objects are used from it.
                 connectThread.SetApartmentState(ApartmentState.MTA);
@@ -1946,9 +1946,9 @@ namespace DrameTix.RTS {
             if (state.HasFlag(TConnectionStatus.CS_CONNECTION_CONNECTED)
              && state.HasFlag(TConnectionStatus.CS_ROUTER_CONNECTED)) {
                 InitLogging();
-                C1SmALUb0V();
-                TG1OnCctEk();
-                KN7OM5RJBo();
+                OpenSessionStreams();
+                OpenExecutionStreams();
+                OpenMarketDataStreams();
                 // The message factory needs the live connection, which it uses for ResolveService.
                 // isConnected is set only after all setup has run, and EmitConnected follows it,
                 // so Connected handlers see IsConnected as true.
@@ -1958,7 +1958,7 @@ namespace DrameTix.RTS {
                 return;
             }
 
-            EmitError(string.Format(StringTable.lh5bTia31V(4866), state));
+            EmitError(string.Format(StringTable.GetString(4866), state));
             isRunning = false;
         }
 
@@ -1994,14 +1994,14 @@ namespace DrameTix.RTS {
                 snapshot.positions = new PositionInfo[positions.Count];
                 positions.Values.CopyTo(snapshot.positions, 0);
 
-                snapshot.apisiBaPPf = new MarketRecord[markets.Count];
-                markets.Values.CopyTo(snapshot.apisiBaPPf, 0);
+                snapshot.holdings = new MarketRecord[markets.Count];
+                markets.Values.CopyTo(snapshot.holdings, 0);
 
                 snapshot.quotes = new BoardRecord[boards.Count];
                 boards.Values.CopyTo(snapshot.quotes, 0);
 
-                snapshot.R8fsus5qIA = new SecurityInfo[securities.Count];
-                securities.Values.CopyTo(snapshot.R8fsus5qIA, 0);
+                snapshot.securities = new SecurityInfo[securities.Count];
+                securities.Values.CopyTo(snapshot.securities, 0);
 
                 snapshot.secondaryHoldings = new MarketRecord[markets2.Count];
                 markets2.Values.CopyTo(snapshot.secondaryHoldings, 0);
@@ -2115,7 +2115,7 @@ namespace DrameTix.RTS {
 
         void OnFuturesSessionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(4916)) {
+                if (tableName == StringTable.GetString(4916)) {
                     ExpiringInstrument future = RecordMapper.CreateRecord<ExpiringInstrument>(record, stream.TableSet.get_FieldList(tableName));
 
                     // Add throws on a repeated replID. The exception is caught below and reported,
@@ -2124,7 +2124,7 @@ namespace DrameTix.RTS {
                         futuresInstruments.Add(future.replID, future);
                 }
 
-                if (tableName == StringTable.lh5bTia31V(4954)) {
+                if (tableName == StringTable.GetString(4954)) {
                     TradingSession session = RecordMapper.CreateRecord<TradingSession>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2138,7 +2138,7 @@ namespace DrameTix.RTS {
 
         void OnOptionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(4972)) {
+                if (tableName == StringTable.GetString(4972)) {
                     OptionRecord option = RecordMapper.CreateRecord<OptionRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2152,7 +2152,7 @@ namespace DrameTix.RTS {
 
         void OnPositionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5010)) {
+                if (tableName == StringTable.GetString(5010)) {
                     PositionInfo position = RecordMapper.CreateRecord<PositionInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     // Positions and money use the indexer, so a later record with the same replID
@@ -2168,7 +2168,7 @@ namespace DrameTix.RTS {
 
         void OnMoneyRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5030)) {
+                if (tableName == StringTable.GetString(5030)) {
                     MoneyRecord moneyRecord = RecordMapper.CreateRecord<MoneyRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2182,7 +2182,7 @@ namespace DrameTix.RTS {
 
         void OnSecurityRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5042)) {
+                if (tableName == StringTable.GetString(5042)) {
                     MarketRecord market = RecordMapper.CreateRecord<MarketRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     // markets, boards and securities use Add, so a repeated replID is reported as
@@ -2190,13 +2190,13 @@ namespace DrameTix.RTS {
                     lock (sessionDataLocker)
                         markets.Add(market.replID, market);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5060)) {
+                else if (tableName == StringTable.GetString(5060)) {
                     BoardRecord board = RecordMapper.CreateRecord<BoardRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         boards.Add(board.replID, board);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5076)) {
+                else if (tableName == StringTable.GetString(5076)) {
                     SecurityInfo security = RecordMapper.CreateRecord<SecurityInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2210,19 +2210,19 @@ namespace DrameTix.RTS {
 
         void OnSecurityRecord2(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5042)) {
+                if (tableName == StringTable.GetString(5042)) {
                     MarketRecord market = RecordMapper.CreateRecord<MarketRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         markets2.Add(market.replID, market);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5060)) {
+                else if (tableName == StringTable.GetString(5060)) {
                     BoardRecord board = RecordMapper.CreateRecord<BoardRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         boards2.Add(board.replID, board);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5076)) {
+                else if (tableName == StringTable.GetString(5076)) {
                     SecurityInfo security = RecordMapper.CreateRecord<SecurityInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)

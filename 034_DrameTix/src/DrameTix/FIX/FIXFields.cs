@@ -102,5 +102,6 @@ namespace DrameTix.FIX
         public const int ExecRestatementReason = 378;
         public const int MultiLegReportingType = 442;
         public const int SecuritySubType = 762;
+        public const int ExpireDate = 432;
     }
 }

@@ -216,5 +216,10 @@ namespace DrameTix.FIX
             get { return GetDoubleValue(FIXFields.TickSize); }
             set { SetDoubleValue(FIXFields.TickSize, value); }
         }
+
+        /// <summary>
+        /// How the instrument's prices are shown.
+        /// </summary>
+        public string PriceDisplay { get; set; }
     }
 }

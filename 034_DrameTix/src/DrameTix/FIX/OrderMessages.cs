@@ -49,6 +49,15 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.OrderID); }
             set { SetStringValue(FIXFields.OrderID, value); }
         }
+
+        /// <summary>
+        /// The day a good-till-date order expires (432).
+        /// </summary>
+        public DateTime ExpireDate
+        {
+            get { return GetDateTimeValue(FIXFields.ExpireDate); }
+            set { SetDateTimeValue(FIXFields.ExpireDate, value); }
+        }
     }
 
     [Serializable]

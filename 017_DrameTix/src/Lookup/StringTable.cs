@@ -1,0 +1,14 @@
+namespace Lookup
+{
+    /// <summary>
+    /// The hidden strings of part 017 (stream and table names, formats, labels). The texts are not
+    /// in the repository: each key gives a placeholder made only of the key ("S4642").
+    /// </summary>
+    internal static class StringTable
+    {
+        internal static string GetString(int key)
+        {
+            return "S" + key;
+        }
+    }
+}
