@@ -14,14 +14,11 @@ namespace RecordModel
 
     protected RecordBase() => this.values = new Dictionary<string, object>();
 
-    /// <summary>
-    /// The key includes the leading space, and lookups match exactly.
-    /// </summary>
-    public long replID => this.GetValue<long>(" replID");
+    public long replID => this.GetValue<long>("replID");
 
-    public long replRev => this.GetValue<long>(" replRev");
+    public long replRev => this.GetValue<long>("replRev");
 
-    public long replAct => this.GetValue<long>(" replAct");
+    public long replAct => this.GetValue<long>("replAct");
 
     /// <summary>
     /// There is no conversion: a boxed int read as long yields 0, and a missing key yields
