@@ -110,10 +110,7 @@ namespace DrameTix.Tests
         /// </summary>
         private Form OpenSessionData()
         {
-            EditorService service = new EditorService(host.Provider);
-            UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetProperties(host.Provider)["SessionData"].GetEditor(typeof(UITypeEditor));
-            editor.EditValue(service, service, null);
-            return service.Shown;
+            return EditorService.Open(host.Provider, "SessionData");
         }
 
         [Fact]
@@ -210,34 +207,6 @@ namespace DrameTix.Tests
             string output = RunUntil("completed", "history 22 " + host.ES + " daily 2025-01-06 2025-01-11");
             Assert.Equal(5, Regex.Matches(output, " bar 01/(0[6-9]|10)/2025").Count);
             RunUntil("error: Bars are at least one minute long", "history 22 " + host.ES + " bar 2025-01-06 2025-01-07 30");
-        }
-
-        /// <summary>
-        /// The property grid's side of an editor: the edited provider, and the dialog it shows.
-        /// </summary>
-        private class EditorService : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            public Form Shown;
-
-            public EditorService(object instance)
-            {
-                Instance = instance;
-            }
-
-            public object Instance { get; private set; }
-            public IContainer Container { get { return null; } }
-            public PropertyDescriptor PropertyDescriptor { get { return null; } }
-            public void OnComponentChanged() { }
-            public bool OnComponentChanging() { return true; }
-            public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) { }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                Shown = dialog;
-                return DialogResult.OK;
-            }
         }
     }
 }

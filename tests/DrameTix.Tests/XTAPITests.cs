@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using DrameTix.Execution;
 using DrameTix.FIX;
@@ -59,38 +56,14 @@ namespace DrameTix.Tests
             }
         }
 
-        /// <summary>
-        /// An object of one of X_TRADER's interfaces that answers each call by the member's name.
-        /// </summary>
-        private class ComObject : RealProxy
-        {
-            private readonly Func<string, object[], object> answer;
-
-            private ComObject(Type type, Func<string, object[], object> answer) : base(type)
-            {
-                this.answer = answer;
-            }
-
-            public static T Of<T>(Func<string, object[], object> answer)
-            {
-                return (T)new ComObject(typeof(T), answer).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                IMethodCallMessage call = (IMethodCallMessage)message;
-                return new ReturnMessage(answer(call.MethodName, call.Args), null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         private object Call(string method, params object[] args)
         {
-            return xtapi.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(xtapi, args);
+            return Internals.Call(xtapi, method, args);
         }
 
         private T Field<T>(string name)
         {
-            return (T)xtapi.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(xtapi);
+            return Internals.Field<T>(xtapi, name);
         }
 
         /// <summary>
