@@ -70,9 +70,7 @@ namespace DrameTix.Tests
         [Fact]
         public void FormListsAccountsAndRoutesAndItsPicksCarryAnOrder()
         {
-            OpenECryTests.EditorService service = new OpenECryTests.EditorService(Provider);
-            ((UITypeEditor)TypeDescriptor.GetProperties(Provider)["SessionData"].GetEditor(typeof(UITypeEditor))).EditValue(service, service, null);
-            using (Form form = service.Shown)
+            using (Form form = EditorService.Open(Provider, "SessionData"))
             {
                 TabControl tabs = (TabControl)form.Controls[0];
                 ListView accounts = (ListView)tabs.TabPages[0].Controls[0], routes = (ListView)tabs.TabPages[1].Controls[0];
