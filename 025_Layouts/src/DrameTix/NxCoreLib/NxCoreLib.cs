@@ -642,7 +642,7 @@ namespace Interop.PointerRecord
         public byte Flag8;
 
         [FieldOffset(24)]
-        public TWSTeOI9ctopf8iYAG.ValueUnion Details;
+        public Layouts.Union16.ValueUnion Details;
     }
 }
 

@@ -45,5 +45,5 @@ internal struct ItemBlock
 	/// struct.
 	/// </summary>
 	[FieldOffset(16)]
-	public ValueUnion Value;
+	public NativeUnionRecords.ValueUnion Value;
 }

@@ -11,7 +11,7 @@ namespace Layouts.Message148;
 internal struct MessageBlock
 {
 	[FieldOffset(0)]
-	public aE3dVsn3ostoukkesH Header;
+	public SurfaceRecord Header;
 
 	[FieldOffset(56)]
 	public UnionRecordB2 Union;

@@ -1,0 +1,22 @@
+namespace giHNkmWJfNAjuTrprgF
+{
+    /// <summary>
+    /// The hidden strings and resource names of the NxCore library. The texts are not in the
+    /// repository: each key gives a placeholder made only of the key ("S14").
+    /// </summary>
+    internal static class CRi0JIWZ7XpaV1XaN8C
+    {
+        internal static string acjB3jxG6Q(int key)
+        {
+            return "S" + key;
+        }
+
+        /// <summary>
+        /// Hidden resource names: the name's bytes stand for themselves.
+        /// </summary>
+        internal static byte[] LOABqBDUOR(byte[] key)
+        {
+            return key;
+        }
+    }
+}
