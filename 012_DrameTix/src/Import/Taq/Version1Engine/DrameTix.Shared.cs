@@ -170,6 +170,12 @@ namespace DrameTix.Shared.Data.Import.TAQ
 	/// </summary>
 	public class InstrumentNode : TreeNode
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public InstrumentNode(Instrument instrument) : base(instrument.Symbol)
+		{
+			this.instrument = instrument;
+		}
+
 		/// <summary>
 		/// Gets the instrument that is assoicated with this tree node.
 		/// </summary>
