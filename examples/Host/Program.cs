@@ -49,7 +49,8 @@ namespace Host
   secdef <provider> [<symbol> [<securityType> [<exchange>]]]
   dialog <name> [<series>|<symbol>]         open a shared dialog: SeriesManager, ObjectViewer <series>,
                                             BarMaker <series>, Export [<series>], NewInstrument,
-                                            NewTrade|NewQuote|NewDaily <symbol>, GacBrowser
+                                            NewTrade|NewQuote|NewDaily <symbol>, GacBrowser,
+                                            NxCoreImport, TapeReplay <tape>[,<begin>,<end>]
   wait <seconds>                            let events arrive
   scenario <class>                          run a user scenario (OpenQuant.API)
   quit";
@@ -539,6 +540,19 @@ namespace Host
                     if (ShowDialog(gacBrowser) == DialogResult.OK)
                         foreach (AssemblyName assembly in gacBrowser.SelectedAssemblies)
                             Print("Selected {0}", assembly.FullName);
+                    break;
+                case "nxcoreimport":
+                    ShowDialog(new DrameTix.Shared.Data.Import.NxCore.ImportForm());
+                    break;
+                case "tapereplay":
+                    // What the NxCore import gives the replay: the tape, the instruments (here the
+                    // host's), trades and quotes, and the time of day from and to (none if not given).
+                    string[] tape = argument.Split(',');
+                    TapeReplay.ReplayForm replay = new TapeReplay.ReplayForm();
+                    replay.Configure(tape[0], (Instrument[])InstrumentManager.Instruments, true, true, tape.Length > 2 ? TimeSpan.Parse(tape[1], CultureInfo.InvariantCulture) : (TimeSpan?)null, tape.Length > 2 ? TimeSpan.Parse(tape[2], CultureInfo.InvariantCulture) : (TimeSpan?)null);
+                    ShowDialog(replay);
+                    foreach (IDataSeries series in DataManager.Server.GetDataSeries())
+                        Print("{0}: {1} objects", series.Name, series.Count);
                     break;
                 default:
                     throw new ArgumentException("No dialog " + name + "; type help");

@@ -10,6 +10,15 @@ namespace ListItems
 	/// </summary>
 	internal class InstrumentItem : global::System.Windows.Forms.ListViewItem
 	{
+		/// <summary>
+		/// A row showing the instrument's symbol with the list's one image.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public InstrumentItem(global::DrameTix.Instruments.Instrument instrument) : base(instrument.Symbol, 0)
+		{
+			SetInstrument(instrument);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public global::DrameTix.Instruments.Instrument GetInstrument()
 		{

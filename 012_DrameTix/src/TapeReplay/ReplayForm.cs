@@ -60,10 +60,10 @@ namespace TapeReplay
 			this.trades += 1L;
 		}
 
-		public void OnQuote(string symbol, DateTime datetime, double askPrice, int askSize, double bidPrice, int bidSize)
+		public void OnQuote(string symbol, DateTime datetime, double bidPrice, int bidSize, double askPrice, int askSize)
 		{
 			Instrument instrument = this.symbolProvider[symbol];
-			instrument.Add(new Quote(datetime, askPrice, askSize, bidPrice, bidSize));
+			instrument.Add(new Quote(datetime, bidPrice, bidSize, askPrice, askSize));
 			this.quotes += 1L;
 		}
 
