@@ -295,7 +295,7 @@ namespace DrameTix.Tests
             Assert.Contains("Selected System.Windows.Forms, Version=4.0.0.0", TestHost.Run("dialog GacBrowser"));
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }
@@ -323,7 +323,7 @@ namespace DrameTix.Tests
             dialog.DialogResult = DialogResult.OK;
         }
 
-        private static void OnDialog<T>(Action<T> act) where T : Form
+        internal static void OnDialog<T>(Action<T> act) where T : Form
         {
             OnForm(form => form.GetType() == typeof(T), form => act((T)form));
         }
@@ -337,7 +337,7 @@ namespace DrameTix.Tests
         /// Acts on the newest shown window that matches, from the modal loop that shows it: the
         /// timer ticks only while this thread handles its messages.
         /// </summary>
-        private static void OnForm(Func<Form, bool> match, Action<Form> act)
+        internal static void OnForm(Func<Form, bool> match, Action<Form> act)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
@@ -355,7 +355,7 @@ namespace DrameTix.Tests
             timer.Start();
         }
 
-        private static void Until(Func<bool> done)
+        internal static void Until(Func<bool> done)
         {
             for (int i = 0; i < 500 && !done(); i++)
             {
