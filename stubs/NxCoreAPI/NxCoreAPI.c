@@ -120,7 +120,7 @@ static int parse_body(const char *kind, const char *fields, nx_message *msg, nx_
     int64_t bid, ask;
     int bidDecimals, askDecimals, type;
 
-    if (strcmp(kind, "trade") == 0) {
+    if (strcmp(kind, "trade") == 0) { /* its price and size are read as the bid's */
         if (sscanf(fields, "%63s %31s %u", symbol->text, bidText, &bidSize) != 3
             || !parse_price(bidText, &bid, &bidDecimals) || bid < 0 || bid > UINT32_MAX)
             return 0;

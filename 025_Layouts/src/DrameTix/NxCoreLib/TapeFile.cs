@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.ExceptionServices;
+using Interop.RectRecord;
 using Layouts.Message148;
 using Layouts.Record316;
 using NativeCallbacks;
 using NativeCoreImports;
 using NativeHeaderRecords;
-using Interop.RectRecord;
+using NativeOrderRecords;
+using NativeQuoteRecords;
 
 namespace DrameTix.NxCoreLib
 {
@@ -107,11 +109,11 @@ namespace DrameTix.NxCoreLib
                 return;
             if (type == TradeMessage)
             {
-                var trade = message->Union.Detail;
+                OrderRecord trade = message->Union.Detail;
                 receiver.OnTrade(symbol, datetime, NativeApi.sNxCorePriceToDouble((int)trade.Price, trade.Details.TypeCode), trade.Quantity);
                 return;
             }
-            var quote = message->Union.Header;
+            QuoteSnapshot quote = message->Union.Header;
             receiver.OnQuote(symbol, datetime, NativeApi.sNxCorePriceToDouble(quote.BidPrice, quote.Symbol.Red), quote.BidDepth, NativeApi.sNxCorePriceToDouble(quote.AskPrice, quote.Symbol.Red), quote.AskDepth);
         }
 
