@@ -86,5 +86,7 @@ namespace DrameTix.FIX
         public const int TrailingAmt = 7587;
         public const int StrategyFill = 11103;
         public const int FillOnBarMode = 11201;
+        public const int BodyLength = 9;
+        public const int UnderlyingMaturityMonthYear = 313;
     }
 }

@@ -185,6 +185,12 @@ namespace DrameTix.FIX
             get { return GetDateTimeValue(FIXFields.UnderlyingMaturityDate); }
             set { SetDateTimeValue(FIXFields.UnderlyingMaturityDate, value); }
         }
+
+        public string UnderlyingMaturityMonthYear
+        {
+            get { return GetStringValue(FIXFields.UnderlyingMaturityMonthYear); }
+            set { SetStringValue(FIXFields.UnderlyingMaturityMonthYear, value); }
+        }
     }
 
     /// <summary>

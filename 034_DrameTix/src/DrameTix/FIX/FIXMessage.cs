@@ -8,5 +8,10 @@ namespace DrameTix.FIX
     [Serializable]
     public class FIXMessage : FIXGroup
     {
+        public int BodyLength
+        {
+            get { return GetIntValue(FIXFields.BodyLength); }
+            set { SetIntValue(FIXFields.BodyLength, value); }
+        }
     }
 }

@@ -208,5 +208,55 @@ namespace DrameTix.Instruments
         /// The format of the instrument's prices ("F2": two decimals).
         /// </summary>
         public string PriceDisplay { get; set; } = "F2";
+
+        /// <summary>
+        /// Keeps the instrument in InstrumentManager.Instruments, the framework's instruments;
+        /// one made by the symbol's constructor is there already.
+        /// </summary>
+        public void Save()
+        {
+            if (!InstrumentManager.Instruments.Contains(this.Symbol))
+                InstrumentManager.Instruments.Add(this);
+        }
+
+        // The instrument's data in the data store, each kind in its series (DataManager names them
+        // after the symbol): "Trade", "Quote", "Daily", "MarketDepth" and "Bar.Time.60" for
+        // bars of each type and size. A series is made at its first object; the file's Flush
+        // writes them.
+
+        public void Add(Trade trade)
+        {
+            this.Add("Trade", trade);
+        }
+
+        public void Add(Quote quote)
+        {
+            this.Add("Quote", quote);
+        }
+
+        public void Add(Bar bar)
+        {
+            this.Add("Bar." + bar.BarType + "." + bar.Size, bar);
+        }
+
+        public void Add(Daily daily)
+        {
+            this.Add("Daily", daily);
+        }
+
+        public void Add(MarketDepth marketDepth)
+        {
+            this.Add("MarketDepth", marketDepth);
+        }
+
+        private void Add(string name, IDataObject obj)
+        {
+            // Downloads add from several threads, and the store's series list is shared.
+            lock (DataManager.Server)
+            {
+                IDataSeries series = DataManager.GetDataSeries(this, name) ?? DataManager.AddDataSeries(this, name);
+                series.Add(obj.DateTime, obj);
+            }
+        }
     }
 }
