@@ -14,6 +14,15 @@ namespace FixFieldDescriptors
 
 		private string category;
 
+		/// <summary>
+		/// The property is named after the field's tag.
+		/// </summary>
+		public FixFieldDescriptor(FIXField field, string category) : base(EFIXField.ToString(field.Tag), null)
+		{
+			this.field = field;
+			this.category = category;
+		}
+
         public override bool CanResetValue(object component)
 		{
 			return false;

@@ -30,6 +30,15 @@ namespace InstrumentDownloads
 		/// </summary>
 		private bool countChanged;
 
+		/// <summary>
+		/// A Pending row of the instrument, with its five sub-items.
+		/// </summary>
+		public DownloadItem(Instrument instrument) : base(new string[5])
+		{
+			this.instrument = instrument;
+			this.Initialize();
+		}
+
         public Instrument GetInstrument()
         {
             return this.instrument;

@@ -516,7 +516,7 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			if (chbSecurityType.Checked)
 			{
 				// Filters apply only when their box is checked, and text is trimmed.
-				request.SecurityType = (cbxSecurityType.SelectedItem as TextWrapper).cHFfwo1uNx();
+				request.SecurityType = (cbxSecurityType.SelectedItem as TextWrapper).GetText();
 			}
 			if (chbExchange.Checked)
 			{

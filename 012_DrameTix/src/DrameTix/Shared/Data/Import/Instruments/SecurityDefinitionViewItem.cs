@@ -10,6 +10,15 @@ namespace DrameTix.Shared.Data.Import.Instruments
 	{
 		private FIXSecurityDefinition securityDefinition;
 
+		/// <summary>
+		/// A row of the list's columns: symbol, security type, description, exchange and currency.
+		/// </summary>
+		public SecurityDefinitionViewItem(string symbol, FIXSecurityDefinition securityDefinition)
+			: base(new string[] { symbol, securityDefinition.SecurityType, securityDefinition.SecurityDesc, securityDefinition.SecurityExchange, securityDefinition.Currency })
+		{
+			this.securityDefinition = securityDefinition;
+		}
+
 		public FIXSecurityDefinition SecurityDefinition
 		{
 			get
