@@ -16,6 +16,8 @@ using DrameTix.File;
 using DrameTix.Shared.Configuration;
 using DrameTix.Shared.Controls;
 using DrameTix.Shared.Data.Export.CSV;
+using DrameTix.Shared.Data.Import.HistoricalData;
+using DrameTix.Shared.Data.Import.Instruments;
 using DrameTix.Shared.Data.Management.QuantServer;
 
 namespace Host
@@ -46,7 +48,8 @@ namespace Host
   secdef <provider> [<symbol> [<securityType> [<exchange>]]]
   dialog <name> [<series>|<symbol>]         open a shared dialog: SeriesManager, ObjectViewer <series>,
                                             BarMaker <series>, Export [<series>], NewInstrument,
-                                            NewTrade|NewQuote|NewDaily <symbol>, GacBrowser
+                                            NewTrade|NewQuote|NewDaily <symbol>, GacBrowser,
+                                            Download|SecurityDefinitions <provider>
   wait <seconds>                            let events arrive
   quit";
 
@@ -477,6 +480,24 @@ namespace Host
                     ExportSingleSeriesForm export = new ExportSingleSeriesForm();
                     export.SetDataSeries(GetSeries(argument));
                     ShowDialog(export);
+                    break;
+                case "download":
+                    DownloadForm download = new DownloadForm();
+                    download.SetProvider((IHistoricalDataProvider)GetProvider(argument));
+                    ShowDialog(download);
+                    // The downloaded objects reach the store's files with the file's Flush.
+                    DataManager.Server.Flush();
+                    foreach (IDataSeries series in DataManager.Server.GetDataSeries())
+                        Print("{0}: {1} objects", series.Name, series.Count);
+                    break;
+                case "securitydefinitions":
+                    List<Instrument> known = new List<Instrument>((Instrument[])InstrumentManager.Instruments);
+                    SecurityDefinitionListForm definitions = new SecurityDefinitionListForm();
+                    definitions.SetProvider((IInstrumentProvider)GetProvider(argument));
+                    ShowDialog(definitions);
+                    foreach (Instrument instrument in InstrumentManager.Instruments)
+                        if (!known.Contains(instrument))
+                            Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
                     break;
                 case "newinstrument":
                     NewInstrumentForm newInstrument = new NewInstrumentForm();
