@@ -295,12 +295,12 @@ namespace DrameTix.Tests
             Assert.Contains("Selected System.Windows.Forms, Version=4.0.0.0", TestHost.Run("dialog GacBrowser"));
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        private static ListViewItem Row(ListView list, string text)
+        internal static ListViewItem Row(ListView list, string text)
         {
             foreach (ListViewItem item in list.Items)
                 if (item.Text == text)
@@ -323,12 +323,12 @@ namespace DrameTix.Tests
             dialog.DialogResult = DialogResult.OK;
         }
 
-        private static void OnDialog<T>(Action<T> act) where T : Form
+        internal static void OnDialog<T>(Action<T> act) where T : Form
         {
             OnForm(form => form.GetType() == typeof(T), form => act((T)form));
         }
 
-        private static void OnMessageBox(DialogResult answer)
+        internal static void OnMessageBox(DialogResult answer)
         {
             OnForm(form => form.GetType().Name == "MessageBoxForm", form => form.DialogResult = answer);
         }
@@ -355,7 +355,7 @@ namespace DrameTix.Tests
             timer.Start();
         }
 
-        private static void Until(Func<bool> done)
+        internal static void Until(Func<bool> done)
         {
             for (int i = 0; i < 500 && !done(); i++)
             {
