@@ -69,11 +69,11 @@ namespace DrameTix.Tests
                 OnDialog<DownloadForm>(form =>
                 {
                     Start(form, HistoricalDataType.Daily);
-                    Until(() => Find<Button>(form, "btnClose").Enabled);
+                    Pump(() => Find<Button>(form, "btnClose").Enabled, 5000);
                     // Kibot refuses bars of more than an hour.
                     Find<ComboBox>(form, "barSizeComboBox").SelectedItem = 7200;
                     Start(form, HistoricalDataType.Bar);
-                    Until(() => Find<Button>(form, "btnClose").Enabled);
+                    Pump(() => Find<Button>(form, "btnClose").Enabled, 5000);
                     message = Find<ListView>(form, "listView1").Items[0].SubItems[4].Text;
                     form.Close();
                 });
@@ -87,17 +87,20 @@ namespace DrameTix.Tests
         [Fact]
         public void SecurityDefinitionsListKibotsContractsAndAddTheCheckedOne()
         {
+            int listed = 0;
             OnDialog<SecurityDefinitionListForm>(form =>
             {
                 ListView list = Find<ListView>(form, "S20394");
                 Find<Button>(form, "S20756").PerformClick();
-                Assert.Equal(2, list.Items.Count);
-                Row(list, "ES").Checked = true;
+                listed = list.Items.Count;
+                foreach (ListViewItem item in list.Items)
+                    item.Checked = item.Text == "ES";
                 OnMessageBox(DialogResult.OK);
                 Find<Button>(form, "S20596").PerformClick();
                 form.Close();
             });
             string output = host.Run("dialog SecurityDefinitions Kibot");
+            Assert.Equal(2, listed);
             Assert.Contains("Instrument ES (FUT) added", output);
             Assert.DoesNotContain("Instrument MSFT", output);
             Assert.Equal("ES", InstrumentManager.Instruments["ES"].SecurityID);
@@ -123,7 +126,7 @@ namespace DrameTix.Tests
                 Find<TrackBar>(form, "trackBar1").Value = 2;
                 Start(form, HistoricalDataType.Daily);
                 Until(() => provider.Sent.Count == 2);
-                Wait(200);
+                Pump(() => false, 200);
                 Assert.Equal(2, provider.Sent.Count);
                 provider.Complete(0);
                 Until(() => provider.Sent.Count == 3);
@@ -146,9 +149,13 @@ namespace DrameTix.Tests
             Find<Button>(form, "btnStart").PerformClick();
         }
 
-        private static void Wait(int milliseconds)
+        /// <summary>
+        /// Handles the windows' messages until done or the time is up. It asserts nothing, so
+        /// it may run in a dialog's modal loop, where a failure would stop the loop, not the test.
+        /// </summary>
+        private static void Pump(Func<bool> done, int milliseconds)
         {
-            for (int i = 0; i < milliseconds / 10; i++)
+            for (int i = 0; i < milliseconds / 10 && !done(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

@@ -300,7 +300,7 @@ namespace DrameTix.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        internal static ListViewItem Row(ListView list, string text)
+        private static ListViewItem Row(ListView list, string text)
         {
             foreach (ListViewItem item in list.Items)
                 if (item.Text == text)
