@@ -43,9 +43,9 @@ namespace DrameTix.Tests
                 OnHistoricalDataRequestCancelled(Sent.Find(request => request.RequestId == requestId), 0);
             }
 
-            public void Complete(int index)
+            public void Complete(Instrument instrument)
             {
-                OnHistoricalDataRequestCompleted(Sent[index], 0);
+                OnHistoricalDataRequestCompleted(Sent.Find(request => request.Instrument == instrument), 0);
             }
         }
 
@@ -128,7 +128,8 @@ namespace DrameTix.Tests
                 Until(() => provider.Sent.Count == 2);
                 Pump(() => false, 200);
                 Assert.Equal(2, provider.Sent.Count);
-                provider.Complete(0);
+                // The form sends from pool threads, so the first two may arrive in either order.
+                provider.Complete(instruments[0]);
                 Until(() => provider.Sent.Count == 3);
 
                 Find<Button>(form, "btnClear").PerformClick();

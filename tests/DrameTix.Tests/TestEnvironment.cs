@@ -26,6 +26,9 @@ namespace DrameTix.Tests
             Directory.CreateDirectory(ConfigHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
             Framework.Init();
+            // The framework's store is opened first: the backup tests fill its folder with random
+            // files, which a store opened after them would read as its own.
+            _ = DrameTix.Instruments.DataManager.Server;
         }
     }
 }
