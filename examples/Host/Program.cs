@@ -18,6 +18,8 @@ using DrameTix.Shared.Controls;
 using DrameTix.Shared.Data.Export.CSV;
 using DrameTix.Shared.Data.Import.CSV;
 using DrameTix.Shared.Data.Import.TAQ;
+using DrameTix.Shared.Data.Import.HistoricalData;
+using DrameTix.Shared.Data.Import.Instruments;
 using DrameTix.Shared.Data.Management.QuantServer;
 using OpenQuant.API.Engine;
 
@@ -53,7 +55,8 @@ namespace Host
                                             BarMaker <series>, Export [<series>], NewInstrument,
                                             NewTrade|NewQuote|NewDaily <symbol>, GacBrowser,
                                             CsvImport <files, * and ? allowed>, TaqImport,
-                                            NxCoreImport, TapeReplay <tape>[,<begin>,<end>]
+                                            NxCoreImport, TapeReplay <tape>[,<begin>,<end>],
+                                            Download|SecurityDefinitions <provider>
   wait <seconds>                            let events arrive
   scenario <class>                          run a user scenario (OpenQuant.API)
   quit";
@@ -514,6 +517,23 @@ namespace Host
                     ExportSingleSeriesForm export = new ExportSingleSeriesForm();
                     export.SetDataSeries(GetSeries(argument));
                     ShowDialog(export);
+                    break;
+                case "download":
+                    DownloadForm download = new DownloadForm();
+                    download.SetProvider((IHistoricalDataProvider)GetProvider(argument));
+                    ShowDialog(download);
+                    // The downloaded objects reach the store's files with the file's Flush.
+                    DataManager.Server.Flush();
+                    PrintSeries();
+                    break;
+                case "securitydefinitions":
+                    List<Instrument> known = new List<Instrument>((Instrument[])InstrumentManager.Instruments);
+                    SecurityDefinitionListForm definitions = new SecurityDefinitionListForm();
+                    definitions.SetProvider((IInstrumentProvider)GetProvider(argument));
+                    ShowDialog(definitions);
+                    foreach (Instrument instrument in InstrumentManager.Instruments)
+                        if (!known.Contains(instrument))
+                            Print("Instrument {0} ({1}) added", instrument.Symbol, instrument.SecurityType);
                     break;
                 case "newinstrument":
                     NewInstrumentForm newInstrument = new NewInstrumentForm();

@@ -328,7 +328,7 @@ namespace DrameTix.Tests
             OnForm(form => form.GetType() == typeof(T), form => act((T)form));
         }
 
-        private static void OnMessageBox(DialogResult answer)
+        internal static void OnMessageBox(DialogResult answer)
         {
             OnForm(form => form.GetType().Name == "MessageBoxForm", form => form.DialogResult = answer);
         }

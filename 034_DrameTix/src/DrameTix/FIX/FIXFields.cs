@@ -103,5 +103,6 @@ namespace DrameTix.FIX
         public const int MultiLegReportingType = 442;
         public const int SecuritySubType = 762;
         public const int ExpireDate = 432;
+        public const int BodyLength = 9;
     }
 }

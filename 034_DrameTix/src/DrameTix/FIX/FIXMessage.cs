@@ -19,5 +19,11 @@ namespace DrameTix.FIX
             get { return GetStringValue(FIXFields.DeliverToCompID); }
             set { SetStringValue(FIXFields.DeliverToCompID, value); }
         }
+
+        public int BodyLength
+        {
+            get { return GetIntValue(FIXFields.BodyLength); }
+            set { SetIntValue(FIXFields.BodyLength, value); }
+        }
     }
 }
