@@ -7,31 +7,23 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 namespace KibotServer
 {
-    public class Server
+    public class Server : Stubs.TcpServer
     {
-        private readonly TcpListener listener;
         private readonly string[] contracts;
-        private Thread thread;
 
         /// <summary>
         /// contracts: "SYMBOL:ASSETTYPE" (STOCKS, FUTURES, INDEX, FOREX, OPTIONS) for the contract list.
         /// </summary>
         public Server(int port, string[] contracts)
+            : base(port)
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
             this.contracts = contracts;
-        }
-
-        public int Port
-        {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
         }
 
         public static void Main(string[] args)
@@ -44,41 +36,7 @@ namespace KibotServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Start()
-        {
-            listener.Start();
-            thread = new Thread(Accept);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
-        }
-
-        private void Accept()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = listener.AcceptTcpClient();
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                ThreadPool.QueueUserWorkItem(delegate { Serve(client); });
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {

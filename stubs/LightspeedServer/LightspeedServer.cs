@@ -10,14 +10,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 namespace LightspeedServer
 {
-    public class Server
+    public class Server : Stubs.TcpServer
     {
         // The reasons the records carry, one character each.
         private const char InvalidQuantity = 'Q';
@@ -36,7 +35,6 @@ namespace LightspeedServer
         /// </summary>
         private const string WideCodes = "UAHIZ";
 
-        private readonly TcpListener listener;
         private readonly string password;
         private readonly object market = new object();
         private readonly Dictionary<string, Order> working = new Dictionary<string, Order>();
@@ -44,14 +42,9 @@ namespace LightspeedServer
         private int sequence;
 
         public Server(int port, string password)
+            : base(port)
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
             this.password = password;
-        }
-
-        public int Port
-        {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
         }
 
         public static void Main(string[] args)
@@ -64,41 +57,9 @@ namespace LightspeedServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Start()
+        protected override void Serve(TcpClient client)
         {
-            listener.Start();
-            Thread thread = new Thread(Accept);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
-        }
-
-        private void Accept()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = listener.AcceptTcpClient();
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                Session session = new Session(this, client);
-                Thread thread = new Thread(session.Run);
-                thread.IsBackground = true;
-                thread.Start();
-            }
+            new Session(this, client).Run();
         }
 
         private class Order

@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using DrameTix.QuantRouterLib.Data;
@@ -17,24 +16,18 @@ using DrameTix.QuantRouterLib.Tcp;
 
 namespace QuantRouterServer
 {
-    public class Server
+    public class Server : Stubs.TcpServer
     {
         public const byte Route = 2;
 
-        private readonly TcpListener listener;
         private readonly string password;
         private readonly HashSet<string> symbols;
 
         public Server(int port, string password, string[] symbols)
+            : base(port)
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
             this.password = password;
             this.symbols = new HashSet<string>(symbols);
-        }
-
-        public int Port
-        {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
         }
 
         public static void Main(string[] args)
@@ -48,41 +41,9 @@ namespace QuantRouterServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Start()
+        protected override void Serve(TcpClient client)
         {
-            listener.Start();
-            Thread thread = new Thread(Accept);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
-        }
-
-        private void Accept()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = listener.AcceptTcpClient();
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                Session session = new Session(this, client);
-                Thread thread = new Thread(session.Run);
-                thread.IsBackground = true;
-                thread.Start();
-            }
+            new Session(this, client).Run();
         }
 
         /// <summary>
