@@ -197,8 +197,11 @@ namespace UA
 		public int RetrieveBackAdjustedContract(int marketNumber, short rollLogic, short rollWhenKnown, short dayOfMonthToRoll, short monthsPriorToRoll, short adjustment, short rollDelta, string validMonths, short generateForward, short rollAtLeastNDaysBeforeExpiration, int fromDate, int toDate)
 		{
 			int count = RetrieveNthNearestFuture(marketNumber, 1, rollLogic, rollWhenKnown, dayOfMonthToRoll, monthsPriorToRoll, validMonths, generateForward, rollAtLeastNDaysBeforeExpiration, fromDate, toDate);
-			for (int i = 1; i < count; i++)
+			for (int n = 1; n < count; n++)
 			{
+				// Each gap is taken from prices no roll has moved yet: forward adjustment moves the
+				// prices after a roll, so it takes the rolls from the last back.
+				int i = adjustment == 1 ? count - n : n;
 				Row previous = retrieved[i - 1], row = retrieved[i];
 				if (row.Delivery == previous.Delivery)
 					continue;
