@@ -173,11 +173,6 @@ namespace DrameTix.FIX
             return (FIXLegsGroup)GetGroup(FIXFields.NoLegs, index);
         }
 
-        public void AddGroup(FIXLegsGroup group)
-        {
-            AddGroup(FIXFields.NoLegs, group);
-        }
-
         public int NoSecurityAltID
         {
             get { return GetGroupCount(FIXFields.NoSecurityAltID); }

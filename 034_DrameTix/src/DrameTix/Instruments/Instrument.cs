@@ -54,11 +54,6 @@ namespace DrameTix.Instruments
             InstrumentManager.Instruments.Add(this);
         }
 
-        public InstrumentType Type
-        {
-            get { return this.instrumentType; }
-        }
-
         public Trade Trade
         {
             get { return this.trade; }

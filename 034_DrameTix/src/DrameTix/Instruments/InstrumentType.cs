@@ -6,6 +6,5 @@ namespace DrameTix.Instruments
         Bond,
         Futures,
         Option,
-        FX,
     }
 }

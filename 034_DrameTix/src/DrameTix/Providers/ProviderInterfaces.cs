@@ -144,8 +144,6 @@ namespace DrameTix.Providers
         void OnNewTrade(IFIXInstrument instrument, Trade trade);
 
         void OnNewQuote(IFIXInstrument instrument, Quote quote);
-
-        void Reset();
     }
 
     /// <summary>

@@ -16,7 +16,6 @@ namespace DrameTix.Providers
         private static MarketDataProviderList marketDataProviders = new MarketDataProviderList();
         private static ExecutionProviderList executionProviders = new ExecutionProviderList();
         private static HistoricalDataProviderList historicalDataProviders = new HistoricalDataProviderList();
-        private static InstrumentProviderList instrumentProviders = new InstrumentProviderList();
         private static IExecutionProvider defaultExecutionProvider;
 
         public static ProviderList Providers
@@ -37,11 +36,6 @@ namespace DrameTix.Providers
         public static HistoricalDataProviderList HistoricalDataProviders
         {
             get { return historicalDataProviders; }
-        }
-
-        public static InstrumentProviderList InstrumentProviders
-        {
-            get { return instrumentProviders; }
         }
 
         /// <summary>
@@ -84,8 +78,6 @@ namespace DrameTix.Providers
                 }
                 if (provider is IHistoricalDataProvider)
                     historicalDataProviders.Register(provider);
-                if (provider is IInstrumentProvider)
-                    instrumentProviders.Register(provider);
             }
             return true;
         }
