@@ -1,4 +1,3 @@
-using System;
 using DrameTix.FIX;
 using DrameTix.Instruments;
 using DrameTix.Providers;
