@@ -68,7 +68,6 @@ namespace QuickFix
     public class MarketDepth : IntField { public MarketDepth(int value) : base(264, value) { } }
     public class MDUpdateType : IntField { public const int INCREMENTAL_REFRESH = 1; public MDUpdateType(int value) : base(265, value) { } }
     public class AggregatedBook : BooleanField { public AggregatedBook(bool value) : base(266, value) { } }
-    public class NoMDEntryTypes : IntField { public NoMDEntryTypes(int value) : base(267, value) { } }
     public class NoMDEntries : IntField { public NoMDEntries(int value) : base(268, value) { } }
     public class MDEntryType : CharField { public const char BID = '0'; public const char OFFER = '1'; public const char TRADE = '2'; public MDEntryType(char value) : base(269, value) { } }
     public class MDEntryPx : DoubleField { public MDEntryPx(double value) : base(270, value) { } }
@@ -199,7 +198,6 @@ namespace QuickFix
         public MDReqID getMDReqID() { return new MDReqID(getString(262)); }
         public bool isSetMDReqID() { return isSetField(262); }
         public NoMDEntries getNoMDEntries() { return new NoMDEntries(getInt(268)); }
-        public bool isSetNoMDEntries() { return isSetField(268); }
         public MDEntryType getMDEntryType() { return new MDEntryType(getChar(269)); }
         public bool isSetMDEntryType() { return isSetField(269); }
         public MDEntryPx getMDEntryPx() { return new MDEntryPx(getDouble(270)); }
@@ -207,9 +205,7 @@ namespace QuickFix
         public MDEntrySize getMDEntrySize() { return new MDEntrySize(getDouble(271)); }
         public bool isSetMDEntrySize() { return isSetField(271); }
         public MDEntryID getMDEntryID() { return new MDEntryID(getString(278)); }
-        public bool isSetMDEntryID() { return isSetField(278); }
         public MDUpdateAction getMDUpdateAction() { return new MDUpdateAction(getChar(279)); }
-        public bool isSetMDUpdateAction() { return isSetField(279); }
         public MDEntryPositionNo getMDEntryPositionNo() { return new MDEntryPositionNo(getInt(290)); }
         public bool isSetMDEntryPositionNo() { return isSetField(290); }
         public NoQuoteEntries getNoQuoteEntries() { return new NoQuoteEntries(getInt(295)); }
