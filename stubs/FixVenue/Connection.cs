@@ -54,7 +54,7 @@ namespace FixVenue
                 {
                     buffer.Append(Latin1.GetString(chunk, 0, count));
                     string text;
-                    while ((text = NextMessage(buffer)) != null)
+                    while ((text = Session.NextMessage(buffer)) != null)
                         if (!Receive(text))
                             return;
                 }
@@ -68,17 +68,6 @@ namespace FixVenue
                 client.Close();
                 venue.Remove(this);
             }
-        }
-
-        private static string NextMessage(StringBuilder buffer)
-        {
-            string text = buffer.ToString();
-            int checkSum = text.IndexOf("\u000110=", StringComparison.Ordinal);
-            int end = checkSum < 0 ? -1 : text.IndexOf('\x01', checkSum + 1);
-            if (end < 0)
-                return null;
-            buffer.Remove(0, end + 1);
-            return text.Substring(0, end + 1);
         }
 
         /// <summary>
@@ -163,7 +152,7 @@ namespace FixVenue
                 header.setString(49, senderCompID);
                 header.setString(56, targetCompID);
                 header.setInt(34, nextSeqNum++);
-                header.setString(52, DateTime.UtcNow.ToString("yyyyMMdd-HH:mm:ss.fff", CultureInfo.InvariantCulture));
+                header.setString(52, DateTime.UtcNow.ToString(UtcTimeStampField.Format, CultureInfo.InvariantCulture));
                 byte[] bytes = Latin1.GetBytes(message.ToString());
                 try
                 {
