@@ -22,6 +22,7 @@ namespace DrameTix.Data
         void Flush();
 
         void Update(DateTime dateTime, object obj);
+
         int IndexOf(DateTime dateTime, SearchOption option);
 
         void RemoveAt(int index);

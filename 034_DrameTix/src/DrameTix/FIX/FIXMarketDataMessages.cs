@@ -61,6 +61,7 @@ namespace DrameTix.FIX
         {
             AddGroup(FIXFields.NoRelatedSym, group);
         }
+
         public bool AggregatedBook
         {
             get { return GetBoolValue(FIXFields.AggregatedBook); }
