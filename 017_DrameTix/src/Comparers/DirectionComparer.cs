@@ -30,7 +30,7 @@ namespace Comparers
                     }
             }
             // Any direction other than Ascending or Descending throws.
-            throw new NotSupportedException(string.Format(Lookup.StringTable.GetString(6910), this.direction));
+            throw new NotSupportedException(string.Format(Lookup.StringTable.Get(6910), this.direction));
         }
     }
 }

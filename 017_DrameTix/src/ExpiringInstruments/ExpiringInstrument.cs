@@ -12,7 +12,7 @@ namespace ExpiringInstruments
         {
             get
             {
-                return this.GetDate(Lookup.StringTable.GetString(7030));
+                return this.GetDate(Lookup.StringTable.Get(7030));
             }
         }
     }

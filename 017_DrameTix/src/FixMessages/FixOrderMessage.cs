@@ -18,7 +18,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(1902), value);
+                this.SetField(Lookup.StringTable.Get(1902), value);
             }
         }
 
@@ -26,7 +26,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(5654), value);
+                this.SetField(Lookup.StringTable.Get(5654), value);
             }
         }
 
@@ -34,7 +34,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(6978), value);
+                this.SetField(Lookup.StringTable.Get(6978), value);
             }
         }
 
@@ -42,7 +42,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(5628), value);
+                this.SetField(Lookup.StringTable.Get(5628), value);
             }
         }
 
@@ -50,7 +50,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(2564), value);
+                this.SetField(Lookup.StringTable.Get(2564), value);
             }
         }
 
@@ -60,7 +60,7 @@ namespace FixMessages
             {
                 // Invariant culture keeps a dot as the decimal separator, so 1234.5 is always sent
                 // as "1234.5" and never as "1234,5".
-                this.SetField(Lookup.StringTable.GetString(5362), value.ToString(CultureInfo.InvariantCulture));
+                this.SetField(Lookup.StringTable.Get(5362), value.ToString(CultureInfo.InvariantCulture));
             }
         }
 
@@ -68,7 +68,7 @@ namespace FixMessages
         {
             set
             {
-                this.SetField(Lookup.StringTable.GetString(6990), value.ToString(Lookup.StringTable.GetString(7010)));
+                this.SetField(Lookup.StringTable.Get(6990), value.ToString(Lookup.StringTable.Get(7010)));
             }
         }
     }

@@ -23,7 +23,7 @@ namespace MessageFactories
         /// </summary>
         public static ResponseMessage ParseMessage(CP2BLMessage message)
         {
-            uint messageType = (uint)((IP2BLMessage)message).get_Field(Lookup.StringTable.GetString(2496));
+            uint messageType = (uint)((IP2BLMessage)message).get_Field(Lookup.StringTable.Get(2496));
             ResponseMessage reply = null;
             uint type = messageType;
             switch (type)

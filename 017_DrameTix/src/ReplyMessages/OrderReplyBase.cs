@@ -16,7 +16,7 @@ namespace ReplyMessages
         {
             get
             {
-                return this.GetField<long>(Lookup.StringTable.GetString(2514));
+                return this.GetField<long>(Lookup.StringTable.Get(2514));
             }
         }
     }
