@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace ListItems
 {
 	internal partial class DetailsListItem

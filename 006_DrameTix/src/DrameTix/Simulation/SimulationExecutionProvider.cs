@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using DrameTix.Execution;
 using DrameTix.FIX;
 using DrameTix.Providers;
 using OrderFillSimulation;
