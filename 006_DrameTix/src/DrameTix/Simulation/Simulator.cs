@@ -32,8 +32,6 @@ namespace DrameTix.Simulation
         public event EventHandler EnterSimulation;
         public event EventHandler ExitSimulation;
         public event EventHandler StateChanged;
-        public event IntervalEventHandler EnterInterval;
-        public event IntervalEventHandler ExitInterval;
         public event SeriesObjectEventHandler NewObject;
         public event ExceptionEventHandler Error;
 
@@ -134,13 +132,7 @@ namespace DrameTix.Simulation
                 if (intervals.Count == 0)
                     Replay(DateTime.MinValue, DateTime.MaxValue);
                 for (int i = 0; i < intervals.Count && !stopped.WaitOne(0); i++)
-                {
-                    if (EnterInterval != null)
-                        EnterInterval(new IntervalEventArgs(intervals[i]));
                     Replay(intervals[i].Begin, intervals[i].End);
-                    if (ExitInterval != null)
-                        ExitInterval(new IntervalEventArgs(intervals[i]));
-                }
             }
             catch (Exception e)
             {
