@@ -12,10 +12,12 @@ namespace DrameTix.Tests
     internal class EditorService : ITypeDescriptorContext, IWindowsFormsEditorService
     {
         public Form Shown;
+        private readonly Func<Form, DialogResult> onShown;
 
-        public EditorService(object instance)
+        public EditorService(object instance, Func<Form, DialogResult> onShown = null)
         {
             Instance = instance;
+            this.onShown = onShown;
         }
 
         /// <summary>
@@ -30,6 +32,17 @@ namespace DrameTix.Tests
             return service.Shown;
         }
 
+        /// <summary>
+        /// Opens the editor of a property as the host's property grid does, with the property's
+        /// value; the dialog it shows is handed to onShown, whose answer closes it.
+        /// </summary>
+        public static void Edit(object instance, string property, Func<Form, DialogResult> onShown)
+        {
+            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(instance)[property];
+            EditorService service = new EditorService(instance, onShown);
+            ((UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor))).EditValue(service, service, descriptor.GetValue(instance));
+        }
+
         public object Instance { get; private set; }
         public IContainer Container { get { return null; } }
         public PropertyDescriptor PropertyDescriptor { get { return null; } }
@@ -42,7 +55,14 @@ namespace DrameTix.Tests
         public DialogResult ShowDialog(Form dialog)
         {
             Shown = dialog;
-            return DialogResult.OK;
+            if (onShown == null)
+                return DialogResult.OK;
+            dialog.Show();
+            Application.DoEvents();
+            DialogResult result = onShown(dialog);
+            dialog.DialogResult = result;
+            dialog.Close();
+            return result;
         }
     }
 }

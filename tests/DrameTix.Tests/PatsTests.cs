@@ -1,9 +1,6 @@
 using System;
-using System.ComponentModel;
-using System.Drawing.Design;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using DrameTix.Providers;
 using Xunit;
 
@@ -46,12 +43,14 @@ namespace DrameTix.Tests
         [Fact]
         public void ContractBrowserListsTheContracts()
         {
-            PropertyDescriptor property = TypeDescriptor.GetProperties(Pats)["SessionData"];
-            UITypeEditor editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
-            EditorHost host = new EditorHost(Pats, property);
-            editor.EditValue(host, host, null);
+            string[] contracts = null;
+            EditorService.Edit(Pats, "SessionData", form =>
+            {
+                contracts = Array.ConvertAll(Flatten(SharedDialogsTests.Find<TreeView>(form, "S2146").Nodes), node => node.FullPath);
+                return DialogResult.OK;
+            });
             Assert.Equal(new string[] { @"Exchanges\CME\CL\JAN25", @"Exchanges\CME\ES\DEC24", @"Exchanges\CME\ES\MAR25", @"Exchanges\EUREX\FDAX\DEC24" },
-                Array.FindAll(host.Contracts, path => path.Split('\\').Length == 4));
+                Array.FindAll(contracts, path => path.Split('\\').Length == 4));
         }
 
         [Fact]
@@ -89,51 +88,15 @@ namespace DrameTix.Tests
             TestHost.Run("disconnect 21");
         }
 
-        /// <summary>
-        /// Opens an editor as a property grid would, and shows its dialog only until it is filled.
-        /// </summary>
-        private class EditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
+        private static TreeNode[] Flatten(TreeNodeCollection nodes)
         {
-            private readonly object instance;
-            private readonly PropertyDescriptor property;
-            public string[] Contracts;
-
-            public EditorHost(object instance, PropertyDescriptor property)
+            System.Collections.Generic.List<TreeNode> all = new System.Collections.Generic.List<TreeNode>();
+            foreach (TreeNode node in nodes)
             {
-                this.instance = instance;
-                this.property = property;
+                all.Add(node);
+                all.AddRange(Flatten(node.Nodes));
             }
-
-            public IContainer Container { get { return null; } }
-            public object Instance { get { return instance; } }
-            public PropertyDescriptor PropertyDescriptor { get { return property; } }
-            public void OnComponentChanged() { }
-            public bool OnComponentChanging() { return true; }
-            public object GetService(Type type) { return type == typeof(IWindowsFormsEditorService) ? this : null; }
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) { }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                dialog.Shown += delegate
-                {
-                    TreeView tree = (TreeView)dialog.Controls.Find("S2146", true)[0];
-                    Contracts = Array.ConvertAll(Flatten(tree.Nodes), node => node.FullPath);
-                    dialog.Close();
-                };
-                return dialog.ShowDialog();
-            }
-
-            private static TreeNode[] Flatten(TreeNodeCollection nodes)
-            {
-                System.Collections.Generic.List<TreeNode> all = new System.Collections.Generic.List<TreeNode>();
-                foreach (TreeNode node in nodes)
-                {
-                    all.Add(node);
-                    all.AddRange(Flatten(node.Nodes));
-                }
-                return all.ToArray();
-            }
+            return all.ToArray();
         }
     }
 }

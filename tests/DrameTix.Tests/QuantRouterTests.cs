@@ -123,7 +123,7 @@ namespace DrameTix.Tests
         {
             object options = TypeDescriptor.GetProperties(Router)["LoggerOptions"].GetValue(Router);
             object filter = TypeDescriptor.GetProperties(options)["MessageFilter"].GetValue(options);
-            TypeDescriptor.GetConverter(filter).GetProperties(new GridContext(options), filter)["Report"].SetValue(filter, true);
+            TypeDescriptor.GetConverter(filter).GetProperties(new EditorService(options), filter)["Report"].SetValue(filter, true);
             TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, true);
             string log = Path.Combine(Framework.Installation.LogDir.FullName, "messages.log");
             string text = null;
@@ -139,17 +139,6 @@ namespace DrameTix.Tests
         {
             using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 return reader.ReadToEnd();
-        }
-
-        private class GridContext : ITypeDescriptorContext
-        {
-            public GridContext(object instance) { Instance = instance; }
-            public object Instance { get; private set; }
-            public IContainer Container { get { return null; } }
-            public PropertyDescriptor PropertyDescriptor { get { return null; } }
-            public bool OnComponentChanging() { return true; }
-            public void OnComponentChanged() { }
-            public object GetService(Type serviceType) { return null; }
         }
 
         /// <summary>

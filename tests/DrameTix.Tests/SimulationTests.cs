@@ -86,18 +86,6 @@ namespace DrameTix.Tests
             return reports.Last(report => report.ExecType == execType);
         }
 
-        /// <summary>
-        /// Opens the property's editor as the host's grid does; the form it shows is handed to
-        /// the callback, which says how it is closed.
-        /// </summary>
-        private static object Edit(object instance, string property, Func<Form, DialogResult> onShown)
-        {
-            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(instance)[property];
-            UITypeEditor editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
-            EditorService service = new EditorService(instance, descriptor, onShown);
-            return editor.EditValue(service, service, descriptor.GetValue(instance));
-        }
-
         private static T Find<T>(Control parent) where T : Control
         {
             foreach (Control control in parent.Controls)
@@ -116,7 +104,7 @@ namespace DrameTix.Tests
             Assert.Contains("RandomDataProvider #220: quote RND1", output);
             Assert.Contains("RandomDataProvider #220: trade RND1", output);
             string row = null;
-            Edit(ProviderManager.Providers[220], "Data", form =>
+            EditorService.Edit(ProviderManager.Providers[220], "Data", form =>
             {
                 row = string.Join(" ", Find<ListView>(form).Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
                 return DialogResult.OK;
@@ -218,7 +206,7 @@ namespace DrameTix.Tests
             SimulationExecutionService service = (SimulationExecutionService)ProviderManager.Providers["SimulationExecutionService"];
             Feed("SIM6", Quote(30, 100, 30.2, 100));
             string title = null, row = null;
-            Edit(service, "OrderEntries", list =>
+            EditorService.Edit(service, "OrderEntries", list =>
             {
                 // Add opens EditOrderForm for a new entry; its OK adds the entry to the list.
                 Timer timer = new Timer();
@@ -237,7 +225,7 @@ namespace DrameTix.Tests
             entry.Instrument = InstrumentManager.Instruments["SIM6"];
             entry.OrderQty = 5;
             entry.DateTime = DateTime.Now.AddSeconds(0.3);
-            Edit(service, "OrderEntries", list =>
+            EditorService.Edit(service, "OrderEntries", list =>
             {
                 row = Find<ListView>(list).Items[0].SubItems[1].Text;
                 return DialogResult.OK;
@@ -266,7 +254,7 @@ namespace DrameTix.Tests
             simulator.InputSeries.Add(slow);
             EventHandler onStateChanged = (sender, args) => states.Add(simulator.CurrentState);
             simulator.StateChanged += onStateChanged;
-            Edit(data, "Simulator", form =>
+            EditorService.Edit(data, "Simulator", form =>
             {
                 Button start = (Button)form.Controls.Find("S2222", true)[0];
                 start.PerformClick();
@@ -291,59 +279,6 @@ namespace DrameTix.Tests
             simulator.StateChanged -= onStateChanged;
             Assert.Equal(new[] { SimulatorState.Running, SimulatorState.Paused, SimulatorState.Running, SimulatorState.Stopped }, states.ToArray());
             Assert.Contains("SIM7.Slow", series);
-        }
-
-        private class EditorService : IWindowsFormsEditorService, IServiceProvider, ITypeDescriptorContext
-        {
-            private readonly Func<Form, DialogResult> onShown;
-
-            public EditorService(object instance, PropertyDescriptor descriptor, Func<Form, DialogResult> onShown)
-            {
-                Instance = instance;
-                PropertyDescriptor = descriptor;
-                this.onShown = onShown;
-            }
-
-            public object Instance { get; private set; }
-
-            public PropertyDescriptor PropertyDescriptor { get; private set; }
-
-            public IContainer Container
-            {
-                get { return null; }
-            }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                dialog.Show();
-                Application.DoEvents();
-                DialogResult result = onShown(dialog);
-                dialog.DialogResult = result;
-                dialog.Close();
-                return result;
-            }
-
-            public object GetService(Type serviceType)
-            {
-                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            }
-
-            public void CloseDropDown()
-            {
-            }
-
-            public void DropDownControl(Control control)
-            {
-            }
-
-            public bool OnComponentChanging()
-            {
-                return true;
-            }
-
-            public void OnComponentChanged()
-            {
-            }
         }
     }
 }
