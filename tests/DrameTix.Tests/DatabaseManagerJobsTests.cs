@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using DatabaseManager;
 using DatabaseManager.DataSeries.Management;
@@ -112,13 +111,9 @@ namespace DrameTix.Tests
             using (DefragmentForm form = new DefragmentForm(store))
             {
                 form.Show();
-                Control status = form.Controls.Find("labelStatus", true)[0];
-                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
-                for (int i = 0; i < 1000 && status.Text != "Completed"; i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
+                Control status = SharedDialogsTests.Find<Control>(form, "labelStatus");
+                SharedDialogsTests.Find<Button>(form, "buttonOK").PerformClick();
+                SharedDialogsTests.Pump(() => status.Text == "Completed", 10000);
                 Assert.Equal("Completed", status.Text);
             }
             store.Close();

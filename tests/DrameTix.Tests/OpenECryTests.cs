@@ -70,17 +70,6 @@ namespace DrameTix.Tests
             return Regex.Match(output, "Order (H[0-9]+) sent").Groups[1].Value;
         }
 
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         /// <summary>
         /// Opens the editor of the provider's SessionData as the host's property grid does, and
         /// returns the window it shows.
@@ -105,7 +94,7 @@ namespace DrameTix.Tests
         {
             using (Form form = OpenSessionData())
             {
-                TreeNode root = Find<TreeView>(form).Nodes[0];
+                TreeNode root = SharedDialogsTests.Find<TreeView>(form).Nodes[0];
                 string[] children = new string[root.Nodes.Count];
                 for (int i = 0; i < children.Length; i++)
                     children[i] = root.Nodes[i].Text;
@@ -114,7 +103,7 @@ namespace DrameTix.Tests
                 // CME's groups: Currencies, Indices.
                 ContractTreeNode indices = (ContractTreeNode)root.Nodes[3].Nodes[1];
                 Assert.Equal(new string[] { "ES", "ES", "NQ", "NQ", "OES", "OES" }, indices.Contracts.ConvertAll(delegate (global::OEC.API.Contract c) { return c.BaseSymbol; }).ToArray());
-                Assert.Equal("trader", Find<ListView>(Find<TabControl>(form).TabPages[1]).Items[0].Text);
+                Assert.Equal("trader", SharedDialogsTests.Find<ListView>(SharedDialogsTests.Find<TabControl>(form).TabPages[1]).Items[0].Text);
                 string symbol = indices.Contracts[3].Symbol;
                 TestHost.RunUntil("quote " + symbol, "instrument " + symbol + " FUT", "marketdata 22 " + symbol);
             }
@@ -159,7 +148,7 @@ namespace DrameTix.Tests
             {
                 global::OEC.API.Account account = host.Provider.GetOecClient().Accounts["trader"];
                 form.LoadAccount(account);
-                ListView balances = Find<ListView>(form);
+                ListView balances = SharedDialogsTests.Find<ListView>(form);
                 double margin = double.Parse(balances.Items[0].SubItems[4].Text, NumberStyles.Number);
                 Assert.Contains("position CL -2", TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.CL + " sell market 2") + TestHost.Run("broker 22"));
                 form.LoadAccount(account);

@@ -238,8 +238,8 @@ namespace DrameTix.Tests
             {
                 viewer.Shown += delegate
                 {
-                    session = ((TreeView)viewer.Controls.Find("orderTreeView", true)[0]).Nodes[0].Nodes[0].Text;
-                    TreeNode markets = ((TreeView)viewer.Controls.Find("Sessions_list", true)[0].Controls.Find("treeView", true)[0]).Nodes[0];
+                    session = SharedDialogsTests.Find<TreeView>(viewer, "orderTreeView").Nodes[0].Nodes[0].Text;
+                    TreeNode markets = SharedDialogsTests.Find<TreeView>(SharedDialogsTests.Find<Control>(viewer, "Sessions_list"), "treeView").Nodes[0];
                     board = markets.Nodes[0].Text + "/" + markets.Nodes[0].Nodes[0].Text;
                     viewer.Close();
                 };

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
 using DrameTix.Instruments;
 using DrameTix.Providers;
@@ -148,19 +147,6 @@ namespace DrameTix.Tests
             Find<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2024, 1, 1);
             Find<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 1, 7);
             Find<Button>(form, "btnStart").PerformClick();
-        }
-
-        /// <summary>
-        /// Handles the windows' messages until done or the time is up. It asserts nothing, so
-        /// it may run in a dialog's modal loop, where a failure would stop the loop, not the test.
-        /// </summary>
-        private static void Pump(Func<bool> done, int milliseconds)
-        {
-            for (int i = 0; i < milliseconds / 10 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
     }
 }

@@ -300,6 +300,20 @@ namespace DrameTix.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
+        /// <summary>
+        /// The first control of the type, looked for depth first.
+        /// </summary>
+        internal static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                T found = control as T ?? Find<T>(control);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
         private static ListViewItem Row(ListView list, string text)
         {
             foreach (ListViewItem item in list.Items)
@@ -355,14 +369,26 @@ namespace DrameTix.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Handles the windows' messages until done, for up to ten seconds.
+        /// </summary>
         internal static void Until(Func<bool> done)
         {
-            for (int i = 0; i < 500 && !done(); i++)
+            Pump(done, 10000);
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// Handles the windows' messages until done or the time is up. It asserts nothing, so
+        /// it may run in a dialog's modal loop, where a failure would stop the loop, not the test.
+        /// </summary>
+        internal static void Pump(Func<bool> done, int milliseconds)
+        {
+            for (int i = 0; i < milliseconds / 10 && !done(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            Assert.True(done());
         }
     }
 }

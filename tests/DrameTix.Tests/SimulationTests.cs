@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using DrameTix.Data;
 using DrameTix.File;
 using DrameTix.FIX;
@@ -86,17 +83,6 @@ namespace DrameTix.Tests
             return reports.Last(report => report.ExecType == execType);
         }
 
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void RandomDataProviderStreamsAndListsItsSubscriptions()
         {
@@ -106,7 +92,7 @@ namespace DrameTix.Tests
             string row = null;
             EditorService.Edit(ProviderManager.Providers[220], "Data", form =>
             {
-                row = string.Join(" ", Find<ListView>(form).Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
+                row = string.Join(" ", SharedDialogsTests.Find<ListView>(form).Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
                 return DialogResult.OK;
             });
             TestHost.Run("disconnect 220");
@@ -218,7 +204,7 @@ namespace DrameTix.Tests
                     edit.DialogResult = DialogResult.OK;
                 };
                 timer.Start();
-                Find<ToolStrip>(list).Items[0].PerformClick();
+                SharedDialogsTests.Find<ToolStrip>(list).Items[0].PerformClick();
                 return DialogResult.OK;
             });
             DrameTix.Simulation.OrderEntry entry = service.OrderEntries.Single();
@@ -227,7 +213,7 @@ namespace DrameTix.Tests
             entry.DateTime = DateTime.Now.AddSeconds(0.3);
             EditorService.Edit(service, "OrderEntries", list =>
             {
-                row = Find<ListView>(list).Items[0].SubItems[1].Text;
+                row = SharedDialogsTests.Find<ListView>(list).Items[0].SubItems[1].Text;
                 return DialogResult.OK;
             });
             TestHost.Run("connect SimulationExecutionService", "wait 0.6", "disconnect SimulationExecutionService");
@@ -256,23 +242,18 @@ namespace DrameTix.Tests
             simulator.StateChanged += onStateChanged;
             EditorService.Edit(data, "Simulator", form =>
             {
-                Button start = (Button)form.Controls.Find("S2222", true)[0];
+                Button start = SharedDialogsTests.Find<Button>(form, "S2222");
                 start.PerformClick();
-                ((Button)form.Controls.Find("S2124", true)[0]).PerformClick();
+                SharedDialogsTests.Find<Button>(form, "S2124").PerformClick();
                 Application.DoEvents();
                 // The start button continues a paused run; stop ends it.
                 Assert.Equal("S2396", start.Text);
                 start.PerformClick();
-                ((Button)form.Controls.Find("S2192", true)[0]).PerformClick();
-                DateTime end = DateTime.Now.AddSeconds(5);
-                while (simulator.CurrentState != SimulatorState.Stopped && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                SharedDialogsTests.Find<Button>(form, "S2192").PerformClick();
+                SharedDialogsTests.Pump(() => simulator.CurrentState == SimulatorState.Stopped, 5000);
                 // The picker of the input series lists the store's series.
                 using (Form picker = new DataSeriesSelection.DataSeriesPickerForm())
-                    series = Find<ListView>(picker).Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+                    series = SharedDialogsTests.Find<ListView>(picker).Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
                 return DialogResult.Cancel;
             });
             simulator.SimulationMode = SimulationMode.MaxSpeed;
