@@ -35,10 +35,10 @@ namespace DrameTix.Tests
         public void RequestsItCannotServeAreErrors()
         {
             // No server id (paper_no) in the instrument's CFICode, an order it never sent, a replace.
-            string output = TestHost.Run("instrument ADX1 CS", "marketdata 27 ADX1");
+            TestHost.Run("instrument ADX1 CS", "marketdata 27 ADX1");
             alfa.SendOrderCancelRequest(new OrderCancelRequest { OrigClOrdID = "A1" });
             alfa.SendOrderCancelReplaceRequest(new OrderCancelReplaceRequest());
-            output += TestHost.Output.ToString();
+            string output = TestHost.Printed();
             Assert.Contains("S5304: error S5464", output);
             Assert.Contains("S5304: error S5556", output);
             Assert.Contains("S5304: error S5640", output);

@@ -48,7 +48,7 @@ namespace DrameTix.Tests
         {
             TestHost.Run("instrument XYZ CS");
             Assert.Null(csi.GetHistory(InstrumentManager.Instruments["XYZ"], DateTime.MinValue, DateTime.MaxValue));
-            Assert.Contains("S2322: error CSIData::MarketNumber. Did not find the symbol. root:XYZ", TestHost.Output.ToString());
+            Assert.Contains("S2322: error CSIData::MarketNumber. Did not find the symbol. root:XYZ", TestHost.Printed());
         }
 
         [Theory]

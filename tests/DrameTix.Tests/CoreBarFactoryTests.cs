@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using DrameTix.Data;
 using DrameTix.FIX;
 using DrameTix.Providers;
@@ -72,8 +71,7 @@ namespace DrameTix.Tests
             factory.OnNewTrade(Instrument, new Trade(DateTime.Now, 5, 1));
             factory.OnNewTrade(Instrument, new Trade(DateTime.Now, 6, 2));
 
-            for (int i = 0; i < 300 && slices.Count == 0; i++)
-                Thread.Sleep(10);
+            TestHost.Until(() => slices.Count > 0);
             Bar bar = Assert.Single(bars);
             Assert.Equal(bar.BeginTime.AddSeconds(1), bar.EndTime);
             Assert.Equal(0, bar.BeginTime.Millisecond);

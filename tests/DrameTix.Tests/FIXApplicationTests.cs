@@ -61,16 +61,6 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// What the host has printed once all the texts are there, or after five seconds.
-        /// </summary>
-        private static string WaitFor(params string[] texts)
-        {
-            string output = null;
-            TestHost.Until(() => texts.All((output = TestHost.Printed()).Contains));
-            return output;
-        }
-
-        /// <summary>
         /// The ClOrdID of the order, cancel or replace the command sends.
         /// </summary>
         private static string Send(string command)
@@ -83,22 +73,15 @@ namespace DrameTix.Tests
         {
             // Depth 1 gives quotes, depth 0 the book, entry type 2 first the trades.
             TestHost.Run("marketdata EVBEDEX OSLEUR", "marketdata EVBEDEX OSLJPY 012 0", "marketdata EVBEDEX OSLEUR 2", "marketdata EVBEDEX OSLXAU");
-            string output = WaitFor("EVBEDEX: quote OSLEUR", "EVBEDEX: depth OSLJPY", "EVBEDEX: trade OSLEUR", "Unknown symbol XAUUSD");
-            Assert.Contains("EVBEDEX: quote OSLEUR", output);
-            Assert.Contains("EVBEDEX: depth OSLJPY", output);
-            Assert.Contains("EVBEDEX: trade OSLEUR", output);
-            Assert.Contains("Unknown symbol XAUUSD", output);
+            TestHost.WaitFor("EVBEDEX: quote OSLEUR", "EVBEDEX: depth OSLJPY", "EVBEDEX: trade OSLEUR", "Unknown symbol XAUUSD");
         }
 
         [Fact]
         public void CurrenexBookAndTopOfBook()
         {
             TestHost.Run("marketdata 28 CXEUR", "set 28 MarketDepth TopOfBook", "marketdata 28 CXJPY", "set 28 MarketDepth FullBook", "marketdata 28 CXXAU");
-            string output = WaitFor("S36: quote CXJPY", "S36: depth CXEUR", "S36: quote CXEUR", "rejected: Unknown symbol XAUUSD");
-            Assert.Contains("S36: depth CXEUR", output);
-            Assert.Contains("S36: quote CXEUR", output);
+            string output = TestHost.WaitFor("S36: quote CXJPY", "S36: depth CXEUR", "S36: quote CXEUR", "rejected: Unknown symbol XAUUSD");
             Assert.DoesNotContain("S36: depth CXJPY", output);
-            Assert.Contains("rejected: Unknown symbol XAUUSD", output);
         }
 
         [Theory]
@@ -108,20 +91,20 @@ namespace DrameTix.Tests
         public void OrdersFillWorkCancelReplaceAndReject(string provider, string prefix)
         {
             string market = Send("order " + provider + " " + prefix + "EUR buy market 100000");
-            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", WaitFor("report " + market + " Fill"));
+            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", TestHost.WaitFor("report " + market + " Fill"));
             string working = Send("order " + provider + " " + prefix + "EUR buy limit 100000 0.5");
-            Assert.Contains("report " + working + " New NEW filled 0", WaitFor("report " + working + " New"));
-            Assert.Contains("Canceled CANCELED", WaitFor(Send("cancel " + working) + " Canceled"));
+            Assert.Contains("report " + working + " New NEW filled 0", TestHost.WaitFor("report " + working + " New"));
+            Assert.Contains("Canceled CANCELED", TestHost.WaitFor(Send("cancel " + working) + " Canceled"));
             string replaced = Send("order " + provider + " " + prefix + "JPY sell limit 100000 9.5");
-            WaitFor("report " + replaced + " New");
+            TestHost.WaitFor("report " + replaced + " New");
             string replace = Send("replace " + replaced + " 200000 0.6");
-            string output = WaitFor("report " + replace + " Replace", "report " + replace + " Fill");
+            string output = TestHost.WaitFor("report " + replace + " Replace", "report " + replace + " Fill");
             Assert.Contains("report " + replace + " Replace REPLACED filled 0 of 200000", output);
             Assert.Contains("report " + replace + " Fill FILLED filled 200000 of 200000", output);
             string cancel = Send("cancel " + market);
-            Assert.Contains("cancel reject " + cancel + " (TooLateToCancel) Too late to cancel", WaitFor("cancel reject " + cancel));
+            Assert.Contains("cancel reject " + cancel + " (TooLateToCancel) Too late to cancel", TestHost.WaitFor("cancel reject " + cancel));
             string unknown = Send("order " + provider + " " + prefix + "XAU buy market 100000");
-            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
+            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", TestHost.WaitFor("report " + unknown + " REJECTED"));
         }
 
         /// <summary>
@@ -133,9 +116,7 @@ namespace DrameTix.Tests
         public void QuotesForTwoInstruments(string provider, string prefix, string reject)
         {
             TestHost.Run("marketdata " + provider + " " + prefix + "EUR", "marketdata " + provider + " " + prefix + "JPY", "marketdata " + provider + " " + prefix + "XAU");
-            string output = WaitFor(provider + ": quote " + prefix + "EUR", provider + ": quote " + prefix + "JPY", "rejected: Unknown symbol XAUUSD");
-            Assert.Contains(provider + ": quote " + prefix + "EUR", output);
-            Assert.Contains(provider + ": quote " + prefix + "JPY", output);
+            string output = TestHost.WaitFor(provider + ": quote " + prefix + "EUR", provider + ": quote " + prefix + "JPY", "rejected: Unknown symbol XAUUSD");
             Assert.Matches(Regex.Escape(reject) + @"\S* rejected: Unknown symbol XAUUSD", output);
         }
 
@@ -143,14 +124,14 @@ namespace DrameTix.Tests
         public void RenmebexOrdersFillAndRejectWhileCancelsAndReplacesAreRejectedHere()
         {
             string market = Send("order RenmebexSB SBEUR buy market 100000");
-            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", WaitFor("report " + market + " Fill"));
+            Assert.Contains("report " + market + " Fill FILLED filled 100000 of 100000", TestHost.WaitFor("report " + market + " Fill"));
             string working = Send("order RenmebexSB SBJPY sell limit 100000 9.5");
-            Assert.Contains("report " + working + " New NEW filled 0", WaitFor("report " + working + " New"));
+            Assert.Contains("report " + working + " New NEW filled 0", TestHost.WaitFor("report " + working + " New"));
             // Both are refused before they are sent.
             string output = TestHost.Run("replace " + working + " 200000 2.5", "cancel " + working);
             Assert.Equal(2, Regex.Matches(output, "cancel reject " + working + @" \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
             string unknown = Send("order RenmebexSB SBXAU buy market 100000");
-            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", WaitFor("report " + unknown + " REJECTED"));
+            Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", TestHost.WaitFor("report " + unknown + " REJECTED"));
         }
 
         [Fact]
@@ -164,8 +145,7 @@ namespace DrameTix.Tests
         public void OslfixSecurityDefinitions()
         {
             TestHost.Run("secdef EVBEDEX");
-            string output = WaitFor("of 2: USDJPY", "of 2: EURUSD");
-            Assert.Contains("of 2: EURUSD", output);
+            TestHost.WaitFor("of 2: USDJPY", "of 2: EURUSD");
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.Win32;
@@ -34,7 +33,7 @@ namespace DrameTix.Tests
                         }
                 Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 TestHost.Run("instrument IQ1 CS IQFeed MSFT", "instrument IQ2 FUT IQFeed @ESH26", "instrument IQ3 CS IQFeed msft", "set IQFeed UseLevel2 true", "connect IQFeed");
-                Assert.Contains("IQFeed: status ONLINE", WaitFor(output => output.Contains("IQFeed: status")));
+                Assert.Contains("IQFeed: status ONLINE", TestHost.WaitFor("IQFeed: status"));
             }
         }
 
@@ -42,21 +41,12 @@ namespace DrameTix.Tests
         {
         }
 
-        /// <summary>
-        /// What the host printed since its last run, once done says so or a few seconds have
-        /// passed.
-        /// </summary>
-        private static string WaitFor(Predicate<string> done)
-        {
-            string output = null;
-            TestHost.Until(() => done(output = TestHost.Printed()));
-            return output;
-        }
-
         private static string History(string command)
         {
             TestHost.Run(command);
-            return WaitFor(output => output.Contains(" completed, ") || output.Contains(" error: "));
+            string output = null;
+            TestHost.Until(() => (output = TestHost.Printed()).Contains(" completed, ") || output.Contains(" error: "));
+            return output;
         }
 
         [Fact]
@@ -65,7 +55,7 @@ namespace DrameTix.Tests
             string[] items = { "quote IQ1", "trade IQ1", "depth IQ1", "quote IQ2", "trade IQ2", "depth IQ2" };
             // Quotes and trades, then the book: bid and offer at the market depth of the whole book.
             TestHost.Run("marketdata IQFeed IQ1", "marketdata IQFeed IQ1 01 0", "marketdata IQFeed IQ2", "marketdata IQFeed IQ2 01 0");
-            string output = WaitFor(text => items.All(text.Contains));
+            string output = TestHost.WaitFor(items);
             foreach (string item in items)
                 Assert.Contains("IQFeed: " + item, output);
             // The futures book has five levels, the stock's the one of its market.
@@ -73,9 +63,9 @@ namespace DrameTix.Tests
             Assert.DoesNotMatch("depth IQ1 .* Bid \\w+ 1 Price", output);
 
             TestHost.Run("unsubscribe IQFeed IQ1", "unsubscribe IQFeed IQ1 01 0");
-            WaitFor(text => text.Contains("trade IQ2"));
+            TestHost.WaitFor("trade IQ2");
             TestHost.Run();
-            output = WaitFor(text => text.Contains("trade IQ2") && text.Contains("depth IQ2"));
+            output = TestHost.WaitFor("trade IQ2", "depth IQ2");
             TestHost.Run("unsubscribe IQFeed IQ2", "unsubscribe IQFeed IQ2 01 0");
             Assert.Contains("quote IQ2", output);
             Assert.DoesNotContain("IQ1", output);

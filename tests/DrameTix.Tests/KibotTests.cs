@@ -108,7 +108,7 @@ namespace DrameTix.Tests
             host.Run();
             kibot.CancelHistoricalDataRequest(request.RequestId);
             kibot.SendHistoricalDataRequest(request);
-            Assert.Contains(request.RequestId + " cancelled", TestHost.Output.ToString());
+            Assert.Contains(request.RequestId + " cancelled", TestHost.Printed());
         }
     }
 }

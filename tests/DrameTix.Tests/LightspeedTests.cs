@@ -73,7 +73,7 @@ namespace DrameTix.Tests
         {
             string limit = Order("order 39 LSA sell limit 100 50.25", "New NEW filled 0 of 100");
             string market = Order("order 39 LSA buy market 150", "Canceled CANCELED filled 100 of 150 at 50.25 L");
-            string output = TestHost.Output.ToString();
+            string output = TestHost.Printed();
             Assert.Contains(limit + " Fill FILLED filled 100 of 100 at 50.25", output);
             Assert.Contains(market + " Partial PARTIALLY_FILLED filled 100 of 150 at 50.25", output);
             Assert.Contains("position LSA 0", TestHost.Run("broker 39"));

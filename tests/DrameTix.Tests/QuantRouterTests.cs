@@ -44,13 +44,13 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// Runs the commands and returns the output once it matches the pattern (or after 5 s).
+        /// Runs the commands and returns the output once it matches the pattern (or after 10 s).
         /// </summary>
         private static string RunUntil(string pattern, params string[] commands)
         {
             TestHost.Run(commands);
             string output = null;
-            TestHost.Until(() => Regex.IsMatch(output = TestHost.Output.ToString(), pattern));
+            TestHost.Until(() => Regex.IsMatch(output = TestHost.Printed(), pattern));
             return output;
         }
 

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -11,12 +12,12 @@ namespace DrameTix.Tests
     /// </summary>
     internal static class TestHost
     {
-        public static readonly StringWriter Output = new StringWriter();
+        private static readonly StringWriter output = new StringWriter();
         private static readonly Host.Program host = Start();
 
         private static Host.Program Start()
         {
-            Host.Program program = new Host.Program(Output);
+            Host.Program program = new Host.Program(output);
             program.LoadPlugins(System.AppDomain.CurrentDomain.BaseDirectory);
             return program;
         }
@@ -27,13 +28,13 @@ namespace DrameTix.Tests
         /// </summary>
         public static string Run(params string[] commands)
         {
-            lock (Output)
-                Output.GetStringBuilder().Clear();
+            lock (output)
+                output.GetStringBuilder().Clear();
             foreach (string command in commands)
                 host.Execute(command);
             host.WaitRequests();
-            lock (Output)
-                return Output.ToString();
+            lock (output)
+                return output.ToString();
         }
 
         /// <summary>
@@ -52,20 +53,21 @@ namespace DrameTix.Tests
         /// </summary>
         public static string Printed()
         {
-            lock (Output)
-                return Output.ToString();
+            lock (output)
+                return output.ToString();
         }
 
         /// <summary>
-        /// Waits until the host has printed the text since the last run, and returns what it
+        /// Waits until the host has printed each text since the last run, and returns what it
         /// printed.
         /// </summary>
-        public static string WaitFor(string text)
+        public static string WaitFor(params string[] texts)
         {
-            string output = null;
-            Until(() => (output = Printed()).Contains(text));
-            Assert.Contains(text, output);
-            return output;
+            string printed = null;
+            Until(() => texts.All((printed = Printed()).Contains));
+            foreach (string text in texts)
+                Assert.Contains(text, printed);
+            return printed;
         }
 
         /// <summary>

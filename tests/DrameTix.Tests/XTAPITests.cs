@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using DrameTix.Execution;
 using DrameTix.FIX;
 using DrameTix.Instruments;
@@ -46,9 +44,7 @@ namespace DrameTix.Tests
         /// </summary>
         private List<ExecutionReport> WaitReports(int count)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (reports.Count < count && watch.ElapsedMilliseconds < 5000)
-                Thread.Sleep(20);
+            TestHost.Until(() => reports.Count >= count);
             lock (reports)
             {
                 Assert.Equal(count, reports.Count);
