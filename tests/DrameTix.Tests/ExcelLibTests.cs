@@ -8,7 +8,7 @@ namespace DrameTix.Tests
     {
         private static Interop.Excel.Worksheet Sheet(Excel excel, int index)
         {
-            Interop.Excel.Application application = (Interop.Excel.Application)typeof(Excel).GetField("application", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(excel);
+            Interop.Excel.Application application = Internals.Field<Interop.Excel.Application>(excel, "application");
             return (Interop.Excel.Worksheet)application.Workbooks[1].Worksheets[index];
         }
 

@@ -83,7 +83,7 @@ namespace DrameTix.Tests
         {
             Connect();
             string output = TestHost.Run("order 12 GSB sell limit 300 100000");
-            string id = Regex.Match(output, @"Order (H\d+) sent").Groups[1].Value;
+            string id = TestHost.OrderId(output);
             Assert.Contains(id + " New NEW filled 0 of 300", output);
             output = TestHost.Run("wait 0.3", "cancel " + id);
             Assert.DoesNotContain("Fill", output);
@@ -95,7 +95,7 @@ namespace DrameTix.Tests
         {
             Connect();
             string output = TestHost.Run("order 12 GSA buy limit 100");
-            string id = Regex.Match(output, @"Order (H\d+) sent").Groups[1].Value;
+            string id = TestHost.OrderId(output);
             Assert.Contains(id + " REJECTED Rejected filled 0 of 100 at 0 Invalid price", output);
             // No pending event gave it a ticket.
             Assert.Contains("S42: error S198", TestHost.Run("cancel " + id));

@@ -20,12 +20,7 @@ namespace DrameTix.Tests
             {
                 Server.Start();
                 WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
-                Run("instrument KBT1 CS Kibot MSFT");
-            }
-
-            public string Run(params string[] commands)
-            {
-                return TestHost.Run(commands);
+                TestHost.Run("instrument KBT1 CS Kibot MSFT");
             }
 
             public void Dispose()
@@ -34,19 +29,16 @@ namespace DrameTix.Tests
             }
         }
 
-        private readonly HostFixture host;
-
-        public KibotTests(HostFixture host)
+        public KibotTests()
         {
-            this.host = host;
-            host.Run("set Kibot Username guest", "connect Kibot");
+            TestHost.Run("set Kibot Username guest", "connect Kibot");
         }
 
         [Fact]
         public void BarsForASymbolAndDateRange()
         {
             // Friday and Monday: the weekend between gives no bars, each session 13 half hours.
-            string output = host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-08 1800");
+            string output = TestHost.Run("history Kibot KBT1 bar 2024-01-05 2024-01-08 1800");
             Assert.Contains("completed, 26 objects", output);
             Assert.Contains("bar 01/08/2024 15:30:00", output);
         }
@@ -54,44 +46,44 @@ namespace DrameTix.Tests
         [Fact]
         public void DailyBarsAndTicks()
         {
-            Assert.Contains("completed, 5 objects", host.Run("history Kibot KBT1 daily 2024-01-01 2024-01-07"));
-            Assert.Contains("completed, 20 objects", host.Run("history Kibot KBT1 tick 2024-01-05 2024-01-05"));
+            Assert.Contains("completed, 5 objects", TestHost.Run("history Kibot KBT1 daily 2024-01-01 2024-01-07"));
+            Assert.Contains("completed, 20 objects", TestHost.Run("history Kibot KBT1 tick 2024-01-05 2024-01-05"));
         }
 
         [Fact]
         public void ContractListAsSecurityDefinitions()
         {
-            string output = host.Run("secdef Kibot");
+            string output = TestHost.Run("secdef Kibot");
             // The bond is not a kind Kibot supports, so two of three are listed.
             Assert.Contains("of 2: MSFT CS", output);
             Assert.Contains("of 2: ES FUT", output);
-            Assert.Contains("of 1: ES FUT", host.Run("secdef Kibot * FUT"));
+            Assert.Contains("of 1: ES FUT", TestHost.Run("secdef Kibot * FUT"));
         }
 
         [Fact]
         public void EmptyRangeCompletesWithNoObjects()
         {
             // A weekend: the service answers its no-data line.
-            Assert.Contains("completed, 0 objects", host.Run("history Kibot KBT1 daily 2024-01-06 2024-01-07"));
+            Assert.Contains("completed, 0 objects", TestHost.Run("history Kibot KBT1 daily 2024-01-06 2024-01-07"));
         }
 
         [Fact]
         public void RefusedDataTypeIsPrintedAsAnError()
         {
-            Assert.Contains("error HistoricalDataType \"Trade\" is not supported", host.Run("history Kibot KBT1 trade 2024-01-05 2024-01-05"));
+            Assert.Contains("error HistoricalDataType \"Trade\" is not supported", TestHost.Run("history Kibot KBT1 trade 2024-01-05 2024-01-05"));
         }
 
         [Fact]
         public void RefusedBarSizesAreErrors()
         {
-            Assert.Contains("error: Kibot: You can request only minute-based bar data", host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 90"));
-            Assert.Contains("with max 60 minutes aggregation period", host.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 7200"));
+            Assert.Contains("error: Kibot: You can request only minute-based bar data", TestHost.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 90"));
+            Assert.Contains("with max 60 minutes aggregation period", TestHost.Run("history Kibot KBT1 bar 2024-01-05 2024-01-05 7200"));
         }
 
         [Fact]
         public void RejectedLoginDisconnects()
         {
-            string output = host.Run("set Kibot Username", "history Kibot KBT1 daily 2024-01-01 2024-01-07", "list");
+            string output = TestHost.Run("set Kibot Username", "history Kibot KBT1 daily 2024-01-01 2024-01-07", "list");
             Assert.Contains("error: Error: 401 Invalid user name or password", output);
             Assert.Equal(ProviderStatus.Disconnected, ProviderManager.Providers["Kibot"].Status);
         }
@@ -105,7 +97,7 @@ namespace DrameTix.Tests
             request.DataType = HistoricalDataType.Daily;
             request.BeginDate = new DateTime(2024, 1, 1);
             request.EndDate = new DateTime(2024, 1, 31);
-            host.Run();
+            TestHost.Run();
             kibot.CancelHistoricalDataRequest(request.RequestId);
             kibot.SendHistoricalDataRequest(request);
             Assert.Contains(request.RequestId + " cancelled", TestHost.Printed());

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.RegularExpressions;
 using System.Threading;
 using DrameTix.Providers;
 using Xunit;
@@ -46,16 +45,6 @@ namespace DrameTix.Tests
             Assert.True(TestHost.Until(() => Lightspeed.IsConnected));
         }
 
-        /// <summary>
-        /// Sends an order and waits for its report; returns its ClOrdID.
-        /// </summary>
-        private static string Order(string command, string report)
-        {
-            string id = Regex.Match(TestHost.Run(command), "Order (H\\d+) sent").Groups[1].Value;
-            TestHost.WaitFor(id + " " + report);
-            return id;
-        }
-
         [Fact]
         public void WrongLogonGivesItsErrorAndALaterLogonConnects()
         {
@@ -71,8 +60,8 @@ namespace DrameTix.Tests
         [Fact]
         public void MarketOrderFillsAgainstALimitOrderAndItsRestIsCancelled()
         {
-            string limit = Order("order 39 LSA sell limit 100 50.25", "New NEW filled 0 of 100");
-            string market = Order("order 39 LSA buy market 150", "Canceled CANCELED filled 100 of 150 at 50.25 L");
+            string limit = TestHost.Order("order 39 LSA sell limit 100 50.25", "New NEW filled 0 of 100");
+            string market = TestHost.Order("order 39 LSA buy market 150", "Canceled CANCELED filled 100 of 150 at 50.25 L");
             string output = TestHost.Printed();
             Assert.Contains(limit + " Fill FILLED filled 100 of 100 at 50.25", output);
             Assert.Contains(market + " Partial PARTIALLY_FILLED filled 100 of 150 at 50.25", output);
@@ -82,8 +71,8 @@ namespace DrameTix.Tests
         [Fact]
         public void LimitOrdersAreReplacedAndCancelled()
         {
-            string first = Order("order 39 LSB buy limit 20 100", "New NEW filled 0 of 20");
-            string second = Order("order 39 LSB buy limit 10 99", "New NEW filled 0 of 10");
+            string first = TestHost.Order("order 39 LSB buy limit 20 100", "New NEW filled 0 of 20");
+            string second = TestHost.Order("order 39 LSB buy limit 10 99", "New NEW filled 0 of 10");
             TestHost.RunUntil("Replace REPLACED filled 0 of 30 at 0", "replace " + first + " 30 101");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 10 at 0 U", "cancel " + second);
             Assert.Contains("cannot find order to be cancelled (" + second + ")", TestHost.Run("cancel " + second));
@@ -96,9 +85,9 @@ namespace DrameTix.Tests
         [Fact]
         public void RejectsOfTheServerAndOfTheProvider()
         {
-            Order("order 39 LSC buy market 0", "REJECTED Rejected filled 0 of 0 at 0 Q");
-            string limit = Order("order 39 LSC sell limit 10 20", "New NEW filled 0 of 10");
-            Order("order 39 LSC buy market 6", "Fill FILLED filled 6 of 6 at 20");
+            TestHost.Order("order 39 LSC buy market 0", "REJECTED Rejected filled 0 of 0 at 0 Q");
+            string limit = TestHost.Order("order 39 LSC sell limit 10 20", "New NEW filled 0 of 10");
+            TestHost.Order("order 39 LSC buy market 6", "Fill FILLED filled 6 of 6 at 20");
             TestHost.RunUntil("cancel reject " + limit + " (BrokerOption) Q", "replace " + limit + " 5 20");
             Assert.Contains("Rejected filled 0 of 1 at 0 exchange is not recognized (LSE)", TestHost.Run("order 39 LSD buy market 1"));
         }
@@ -114,8 +103,8 @@ namespace DrameTix.Tests
             {
                 string symbol = "LSX" + i;
                 TestHost.Run("instrument " + symbol + " CS 39 " + symbol + " " + Exchanges[i]);
-                Order("order 39 " + symbol + " sell limit 2 " + (10 + i), "New NEW filled 0 of 2");
-                Order("order 39 " + symbol + " buy market 2", "Fill FILLED filled 2 of 2 at " + (10 + i));
+                TestHost.Order("order 39 " + symbol + " sell limit 2 " + (10 + i), "New NEW filled 0 of 2");
+                TestHost.Order("order 39 " + symbol + " buy market 2", "Fill FILLED filled 2 of 2 at " + (10 + i));
             }
         }
 

@@ -47,11 +47,6 @@ namespace DrameTix.Tests
             Assert.True(TestHost.Until(() => Provider.IsConnected == connected));
         }
 
-        private static string OrderId(string output)
-        {
-            return Regex.Match(output, "Order (H[0-9]+) sent").Groups[1].Value;
-        }
-
         [Fact]
         public void LoginWithoutPasswordFails()
         {
@@ -100,7 +95,7 @@ namespace DrameTix.Tests
         {
             TestHost.RunUntil("Partial PARTIALLY_FILLED filled 800 of 2000", "order 6 MBTA buy market 2000");
             TestHost.WaitFor("Fill FILLED filled 2000 of 2000");
-            string limit = OrderId(TestHost.RunUntil("New NEW filled 0 of 100", "order 6 MBTA buy limit 100 1"));
+            string limit = TestHost.Order("order 6 MBTA buy limit 100 1", "New NEW filled 0 of 100");
             TestHost.RunUntil("Replace NEW filled 0 of 200", "replace " + limit + " 200 2");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 200", "cancel " + limit);
         }
@@ -110,7 +105,7 @@ namespace DrameTix.Tests
         {
             TestHost.RunUntil("REJECTED Rejected filled 0 of 10 at 0 Unknown route XYZ", "instrument MBTX CS 6 AAPL XYZ", "order 6 MBTX buy market 10");
             TestHost.RunUntil("is above the buying power", "order 6 MBTA buy market 1000000");
-            string filled = OrderId(TestHost.RunUntil("Fill FILLED filled 10 of 10", "order 6 MBTA buy market 10"));
+            string filled = TestHost.Order("order 6 MBTA buy market 10", "Fill FILLED filled 10 of 10");
             TestHost.RunUntil("MBTrading: error MBTrading - unable to send cancel order request, ClOrdID = " + filled, "cancel " + filled);
             TestHost.RunUntil("(UnknownOrder) Order", "replace " + filled + " 20");
         }

@@ -65,11 +65,6 @@ namespace DrameTix.Tests
             TestHost.Until(() => provider.IsConnected == connected);
         }
 
-        private static string OrderId(string output)
-        {
-            return Regex.Match(output, "Order (H[0-9]+) sent").Groups[1].Value;
-        }
-
         /// <summary>
         /// Opens the editor of the provider's SessionData as the host's property grid does, and
         /// returns the window it shows.
@@ -123,9 +118,9 @@ namespace DrameTix.Tests
         public void OrdersFillWorkAreReplacedAndCancelled()
         {
             TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.ES + " buy market 2");
-            string buy = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " buy limit 1 1"));
+            string buy = TestHost.Order("order 22 " + host.ES + " buy limit 1 1", "New NEW filled 0 of 1");
             TestHost.RunUntil("Replace REPLACED filled 0 of 3", "replace " + buy + " 3 2");
-            string sell = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " sell limit 1 100000"));
+            string sell = TestHost.Order("order 22 " + host.ES + " sell limit 1 100000", "New NEW filled 0 of 1");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 1", "cancel " + sell);
             // A sell limit under the market crosses it and fills at the bid.
             TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " sell limit 1 1");
@@ -135,7 +130,7 @@ namespace DrameTix.Tests
         public void RejectedOrdersAndCancels()
         {
             TestHost.RunUntil("Rejected filled 0 of 0 at 0 The order's quantity must be positive", "order 22 " + host.ES + " buy market 0");
-            string filled = OrderId(TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " buy market 1"));
+            string filled = TestHost.Order("order 22 " + host.ES + " buy market 1", "Fill FILLED filled 1 of 1");
             TestHost.RunUntil(" is Completed", "cancel " + filled);
             TestHost.RunUntil("Rejected filled 0 of 1 at 0 Unable to determine account", "set 22 Account nobody", "order 22 " + host.ES + " buy market 1");
             TestHost.Run("set 22 Account trader");

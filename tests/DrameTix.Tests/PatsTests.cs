@@ -64,12 +64,12 @@ namespace DrameTix.Tests
         public void OrdersFillWorkAmendAndCancel()
         {
             TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 21 PS1 buy market 2");
-            string order = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 3", "order 21 PS2 buy limit 3 100"), @"Order (H\d+) sent").Groups[1].Value;
+            string order = TestHost.Order("order 21 PS2 buy limit 3 100", "New NEW filled 0 of 3");
             string replace = Regex.Match(TestHost.RunUntil("Replace REPLACED filled 0 of 4", "replace " + order + " 4 101.5"), @"Replace (H\d+) for").Groups[1].Value;
             TestHost.RunUntil(replace + " Canceled CANCELED", "cancel " + replace);
             // A filled or cancelled order is no longer known; an amend that crosses the market fills.
             TestHost.RunUntil("cancel reject " + replace + " (UnknownOrder)", "cancel " + replace);
-            order = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 1", "order 21 PS1 sell limit 1 100000"), @"Order (H\d+) sent").Groups[1].Value;
+            order = TestHost.Order("order 21 PS1 sell limit 1 100000", "New NEW filled 0 of 1");
             TestHost.RunUntil("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
         }
 

@@ -193,7 +193,7 @@ namespace DrameTix.Tests
         public void CancelsAndReplacesGoByTheExchangeIdAndTheOrderLog()
         {
             SetMessageFactory(ComObject.Of<CP2BLMessageFactory>((name, args) => Message((string)args[0])));
-            string order = Regex.Match(TestHost.Run("instrument RIU5 FOR", "set RTS DefaultAccount ABC", "order RTS RIU5 sell limit 5 120"), @"Order (H\d+) sent").Groups[1].Value;
+            string order = TestHost.OrderId(TestHost.Run("instrument RIU5 FOR", "set RTS DefaultAccount ABC", "order RTS RIU5 sell limit 5 120"));
             Reply(101, 0, "S2514", 2001L);
             TestHost.Run("replace " + order + " 3 121");
             Assert.Equal(2001L, sent[1]["eventParam"]);

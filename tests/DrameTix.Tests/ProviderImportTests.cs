@@ -48,18 +48,15 @@ namespace DrameTix.Tests
             }
         }
 
-        private readonly KibotTests.HostFixture host;
-
-        public ProviderImportTests(KibotTests.HostFixture host)
+        public ProviderImportTests()
         {
-            this.host = host;
-            host.Run("set Kibot Username guest", "connect Kibot");
+            TestHost.Run("set Kibot Username guest", "connect Kibot");
         }
 
         [Fact]
         public void DownloadFillsTheStoreForTwoInstrumentsAndReportsARefusedRequest()
         {
-            host.Run("instrument DLA CS", "instrument DLB CS");
+            TestHost.Run("instrument DLA CS", "instrument DLB CS");
             string message = null;
             OnDialog<InstrumentSelectorDialog>(selector =>
             {
@@ -77,7 +74,7 @@ namespace DrameTix.Tests
                     form.Close();
                 });
             });
-            string output = host.Run("dialog Download Kibot");
+            string output = TestHost.Run("dialog Download Kibot");
             Assert.Contains("DLA.Daily: 5 objects", output);
             Assert.Contains("DLB.Daily: 5 objects", output);
             Assert.Equal("Kibot: You can request only minute-based bar data with max 60 minutes aggregation period", message);
@@ -98,7 +95,7 @@ namespace DrameTix.Tests
                 Find<Button>(form, "S20596").PerformClick();
                 form.Close();
             });
-            string output = host.Run("dialog SecurityDefinitions Kibot");
+            string output = TestHost.Run("dialog SecurityDefinitions Kibot");
             Assert.Equal(2, listed);
             Assert.Contains("Instrument ES (FUT) added", output);
             Assert.DoesNotContain("Instrument MSFT", output);

@@ -54,11 +54,6 @@ namespace DrameTix.Tests
             return output;
         }
 
-        private static string ClOrdID(string output)
-        {
-            return Regex.Matches(output, @"Order (H\d+) sent")[0].Groups[1].Value;
-        }
-
         [Fact]
         public void WrongPasswordGivesTheRoutersErrorAndOrdersAreRejectedOffline()
         {
@@ -88,9 +83,9 @@ namespace DrameTix.Tests
         public void MarketAndLimitOrdersAreFilledReplacedAndCancelled()
         {
             string market = RunUntil("(?i)fill filled", "order 38 QRMSFT buy market 100");
-            Assert.Matches("(?i)" + ClOrdID(market) + " fill filled filled 100 of 100 at 161.01", market);
+            Assert.Matches("(?i)" + TestHost.OrderId(market) + " fill filled filled 100 of 100 at 161.01", market);
             string limit = TestHost.Run("order 38 QRIBM sell limit 50 300");
-            string id = ClOrdID(limit);
+            string id = TestHost.OrderId(limit);
             Assert.Matches("(?i)" + id + " replace new filled 0 of 60", RunUntil("(?i)replace new", "replace " + id + " 60 310"));
             Assert.Matches("(?i)" + id + " cancel\\w* cancel\\w* filled 0 of 60", RunUntil("(?i)cancel\\w* filled", "cancel " + id));
         }
@@ -99,14 +94,14 @@ namespace DrameTix.Tests
         public void RouterRejectsOrdersAndCancels()
         {
             Assert.Contains("Order quantity must be positive", RunUntil("positive", "order 38 QRMSFT buy market 0"));
-            string id = ClOrdID(RunUntil("(?i)fill filled", "order 38 QRMSFT sell market 1"));
+            string id = TestHost.OrderId(RunUntil("(?i)fill filled", "order 38 QRMSFT sell market 1"));
             Assert.Matches("cancel reject " + id + @" \(TooLateToCancel\) Order is no longer working", RunUntil("cancel reject", "cancel " + id));
         }
 
         [Fact]
         public void BrokerInfoShowsAccountOrdersAndPositions()
         {
-            string id = ClOrdID(RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100"));
+            RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100");
             string output = null;
             TestHost.Until(() => (output = TestHost.Run("broker 38")).Contains("Buy Limit 7 at 100"));
             Assert.Matches(@"Account tester: buying power \d+", output);

@@ -40,16 +40,6 @@ namespace DrameTix.Tests
         {
         }
 
-        /// <summary>
-        /// Sends an order and waits for its report; returns its ClOrdID.
-        /// </summary>
-        private static string Order(string command, string report)
-        {
-            string id = Regex.Match(TestHost.Run(command), "Order (H\\d+) sent").Groups[1].Value;
-            TestHost.WaitFor("report " + id + " " + report);
-            return id;
-        }
-
         [Fact]
         public void StreamsQuotesAndTradesOfTwoSymbolsAndStopsOne()
         {
@@ -74,11 +64,11 @@ namespace DrameTix.Tests
         [Fact]
         public void OrdersAreFilledWorkedReplacedAndCancelled()
         {
-            string market = Order("order 118 SCA buy market 100", "Fill FILLED filled 100 of 100 at 114.");
-            string limit = Order("order 118 SCA buy limit 10 1", "New NEW filled 0 of 10 at 0");
+            string market = TestHost.Order("order 118 SCA buy market 100", "Fill FILLED filled 100 of 100 at 114.");
+            string limit = TestHost.Order("order 118 SCA buy limit 10 1", "New NEW filled 0 of 10 at 0");
             string replace = Regex.Match(TestHost.Run("replace " + limit + " 15 500"), "Replace (H\\d+)").Groups[1].Value;
             Assert.Contains("report " + replace + " Replace REPLACED filled 0 of 15", TestHost.WaitFor(replace + " Fill FILLED filled 15 of 15 at 114."));
-            string working = Order("order 118 SCB sell limit 20 500", "New NEW filled 0 of 20");
+            string working = TestHost.Order("order 118 SCB sell limit 20 500", "New NEW filled 0 of 20");
             TestHost.Run("cancel " + working);
             Assert.Contains("PendingCancel PendingCancel filled 0 of 20", TestHost.WaitFor("Canceled CANCELED filled 0 of 20"));
             TestHost.Run("cancel " + market);
@@ -92,7 +82,7 @@ namespace DrameTix.Tests
         [Fact]
         public void RejectsOfTheGatewayAndOfTheProvider()
         {
-            Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
+            TestHost.Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
             Assert.Contains("Support only Market and Limit orders", TestHost.Run("order 118 SCA buy stop 10 5"));
             Assert.Contains("Rejected filled 0 of 10 at 0 Unknown Account", TestHost.Run("set 118 Account 1", "order 118 SCA buy market 10", "set 118 Account " + ScorpionServer.Server.AccountNumber));
         }

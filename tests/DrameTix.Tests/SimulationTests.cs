@@ -104,7 +104,7 @@ namespace DrameTix.Tests
         {
             Feed("SIM1", Quote(9.9, 100, 10.1, 100));
             string output = TestHost.Run("order SimulationExecutionProvider SIM1 buy limit 100 10");
-            string id = output.Split(' ')[1];
+            string id = TestHost.OrderId(output);
             Assert.Contains("execution report " + id + " New", output);
             // A limit below the ask is left working until it is replaced at the ask; a done order
             // can't be cancelled.
@@ -113,7 +113,7 @@ namespace DrameTix.Tests
             Assert.Contains("execution report " + id + " Fill FILLED filled 100 of 100 at 10.1", output);
             output = TestHost.Run("order SimulationExecutionProvider SIM1 sell limit 50 11", "cancel " + id);
             Assert.Contains("cancel reject " + id + " (UnknownOrder)", output);
-            string sell = output.Split(' ')[1];
+            string sell = TestHost.OrderId(output);
             Assert.Contains("execution report " + sell + " Canceled", TestHost.Run("cancel " + sell));
             TestHost.Run("disconnect SimulationExecutionProvider");
             Assert.Contains("Rejected filled 0 of 10 at 0 Provider is not connected", TestHost.Run("order SimulationExecutionProvider SIM1 buy market 10"));
@@ -123,8 +123,8 @@ namespace DrameTix.Tests
         public void StopAndLimitTriggers()
         {
             Feed("SIM2", Trade(10.5));
-            string stop = TestHost.Run("order SimulationExecutionProvider SIM2 buy stop 100 11").Split(' ')[1];
-            string stopLimit = TestHost.Run("order SimulationExecutionProvider SIM2 buy stoplimit 100 11.1 11").Split(' ')[1];
+            string stop = TestHost.OrderId(TestHost.Run("order SimulationExecutionProvider SIM2 buy stop 100 11"));
+            string stopLimit = TestHost.OrderId(TestHost.Run("order SimulationExecutionProvider SIM2 buy stoplimit 100 11.1 11"));
             Feed("SIM2", Trade(10.9));
             Assert.DoesNotContain(reports, report => report.ExecType == ExecType.Fill);
             // The trade that reaches the stops fills the stop; the stop limit fills from the next.

@@ -77,14 +77,14 @@ namespace DrameTix.Tests
         [Fact]
         public void WorkingOrderIsReplaced()
         {
-            string id = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 2", "order TT " + cl + " buy limit 2 1.5"), "Order (H[0-9]+) sent").Groups[1].Value;
+            string id = TestHost.Order("order TT " + cl + " buy limit 2 1.5", "New NEW filled 0 of 2");
             TestHost.RunUntil("Replace REPLACED filled 0 of 4 at 0 Order changed", "replace " + id + " 4 1.25");
         }
 
         [Fact]
         public void WorkingOrderIsCancelled()
         {
-            string id = Regex.Match(TestHost.RunUntil("New NEW filled 0 of 1", "order TT " + es + " sell limit 1 5000"), "Order (H[0-9]+) sent").Groups[1].Value;
+            string id = TestHost.Order("order TT " + es + " sell limit 1 5000", "New NEW filled 0 of 1");
             TestHost.RunUntil("execution report " + id + " Canceled CANCELED filled 0 of 1 at 0 Order deleted", "cancel " + id);
         }
 

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -68,6 +69,24 @@ namespace DrameTix.Tests
             foreach (string text in texts)
                 Assert.Contains(text, printed);
             return printed;
+        }
+
+        /// <summary>
+        /// The ClOrdID of the first order that the output says the host sent.
+        /// </summary>
+        public static string OrderId(string output)
+        {
+            return Regex.Match(output, @"Order (H\d+) sent").Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Sends an order and waits for its execution report; returns its ClOrdID.
+        /// </summary>
+        public static string Order(string command, string report)
+        {
+            string id = OrderId(Run(command));
+            WaitFor("report " + id + " " + report);
+            return id;
         }
 
         /// <summary>
