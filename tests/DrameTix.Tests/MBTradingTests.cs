@@ -23,7 +23,7 @@ namespace DrameTix.Tests
             public HostFixture()
             {
                 TestHost.Run("set 6 Login trader", "set 6 Password secret", "connect 6", "instrument MBTA CS 6 AAPL", "instrument MBTB CS 6 INTC ARCA");
-                WaitConnected();
+                Assert.True(TestHost.Until(() => Provider.IsConnected));
             }
 
             public void Dispose()
@@ -42,19 +42,14 @@ namespace DrameTix.Tests
             get { return ProviderManager.Providers[(byte)6]; }
         }
 
-        private static void WaitConnected(bool connected = true)
-        {
-            Assert.True(TestHost.Until(() => Provider.IsConnected == connected));
-        }
-
         [Fact]
         public void LoginWithoutPasswordFails()
         {
             TestHost.Run("disconnect 6");
-            WaitConnected(false);
+            Assert.True(TestHost.Until(() => !Provider.IsConnected));
             TestHost.RunUntil("MBTrading: error MBTrading - login failed, check Login and Password", "set 6 Password", "connect 6");
             TestHost.Run("set 6 Password secret", "connect 6");
-            WaitConnected();
+            Assert.True(TestHost.Until(() => Provider.IsConnected));
         }
 
         /// <summary>

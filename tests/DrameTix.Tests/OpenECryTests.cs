@@ -30,7 +30,7 @@ namespace DrameTix.Tests
             {
                 TestHost.Run("set 22 Username trader", "set 22 Account trader", "connect 22");
                 Provider = (OpenECry)ProviderManager.Providers[(byte)22];
-                WaitConnected(Provider);
+                Assert.True(TestHost.Until(() => Provider.IsConnected));
                 ES = Front("ES");
                 CL = Front("CL");
                 TestHost.Run("instrument " + ES + " FUT", "instrument " + CL + " FUT");
@@ -60,34 +60,20 @@ namespace DrameTix.Tests
             this.host = host;
         }
 
-        private static void WaitConnected(IProvider provider, bool connected = true)
-        {
-            TestHost.Until(() => provider.IsConnected == connected);
-        }
-
-        /// <summary>
-        /// Opens the editor of the provider's SessionData as the host's property grid does, and
-        /// returns the window it shows.
-        /// </summary>
-        private Form OpenSessionData()
-        {
-            return EditorService.Open(host.Provider, "SessionData");
-        }
-
         [Fact]
         public void LoginWithoutUserFails()
         {
             TestHost.Run("disconnect 22");
-            WaitConnected(host.Provider, false);
+            Assert.True(TestHost.Until(() => !host.Provider.IsConnected));
             TestHost.RunUntil("PROVIDER_NAME: error Login failed. Reason: InvalidUserOrPassword", "set 22 Username", "connect 22");
             TestHost.Run("set 22 Username trader", "connect 22");
-            WaitConnected(host.Provider);
+            Assert.True(TestHost.Until(() => host.Provider.IsConnected));
         }
 
         [Fact]
         public void ContractBrowserShowsTheTreeAndAContractBecomesAnInstrument()
         {
-            using (Form form = OpenSessionData())
+            using (Form form = EditorService.Open(host.Provider, "SessionData"))
             {
                 TreeNode root = SharedDialogsTests.Find<TreeView>(form).Nodes[0];
                 string[] children = new string[root.Nodes.Count];
