@@ -116,7 +116,8 @@ namespace DrameTix.Tests
         public void QuotesForTwoInstruments(string provider, string prefix, string reject)
         {
             TestHost.Run("marketdata " + provider + " " + prefix + "EUR", "marketdata " + provider + " " + prefix + "JPY", "marketdata " + provider + " " + prefix + "XAU");
-            string output = TestHost.WaitFor(provider + ": quote " + prefix + "EUR", provider + ": quote " + prefix + "JPY", "rejected: Unknown symbol XAUUSD");
+            // The provider's own reject: another's may come in meanwhile.
+            string output = TestHost.WaitFor(provider + ": quote " + prefix + "EUR", provider + ": quote " + prefix + "JPY", reject);
             Assert.Matches(Regex.Escape(reject) + @"\S* rejected: Unknown symbol XAUUSD", output);
         }
 

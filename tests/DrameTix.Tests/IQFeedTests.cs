@@ -68,7 +68,8 @@ namespace DrameTix.Tests
             output = TestHost.WaitFor("trade IQ2", "depth IQ2");
             TestHost.Run("unsubscribe IQFeed IQ2", "unsubscribe IQFeed IQ2 01 0");
             Assert.Contains("quote IQ2", output);
-            Assert.DoesNotContain("IQ1", output);
+            // IQ1's last time bar may still close at its end.
+            Assert.DoesNotMatch("(quote|trade|depth) IQ1", output);
         }
 
         [Fact]

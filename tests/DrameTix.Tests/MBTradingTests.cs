@@ -82,7 +82,8 @@ namespace DrameTix.Tests
             Match quote = Regex.Match(TestHost.WaitFor("quote MBTA"), "quote MBTA .* Bid=([0-9.]+) BidSize=800 Ask=([0-9.]+) AskSize=800");
             Assert.Equal(0.02, double.Parse(quote.Groups[2].Value, CultureInfo.InvariantCulture) - double.Parse(quote.Groups[1].Value, CultureInfo.InvariantCulture), 6);
             TestHost.Run("unsubscribe 6 MBTA", "unsubscribe 6 MBTB 2", "unsubscribe 6 MBTB 01 0", "wait 0.3");
-            Assert.DoesNotContain("MBTrading: ", TestHost.Run("wait 0.5"));
+            // The last time bars may still close at their end.
+            Assert.DoesNotMatch("MBTrading: (quote|trade|depth)", TestHost.Run("wait 0.5"));
         }
 
         [Fact]

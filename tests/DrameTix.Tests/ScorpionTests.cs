@@ -53,7 +53,8 @@ namespace DrameTix.Tests
             TestHost.Run();
             string output = TestHost.WaitFor("trade SCB");
             TestHost.Run("unsubscribe 118 SCB");
-            Assert.DoesNotContain("SCA", output);
+            // SCA's last time bar may still close at its end.
+            Assert.DoesNotMatch("(quote|trade) SCA", output);
         }
 
         /// <summary>
