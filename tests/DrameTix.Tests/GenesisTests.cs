@@ -24,10 +24,6 @@ namespace DrameTix.Tests
 
         private readonly IProvider genesis = ProviderManager.Providers["S42"];
 
-        public GenesisTests(Servers servers)
-        {
-        }
-
         public void Dispose()
         {
             TestHost.Run("disconnect 12");

@@ -37,10 +37,6 @@ namespace DrameTix.Tests
             }
         }
 
-        public IQFeedTests(HostFixture host)
-        {
-        }
-
         private static string History(string command)
         {
             TestHost.Run(command);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using DrameTix.Providers;
 using Xunit;

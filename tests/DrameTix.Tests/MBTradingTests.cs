@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Drawing.Design;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -32,7 +30,7 @@ namespace DrameTix.Tests
             }
         }
 
-        public MBTradingTests(HostFixture host)
+        public MBTradingTests()
         {
             TestHost.Run("set 6 DefaultAccount " + Margin);
         }

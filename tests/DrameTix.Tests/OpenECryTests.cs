@@ -1,11 +1,7 @@
 using System;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Drawing.Design;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using AccountBalances;
 using ContractTreeNodes;
 using DrameTix.OEC;

@@ -34,7 +34,7 @@ namespace DrameTix.Tests
             get { return ProviderManager.Providers[(byte)21]; }
         }
 
-        public PatsTests(HostFixture host)
+        public PatsTests()
         {
             if (Pats.Status != ProviderStatus.Connected)
                 TestHost.RunUntil("status ONLINE", "set 21 Password secret", "connect 21");

@@ -37,7 +37,7 @@ namespace DrameTix.Tests
             get { return Providers.ProviderManager.ExecutionProviders[(byte)38]; }
         }
 
-        public QuantRouterTests(RouterFixture fixture)
+        public QuantRouterTests()
         {
             TestHost.Run("set 38 Password secret", "connect 38");
             TestHost.Until(() => Router.IsConnected);

@@ -36,10 +36,6 @@ namespace DrameTix.Tests
             }
         }
 
-        public ScorpionTests(ServerFixture fixture)
-        {
-        }
-
         [Fact]
         public void StreamsQuotesAndTradesOfTwoSymbolsAndStopsOne()
         {
