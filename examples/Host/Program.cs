@@ -127,7 +127,7 @@ namespace Host
         /// <summary>
         /// Listens to every event a provider raises and prints it.
         /// </summary>
-        public void Attach(IProvider provider)
+        private void Attach(IProvider provider)
         {
             provider.StatusChanged += delegate { Print("{0}: status {1}", provider.Name, provider.Status); };
             provider.Error += delegate (ProviderErrorEventArgs args) { Print("{0}: error {1}", provider.Name, args.Error.Message); };
