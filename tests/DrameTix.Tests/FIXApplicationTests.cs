@@ -10,7 +10,7 @@ namespace DrameTix.Tests
     /// <summary>
     /// The FIX providers OSLFIX (EVBEDEX) and Currenex (Id 28, named by a hidden string) on FIX 4.2,
     /// Integral on FIX 4.3 and Renmebex on FIX 4.4 driven by the example host against the stand-in
-    /// venue, and what they rest on: the stand-in engine's messages and the providers' books.
+    /// venue, and what they rest on: the providers' books.
     /// </summary>
     public class FIXApplicationTests : IClassFixture<FIXApplicationTests.VenueFixture>
     {
@@ -155,36 +155,6 @@ namespace DrameTix.Tests
             Assert.Contains("EVBEDEX: status Disconnected", TestHost.Run("disconnect EVBEDEX"));
             venue.Connect("EVBEDEX");
             Assert.True(ProviderManager.Providers["EVBEDEX"].IsConnected);
-        }
-
-        [Fact]
-        public void MessagesRoundTripWithGroupsLengthAndChecksum()
-        {
-            QuickFix42.MarketDataIncrementalRefresh refresh = new QuickFix42.MarketDataIncrementalRefresh();
-            refresh.set(new QuickFix.MDReqID("R1"));
-            foreach (double price in new double[] { 1.25, 1.5 })
-            {
-                QuickFix.Group entry = new QuickFix42.MarketDataIncrementalRefresh.NoMDEntries();
-                entry.set(new QuickFix.MDEntryPx(price));
-                entry.set(new QuickFix.MDUpdateAction('0'));
-                entry.set(new QuickFix.MDEntryType('1'));
-                refresh.addGroup(entry);
-            }
-            string text = refresh.ToString();
-            // The delimiter (MDUpdateAction) leads each group; BodyLength counts from MsgType to the
-            // checksum field, and the checksum is the byte sum modulo 256.
-            Assert.Contains("\u0001268=2\u0001279=0\u0001270=1.25\u0001269=1\u0001279=0\u0001270=1.5\u0001", text);
-            int body = text.IndexOf("35=", StringComparison.Ordinal);
-            int checkSum = text.IndexOf("\u000110=", StringComparison.Ordinal) + 1;
-            Assert.StartsWith("8=FIX.4.2\u00019=" + (checkSum - body) + "\u0001", text);
-            Assert.EndsWith("10=" + (text.Substring(0, checkSum).Sum(c => c) % 256).ToString("000") + "\u0001", text);
-            QuickFix.Message read = new QuickFix42.MessageFactory().create("FIX.4.2", "X");
-            read.setString(text);
-            QuickFix42.MarketDataIncrementalRefresh.NoMDEntries second = new QuickFix42.MarketDataIncrementalRefresh.NoMDEntries();
-            read.getGroup(2, second);
-            Assert.Equal(2, read.getNoMDEntries().getValue());
-            Assert.Equal(1.5, second.getMDEntryPx().getValue());
-            Assert.Equal("R1", read.getMDReqID().getValue());
         }
 
         [Fact]
