@@ -72,11 +72,11 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// The ClOrdID of the first order that the output says the host sent.
+        /// The ClOrdID of the first order that the printed text says the host sent.
         /// </summary>
-        public static string OrderId(string output)
+        public static string OrderId(string printed)
         {
-            return Regex.Match(output, @"Order (H\d+) sent").Groups[1].Value;
+            return Regex.Match(printed, @"Order (H\d+) sent").Groups[1].Value;
         }
 
         /// <summary>
