@@ -27,6 +27,9 @@ namespace DrameTix.Tests
                 TestHost.Run("set 118 Port " + Server.Port, "set 118 Username trader", "set 118 Password secret", "set 118 Account " + ScorpionServer.Server.AccountNumber,
                     "instrument SCA CS 118 TEVA@TASE@IL0006290147 TASE", "instrument SCB CS 118 ICL@TASE@IL0002810146 TASE", "set SCA Currency ILS", "set SCB Currency ILS", "connect 118");
                 TestHost.WaitFor("Midania Scorpion: status ONLINE");
+                // The account list comes after the login's answer; an order sent before it is
+                // rejected for its unknown account.
+                Assert.True(TestHost.Until(() => AccountSelectorEditor.accounts.ContainsKey(ScorpionServer.Server.AccountNumber)));
             }
 
             public void Dispose()
