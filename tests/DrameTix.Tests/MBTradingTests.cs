@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Drawing.Design;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -23,7 +21,7 @@ namespace DrameTix.Tests
             public HostFixture()
             {
                 TestHost.Run("set 6 Login trader", "set 6 Password secret", "connect 6", "instrument MBTA CS 6 AAPL", "instrument MBTB CS 6 INTC ARCA");
-                WaitConnected();
+                Assert.True(TestHost.Until(() => Provider.IsConnected));
             }
 
             public void Dispose()
@@ -32,7 +30,7 @@ namespace DrameTix.Tests
             }
         }
 
-        public MBTradingTests(HostFixture host)
+        public MBTradingTests()
         {
             TestHost.Run("set 6 DefaultAccount " + Margin);
         }
@@ -42,24 +40,14 @@ namespace DrameTix.Tests
             get { return ProviderManager.Providers[(byte)6]; }
         }
 
-        private static void WaitConnected(bool connected = true)
-        {
-            Assert.True(TestHost.Until(() => Provider.IsConnected == connected));
-        }
-
-        private static string OrderId(string output)
-        {
-            return Regex.Match(output, "Order (H[0-9]+) sent").Groups[1].Value;
-        }
-
         [Fact]
         public void LoginWithoutPasswordFails()
         {
             TestHost.Run("disconnect 6");
-            WaitConnected(false);
+            Assert.True(TestHost.Until(() => !Provider.IsConnected));
             TestHost.RunUntil("MBTrading: error MBTrading - login failed, check Login and Password", "set 6 Password", "connect 6");
             TestHost.Run("set 6 Password secret", "connect 6");
-            WaitConnected();
+            Assert.True(TestHost.Until(() => Provider.IsConnected));
         }
 
         /// <summary>
@@ -92,7 +80,8 @@ namespace DrameTix.Tests
             Match quote = Regex.Match(TestHost.WaitFor("quote MBTA"), "quote MBTA .* Bid=([0-9.]+) BidSize=800 Ask=([0-9.]+) AskSize=800");
             Assert.Equal(0.02, double.Parse(quote.Groups[2].Value, CultureInfo.InvariantCulture) - double.Parse(quote.Groups[1].Value, CultureInfo.InvariantCulture), 6);
             TestHost.Run("unsubscribe 6 MBTA", "unsubscribe 6 MBTB 2", "unsubscribe 6 MBTB 01 0", "wait 0.3");
-            Assert.DoesNotContain("MBTrading: ", TestHost.Run("wait 0.5"));
+            // The last time bars may still close at their end.
+            Assert.DoesNotMatch("MBTrading: (quote|trade|depth)", TestHost.Run("wait 0.5"));
         }
 
         [Fact]
@@ -100,7 +89,7 @@ namespace DrameTix.Tests
         {
             TestHost.RunUntil("Partial PARTIALLY_FILLED filled 800 of 2000", "order 6 MBTA buy market 2000");
             TestHost.WaitFor("Fill FILLED filled 2000 of 2000");
-            string limit = OrderId(TestHost.RunUntil("New NEW filled 0 of 100", "order 6 MBTA buy limit 100 1"));
+            string limit = TestHost.Order("order 6 MBTA buy limit 100 1", "New NEW filled 0 of 100");
             TestHost.RunUntil("Replace NEW filled 0 of 200", "replace " + limit + " 200 2");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 200", "cancel " + limit);
         }
@@ -110,7 +99,7 @@ namespace DrameTix.Tests
         {
             TestHost.RunUntil("REJECTED Rejected filled 0 of 10 at 0 Unknown route XYZ", "instrument MBTX CS 6 AAPL XYZ", "order 6 MBTX buy market 10");
             TestHost.RunUntil("is above the buying power", "order 6 MBTA buy market 1000000");
-            string filled = OrderId(TestHost.RunUntil("Fill FILLED filled 10 of 10", "order 6 MBTA buy market 10"));
+            string filled = TestHost.Order("order 6 MBTA buy market 10", "Fill FILLED filled 10 of 10");
             TestHost.RunUntil("MBTrading: error MBTrading - unable to send cancel order request, ClOrdID = " + filled, "cancel " + filled);
             TestHost.RunUntil("(UnknownOrder) Order", "replace " + filled + " 20");
         }

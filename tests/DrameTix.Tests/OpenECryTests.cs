@@ -1,11 +1,7 @@
 using System;
-using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Drawing.Design;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using AccountBalances;
 using ContractTreeNodes;
 using DrameTix.OEC;
@@ -30,7 +26,7 @@ namespace DrameTix.Tests
             {
                 TestHost.Run("set 22 Username trader", "set 22 Account trader", "connect 22");
                 Provider = (OpenECry)ProviderManager.Providers[(byte)22];
-                WaitConnected(Provider);
+                Assert.True(TestHost.Until(() => Provider.IsConnected));
                 ES = Front("ES");
                 CL = Front("CL");
                 TestHost.Run("instrument " + ES + " FUT", "instrument " + CL + " FUT");
@@ -60,52 +56,22 @@ namespace DrameTix.Tests
             this.host = host;
         }
 
-        private static void WaitConnected(IProvider provider, bool connected = true)
-        {
-            TestHost.Until(() => provider.IsConnected == connected);
-        }
-
-        private static string OrderId(string output)
-        {
-            return Regex.Match(output, "Order (H[0-9]+) sent").Groups[1].Value;
-        }
-
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// Opens the editor of the provider's SessionData as the host's property grid does, and
-        /// returns the window it shows.
-        /// </summary>
-        private Form OpenSessionData()
-        {
-            return EditorService.Open(host.Provider, "SessionData");
-        }
-
         [Fact]
         public void LoginWithoutUserFails()
         {
             TestHost.Run("disconnect 22");
-            WaitConnected(host.Provider, false);
+            Assert.True(TestHost.Until(() => !host.Provider.IsConnected));
             TestHost.RunUntil("PROVIDER_NAME: error Login failed. Reason: InvalidUserOrPassword", "set 22 Username", "connect 22");
             TestHost.Run("set 22 Username trader", "connect 22");
-            WaitConnected(host.Provider);
+            Assert.True(TestHost.Until(() => host.Provider.IsConnected));
         }
 
         [Fact]
         public void ContractBrowserShowsTheTreeAndAContractBecomesAnInstrument()
         {
-            using (Form form = OpenSessionData())
+            using (Form form = EditorService.Open(host.Provider, "SessionData"))
             {
-                TreeNode root = Find<TreeView>(form).Nodes[0];
+                TreeNode root = SharedDialogsTests.Find<TreeView>(form).Nodes[0];
                 string[] children = new string[root.Nodes.Count];
                 for (int i = 0; i < children.Length; i++)
                     children[i] = root.Nodes[i].Text;
@@ -114,7 +80,7 @@ namespace DrameTix.Tests
                 // CME's groups: Currencies, Indices.
                 ContractTreeNode indices = (ContractTreeNode)root.Nodes[3].Nodes[1];
                 Assert.Equal(new string[] { "ES", "ES", "NQ", "NQ", "OES", "OES" }, indices.Contracts.ConvertAll(delegate (global::OEC.API.Contract c) { return c.BaseSymbol; }).ToArray());
-                Assert.Equal("trader", Find<ListView>(Find<TabControl>(form).TabPages[1]).Items[0].Text);
+                Assert.Equal("trader", SharedDialogsTests.Find<ListView>(SharedDialogsTests.Find<TabControl>(form).TabPages[1]).Items[0].Text);
                 string symbol = indices.Contracts[3].Symbol;
                 TestHost.RunUntil("quote " + symbol, "instrument " + symbol + " FUT", "marketdata 22 " + symbol);
             }
@@ -134,9 +100,9 @@ namespace DrameTix.Tests
         public void OrdersFillWorkAreReplacedAndCancelled()
         {
             TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.ES + " buy market 2");
-            string buy = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " buy limit 1 1"));
+            string buy = TestHost.Order("order 22 " + host.ES + " buy limit 1 1", "New NEW filled 0 of 1");
             TestHost.RunUntil("Replace REPLACED filled 0 of 3", "replace " + buy + " 3 2");
-            string sell = OrderId(TestHost.RunUntil("New NEW filled 0 of 1", "order 22 " + host.ES + " sell limit 1 100000"));
+            string sell = TestHost.Order("order 22 " + host.ES + " sell limit 1 100000", "New NEW filled 0 of 1");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 1", "cancel " + sell);
             // A sell limit under the market crosses it and fills at the bid.
             TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " sell limit 1 1");
@@ -146,7 +112,7 @@ namespace DrameTix.Tests
         public void RejectedOrdersAndCancels()
         {
             TestHost.RunUntil("Rejected filled 0 of 0 at 0 The order's quantity must be positive", "order 22 " + host.ES + " buy market 0");
-            string filled = OrderId(TestHost.RunUntil("Fill FILLED filled 1 of 1", "order 22 " + host.ES + " buy market 1"));
+            string filled = TestHost.Order("order 22 " + host.ES + " buy market 1", "Fill FILLED filled 1 of 1");
             TestHost.RunUntil(" is Completed", "cancel " + filled);
             TestHost.RunUntil("Rejected filled 0 of 1 at 0 Unable to determine account", "set 22 Account nobody", "order 22 " + host.ES + " buy market 1");
             TestHost.Run("set 22 Account trader");
@@ -159,7 +125,7 @@ namespace DrameTix.Tests
             {
                 global::OEC.API.Account account = host.Provider.GetOecClient().Accounts["trader"];
                 form.LoadAccount(account);
-                ListView balances = Find<ListView>(form);
+                ListView balances = SharedDialogsTests.Find<ListView>(form);
                 double margin = double.Parse(balances.Items[0].SubItems[4].Text, NumberStyles.Number);
                 Assert.Contains("position CL -2", TestHost.RunUntil("Fill FILLED filled 2 of 2", "order 22 " + host.CL + " sell market 2") + TestHost.Run("broker 22"));
                 form.LoadAccount(account);

@@ -193,7 +193,7 @@ namespace DrameTix.Tests
         public void CancelsAndReplacesGoByTheExchangeIdAndTheOrderLog()
         {
             SetMessageFactory(ComObject.Of<CP2BLMessageFactory>((name, args) => Message((string)args[0])));
-            string order = Regex.Match(TestHost.Run("instrument RIU5 FOR", "set RTS DefaultAccount ABC", "order RTS RIU5 sell limit 5 120"), @"Order (H\d+) sent").Groups[1].Value;
+            string order = TestHost.OrderId(TestHost.Run("instrument RIU5 FOR", "set RTS DefaultAccount ABC", "order RTS RIU5 sell limit 5 120"));
             Reply(101, 0, "S2514", 2001L);
             TestHost.Run("replace " + order + " 3 121");
             Assert.Equal(2001L, sent[1]["eventParam"]);
@@ -238,8 +238,8 @@ namespace DrameTix.Tests
             {
                 viewer.Shown += delegate
                 {
-                    session = ((TreeView)viewer.Controls.Find("orderTreeView", true)[0]).Nodes[0].Nodes[0].Text;
-                    TreeNode markets = ((TreeView)viewer.Controls.Find("Sessions_list", true)[0].Controls.Find("treeView", true)[0]).Nodes[0];
+                    session = SharedDialogsTests.Find<TreeView>(viewer, "orderTreeView").Nodes[0].Nodes[0].Text;
+                    TreeNode markets = SharedDialogsTests.Find<TreeView>(SharedDialogsTests.Find<Control>(viewer, "Sessions_list"), "treeView").Nodes[0];
                     board = markets.Nodes[0].Text + "/" + markets.Nodes[0].Nodes[0].Text;
                     viewer.Close();
                 };

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
 using DrameTix.Instruments;
 using DrameTix.Providers;
@@ -49,18 +48,15 @@ namespace DrameTix.Tests
             }
         }
 
-        private readonly KibotTests.HostFixture host;
-
-        public ProviderImportTests(KibotTests.HostFixture host)
+        public ProviderImportTests()
         {
-            this.host = host;
-            host.Run("set Kibot Username guest", "connect Kibot");
+            TestHost.Run("set Kibot Username guest", "connect Kibot");
         }
 
         [Fact]
         public void DownloadFillsTheStoreForTwoInstrumentsAndReportsARefusedRequest()
         {
-            host.Run("instrument DLA CS", "instrument DLB CS");
+            TestHost.Run("instrument DLA CS", "instrument DLB CS");
             string message = null;
             OnDialog<InstrumentSelectorDialog>(selector =>
             {
@@ -78,7 +74,7 @@ namespace DrameTix.Tests
                     form.Close();
                 });
             });
-            string output = host.Run("dialog Download Kibot");
+            string output = TestHost.Run("dialog Download Kibot");
             Assert.Contains("DLA.Daily: 5 objects", output);
             Assert.Contains("DLB.Daily: 5 objects", output);
             Assert.Equal("Kibot: You can request only minute-based bar data with max 60 minutes aggregation period", message);
@@ -99,7 +95,7 @@ namespace DrameTix.Tests
                 Find<Button>(form, "S20596").PerformClick();
                 form.Close();
             });
-            string output = host.Run("dialog SecurityDefinitions Kibot");
+            string output = TestHost.Run("dialog SecurityDefinitions Kibot");
             Assert.Equal(2, listed);
             Assert.Contains("Instrument ES (FUT) added", output);
             Assert.DoesNotContain("Instrument MSFT", output);
@@ -148,19 +144,6 @@ namespace DrameTix.Tests
             Find<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2024, 1, 1);
             Find<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2024, 1, 7);
             Find<Button>(form, "btnStart").PerformClick();
-        }
-
-        /// <summary>
-        /// Handles the windows' messages until done or the time is up. It asserts nothing, so
-        /// it may run in a dialog's modal loop, where a failure would stop the loop, not the test.
-        /// </summary>
-        private static void Pump(Func<bool> done, int milliseconds)
-        {
-            for (int i = 0; i < milliseconds / 10 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
     }
 }

@@ -37,26 +37,21 @@ namespace DrameTix.Tests
             get { return Providers.ProviderManager.ExecutionProviders[(byte)38]; }
         }
 
-        public QuantRouterTests(RouterFixture fixture)
+        public QuantRouterTests()
         {
             TestHost.Run("set 38 Password secret", "connect 38");
             TestHost.Until(() => Router.IsConnected);
         }
 
         /// <summary>
-        /// Runs the commands and returns the output once it matches the pattern (or after 5 s).
+        /// Runs the commands and returns the output once it matches the pattern (or after 10 s).
         /// </summary>
         private static string RunUntil(string pattern, params string[] commands)
         {
             TestHost.Run(commands);
             string output = null;
-            TestHost.Until(() => Regex.IsMatch(output = TestHost.Output.ToString(), pattern));
+            TestHost.Until(() => Regex.IsMatch(output = TestHost.Printed(), pattern));
             return output;
-        }
-
-        private static string ClOrdID(string output)
-        {
-            return Regex.Matches(output, @"Order (H\d+) sent")[0].Groups[1].Value;
         }
 
         [Fact]
@@ -88,9 +83,9 @@ namespace DrameTix.Tests
         public void MarketAndLimitOrdersAreFilledReplacedAndCancelled()
         {
             string market = RunUntil("(?i)fill filled", "order 38 QRMSFT buy market 100");
-            Assert.Matches("(?i)" + ClOrdID(market) + " fill filled filled 100 of 100 at 161.01", market);
+            Assert.Matches("(?i)" + TestHost.OrderId(market) + " fill filled filled 100 of 100 at 161.01", market);
             string limit = TestHost.Run("order 38 QRIBM sell limit 50 300");
-            string id = ClOrdID(limit);
+            string id = TestHost.OrderId(limit);
             Assert.Matches("(?i)" + id + " replace new filled 0 of 60", RunUntil("(?i)replace new", "replace " + id + " 60 310"));
             Assert.Matches("(?i)" + id + " cancel\\w* cancel\\w* filled 0 of 60", RunUntil("(?i)cancel\\w* filled", "cancel " + id));
         }
@@ -99,14 +94,14 @@ namespace DrameTix.Tests
         public void RouterRejectsOrdersAndCancels()
         {
             Assert.Contains("Order quantity must be positive", RunUntil("positive", "order 38 QRMSFT buy market 0"));
-            string id = ClOrdID(RunUntil("(?i)fill filled", "order 38 QRMSFT sell market 1"));
+            string id = TestHost.OrderId(RunUntil("(?i)fill filled", "order 38 QRMSFT sell market 1"));
             Assert.Matches("cancel reject " + id + @" \(TooLateToCancel\) Order is no longer working", RunUntil("cancel reject", "cancel " + id));
         }
 
         [Fact]
         public void BrokerInfoShowsAccountOrdersAndPositions()
         {
-            string id = ClOrdID(RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100"));
+            RunUntil("(?i)new new", "order 38 QRIBM buy limit 7 100");
             string output = null;
             TestHost.Until(() => (output = TestHost.Run("broker 38")).Contains("Buy Limit 7 at 100"));
             Assert.Matches(@"Account tester: buying power \d+", output);
@@ -123,7 +118,7 @@ namespace DrameTix.Tests
         {
             object options = TypeDescriptor.GetProperties(Router)["LoggerOptions"].GetValue(Router);
             object filter = TypeDescriptor.GetProperties(options)["MessageFilter"].GetValue(options);
-            TypeDescriptor.GetConverter(filter).GetProperties(new GridContext(options), filter)["Report"].SetValue(filter, true);
+            TypeDescriptor.GetConverter(filter).GetProperties(new EditorService(options), filter)["Report"].SetValue(filter, true);
             TypeDescriptor.GetProperties(options)["Enabled"].SetValue(options, true);
             string log = Path.Combine(Framework.Installation.LogDir.FullName, "messages.log");
             string text = null;
@@ -139,17 +134,6 @@ namespace DrameTix.Tests
         {
             using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 return reader.ReadToEnd();
-        }
-
-        private class GridContext : ITypeDescriptorContext
-        {
-            public GridContext(object instance) { Instance = instance; }
-            public object Instance { get; private set; }
-            public IContainer Container { get { return null; } }
-            public PropertyDescriptor PropertyDescriptor { get { return null; } }
-            public bool OnComponentChanging() { return true; }
-            public void OnComponentChanged() { }
-            public object GetService(Type serviceType) { return null; }
         }
 
         /// <summary>

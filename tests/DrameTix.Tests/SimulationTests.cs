@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using DrameTix.Data;
 using DrameTix.File;
 using DrameTix.FIX;
@@ -86,29 +83,6 @@ namespace DrameTix.Tests
             return reports.Last(report => report.ExecType == execType);
         }
 
-        /// <summary>
-        /// Opens the property's editor as the host's grid does; the form it shows is handed to
-        /// the callback, which says how it is closed.
-        /// </summary>
-        private static object Edit(object instance, string property, Func<Form, DialogResult> onShown)
-        {
-            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(instance)[property];
-            UITypeEditor editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
-            EditorService service = new EditorService(instance, descriptor, onShown);
-            return editor.EditValue(service, service, descriptor.GetValue(instance));
-        }
-
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void RandomDataProviderStreamsAndListsItsSubscriptions()
         {
@@ -116,9 +90,9 @@ namespace DrameTix.Tests
             Assert.Contains("RandomDataProvider #220: quote RND1", output);
             Assert.Contains("RandomDataProvider #220: trade RND1", output);
             string row = null;
-            Edit(ProviderManager.Providers[220], "Data", form =>
+            EditorService.Edit(ProviderManager.Providers[220], "Data", form =>
             {
-                row = string.Join(" ", Find<ListView>(form).Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
+                row = string.Join(" ", SharedDialogsTests.Find<ListView>(form).Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
                 return DialogResult.OK;
             });
             TestHost.Run("disconnect 220");
@@ -130,7 +104,7 @@ namespace DrameTix.Tests
         {
             Feed("SIM1", Quote(9.9, 100, 10.1, 100));
             string output = TestHost.Run("order SimulationExecutionProvider SIM1 buy limit 100 10");
-            string id = output.Split(' ')[1];
+            string id = TestHost.OrderId(output);
             Assert.Contains("execution report " + id + " New", output);
             // A limit below the ask is left working until it is replaced at the ask; a done order
             // can't be cancelled.
@@ -139,7 +113,7 @@ namespace DrameTix.Tests
             Assert.Contains("execution report " + id + " Fill FILLED filled 100 of 100 at 10.1", output);
             output = TestHost.Run("order SimulationExecutionProvider SIM1 sell limit 50 11", "cancel " + id);
             Assert.Contains("cancel reject " + id + " (UnknownOrder)", output);
-            string sell = output.Split(' ')[1];
+            string sell = TestHost.OrderId(output);
             Assert.Contains("execution report " + sell + " Canceled", TestHost.Run("cancel " + sell));
             TestHost.Run("disconnect SimulationExecutionProvider");
             Assert.Contains("Rejected filled 0 of 10 at 0 Provider is not connected", TestHost.Run("order SimulationExecutionProvider SIM1 buy market 10"));
@@ -149,8 +123,8 @@ namespace DrameTix.Tests
         public void StopAndLimitTriggers()
         {
             Feed("SIM2", Trade(10.5));
-            string stop = TestHost.Run("order SimulationExecutionProvider SIM2 buy stop 100 11").Split(' ')[1];
-            string stopLimit = TestHost.Run("order SimulationExecutionProvider SIM2 buy stoplimit 100 11.1 11").Split(' ')[1];
+            string stop = TestHost.OrderId(TestHost.Run("order SimulationExecutionProvider SIM2 buy stop 100 11"));
+            string stopLimit = TestHost.OrderId(TestHost.Run("order SimulationExecutionProvider SIM2 buy stoplimit 100 11.1 11"));
             Feed("SIM2", Trade(10.9));
             Assert.DoesNotContain(reports, report => report.ExecType == ExecType.Fill);
             // The trade that reaches the stops fills the stop; the stop limit fills from the next.
@@ -218,7 +192,7 @@ namespace DrameTix.Tests
             SimulationExecutionService service = (SimulationExecutionService)ProviderManager.Providers["SimulationExecutionService"];
             Feed("SIM6", Quote(30, 100, 30.2, 100));
             string title = null, row = null;
-            Edit(service, "OrderEntries", list =>
+            EditorService.Edit(service, "OrderEntries", list =>
             {
                 // Add opens EditOrderForm for a new entry; its OK adds the entry to the list.
                 Timer timer = new Timer();
@@ -230,16 +204,16 @@ namespace DrameTix.Tests
                     edit.DialogResult = DialogResult.OK;
                 };
                 timer.Start();
-                Find<ToolStrip>(list).Items[0].PerformClick();
+                SharedDialogsTests.Find<ToolStrip>(list).Items[0].PerformClick();
                 return DialogResult.OK;
             });
             DrameTix.Simulation.OrderEntry entry = service.OrderEntries.Single();
             entry.Instrument = InstrumentManager.Instruments["SIM6"];
             entry.OrderQty = 5;
             entry.DateTime = DateTime.Now.AddSeconds(0.3);
-            Edit(service, "OrderEntries", list =>
+            EditorService.Edit(service, "OrderEntries", list =>
             {
-                row = Find<ListView>(list).Items[0].SubItems[1].Text;
+                row = SharedDialogsTests.Find<ListView>(list).Items[0].SubItems[1].Text;
                 return DialogResult.OK;
             });
             TestHost.Run("connect SimulationExecutionService", "wait 0.6", "disconnect SimulationExecutionService");
@@ -266,84 +240,26 @@ namespace DrameTix.Tests
             simulator.InputSeries.Add(slow);
             EventHandler onStateChanged = (sender, args) => states.Add(simulator.CurrentState);
             simulator.StateChanged += onStateChanged;
-            Edit(data, "Simulator", form =>
+            EditorService.Edit(data, "Simulator", form =>
             {
-                Button start = (Button)form.Controls.Find("S2222", true)[0];
+                Button start = SharedDialogsTests.Find<Button>(form, "S2222");
                 start.PerformClick();
-                ((Button)form.Controls.Find("S2124", true)[0]).PerformClick();
+                SharedDialogsTests.Find<Button>(form, "S2124").PerformClick();
                 Application.DoEvents();
                 // The start button continues a paused run; stop ends it.
                 Assert.Equal("S2396", start.Text);
                 start.PerformClick();
-                ((Button)form.Controls.Find("S2192", true)[0]).PerformClick();
-                DateTime end = DateTime.Now.AddSeconds(5);
-                while (simulator.CurrentState != SimulatorState.Stopped && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                SharedDialogsTests.Find<Button>(form, "S2192").PerformClick();
+                SharedDialogsTests.Pump(() => simulator.CurrentState == SimulatorState.Stopped, 5000);
                 // The picker of the input series lists the store's series.
                 using (Form picker = new DataSeriesSelection.DataSeriesPickerForm())
-                    series = Find<ListView>(picker).Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+                    series = SharedDialogsTests.Find<ListView>(picker).Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
                 return DialogResult.Cancel;
             });
             simulator.SimulationMode = SimulationMode.MaxSpeed;
             simulator.StateChanged -= onStateChanged;
             Assert.Equal(new[] { SimulatorState.Running, SimulatorState.Paused, SimulatorState.Running, SimulatorState.Stopped }, states.ToArray());
             Assert.Contains("SIM7.Slow", series);
-        }
-
-        private class EditorService : IWindowsFormsEditorService, IServiceProvider, ITypeDescriptorContext
-        {
-            private readonly Func<Form, DialogResult> onShown;
-
-            public EditorService(object instance, PropertyDescriptor descriptor, Func<Form, DialogResult> onShown)
-            {
-                Instance = instance;
-                PropertyDescriptor = descriptor;
-                this.onShown = onShown;
-            }
-
-            public object Instance { get; private set; }
-
-            public PropertyDescriptor PropertyDescriptor { get; private set; }
-
-            public IContainer Container
-            {
-                get { return null; }
-            }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                dialog.Show();
-                Application.DoEvents();
-                DialogResult result = onShown(dialog);
-                dialog.DialogResult = result;
-                dialog.Close();
-                return result;
-            }
-
-            public object GetService(Type serviceType)
-            {
-                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            }
-
-            public void CloseDropDown()
-            {
-            }
-
-            public void DropDownControl(Control control)
-            {
-            }
-
-            public bool OnComponentChanging()
-            {
-                return true;
-            }
-
-            public void OnComponentChanged()
-            {
-            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -11,12 +13,12 @@ namespace DrameTix.Tests
     /// </summary>
     internal static class TestHost
     {
-        public static readonly StringWriter Output = new StringWriter();
+        private static readonly StringWriter output = new StringWriter();
         private static readonly Host.Program host = Start();
 
         private static Host.Program Start()
         {
-            Host.Program program = new Host.Program(Output);
+            Host.Program program = new Host.Program(output);
             program.LoadPlugins(System.AppDomain.CurrentDomain.BaseDirectory);
             return program;
         }
@@ -27,13 +29,13 @@ namespace DrameTix.Tests
         /// </summary>
         public static string Run(params string[] commands)
         {
-            lock (Output)
-                Output.GetStringBuilder().Clear();
+            lock (output)
+                output.GetStringBuilder().Clear();
             foreach (string command in commands)
                 host.Execute(command);
             host.WaitRequests();
-            lock (Output)
-                return Output.ToString();
+            lock (output)
+                return output.ToString();
         }
 
         /// <summary>
@@ -52,20 +54,39 @@ namespace DrameTix.Tests
         /// </summary>
         public static string Printed()
         {
-            lock (Output)
-                return Output.ToString();
+            lock (output)
+                return output.ToString();
         }
 
         /// <summary>
-        /// Waits until the host has printed the text since the last run, and returns what it
+        /// Waits until the host has printed each text since the last run, and returns what it
         /// printed.
         /// </summary>
-        public static string WaitFor(string text)
+        public static string WaitFor(params string[] texts)
         {
-            string output = null;
-            Until(() => (output = Printed()).Contains(text));
-            Assert.Contains(text, output);
-            return output;
+            string printed = null;
+            Until(() => texts.All((printed = Printed()).Contains));
+            foreach (string text in texts)
+                Assert.Contains(text, printed);
+            return printed;
+        }
+
+        /// <summary>
+        /// The ClOrdID of the first order that the printed text says the host sent.
+        /// </summary>
+        public static string OrderId(string printed)
+        {
+            return Regex.Match(printed, @"Order (H\d+) sent").Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Sends an order and waits for its execution report; returns its ClOrdID.
+        /// </summary>
+        public static string Order(string command, string report)
+        {
+            string id = OrderId(Run(command));
+            WaitFor("report " + id + " " + report);
+            return id;
         }
 
         /// <summary>
