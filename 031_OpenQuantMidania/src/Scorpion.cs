@@ -287,7 +287,7 @@ namespace OpenQuant.Midania
             scorpionNumByClientNum = new Dictionary<int, int>();
 
             newMessageReceiveFlag = false;
-            newMessageBuffer = new byte[] { };
+            newMessageBuffer = null;
             newMessageWH = new EventWaitHandle(false, EventResetMode.AutoReset);
             newMessageQueue = new Queue<byte[]>();
         }
@@ -731,8 +731,9 @@ namespace OpenQuant.Midania
 
         /// <summary>
         /// Splits raw reads into messages framed by byte 1 (start) and byte 3 (end). Frame bytes
-        /// are stripped. An unfinished tail is kept in messageBuffer for the next read. For
-        /// example, reads [1,'a','b'] and ['c',3] produce "abc".
+        /// are stripped. An unfinished tail is kept in messageBuffer for the next read (null when no
+        /// message is begun; empty when a read ended right after a start byte). For example, reads
+        /// [1,'a','b'] and ['c',3] produce "abc".
         /// </summary>
         public void GetMessagesFromReceiveData(Queue<byte[]> messageQueue, ref byte[] messageBuffer, Queue<byte[]> resultQueue)
         {
@@ -757,7 +758,7 @@ namespace OpenQuant.Midania
 
                     // An end marker with no start in this read completes the buffered prefix.
                     // Bytes before the end marker are appended.
-                    if (endMessage > -1 && startMessage == -1 && messageBuffer.Length > 0) // пришла только часть сообщения
+                    if (endMessage > -1 && startMessage == -1 && messageBuffer != null) // пришла только часть сообщения
                     {
                         int tmp = messageBuffer.Length + endMessage;
                         byte[] message = new byte[tmp];
@@ -766,7 +767,7 @@ namespace OpenQuant.Midania
 
                         startMessage = -1;
                         endMessage = -1;
-                        messageBuffer = new byte[0];
+                        messageBuffer = null;
 
                         resultQueue.Enqueue(message);
                     }
@@ -795,7 +796,7 @@ namespace OpenQuant.Midania
                 }
 
                 // пришла только часть сообщения, придется ждать
-                if (startMessage == -1 && endMessage == -1 && messageBuffer.Length > 0)
+                if (startMessage == -1 && endMessage == -1 && messageBuffer != null)
                 {
                     int tmpmessagebuf = messageData.Length + messageBuffer.Length;
 

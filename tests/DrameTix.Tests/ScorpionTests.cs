@@ -94,11 +94,12 @@ namespace DrameTix.Tests
         [Fact]
         public void MessagesAreFramedAcrossReads()
         {
-            Queue<byte[]> reads = new Queue<byte[]>(new string[] { "\u0001ab", "c", "d\u0003\u0001ef\u0003\u0001g", "h\u0003" }.Select(System.Text.Encoding.ASCII.GetBytes));
-            byte[] buffer = new byte[0];
+            // The last message's read ends right after its start byte.
+            Queue<byte[]> reads = new Queue<byte[]>(new string[] { "\u0001ab", "c", "d\u0003\u0001ef\u0003\u0001g", "h\u0003\u0001", "ij", "k\u0003" }.Select(System.Text.Encoding.ASCII.GetBytes));
+            byte[] buffer = null;
             Queue<byte[]> messages = new Queue<byte[]>();
             new Scorpion().GetMessagesFromReceiveData(reads, ref buffer, messages);
-            Assert.Equal(new string[] { "abcd", "ef", "gh" }, messages.Select(System.Text.Encoding.ASCII.GetString));
+            Assert.Equal(new string[] { "abcd", "ef", "gh", "ijk" }, messages.Select(System.Text.Encoding.ASCII.GetString));
         }
     }
 }
