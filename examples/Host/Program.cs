@@ -45,6 +45,7 @@ namespace Host
   unsubscribe <provider> <symbol> [<types> [<depth>]]
                                             end a subscription made with the same types and depth
   order <provider> <symbol> buy|sell market|limit|stop|stoplimit <qty> [<price>] [<stopPx>]
+                                            (a stop order takes only its stopPx)
   cancel <clOrdID>                          a replaced order goes by its replace's ClOrdID
   replace <clOrdID> <qty> [<price>]
   broker <provider>                         the broker's accounts, open orders and positions
