@@ -51,6 +51,16 @@ namespace DrameTix.Tests
         {
             OnNewTrade(instrument, trade);
         }
+
+        public void EmitReport(string clOrdID, string origClOrdID, ExecType execType, double cumQty)
+        {
+            ExecutionReport report = new ExecutionReport();
+            report.ClOrdID = clOrdID;
+            report.OrigClOrdID = origClOrdID;
+            report.ExecType = execType;
+            report.CumQty = cumQty;
+            OnExecutionReport(report);
+        }
     }
 
     public class CoreProviderTests
@@ -155,6 +165,20 @@ namespace DrameTix.Tests
             Assert.Equal("CORE.O", market.Symbol);
 
             Assert.Throws<ArgumentException>(() => new MarketOrder("CORE.NONE", Side.Buy, 1));
+        }
+
+        [Fact]
+        public void ReportsFindAnOrderUnderTheClOrdIDOfItsLastReplace()
+        {
+            CoreTestProvider provider = new CoreTestProvider(205, "CoreTest205");
+            ProviderManager.Add(provider);
+            SingleOrder order = new LimitOrder(provider, null, new Instrument("CORE.R", "CS"), Side.Buy, 5, 10);
+            order.ClOrdID = "CORE.R1";
+            OrderManager.Orders.All.Add(order);
+            provider.EmitReport("CORE.R2", "CORE.R1", ExecType.Replace, 0);
+            provider.EmitReport("CORE.R3", "CORE.R2", ExecType.Replace, 0);
+            provider.EmitReport("CORE.R3", null, ExecType.PartialFill, 4);
+            Assert.Equal(4, order.CumQty);
         }
 
         [Fact]

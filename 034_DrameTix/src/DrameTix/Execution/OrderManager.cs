@@ -34,7 +34,7 @@ namespace DrameTix.Execution
     }
 
     /// <summary>
-    /// Orders by ClOrdID; an id not there reads as null.
+    /// Orders by ClOrdID, a replaced order also under its replace's; an id not there reads as null.
     /// </summary>
     public class OrderList
     {
@@ -57,8 +57,13 @@ namespace DrameTix.Execution
 
         public void Add(SingleOrder order)
         {
+            Add(order.ClOrdID, order);
+        }
+
+        internal void Add(string clOrdID, SingleOrder order)
+        {
             lock (orders)
-                orders[order.ClOrdID] = order;
+                orders[clOrdID] = order;
         }
     }
 }

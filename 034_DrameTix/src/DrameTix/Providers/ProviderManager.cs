@@ -128,8 +128,12 @@ namespace DrameTix.Providers
         {
             ExecutionReport report = args.ExecutionReport;
             SingleOrder order = OrderManager.Orders.All[report.ClOrdID] ?? OrderManager.Orders.All[report.OrigClOrdID];
-            if (order != null)
-                order.OnExecutionReport(report);
+            if (order == null)
+                return;
+            // A replace gives the order the ClOrdID its later reports and replaces go by.
+            if (report.ExecType == ExecType.Replace)
+                OrderManager.Orders.All.Add(report.ClOrdID, order);
+            order.OnExecutionReport(report);
         }
     }
 }
