@@ -175,6 +175,9 @@ namespace DrameTix.Tests
             TestHost.Run("instrument RIM5 FOR", "set RTS DefaultAccount 7F00ABC", "order RTS RIM5 buy limit 2 100");
             Assert.Contains("ABC", sent[0].Values);
             Reply(101, 0, "S2514", 1001L);
+            // The order log's entry confirms the order, pending new until then.
+            Record("OnExecutionRecord", "orders_log", "id_ord", 1001L, "action", (sbyte)1);
+            Assert.Equal(ExecType.New, LastReport.ExecType);
             Record("OnExecutionRecord", "deal", "id_deal", 9L, "price", 100m, "amount", 1, "id_ord_buy", 1001L, "id_ord_sell", 0L);
             Assert.Equal(ExecType.PartialFill, LastReport.ExecType);
             Record("OnExecutionRecord", "deal", "id_deal", 10L, "price", 102m, "amount", 1, "id_ord_buy", 1001L, "id_ord_sell", 0L);

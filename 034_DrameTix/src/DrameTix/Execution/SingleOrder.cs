@@ -18,6 +18,7 @@ namespace DrameTix.Execution
 
         public SingleOrder()
         {
+            OrdStatus = OrdStatus.PendingNew;
         }
 
         public Instrument Instrument
@@ -59,9 +60,14 @@ namespace DrameTix.Execution
             set { this.cumQty = value; }
         }
 
-        // The rest of the order's state, as the execution reports of its provider give it.
+        // The rest of the order's state, as the execution reports of its provider give it; the
+        // status, pending new until the first report, is kept in its FIX field as the others are.
 
-        public OrdStatus OrdStatus { get; private set; }
+        public OrdStatus OrdStatus
+        {
+            get { return FIXOrdStatus.FromFIX(GetCharValue(FIXFields.OrdStatus)); }
+            private set { SetCharValue(FIXFields.OrdStatus, FIXOrdStatus.ToFIX(value)); }
+        }
 
         public double LeavesQty { get; private set; }
 
