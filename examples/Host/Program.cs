@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using DrameTix;
@@ -47,7 +49,8 @@ namespace Host
   order <provider> <symbol> buy|sell market|limit|stop|stoplimit <qty> [<price>] [<stopPx>]
                                             (a stop order takes only its stopPx)
   cancel <clOrdID>                          a replaced order goes by its replace's ClOrdID
-  replace <clOrdID> <qty> [<price>]
+  replace <clOrdID> <qty> [<price>] [<stopPx>]
+                                            (a stop order takes only its stopPx; what is not given stays)
   broker <provider>                         the broker's accounts, open orders and positions
   history <provider> <symbol> trade|quote|tick|bar|daily <from yyyy-MM-dd> <to yyyy-MM-dd> [<barSize seconds>]
   cancelhistory <provider> <requestId>
@@ -64,6 +67,8 @@ namespace Host
 
         private readonly TextWriter output;
         private readonly Dictionary<string, SingleOrder> orders = new Dictionary<string, SingleOrder>();
+        // The MDReqID of each subscription, by provider, symbol, types and depth.
+        private readonly Dictionary<string, string> subscriptions = new Dictionary<string, string>();
         private readonly List<Thread> requests = new List<Thread>();
         private int nextId;
 
@@ -83,9 +88,20 @@ namespace Host
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 host.Execute(line);
             host.WaitRequests();
-            // As the host does on exit, the providers are shut down, which ends their threads.
+            // As the host does on exit, the store is flushed and the providers are shut down,
+            // which ends their threads.
+            DataManager.Server.Flush();
             foreach (IProvider provider in ProviderManager.Providers)
-                provider.Shutdown();
+            {
+                try
+                {
+                    provider.Shutdown();
+                }
+                catch (Exception ex)
+                {
+                    host.Print("{0}: error {1}", provider.Name, ex.Message);
+                }
+            }
         }
 
         /// <summary>
@@ -178,7 +194,8 @@ namespace Host
 
         public void Execute(string line)
         {
-            string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            // Words are split at spaces; one in double quotes may hold spaces.
+            string[] words = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Cast<Match>().Select(match => match.Groups[1].Success ? match.Groups[1].Value : match.Value).ToArray();
             if (words.Length == 0)
                 return;
             try
@@ -221,7 +238,7 @@ namespace Host
                         CancelOrder(GetOrder(words[1]), words[1]);
                         break;
                     case "replace":
-                        ReplaceOrder(GetOrder(words[1]), words[1], double.Parse(words[2], CultureInfo.InvariantCulture), words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : double.NaN);
+                        ReplaceOrder(GetOrder(words[1]), words);
                         break;
                     case "broker":
                         PrintBrokerInfo(((IExecutionProvider)GetProvider(words[1])).GetBrokerInfo());
@@ -329,7 +346,16 @@ namespace Host
         private void RequestMarketData(IMarketDataProvider provider, Instrument instrument, string entryTypes, int depth, bool unsubscribe)
         {
             FIXMarketDataRequest request = new FIXMarketDataRequest();
-            request.MDReqID = NextId();
+            // An unsubscribe goes under the MDReqID of the subscription it ends.
+            string key = string.Join(" ", ((IProvider)provider).Id, instrument.Symbol, entryTypes, depth);
+            string id;
+            if (!unsubscribe || !subscriptions.TryGetValue(key, out id))
+                id = NextId();
+            if (unsubscribe)
+                subscriptions.Remove(key);
+            else
+                subscriptions[key] = id;
+            request.MDReqID = id;
             request.SubscriptionRequestType = unsubscribe ? '2' : '1';
             request.MarketDepth = depth;
             foreach (char type in entryTypes)
@@ -395,16 +421,24 @@ namespace Host
             order.Provider.SendOrderCancelRequest(request);
         }
 
-        private void ReplaceOrder(SingleOrder order, string origClOrdID, double qty, double price)
+        /// <summary>
+        /// Replaces an order with a new quantity and, where given, a new price and stop price,
+        /// read as the order command reads them; what is not given stays the order's.
+        /// </summary>
+        private void ReplaceOrder(SingleOrder order, string[] words)
         {
+            string origClOrdID = words[1];
+            // A stop order's price is its stop price, as in the order command.
+            int stopPx = order.OrdType == OrdType.Stop ? 3 : 4;
             OrderCancelReplaceRequest request = new OrderCancelReplaceRequest();
             request.ClOrdID = NextId();
             request.OrigClOrdID = origClOrdID;
             request.Symbol = order.Symbol;
             request.Side = order.Side;
             request.OrdType = order.OrdType;
-            request.OrderQty = qty;
-            request.Price = double.IsNaN(price) ? order.Price : price;
+            request.OrderQty = double.Parse(words[2], CultureInfo.InvariantCulture);
+            request.Price = words.Length > 3 && stopPx == 4 ? double.Parse(words[3], CultureInfo.InvariantCulture) : order.Price;
+            request.StopPx = words.Length > stopPx ? double.Parse(words[stopPx], CultureInfo.InvariantCulture) : order.StopPx;
             request.TimeInForce = order.TimeInForce;
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, origClOrdID);

@@ -82,6 +82,9 @@ namespace DrameTix.Tests
             TestHost.Run("marketdata 28 CXEUR", "set 28 MarketDepth TopOfBook", "marketdata 28 CXJPY", "set 28 MarketDepth FullBook", "marketdata 28 CXXAU");
             string output = TestHost.WaitFor("S36: quote CXJPY", "S36: depth CXEUR", "S36: quote CXEUR", "rejected: Unknown symbol XAUUSD");
             Assert.DoesNotContain("S36: depth CXJPY", output);
+            // The unsubscribe goes under the subscription's MDReqID, which the venue knows.
+            TestHost.Run("unsubscribe 28 CXEUR", "wait 0.3");
+            Assert.DoesNotMatch("S36: (quote|depth) CXEUR", TestHost.Run("wait 1"));
         }
 
         [Theory]
