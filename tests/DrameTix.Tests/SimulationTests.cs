@@ -224,6 +224,27 @@ namespace DrameTix.Tests
         }
 
         [Fact]
+        public void PauseHoldsTheObjectTheRunWaitsFor()
+        {
+            Simulator simulator = new Simulator();
+            simulator.SimulationMode = SimulationMode.UserDefinedSpeed;
+            IDataSeries slow = store.Series.Add("SIMP.Feed" + ++series);
+            DateTime time = DateTime.Now;
+            slow.Add(time, new Trade(time, 1, 100));
+            slow.Add(time.AddSeconds(0.5), new Trade(time.AddSeconds(0.5), 2, 100));
+            int raised = 0;
+            simulator.NewObject += args => raised++;
+            simulator.InputSeries.Add(slow);
+            simulator.Start(false);
+            Assert.True(TestHost.Until(() => raised == 1));
+            simulator.Pause();
+            System.Threading.Thread.Sleep(1000);
+            Assert.Equal(1, raised);
+            simulator.Continue();
+            Assert.True(TestHost.Until(() => raised == 2));
+        }
+
+        [Fact]
         public void SimulatorFormDrivesTheSimulator()
         {
             Simulator simulator = data.Simulator;

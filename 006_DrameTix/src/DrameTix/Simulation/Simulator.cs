@@ -164,13 +164,16 @@ namespace DrameTix.Simulation
             DateTime last = DateTime.MinValue;
             while (queue.Count > 0)
             {
-                resumed.WaitOne();
                 SeriesReader reader = (SeriesReader)queue[0];
                 DateTime time = reader.Object.DateTime;
                 TimeSpan wait = TimeSpan.Zero;
                 if (simulationMode == SimulationMode.UserDefinedSpeed && last != DateTime.MinValue)
                     wait = TimeSpan.FromTicks((long)((time - last).Ticks / speedMultiplier));
                 if (stopped.WaitOne(wait))
+                    return;
+                // A Pause during the wait holds the object back until Continue or Stop.
+                resumed.WaitOne();
+                if (stopped.WaitOne(0))
                     return;
                 last = time;
                 queue.RemoveAt(0);
