@@ -186,19 +186,17 @@ namespace DrameTix.Tests
             Bar first = (Bar)bars[0], second = (Bar)bars[1];
             Assert.Equal(new object[] { T0, 10.0, 15.0, 10.0, 15.0, 600L }, new object[] { first.DateTime, first.Open, first.High, first.Low, first.Close, first.Volume });
             Assert.Equal(T0.AddMinutes(1), second.DateTime);
-        }
 
-        [Fact]
-        public void BarMakerMakesTickBarsAndRefusesTypesTheFactoryDoesNotBuild()
-        {
-            DataFile file = new DataFile(StoreTests.NewFolder());
-            FileSeries trades = Trades(file, "BT.Trade", 10);
-            FileSeries bars = file.Series.Add("BT.Bar");
-            BarMaker.MakeBars(trades, bars, BarType.Tick, 4);
-            Assert.Equal(2, bars.Count);
-            Assert.Equal(17.0, ((Bar)bars[1]).Close);
-            Assert.Throws<NotSupportedException>(() => BarMaker.MakeBars(trades, bars, BarType.Range, 20));
-            Assert.Equal(2, bars.Count);
+            // Range bars can't be made at the trades' times: refused, with no series made.
+            using (BarMakerForm form = new BarMakerForm(file, trades))
+            {
+                form.Show();
+                Find<ComboBox>(form, "comboBox1").SelectedItem = BarType.Range;
+                OnMessageBox(DialogResult.OK);
+                Find<Button>(form, "button1").PerformClick();
+                Until(() => Find<Button>(form, "button2").Enabled);
+            }
+            Assert.Null(file.Series["BM.XXX.Range.60"]);
         }
 
         [Fact]

@@ -13,13 +13,20 @@ namespace DrameTix.Shared.Data.Management.QuantServer
 	/// </summary>
 	internal static class BarMaker
 	{
-		public static void MakeBars(IDataSeries tradeSeries, IDataSeries barSeries, BarType barType, long barSize)
+		/// <summary>
+		/// Refuses the types the offline factory doesn't build: range and session bars, which
+		/// the core's BarFactory makes only at the clock's time, not at the trades' own.
+		/// </summary>
+		public static void CheckBarType(BarType barType)
 		{
-			// The offline factory builds these three types only.
 			if (barType != BarType.Time && barType != BarType.Tick && barType != BarType.Volume)
 			{
 				throw new NotSupportedException("Bars of type " + barType + " can't be made from trades");
 			}
+		}
+
+		public static void MakeBars(IDataSeries tradeSeries, IDataSeries barSeries, BarType barType, long barSize)
+		{
 			OfflineBarFactory factory = new OfflineBarFactory();
 			factory.Items.Add(new BarFactoryItem(barType, barSize, true));
 			factory.NewBar += delegate (object sender, BarEventArgs args) { barSeries.Add(args.Bar.DateTime, args.Bar); };

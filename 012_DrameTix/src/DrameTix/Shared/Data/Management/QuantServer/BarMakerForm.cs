@@ -258,6 +258,8 @@ namespace DrameTix.Shared.Data.Management.QuantServer
         {
             try
             {
+                // A type no bars can be made of is refused before the destination is made.
+                BarMaker.CheckBarType(this.barType);
                 string name = this.textBoxDestinationName.Text.Trim();
                 // An existing series with this name is reused as the destination, and a new one is
                 // created only when none exists.
