@@ -92,6 +92,31 @@ namespace DrameTix.Tests
             Assert.Null(InstrumentManager.Instruments["TQE"]);
         }
 
+        [Fact]
+        public void ImporterReadsVersion2TradeTimesInMilliseconds()
+        {
+            string folder = StoreTests.NewFolder();
+            Directory.CreateDirectory(folder);
+            string data = Path.Combine(folder, "t2.dat");
+            // Milliseconds, the price with eight decimals, the size, and 17 bytes unread.
+            using (BinaryWriter writer = new BinaryWriter(System.IO.File.Create(data)))
+            {
+                writer.Write(34200250);
+                writer.Write(15050000000L);
+                writer.Write(100);
+                writer.Write(new byte[17]);
+            }
+            ImportSettings settings = new ImportSettings();
+            settings.TAQDataFile = new FileInfo(data);
+            settings.TAQIndexFile = new FileInfo(WriteIndex(folder, "TQF", 20240305, 1, 1));
+            settings.DataFormatVersion = DataFormatVersion.Version2;
+            settings.DataType = DataType.Trades;
+            settings.SymbolOption = SymbolOption.All;
+            Run(settings);
+            Trade trade = (Trade)DataManager.Server.File.Series["TQF.Trade"][0];
+            Assert.Equal(new DateTime(2024, 3, 5, 9, 30, 0, 250), trade.DateTime);
+        }
+
         /// <summary>
         /// An index of (symbol, date, first record, last record) fours.
         /// </summary>

@@ -9,7 +9,8 @@ using DrameTix.Instruments;
 namespace DrameTix.Shared.Data.Import.TAQ
 {
 	/// <summary>
-	/// A trade record of a TAQ data file: the time in seconds after midnight, price and size.
+	/// A trade record of a TAQ data file: the time after midnight (in seconds, in milliseconds
+	/// in version 2), price and size.
 	/// </summary>
 	public interface ITradeRecord
 	{
@@ -121,7 +122,7 @@ namespace DrameTix.Shared.Data.Import.TAQ
 							else
 							{
 								ITradeRecord record = this.ReadTradeDataRecord(i);
-								DateTime dateTime = day.Date.AddSeconds(record.Time);
+								DateTime dateTime = record is BbVjYjtPlxDmRF2riN.TradeRecordV2 ? day.Date.AddMilliseconds(record.Time) : day.Date.AddSeconds(record.Time);
 								series.Add(dateTime, new Trade(dateTime, record.Price, record.Size));
 							}
 							done++;
