@@ -23,6 +23,8 @@ namespace FixVenue
         private string senderCompID;
         private string targetCompID;
         private int nextSeqNum = 1;
+        private int heartBtInt;
+        private DateTime lastSent;
 
         public Connection(Venue venue, TcpClient client)
         {
@@ -96,6 +98,7 @@ namespace FixVenue
                     Message logon = Create("A");
                     logon.setInt(98, 0);
                     logon.setString(108, message.getString(108));
+                    heartBtInt = message.getInt(108);
                     if (message.isSetField(141))
                         logon.setString(141, message.getString(141));
                     Send(logon);
@@ -154,6 +157,7 @@ namespace FixVenue
                 header.setInt(34, nextSeqNum++);
                 header.setString(52, DateTime.UtcNow.ToString(UtcTimeStampField.Format, CultureInfo.InvariantCulture));
                 byte[] bytes = Latin1.GetBytes(message.ToString());
+                lastSent = DateTime.UtcNow;
                 try
                 {
                     stream.Write(bytes, 0, bytes.Length);
@@ -203,8 +207,13 @@ namespace FixVenue
             }
         }
 
+        /// <summary>
+        /// The subscriptions' updates, and a heartbeat after HeartBtInt seconds without sending.
+        /// </summary>
         public void SendUpdates(int step)
         {
+            if (heartBtInt > 0 && (DateTime.UtcNow - lastSent).TotalSeconds >= heartBtInt)
+                Send(Create("0"));
             lock (subscriptions)
                 foreach (Subscription subscription in subscriptions)
                     SendUpdate(subscription, step);

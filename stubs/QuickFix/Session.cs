@@ -592,7 +592,9 @@ namespace QuickFix
             {
                 Message testRequest = factory.create(id.getBeginString(), "1");
                 testRequest.setString(112, "TEST");
-                testRequestSent = send(testRequest);
+                // Set before sending, as the answer may come (and clear it) before send returns.
+                testRequestSent = true;
+                send(testRequest);
             }
             if ((DateTime.UtcNow - lastSent).TotalSeconds >= heartBtInt)
                 send(factory.create(id.getBeginString(), "0"));
