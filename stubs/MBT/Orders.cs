@@ -160,7 +160,8 @@ namespace MBTORDERSLib
 
         /// <summary>
         /// Replaces an order's quantity, type, time in force and prices; false, with the reason
-        /// in the message, when the order is unknown.
+        /// in the message, when the order is unknown. The market rejects it for a closed order, a
+        /// quantity not above the filled, or a rest that a new order could not be (Check).
         /// </summary>
         public bool Replace(string orderNumber, int quantity, int displayQuantity, int orderType, int timeInForce, double price, double stopPrice, double trailingOffset, double discPrice, int extra1, int extra2, bool extra3, ref string message)
         {
@@ -169,9 +170,11 @@ namespace MBTORDERSLib
                 return Refuse("Unknown order " + orderNumber, ref message);
             comMgr.Post(delegate
             {
-                if (!order.Open || quantity <= order.SharesFilled)
+                MbtOpenOrder rest = new MbtOpenOrder { Account = order.Account, BuySell = order.BuySell, Symbol = order.Symbol, Quantity = quantity - order.SharesFilled, OrderType = orderType, Price = price, StopPrice = stopPrice };
+                string reason = !order.Open ? "Order " + orderNumber + " is not open" : rest.Quantity <= 0 ? "The quantity is not above the filled " + order.SharesFilled : Check(rest);
+                if (reason != null)
                 {
-                    History(order, "MBTORDER_REPLACE_REJECTED", order.Price, order.Quantity, order.Open ? "The quantity is not above the filled " + order.SharesFilled : "Order " + orderNumber + " is not open");
+                    History(order, "MBTORDER_REPLACE_REJECTED", order.Price, order.Quantity, reason);
                     return;
                 }
                 Raise(OnOrderPendingReplace, order);

@@ -73,7 +73,8 @@ namespace QuantRouterServer
             private readonly Server server;
             private readonly TcpClient client;
             private readonly BinaryWriter writer;
-            private readonly Dictionary<int, string> subscriptions = new Dictionary<int, string>();
+            // The symbol of each subscription, and the round it began at.
+            private readonly Dictionary<int, KeyValuePair<string, int>> subscriptions = new Dictionary<int, KeyValuePair<string, int>>();
             private readonly Dictionary<int, Order> orders = new Dictionary<int, Order>();
             private readonly Dictionary<string, double> positions = new Dictionary<string, double>();
             private string account;
@@ -157,7 +158,7 @@ namespace QuantRouterServer
                 {
                     // Prices go by the platform's symbol, which orders carry too.
                     lock (subscriptions)
-                        subscriptions[subscribe.RequestId] = subscribe.Symbol;
+                        subscriptions[subscribe.RequestId] = new KeyValuePair<string, int>(subscribe.Symbol, round);
                     SendTicks(subscribe.RequestId, subscribe.Symbol, 0);
                 }
             }
@@ -165,13 +166,13 @@ namespace QuantRouterServer
             private void SendTicks()
             {
                 int n = Interlocked.Increment(ref round);
-                KeyValuePair<int, string>[] list;
+                KeyValuePair<int, KeyValuePair<string, int>>[] list;
                 lock (subscriptions)
-                    list = new List<KeyValuePair<int, string>>(subscriptions).ToArray();
+                    list = new List<KeyValuePair<int, KeyValuePair<string, int>>>(subscriptions).ToArray();
                 try
                 {
-                    foreach (KeyValuePair<int, string> subscription in list)
-                        SendTicks(subscription.Key, subscription.Value, n);
+                    foreach (KeyValuePair<int, KeyValuePair<string, int>> subscription in list)
+                        SendTicks(subscription.Key, subscription.Value.Key, n - subscription.Value.Value);
                 }
                 catch (Exception)
                 {
@@ -180,9 +181,10 @@ namespace QuantRouterServer
             }
 
             /// <summary>
-            /// A bid, an ask and a trade around the symbol's price, which steps up by 0.01 for
-            /// four rounds and back, less than the spread, so the quote never crosses; the first
-            /// round adds three depth levels a side, later ones update the best level.
+            /// A bid, an ask and a trade around the symbol's price, which steps up by 0.01 a round
+            /// for four rounds of the subscription and back, less than the spread, so the quote
+            /// never crosses; the first round adds three depth levels a side, later ones update
+            /// the best level.
             /// </summary>
             private void SendTicks(int requestId, string symbol, int n)
             {
