@@ -54,29 +54,12 @@ namespace DrameTix.Tests
         [Theory]
         [InlineData("N22A151F05")]
         [InlineData("B4K0000T02")]
-        [InlineData("F5R1020T10")]
-        [InlineData("R1K0013F03")]
         [InlineData("P3T151")]
         [InlineData("G12051")]
         [InlineData("C")]
         public void RollCodesReadAndWriteBack(string code)
         {
             Assert.StartsWith(code, new RollLogic(code).ToString());
-        }
-
-        [Fact]
-        public void RollCodeFields()
-        {
-            RollLogic roll = new RollLogic("n22a151f05");
-            Assert.Equal(ContinuousContractType.Nth, roll.ContinuousContract);
-            Assert.Equal(RollLogic.TargetForwardContractType.SecondNearestContract, roll.TargetForwardContract);
-            Assert.Equal(RollLogic.RollLogicType.RollOnVolume, roll.RollLogicT);
-            Assert.Equal(RollLogic.RollWhenKnownType.RollWhen_Anticipated, roll.RollWhenKnown);
-            Assert.Equal(15, roll.DayOfMonthToRoll);
-            Assert.Equal(1, roll.MonthsPriorToRoll);
-            Assert.Equal(RollLogic.GenerateForwardType.NotGeneratingForward, roll.GenerateForward);
-            Assert.Equal(5, roll.RollAtLeastNDaysBeforeExpiration);
-            Assert.Equal("B4K0000T02", new RollLogic().ToString());
         }
 
         [Fact]

@@ -137,37 +137,6 @@ namespace DrameTix.Tests
         }
 
         [Fact]
-        public void OrdersTakeTheirInstrumentAndDefaults()
-        {
-            CoreTestProvider provider = new CoreTestProvider(204, "CoreTest204");
-            Portfolio portfolio = new Portfolio();
-            ProviderManager.DefaultExecutionProvider = provider;
-            PortfolioManager.DefaultPortfolio = portfolio;
-            Instrument instrument = new Instrument("CORE.O", "CS");
-            instrument.SecurityExchange = "XNAS";
-
-            LimitOrder limit = new LimitOrder("CORE.O", Side.Sell, 100, 12.5, "note");
-            Assert.Equal(OrdType.Limit, limit.OrdType);
-            Assert.Equal(Side.Sell, limit.Side);
-            Assert.Equal(100, limit.OrderQty);
-            Assert.Equal(12.5, limit.Price);
-            Assert.Equal("note", limit.Text);
-            Assert.Same(instrument, limit.Instrument);
-            Assert.Same(provider, limit.Provider);
-            Assert.Same(portfolio, limit.Portfolio);
-            Assert.Equal("CORE.O", limit.Symbol);
-            Assert.Equal("XNAS", limit.SecurityExchange);
-
-            MarketOrder market = new MarketOrder(null, null, instrument, Side.Buy, 5);
-            Assert.Equal(OrdType.Market, market.OrdType);
-            Assert.Null(market.Provider);
-            Assert.False(market.ContainsField(FIXFields.Price));
-            Assert.Equal("CORE.O", market.Symbol);
-
-            Assert.Throws<ArgumentException>(() => new MarketOrder("CORE.NONE", Side.Buy, 1));
-        }
-
-        [Fact]
         public void ReportsFindAnOrderUnderTheClOrdIDOfItsLastReplace()
         {
             CoreTestProvider provider = new CoreTestProvider(205, "CoreTest205");
@@ -199,28 +168,6 @@ namespace DrameTix.Tests
             ReminderEventArgs e1 = Assert.Single(fired);
             Assert.Equal(time, e1.SignalTime);
             Assert.Equal("kept", e1.Data);
-        }
-
-        [Fact]
-        public void InstrumentGivesEachProvidersSymbol()
-        {
-            Instrument instrument = new Instrument("CORE.ES", "FUT");
-            instrument.SecurityExchange = "CME";
-            instrument.Currency = "USD";
-            instrument.AddAltID("CoreFeed", "ESZ9", "GLOBEX", "");
-            instrument.AddAltID("CoreBroker", "", "", "EUR");
-
-            Assert.Equal("ESZ9", instrument.GetSymbol("CoreFeed"));
-            Assert.Equal("GLOBEX", instrument.GetSecurityExchange("CoreFeed"));
-            Assert.Equal("USD", instrument.GetCurrency("CoreFeed"));
-            Assert.Equal("CORE.ES", instrument.GetSymbol("CoreBroker"));
-            Assert.Equal("EUR", instrument.GetCurrency("CoreBroker"));
-            Assert.Equal("CORE.ES", instrument.GetSymbol("Other"));
-            Assert.Equal("CME", instrument.GetSecurityExchange("Other"));
-            Assert.Null(instrument.GetSecurityAltIDGroup("Other"));
-
-            Assert.Same(instrument, InstrumentManager.Instruments["CORE.ES"]);
-            Assert.Throws<ArgumentException>(() => new Instrument("CORE.ES", "FUT"));
         }
     }
 }

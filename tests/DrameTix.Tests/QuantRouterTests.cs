@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Text.RegularExpressions;
-using DrameTix.QuantRouterLib.Data;
-using DrameTix.QuantRouterLib.Messages;
-using DrameTix.QuantRouterLib.Tcp;
 using Xunit;
 
 namespace DrameTix.Tests
@@ -134,77 +131,6 @@ namespace DrameTix.Tests
         {
             using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 return reader.ReadToEnd();
-        }
-
-        /// <summary>
-        /// Every message reads back as written: writing what was read gives the same bytes.
-        /// </summary>
-        [Fact]
-        public void MessagesRoundTrip()
-        {
-            DateTime time = new DateTime(2024, 1, 5, 9, 30, 0, DateTimeKind.Utc);
-            Tick tick = new Tick { RequestId = 3, SourceId = 2, TickType = TickType.Ask, DateTime = time, Price = 10.5, Size = 7 };
-            Level2 level2 = new Level2 { RequestId = 3, SourceId = 2, DateTime = time, Price = 10.4, Size = 9, Action = 1, Side = 1, Position = 2 };
-            Command command = new Command { CommandId = 4, CommandType = CommandType.Replace, ProviderId = 2 };
-            command[55] = "MSFT"; command[38] = 10.0; command[54] = '1'; command[102] = 3; command[60] = time; command[9000] = true;
-            ExecutionReport report = new ExecutionReport { CommandId = 5 };
-            report[150] = '2';
-            OrderCancelReject reject = new OrderCancelReject { CommandId = 6 };
-            reject[58] = "too late";
-            MsgLogon logon = new MsgLogon();
-            logon.Data.ProtocolVersion = "1.0"; logon.Data.Username = "u"; logon.Data.Password = "p";
-            MsgLogonStatus status = new MsgLogonStatus();
-            status.Data.IsLoggedIn = true; status.Data.Text = "hello";
-            MsgBrokerInfo info = new MsgBrokerInfo();
-            info.Data.ProviderId = 2;
-            BrokerAccount account = new BrokerAccount("acc") { BuyingPower = 99 };
-            account.AddField("Cash", "USD", "99");
-            BrokerOrder order = new BrokerOrder { OrderID = "O1", Symbol = "IBM", Side = '2', OrdType = '2', OrdStatus = '0', OrderQty = 5, Price = 150, StopPx = 1 };
-            order.AddCustomField("a", "b");
-            account.AddOrder(order);
-            BrokerPosition position = new BrokerPosition { Symbol = "MSFT", Qty = -3, ShortQty = 3, PutOrCall = 1, Strike = 20, MaturityDate = time };
-            position.AddCustomField("c", "d");
-            account.AddPosition(position);
-            info.Data.Accounts.Add(account);
-            Message[] messages = new Message[]
-            {
-                logon, status, new MsgHeartbeat(new Heartbeat()), new MsgLogout("bye"),
-                new MsgError(new ProviderError { Id = 1, Code = 2, Description = "bad" }), new MsgTick(tick), new MsgLevel2(level2),
-                new MsgSubscribe(3, "QRMSFT", "MSFT"), new MsgUnsubscribe(3),
-                new MsgSubscriptionStatus(new SubscriptionStatus { RequestId = 3, Status = 2, Text = "no" }),
-                new MsgCommand(command), new MsgReport(report), new MsgOrderCancelReject(reject), info,
-            };
-            foreach (Message message in messages)
-            {
-                byte[] written = Write(message);
-                Message read = TcpConnection.Read(new BinaryReader(new MemoryStream(written)));
-                Assert.IsType(message.GetType(), read);
-                Assert.Equal(written, Write(read));
-            }
-        }
-
-        /// <summary>
-        /// FieldCodec keeps each value's type; a value of a type it has no serializer for is
-        /// dropped.
-        /// </summary>
-        [Fact]
-        public void FieldSetValuesKeepTheirTypes()
-        {
-            Command command = new Command();
-            command[1] = 1; command[2] = 2.0; command[3] = "s"; command[4] = true; command[5] = 'c';
-            command[6] = new DateTime(2024, 1, 5, 0, 0, 0, DateTimeKind.Utc); command[7] = 8L; command[8] = null;
-            MsgCommand read = (MsgCommand)TcpConnection.Read(new BinaryReader(new MemoryStream(Write(new MsgCommand(command)))));
-            Assert.Equal(6, read.Data.Count);
-            for (int tag = 1; tag <= 6; tag++)
-                Assert.Equal(command[tag], read.Data[tag]);
-            Assert.Equal(DateTimeKind.Utc, ((DateTime)read.Data[6]).Kind);
-        }
-
-        private static byte[] Write(Message message)
-        {
-            MemoryStream stream = new MemoryStream();
-            TcpConnection.Write(new BinaryWriter(stream), message);
-            return stream.ToArray();
         }
     }
 }

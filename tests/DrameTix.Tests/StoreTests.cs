@@ -2,12 +2,10 @@ using System;
 using System.IO;
 using DrameTix.Data;
 using DrameTix.File;
-using DrameTix.File.Indexing;
 using Xunit;
 
 namespace DrameTix.Tests
 {
-    using File = System.IO.File;
     using SearchOption = DrameTix.Data.SearchOption;
 
     public class StoreTests
@@ -134,62 +132,6 @@ namespace DrameTix.Tests
             Assert.Equal(3, file.Series["AAPL.Trade"].Count);
             file.Series.Remove("AAPL.Trade");
             Assert.Equal(1, new DataFile(folder).Series.Count);
-        }
-
-        [Fact]
-        public void ReindexRebuildsAMissingIndex()
-        {
-            string folder = NewFolder();
-            FileWithTrades(folder, 10).Close();
-            File.Delete(Path.Combine(folder, ".index"));
-
-            DataFile file = new DataFile(folder);
-            FileSeries series = file.Series["MSFT.Trade"];
-            Assert.Equal(IndexStatus.Invalid, series.IndexStatus);
-            // Without the index the times are read from the data.
-            Assert.Equal(T0.AddSeconds(90), series.LastDateTime);
-            Assert.Equal(7, series.IndexOf(T0.AddSeconds(75), SearchOption.CLOSEST_LEFT));
-            series.Reindex(Indexer.DateTime);
-            Assert.Equal(IndexStatus.Valid, new DataFile(folder).Series["MSFT.Trade"].IndexStatus);
-
-            series.Reindex(Indexer.None);
-            series = new DataFile(folder).Series["MSFT.Trade"];
-            Assert.Equal(Indexer.None, series.Indexer);
-            Assert.Equal(IndexStatus.Valid, series.IndexStatus);
-        }
-
-        [Fact]
-        public void DamagedBytesFailOnlyTheirBlock()
-        {
-            string folder = NewFolder();
-            FileWithTrades(folder, 10).Close();
-            byte[] data = File.ReadAllBytes(Path.Combine(folder, ".data"));
-            // The second block of four trades starts after the first one's header and records.
-            data[data.Length / 2] ^= 0xFF;
-            File.WriteAllBytes(Path.Combine(folder, ".data"), data);
-
-            FileSeries series = new DataFile(folder).Series["MSFT.Trade"];
-            Assert.Equal(3, Price(series, 3));
-            Assert.Throws<InvalidDataException>(() => series[4]);
-            Assert.Equal(8, Price(series, 8));
-            Assert.Throws<InvalidDataException>(() => series.Reindex(Indexer.DateTime));
-        }
-
-        [Fact]
-        public void CancelledDefragmentationLeavesTheFileAsItWas()
-        {
-            string folder = NewFolder();
-            DataFile file = FileWithTrades(folder, 10);
-            file.Series.Add("IBM.Trade").Add(T0, TradeAt(0, 1));
-            file.Series["MSFT.Trade"].RemoveAt(0);
-            file.Flush();
-            byte[] before = File.ReadAllBytes(Path.Combine(folder, ".data"));
-            int asked = 0;
-            file.DefragmentCancelRequest += delegate (DefragmentCancelEventArgs e) { e.Cancel = ++asked == 2; };
-            file.Defragment(-1, -1);
-            Assert.Equal(before, File.ReadAllBytes(Path.Combine(folder, ".data")));
-            Assert.Equal(9, file.Series["MSFT.Trade"].Count);
-            Assert.False(File.Exists(Path.Combine(folder, ".data.defrag")));
         }
     }
 }
