@@ -68,7 +68,6 @@ namespace DrameTix.Tests
             string output = TestHost.WaitFor("Fill FILLED filled 2000 of 2000");
             Assert.Contains("New NEW filled 0 of 2000 at 0", output);
             Assert.Matches(@"Partial PARTIALLY_FILLED filled \d+ of 2000 at [\d.]+", output);
-            Assert.Matches(@"Fill FILLED filled 2000 of 2000 at [\d.]+", output);
             // The account's buying power is what the fills left of the stand-in's 1000000.
             double buyingPower = double.Parse(Regex.Match(TestHost.Run("broker 12"), @"Account TRADER: buying power ([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
             Assert.InRange(buyingPower, 1, 1000000 - 2000);

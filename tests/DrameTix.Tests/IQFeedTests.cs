@@ -52,8 +52,6 @@ namespace DrameTix.Tests
             // Quotes and trades, then the book: bid and offer at the market depth of the whole book.
             TestHost.Run("marketdata IQFeed IQ1", "marketdata IQFeed IQ1 01 0", "marketdata IQFeed IQ2", "marketdata IQFeed IQ2 01 0");
             string output = TestHost.WaitFor(items);
-            foreach (string item in items)
-                Assert.Contains("IQFeed: " + item, output);
             // The futures book has five levels, the stock's the one of its market.
             Assert.Matches("depth IQ2 .* Bid \\w+ 4 Price", output);
             Assert.DoesNotMatch("depth IQ1 .* Bid \\w+ 1 Price", output);

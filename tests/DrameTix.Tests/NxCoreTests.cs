@@ -143,8 +143,7 @@ namespace DrameTix.Tests
             Assert.Equal(4, receiver.Messages.Count);
 
             Assert.Throws<FileNotFoundException>(() => new TapeFile(Path.Combine(StoreTests.NewFolder(), "none.tape")).Play(new Receiver(), all));
-            Exception error = Assert.Throws<IOException>(() => new TapeFile(WriteTape(Tape.Replace("10.25", "10,25"))).Play(new Receiver(), all));
-            Assert.IsNotType<FileNotFoundException>(error);
+            Assert.Throws<IOException>(() => new TapeFile(WriteTape(Tape.Replace("10.25", "10,25"))).Play(new Receiver(), all));
         }
     }
 }
