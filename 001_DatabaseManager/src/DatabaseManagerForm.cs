@@ -99,16 +99,6 @@ namespace DatabaseManager
             ShowOverview();
         }
 
-        internal ListView FileList
-        {
-            get { return fileList; }
-        }
-
-        internal Label TotalLabel
-        {
-            get { return totalLabel; }
-        }
-
         private void InitializeComponent()
         {
             menuStrip = new MenuStrip();
@@ -140,12 +130,14 @@ namespace DatabaseManager
             folderLabel.Height = 24;
             folderLabel.TextAlign = ContentAlignment.MiddleLeft;
 
+            fileList.Name = "fileList";
             fileList.Dock = DockStyle.Fill;
             fileList.View = View.Details;
             fileList.FullRowSelect = true;
             fileList.Columns.Add("File", 240);
             fileList.Columns.Add("Size, bytes", 140, HorizontalAlignment.Right);
 
+            totalLabel.Name = "totalLabel";
             totalLabel.Dock = DockStyle.Bottom;
             totalLabel.Height = 24;
             totalLabel.TextAlign = ContentAlignment.MiddleRight;

@@ -53,13 +53,14 @@ namespace DrameTix.Tests
             WriteStore();
             using (DataSeriesForm form = new DataSeriesForm())
             {
-                ListViewItem msft = form.SeriesList.Items[0];
+                ListView list = SharedDialogsTests.Find<ListView>(form, "seriesList");
+                ListViewItem msft = list.Items[0];
                 Assert.Equal(new[] { "MSFT.Trade", 250.ToString("n0"), T0.ToString(), T0.AddSeconds(249).ToString(), "DateTime", "Valid" }, new[] { msft.SubItems[0].Text, msft.SubItems[1].Text, msft.SubItems[2].Text, msft.SubItems[3].Text, msft.SubItems[4].Text, msft.SubItems[5].Text });
                 Assert.Equal(1, msft.ImageIndex);
                 form.Show();
                 form.SortByColumn(1);
-                Assert.Equal("IBM.Trade", form.SeriesList.Items[0].Text);
-                Assert.Equal("MSFT.Trade", form.SeriesList.Items[2].Text);
+                Assert.Equal("IBM.Trade", list.Items[0].Text);
+                Assert.Equal("MSFT.Trade", list.Items[2].Text);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using DatabaseManager;
 using Xunit;
 
@@ -30,11 +31,12 @@ namespace DrameTix.Tests
 
             using (DatabaseManagerForm form = new DatabaseManagerForm())
             {
-                Assert.Equal(8, form.FileList.Items.Count);
-                Assert.Equal(Helper.ToXXXString(1200), form.FileList.Items[0].SubItems[1].Text);
-                Assert.Equal("-", form.FileList.Items[1].SubItems[1].Text);
-                Assert.Equal(Helper.ToXXXString(3000), form.FileList.Items[3].SubItems[1].Text);
-                Assert.Equal("Total: " + Helper.ToXXXString(4245) + " bytes", form.TotalLabel.Text);
+                ListView files = SharedDialogsTests.Find<ListView>(form, "fileList");
+                Assert.Equal(8, files.Items.Count);
+                Assert.Equal(Helper.ToXXXString(1200), files.Items[0].SubItems[1].Text);
+                Assert.Equal("-", files.Items[1].SubItems[1].Text);
+                Assert.Equal(Helper.ToXXXString(3000), files.Items[3].SubItems[1].Text);
+                Assert.Equal("Total: " + Helper.ToXXXString(4245) + " bytes", SharedDialogsTests.Find<Label>(form, "totalLabel").Text);
             }
         }
 

@@ -31,11 +31,6 @@ namespace DatabaseManager.DataSeries.Management
                 seriesList.Items.Add(new FileSeriesViewItem(series));
         }
 
-        internal ListView SeriesList
-        {
-            get { return seriesList; }
-        }
-
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             file.Close();
@@ -82,6 +77,7 @@ namespace DatabaseManager.DataSeries.Management
             imageList.Images.Add((Image)resources.GetObject("indexedImage"));
             imageList.Images.Add((Image)resources.GetObject("invalidIndexImage"));
 
+            seriesList.Name = "seriesList";
             seriesList.Location = new Point(12, 12);
             seriesList.Size = new Size(696, 316);
             seriesList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
