@@ -42,10 +42,6 @@ namespace TradingTechnologies.TTAPI
 
     public enum AccountType
     {
-        Agent,
-        Principal,
-        GiveUp,
-        Unallocated
     }
 
     public enum OrderAction

@@ -10,7 +10,7 @@ namespace DrameTix.Simulation
 {
     /// <summary>
     /// Replays data series: the objects of the input series, merged in time order, are raised one
-    /// by one as NewObject, within each of the intervals (all of them when there is none). At
+    /// by one as NewObject. At
     /// MaxSpeed they follow each other at once; at UserDefinedSpeed the time between two objects
     /// is waited, divided by SpeedMultiplier. A run goes on a thread of its own: Pause holds it,
     /// Continue resumes it and Stop ends it; each change of CurrentState raises StateChanged.
@@ -19,7 +19,6 @@ namespace DrameTix.Simulation
     public class Simulator
     {
         private List<IDataSeries> inputSeries = new List<IDataSeries>();
-        private IntervalList intervals = new IntervalList();
         private SimulationMode simulationMode = SimulationMode.MaxSpeed;
         private double speedMultiplier = 1;
         private volatile SimulatorState state;
@@ -39,11 +38,6 @@ namespace DrameTix.Simulation
         public List<IDataSeries> InputSeries
         {
             get { return inputSeries; }
-        }
-
-        public IntervalList Intervals
-        {
-            get { return intervals; }
         }
 
         [DefaultValue(SimulationMode.MaxSpeed)]
@@ -129,10 +123,7 @@ namespace DrameTix.Simulation
             {
                 if (EnterSimulation != null)
                     EnterSimulation(this, EventArgs.Empty);
-                if (intervals.Count == 0)
-                    Replay(DateTime.MinValue, DateTime.MaxValue);
-                for (int i = 0; i < intervals.Count && !stopped.WaitOne(0); i++)
-                    Replay(intervals[i].Begin, intervals[i].End);
+                Replay();
             }
             catch (Exception e)
             {
@@ -148,15 +139,15 @@ namespace DrameTix.Simulation
         }
 
         /// <summary>
-        /// Raises the objects of the input series from begin to end in time order: the readers
-        /// of the series wait in a queue sorted by the time of their next object.
+        /// Raises the objects of the input series in time order: the readers of the series wait
+        /// in a queue sorted by the time of their next object.
         /// </summary>
-        private void Replay(DateTime begin, DateTime end)
+        private void Replay()
         {
             ReversedArrayList queue = new ReversedArrayList();
             foreach (IDataSeries series in inputSeries)
             {
-                SeriesReader reader = new SeriesReader(series, begin, end);
+                SeriesReader reader = new SeriesReader(series);
                 if (reader.Object != null)
                     queue.Add(reader);
             }
@@ -190,23 +181,19 @@ namespace DrameTix.Simulation
         }
 
         /// <summary>
-        /// Goes through the objects of one series from begin to end; Object is null past the end.
+        /// Goes through the objects of one series; Object is null past the end.
         /// </summary>
         private class SeriesReader : IComparable
         {
             private IDataSeries series;
-            private DateTime end;
             private int index;
             private IDataObject obj;
 
-            public SeriesReader(IDataSeries series, DateTime begin, DateTime end)
+            public SeriesReader(IDataSeries series)
             {
                 this.series = series;
-                this.end = end;
                 this.index = -1;
-                do
-                    MoveNext();
-                while (obj != null && obj.DateTime < begin);
+                MoveNext();
             }
 
             public IDataSeries Series
@@ -223,8 +210,6 @@ namespace DrameTix.Simulation
             {
                 index++;
                 obj = index < series.Count ? (IDataObject)series[index] : null;
-                if (obj != null && obj.DateTime > end)
-                    obj = null;
                 return obj != null;
             }
 
