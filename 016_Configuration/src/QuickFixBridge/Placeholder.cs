@@ -1,9 +1,9 @@
 namespace QuickFixBridge
 {
-    /// <summary>
-    /// Marks a security definition request as sent; it holds nothing.
-    /// </summary>
-    class Placeholder
-    {
-    }
+	/// <summary>
+	/// Marks a security definition request as sent; it holds nothing.
+	/// </summary>
+	class Placeholder
+	{
+	}
 }
