@@ -1909,7 +1909,7 @@ namespace DrameTix.RTS {
                     return;
                 }
 
-                Thread connectThread = new Thread(new ParameterizedThreadStart(RunConnection));
+                Thread connectThread = new Thread(new ParameterizedThreadStart(LLdOuQH15L));
                 connectThread.Name = @"RTS-ConnectThread";
                 // The thread is MTA because the P2ClientGateMTA COM objects are used from it.
                 connectThread.SetApartmentState(ApartmentState.MTA);
@@ -1946,9 +1946,9 @@ namespace DrameTix.RTS {
             if (state.HasFlag(TConnectionStatus.CS_CONNECTION_CONNECTED)
              && state.HasFlag(TConnectionStatus.CS_ROUTER_CONNECTED)) {
                 InitLogging();
-                OpenSessionStreams();
-                OpenExecutionStreams();
-                OpenMarketDataStreams();
+                C1SmALUb0V();
+                TG1OnCctEk();
+                KN7OM5RJBo();
                 // The message factory needs the live connection, which it uses for ResolveService.
                 // isConnected is set only after all setup has run, and EmitConnected follows it,
                 // so Connected handlers see IsConnected as true.
