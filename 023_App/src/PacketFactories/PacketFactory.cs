@@ -15,7 +15,7 @@ namespace PacketFactories
     /// </summary>
     internal static class PacketFactory
     {
-        public static Packet Create(byte[] bytes)
+        public static Packet nHU4a5TMEH(byte[] bytes)
         {
             Packet packet;
             switch (bytes.Length > 0 ? (char)bytes[0] : '\0')
