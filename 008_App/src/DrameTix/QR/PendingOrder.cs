@@ -5,11 +5,19 @@ namespace DrameTix.QR
 	/// </summary>
 	internal class PendingOrder
 	{
+		private string clOrdId;
+
 		public PendingOrder(string clOrdId)
 		{
-			this.ClOrdID = clOrdId;
+			this.clOrdId = clOrdId;
 		}
 
-		public string ClOrdID { get; private set; }
+		/// <summary>
+		/// The order's ClOrdID, under the name QuantRouter calls it by.
+		/// </summary>
+		public string OUXK8gcDbR()
+		{
+			return this.clOrdId;
+		}
 	}
 }

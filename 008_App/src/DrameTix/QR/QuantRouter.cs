@@ -392,7 +392,7 @@ namespace DrameTix.QR
                             if (this.requestIds.TryGetValue(instrument, out id))
                             {
                                 existingInfo = this.subscriptions[id];
-                                existingInfo.Count = existingInfo.Count + 1;
+                                existingInfo.PMISRormg(existingInfo.y3Fxnfl5a() + 1);
                                 send = false;
                             }
                             else
@@ -401,7 +401,7 @@ namespace DrameTix.QR
                                 // RequestId.
                                 id = this.client.GetNextRequestId();
                                 InstrumentSubscription newInfo = new InstrumentSubscription(instrument);
-                                newInfo.Count = 1;
+                                newInfo.PMISRormg(1);
                                 this.subscriptions.Add(id, newInfo);
                                 this.requestIds.Add(instrument, id);
                                 send = true;
@@ -426,8 +426,8 @@ namespace DrameTix.QR
                             if (this.requestIds.TryGetValue(instrument, out id))
                             {
                                 existingInfo = this.subscriptions[id];
-                                int refCount = existingInfo.Count - 1;
-                                existingInfo.Count = refCount;
+                                int refCount = existingInfo.y3Fxnfl5a() - 1;
+                                existingInfo.PMISRormg(refCount);
                                 if (refCount == 0)
                                 {
                                     this.requestIds.Remove(instrument);
@@ -754,25 +754,25 @@ namespace DrameTix.QR
                 switch (tick.TickType)
                 {
                     case QuantRouterLib.Data.TickType.Bid:
-                        info.Bid = tick.Price;
-                        info.BidSize = tick.Size;
+                        info.MfIYcUN7o(tick.Price);
+                        info.h4yKZaUrwm(tick.Size);
                         // Each bid or ask tick stores its own side first and only then tries to
                         // build a full quote.
                         this.PrepareQuote(info, tick.DateTime, (byte)tick.SourceId);
                         break;
                     case QuantRouterLib.Data.TickType.Ask:
-                        info.Ask = tick.Price;
-                        info.AskSize = tick.Size;
+                        info.aMEKKd24mH(tick.Price);
+                        info.sOUKLLAgWS(tick.Size);
                         this.PrepareQuote(info, tick.DateTime, (byte)tick.SourceId);
                         break;
                     case QuantRouterLib.Data.TickType.Last:
-                        this.RaiseNewMarketTrade(info.Instrument, (byte)tick.SourceId, tick.Price, tick.Size);
+                        this.RaiseNewMarketTrade(info.f4vP46mcU(), (byte)tick.SourceId, tick.Price, tick.Size);
                         break;
                     case QuantRouterLib.Data.TickType.MarketDepth:
                         // Depth ticks must be Level2 objects. The cast throws InvalidCastException
                         // for any other Tick subtype.
                         QuantRouterLib.Data.Level2 level2 = (QuantRouterLib.Data.Level2)tick;
-                        this.RaiseNewMarketDepth(info.Instrument, Conversions.Mappings.SideMapping.ToMDSide(level2.Side), Conversions.Mappings.OperationMapping.ToMDOperation(level2.Action), level2.Position, level2.Price, level2.Size);
+                        this.RaiseNewMarketDepth(info.f4vP46mcU(), Conversions.Mappings.SideMapping.ToMDSide(level2.Side), Conversions.Mappings.OperationMapping.ToMDOperation(level2.Action), level2.Position, level2.Price, level2.Size);
                         break;
                 }
             }
@@ -787,19 +787,19 @@ namespace DrameTix.QR
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PrepareQuote(InstrumentSubscription info, DateTime dateTime, byte sourceId)
         {
-            double? bid = info.Bid;
+            double? bid = info.ovXJpYb6L();
             if (bid.HasValue)
             {
-                double? ask = info.Ask;
+                double? ask = info.WRSKNxa2Ue();
                 if (ask.HasValue)
                 {
-                    int? bidSize = info.BidSize;
+                    int? bidSize = info.qHTKwts2Ar();
                     if (bidSize.HasValue)
                     {
-                        int? askSize = info.AskSize;
+                        int? askSize = info.Xx5Ks9PZxv();
                         if (askSize.HasValue)
                         {
-                            this.RaiseNewMarketQuote(info.Instrument, sourceId, info.Bid.Value, info.BidSize.Value, info.Ask.Value, info.AskSize.Value);
+                            this.RaiseNewMarketQuote(info.f4vP46mcU(), sourceId, info.ovXJpYb6L().Value, info.qHTKwts2Ar().Value, info.WRSKNxa2Ue().Value, info.Xx5Ks9PZxv().Value);
                         }
                     }
                 }
@@ -825,8 +825,8 @@ namespace DrameTix.QR
                 // router values win.
                 this.PrepareReport(e.Report, report);
                 report.TransactTime = Clock.Now;
-                report.ClOrdID = orderInfo.ClOrdID;
-                report.OrigClOrdID = orderInfo.ClOrdID;
+                report.ClOrdID = orderInfo.OUXK8gcDbR();
+                report.OrigClOrdID = orderInfo.OUXK8gcDbR();
                 this.RaiseExecutionReport(report);
             }
         }
@@ -847,8 +847,8 @@ namespace DrameTix.QR
                 // overwrite whatever PrepareReport copied.
                 this.PrepareReport(e.Reject, reject);
                 reject.TransactTime = Clock.Now;
-                reject.ClOrdID = orderInfo.ClOrdID;
-                reject.OrigClOrdID = orderInfo.ClOrdID;
+                reject.ClOrdID = orderInfo.OUXK8gcDbR();
+                reject.OrigClOrdID = orderInfo.OUXK8gcDbR();
                 this.RaiseOrderCancelReject(reject);
             }
         }
