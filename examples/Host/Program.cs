@@ -428,8 +428,9 @@ namespace Host
         private void ReplaceOrder(SingleOrder order, string[] words)
         {
             string origClOrdID = words[1];
-            // A stop order's price is its stop price, as in the order command.
-            int stopPx = order.OrdType == OrdType.Stop ? 3 : 4;
+            // A stop order's one price is its stop price, as in the order command.
+            bool stop = order.OrdType == OrdType.Stop;
+            int stopPxAt = stop ? 3 : 4;
             OrderCancelReplaceRequest request = new OrderCancelReplaceRequest();
             request.ClOrdID = NextId();
             request.OrigClOrdID = origClOrdID;
@@ -437,8 +438,8 @@ namespace Host
             request.Side = order.Side;
             request.OrdType = order.OrdType;
             request.OrderQty = double.Parse(words[2], CultureInfo.InvariantCulture);
-            request.Price = words.Length > 3 && stopPx == 4 ? double.Parse(words[3], CultureInfo.InvariantCulture) : order.Price;
-            request.StopPx = words.Length > stopPx ? double.Parse(words[stopPx], CultureInfo.InvariantCulture) : order.StopPx;
+            request.Price = !stop && words.Length > 3 ? double.Parse(words[3], CultureInfo.InvariantCulture) : order.Price;
+            request.StopPx = words.Length > stopPxAt ? double.Parse(words[stopPxAt], CultureInfo.InvariantCulture) : order.StopPx;
             request.TimeInForce = order.TimeInForce;
             request.TransactTime = Clock.Now;
             Print("Replace {0} for order {1}", request.ClOrdID, origClOrdID);

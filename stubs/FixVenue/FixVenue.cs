@@ -1,12 +1,12 @@
 // Stand-in for the brokers' FIX gateways (OSLFIX, Currenex, Integral, Renmebex), which can't be
 // reached here: a FIX 4.2, 4.3 and 4.4 acceptor on 127.0.0.1 that answers logon, test requests and
-// logout on every session, whatever its comp ids, and sends heartbeats when idle; market data requests with full refreshes
-// (MDUpdateType 0), incremental refreshes (MDUpdateType 1) or, for a request without entry types,
-// mass quotes every half second, their prices worked out from the symbol; security
-// definition requests with the symbols it lists; new orders with execution reports (market orders
-// filled at the best price, limit orders filled when they cross, else left working), cancels and
-// replaces of working orders; and rejects for unknown symbols and orders, order types it does not
-// take, and messages it does not handle. Its messages are the QuickFix stand-in's.
+// logout on every session, whatever its comp ids, and sends heartbeats when idle; market data
+// requests with full refreshes (MDUpdateType 0), incremental refreshes (MDUpdateType 1) or, for a
+// request without entry types, mass quotes every half second, their prices worked out from the
+// symbol; security definition requests with the symbols it lists; new orders with execution
+// reports (market orders filled at the best price, limit orders filled when they cross, else left
+// working), cancels and replaces of working orders; and rejects for unknown symbols and orders,
+// order types it does not take, and messages it does not handle. Its messages are the QuickFix stand-in's.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

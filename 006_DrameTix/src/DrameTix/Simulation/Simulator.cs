@@ -10,10 +10,10 @@ namespace DrameTix.Simulation
 {
     /// <summary>
     /// Replays data series: the objects of the input series, merged in time order, are raised one
-    /// by one as NewObject. At
-    /// MaxSpeed they follow each other at once; at UserDefinedSpeed the time between two objects
-    /// is waited, divided by SpeedMultiplier. A run goes on a thread of its own: Pause holds it,
-    /// Continue resumes it and Stop ends it; each change of CurrentState raises StateChanged.
+    /// by one as NewObject. At MaxSpeed they follow each other at once; at UserDefinedSpeed the
+    /// time between two objects is waited, divided by SpeedMultiplier. A run goes on a thread of
+    /// its own: Pause holds it, Continue resumes it and Stop ends it; each change of CurrentState
+    /// raises StateChanged.
     /// </summary>
     [TypeConverter(typeof(SimulatorConverters.SimulatorConverter))]
     public class Simulator
