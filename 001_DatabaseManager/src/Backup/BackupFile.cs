@@ -22,6 +22,7 @@ namespace DatabaseManager.Backup
         FileInfo file;
         ZipOutputStream outputStream;
         Stream inputStream;
+        ZipFile zipFile;
         
         public BackupFile(FileInfo file)
         {
@@ -45,6 +46,12 @@ namespace DatabaseManager.Backup
 
             if (inputStream != null)
                 inputStream.Close();
+
+            if (zipFile != null)
+            {
+                zipFile.Close();
+                zipFile = null;
+            }
         }
         
         public void Delete()
@@ -121,7 +128,9 @@ namespace DatabaseManager.Backup
 
         public void OpenEntry(string name)
         {
-            ZipFile zipFile = new ZipFile(file.FullName);
+            if (zipFile != null)
+                zipFile.Close();
+            zipFile = new ZipFile(file.FullName);
             ZipEntry entry = zipFile.GetEntry(name);
             // The ZipFile stays open as long as inputStream is in use, so it is left open here.
             inputStream = zipFile.GetInputStream(entry);
