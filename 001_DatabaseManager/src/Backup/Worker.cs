@@ -146,6 +146,15 @@ namespace DatabaseManager.Backup
                 if (Error != null)
                     Error(this, new BackupErrorEventArgs(new BackupError(e)));
 
+                // Done(false) releases the archive; a backup also deletes its partial file.
+                try
+                {
+                    Done(false);
+                }
+                catch (Exception)
+                {
+                }
+
                 result = false;
             }
             finally
