@@ -435,14 +435,14 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Unlike the buffer copy, this bumps the count with no null check, so the source must already
-    /// hold a string block.
+    /// Like the buffer copy, this shares the same block and bumps its count; a null source gives a
+    /// null copy with no count change.
     /// </summary>
     internal static unsafe FeedOS.refcount_string* arq(FeedOS.refcount_string* c, FeedOS.refcount_string* s)
     {
         int _Tmp = *(int*)s;
         *(int*)c = _Tmp;
-        InterlockedIncrement((int*)_Tmp);
+        if (_Tmp != 0) { InterlockedIncrement((int*)_Tmp); }
         return c;
     }
 
