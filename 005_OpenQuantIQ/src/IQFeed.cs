@@ -1457,10 +1457,9 @@ namespace OpenQuant.IQ
                             {
                                 if (L2InitList[inst2])
                                 {
-                                    // SortedList.Add throws ArgumentException if the same level
-                                    // arrives twice before the flush. The outer catch then drops
-                                    // the rest of this read.
-                                    L2Bids[inst2].Add(level, new Trade(Clock.Now, bidVal, bSize));
+                                    // If the same level arrives twice before the flush, the later
+                                    // row replaces the earlier one.
+                                    L2Bids[inst2][level] = new Trade(Clock.Now, bidVal, bSize);
                                 }
                                 else
                                 {
@@ -1474,7 +1473,7 @@ namespace OpenQuant.IQ
                             {
                                 if (L2InitList[inst2])
                                 {
-                                    L2Asks[inst2].Add(level, new Trade(Clock.Now, askVal, aSize));
+                                    L2Asks[inst2][level] = new Trade(Clock.Now, askVal, aSize);
 
                                 }
                                 else
@@ -2108,17 +2107,23 @@ namespace OpenQuant.IQ
                     }
 
                     requests.Clear();
-                    // The NeedBeginReceive flags are reset so a later WaitForData call can start
-                    // receiving again. Nothing here calls WaitForData itself.
+                    // The bytes carried over from the failed read are dropped, and WaitForData is
+                    // called so that receiving starts again on the same socket.
+                    LookupIncompleteSocketBuffer = new byte[0];
                     LookupNeedBeginReceive = true;
+                    if (!RequestDisconnect) WaitForData("History");
                 }//.if History
                 else if (asyn.AsyncState.ToString().Equals("Level1"))
                 {
+                    Level1IncompleteSocketBuffer = new byte[0];
                     Level1NeedBeginReceive = true;
+                    if (!RequestDisconnect) WaitForData("Level1");
                 }
                 else if (asyn.AsyncState.ToString().Equals("MarketDepth"))
                 {
+                    Level2IncompleteSocketBuffer = new byte[0];
                     Level2NeedBeginReceive = true;
+                    if (!RequestDisconnect) WaitForData("MarketDepth");
                 }
 
             }
