@@ -30,6 +30,10 @@ namespace DrameTix.Simulation
         /// </summary>
         private volatile bool status;
         /// <summary>
+        /// Raised on every connect. A worker runs only while it matches the value it started with.
+        /// </summary>
+        private volatile int generation;
+        /// <summary>
         /// Keyed by instrument. Every access holds the lock on this dictionary, because OnSend,
         /// OnDisconnect and the worker touch it from different threads.
         /// </summary>
@@ -175,6 +179,7 @@ namespace DrameTix.Simulation
             if (Status == ProviderStatus.Disconnected)
             {
                 SetStatus(ProviderStatus.Connecting);
+                generation++;
                 status = true;
                 // status is set true before queueing the worker so its first loop check sees it.
                 // Connected is reported only after the worker has signalled that it started.
@@ -269,8 +274,9 @@ namespace DrameTix.Simulation
 
         private void Run(object arg)
         {
+            int runGeneration = generation;
             ((ManualResetEvent)arg).Set();
-            while (status)
+            while (status && runGeneration == generation)
             {
                 // Works on copies so the lock is not held while events are raised, and OnSend is
                 // not blocked by handlers.
