@@ -33,7 +33,8 @@ namespace InstrumentWrappers {
         }
 
         public override bool Equals(Object o) {
-            return instrument.Equals(o);
+            InstrumentItem other = o as InstrumentItem;
+            return other != null ? instrument.Equals(other.instrument) : instrument.Equals(o);
         }
     }
 }
