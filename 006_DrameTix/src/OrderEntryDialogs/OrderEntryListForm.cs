@@ -67,6 +67,7 @@ namespace OrderEntryDialogs
 		{
 			this.StandardList.BeginUpdate();
 			this.StandardList.Items.Clear();
+			this.m_items.Clear();
 			foreach (OrderEntry o in OrderEntryCollection)
 			{
 				this.AddItem(o);
