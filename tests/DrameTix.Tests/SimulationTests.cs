@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DrameTix.Data;
+using DrameTix.Execution;
 using DrameTix.File;
 using DrameTix.FIX;
 using DrameTix.Instruments;
@@ -151,6 +152,20 @@ namespace DrameTix.Tests
             ExecutionReport fill = Last(ExecType.Fill);
             Assert.Equal(60, fill.LastQty);
             Assert.Equal((40 * 20 + 60 * 20.5) / 100, fill.AvgPx, 6);
+        }
+
+        [Fact]
+        public void BuyCoverLimitFillsOnTheQuoteThatReachesIt()
+        {
+            Feed("SIM8", Quote(9.9, 100, 10.1, 100));
+            LimitOrder order = new LimitOrder(execution, PortfolioManager.DefaultPortfolio, InstrumentManager.Instruments["SIM8"], Side.BuyCover, 100, 10);
+            order.ClOrdID = "SIM8.cover";
+            order.TransactTime = Clock.Now;
+            order.TimeInForce = TimeInForce.Day;
+            OrderManager.Orders.All.Add(order);
+            ((IExecutionProvider)execution).SendNewOrderSingle(order);
+            Feed("SIM8", Quote(9.8, 100, 10, 100));
+            Assert.Equal("SIM8.cover", Last(ExecType.Fill).ClOrdID);
         }
 
         [Fact]

@@ -140,7 +140,7 @@ namespace OrderFillSimulation
 					if (instrument.Bar != null)
 						if (provider.FillOnBar && !open || provider.TriggerOnBar && open)
 							if (provider.BarFilter.Contains(instrument.Bar.BarType, instrument.Bar.Size))
-								if(provider.FillOnBarMode == FillOnBarMode.LastBarClose)
+								if(fillOnBarMode == FillOnBarMode.LastBarClose)
 								{
 									double price = instrument.Bar.Close;
 									// A zero close is taken as no price.
@@ -233,6 +233,7 @@ namespace OrderFillSimulation
                     switch (((NewOrderSingle)singleOrder).Side)
                     {
                         case Side.Buy:
+                        case Side.BuyCover:
                             if (quote.AskSize > 0)
                                 return quote.AskSize;
                             break;
@@ -250,6 +251,7 @@ namespace OrderFillSimulation
                     switch (((NewOrderSingle)singleOrder).Side)
                     {
                         case Side.Buy:
+                        case Side.BuyCover:
                             if (quote.BidSize > 0)
                                 return quote.BidSize;
                             break;
@@ -608,6 +610,7 @@ namespace OrderFillSimulation
 				switch (((NewOrderSingle)o).Side)
 				{
 					case Side.Buy:
+					case Side.BuyCover:
 						if (newQuote.Ask != prevQuote.Ask || newQuote.AskSize != prevQuote.AskSize)
 							this.TryFill(newQuote, null, null);
 						break;
@@ -622,6 +625,7 @@ namespace OrderFillSimulation
 				switch (((NewOrderSingle)o).Side)
 				{
 					case Side.Buy:
+					case Side.BuyCover:
 						if (newQuote.Bid != prevQuote.Bid || newQuote.BidSize != prevQuote.BidSize)
 							this.TryFill(newQuote, null, null);
 						break;
