@@ -45,16 +45,16 @@ namespace OrderListItems
                 case OrdType.Limit:
                     // PriceDisplay is used as a numeric format string. For example, "F2" shows
                     // 101.5 as 101.50.
-                    this.SubItems [4].Text = orderEntry.Price.ToString (orderEntry.Instrument.PriceDisplay);
+                    this.SubItems [4].Text = orderEntry.Price.ToString ((orderEntry.Instrument == null) ? null : orderEntry.Instrument.PriceDisplay);
                     this.SubItems [5].Text = "";
                     break;
                 case OrdType.Stop:
                     this.SubItems [4].Text = "";
-                    this.SubItems [5].Text = orderEntry.StopPx.ToString (orderEntry.Instrument.PriceDisplay);
+                    this.SubItems [5].Text = orderEntry.StopPx.ToString ((orderEntry.Instrument == null) ? null : orderEntry.Instrument.PriceDisplay);
                     break;
                 case OrdType.StopLimit:
-                    this.SubItems [4].Text = orderEntry.Price.ToString (orderEntry.Instrument.PriceDisplay);
-                    this.SubItems [5].Text = orderEntry.StopPx.ToString (orderEntry.Instrument.PriceDisplay);
+                    this.SubItems [4].Text = orderEntry.Price.ToString ((orderEntry.Instrument == null) ? null : orderEntry.Instrument.PriceDisplay);
+                    this.SubItems [5].Text = orderEntry.StopPx.ToString ((orderEntry.Instrument == null) ? null : orderEntry.Instrument.PriceDisplay);
                     break;
             }
             this.SubItems [6].Text = orderEntry.OrderQty.ToString ();
