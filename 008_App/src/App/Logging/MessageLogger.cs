@@ -210,19 +210,25 @@ namespace App.Logging
 					// wait on I/O.
 					foreach (LogEntry entry in pending)
 					{
-						string format = "{0};{1};{2};{3}";
-						object[] args = new object[4];
-						DateTime dateTime = entry.Time;
-						args[0] = dateTime;
-						MessageDirection messageDirection = entry.Direction;
-						args[1] = messageDirection;
-						string typeName = entry.TypeName;
-						args[2] = typeName;
-						Message message = entry.Message;
-						string json = javaScriptSerializer.Serialize(message);
-						args[3] = json;
-						string line = string.Format(format, args);
-						logFile.WriteLine(line, false);
+						try
+						{
+							string format = "{0};{1};{2};{3}";
+							object[] args = new object[4];
+							DateTime dateTime = entry.Time;
+							args[0] = dateTime;
+							MessageDirection messageDirection = entry.Direction;
+							args[1] = messageDirection;
+							string typeName = entry.TypeName;
+							args[2] = typeName;
+							Message message = entry.Message;
+							string json = javaScriptSerializer.Serialize(message);
+							args[3] = json;
+							string line = string.Format(format, args);
+							logFile.WriteLine(line, false);
+						}
+						catch
+						{
+						}
 					}
 				}
 			}
