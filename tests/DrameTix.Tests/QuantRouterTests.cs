@@ -1,7 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace DrameTix.Tests
@@ -63,6 +66,28 @@ namespace DrameTix.Tests
             TestHost.Run("set 38 Password secret", "connect 38");
             Assert.True(TestHost.Until(() => Router.IsConnected));
             Assert.Contains("38 S340             LoggedIn", TestHost.Run("list"));
+        }
+
+        /// <summary>
+        /// A logon that fails asks for a reconnect; the user's disconnect then cancels it, so the
+        /// provider stays off even once the router can be reached again.
+        /// </summary>
+        [Fact]
+        public void DisconnectAfterAConnectionErrorCancelsTheReconnect()
+        {
+            string router = (string)TypeDescriptor.GetProperties(Router)["ConnectionString"].GetValue(Router);
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            TestHost.Run("disconnect 38");
+            TestHost.Until(() => !Router.IsConnected);
+            TestHost.Run("set 38 ConnectionString HOST=127.0.0.1;PORT=" + port, "set 38 ReconnectInterval 1", "connect 38", "disconnect 38",
+                "set 38 ConnectionString " + router);
+            Thread.Sleep(2500);
+            bool reconnected = Router.IsConnected;
+            TestHost.Run("set 38 ReconnectInterval 0");
+            Assert.False(reconnected);
         }
 
         [Fact]

@@ -319,14 +319,14 @@ namespace DrameTix.QR
         }
 
         /// <summary>
-        /// Does nothing unless logged in. isConnected is cleared by the logout event, not here.
+        /// Cancels any pending reconnect, and logs out only when logged in. isConnected is cleared by the logout event, not here.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Disconnect()
         {
+            this.reconnect = false;
             if (this.IsConnected && this.client != null)
             {
-                this.reconnect = false;
                 this.client.Logout();
             }
         }
@@ -728,8 +728,11 @@ namespace DrameTix.QR
             // Subscriptions are forgotten on logout, so after a reconnect every instrument must be
             // subscribed again and reference counts start over. Pending orders are kept, so
             // reports for them after a reconnect still map to their ClOrdIDs.
-            this.subscriptions.Clear();
-            this.requestIds.Clear();
+            lock (this.subscriptionLock)
+            {
+                this.subscriptions.Clear();
+                this.requestIds.Clear();
+            }
             if (!string.IsNullOrWhiteSpace(e.Text))
             {
                 this.SendError(e.Text);
