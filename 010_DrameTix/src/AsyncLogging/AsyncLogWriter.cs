@@ -45,14 +45,20 @@ namespace AsyncLogging
 					LogEntry[] array = entries;
 					for (int i = 0; i < array.Length; i++)
 					{
-						LogEntry entry = array[i];
-						string text = string.Format(entry.GetFormat(), entry.GetArguments());
-						this.logFile.WriteLine(string.Format(CultureInfo.InvariantCulture, ResourceLookup.Messages.MA4DZw7oBT(7864), new object[]
+						try
 						{
-							entry.GetTimestamp(),
-							entry.GetLogType(),
-							text
-						}), false);
+							LogEntry entry = array[i];
+							string text = string.Format(entry.GetFormat(), entry.GetArguments());
+							this.logFile.WriteLine(string.Format(CultureInfo.InvariantCulture, ResourceLookup.Messages.MA4DZw7oBT(7864), new object[]
+							{
+								entry.GetTimestamp(),
+								entry.GetLogType(),
+								text
+							}), false);
+						}
+						catch
+						{
+						}
 					}
 				}
 				this.logFile.Close();
