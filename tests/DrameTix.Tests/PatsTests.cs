@@ -73,6 +73,23 @@ namespace DrameTix.Tests
             TestHost.RunUntil("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
         }
 
+        /// <summary>
+        /// An amend that the broker reports pending (status 10) with no replace request of the
+        /// provider's, as one made outside it, is reported under the order's own ClOrdID.
+        /// </summary>
+        [Fact]
+        public void AmendPendingWithoutAReplaceRequestIsReported()
+        {
+            FIX.NewOrderSingle order = new FIX.NewOrderSingle();
+            order.ClOrdID = "EXT1";
+            order.Symbol = "PS1";
+            order.OrderQty = 1;
+            object tracker = Activator.CreateInstance(Pats.GetType().Assembly.GetType("Orders.OrderTracker"), new object[] { order });
+            TestHost.Run();
+            Internals.Call(Pats, "ReportPendingReplace", tracker);
+            Assert.Contains("execution report EXT1 PendingReplace PendingReplace", TestHost.Printed());
+        }
+
         [Fact]
         public void OrdersTheHostRefusesAreRejected()
         {

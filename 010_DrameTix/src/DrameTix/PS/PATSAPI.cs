@@ -39,8 +39,8 @@ namespace DrameTix.PS
 {
 	/// <summary>
 	/// Provider for the PATS API covering instruments, market data and execution. Order maps are
-	/// guarded by orderLock and market data records by marketDataLock; the reference tables are not
-	/// locked.
+	/// guarded by orderLock and market data records by marketDataLock; contract callbacks and readers
+	/// lock contracts, and the other reference tables are not locked.
 	/// </summary>
 	public class PATSAPI : Provider, IInstrumentProvider, IMarketDataProvider, IExecutionProvider, IProvider
 	{
@@ -67,6 +67,9 @@ namespace DrameTix.PS
 		private ContractUpdateHandler contractDeletedHandler;
 
 		private CommodityUpdateHandler commodityUpdateHandler;
+
+		// Delegates from earlier sessions stay referenced, as native code may still call them.
+		private List<Delegate> retiredHandlers = new List<Delegate>();
 
 		private AsyncLogWriter logWriter;
 
@@ -734,7 +737,10 @@ namespace DrameTix.PS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal ICollection<ContractStruct> GetContracts()
         {
-            return contracts.Values;
+            lock (contracts)
+            {
+                return new List<ContractStruct>(contracts.Values);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -932,7 +938,12 @@ namespace DrameTix.PS
 			string requestedExchange = request.ContainsField(207) ? request.SecurityExchange : null;
 			List<FIXSecurityDefinition> list = new List<FIXSecurityDefinition>();
 			WriteLog(LogType.Instruments, ResourceLookup.Messages.GetString(8430));
-			foreach (ContractStruct contract in contracts.Values)
+			List<ContractStruct> contractList;
+			lock (contracts)
+			{
+				contractList = new List<ContractStruct>(contracts.Values);
+			}
+			foreach (ContractStruct contract in contractList)
 			{
 				CommodityStruct commodity;
 				if (!commodities.TryGetValue(new SymbolKey(contract.ExchangeName, contract.ContractName), out commodity))
@@ -1359,6 +1370,7 @@ namespace DrameTix.PS
 							found = true;
 							if (tracker.GetReplaceRequest() == null)
 							{
+								orderId = entry.Key;
 								tracker.SetReplaceRequest(request);
 								break;
 							}
@@ -1414,7 +1426,7 @@ namespace DrameTix.PS
 				}
 				amendOrder.AmendOrderType = FindOrderType(key.GetContractCode(), tracker.GetOrder().OrdType);
 				WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9566), ((FIXOrderCancelReplaceRequest)request).OrigClOrdID, tracker.GetOrigClOrdId(), Environment.NewLine, StructFormatter.FormatAmendOrder(amendOrder));
-				int result = PatsApi.AmendOrder(tracker.GetOrigClOrdId(), ref amendOrder);
+				int result = PatsApi.AmendOrder(orderId, ref amendOrder);
 				if (result != 0)
 				{
 					WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9668), result);
@@ -1458,7 +1470,12 @@ namespace DrameTix.PS
 					ReportError(result);
 				}
 				WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9886), account);
-				foreach (ContractStruct contract in contracts.Values)
+				List<ContractStruct> contractList;
+				lock (contracts)
+				{
+					contractList = new List<ContractStruct>(contracts.Values);
+				}
+				foreach (ContractStruct contract in contractList)
 				{
 					// Positions are read only for single-leg contracts. An error on one contract
 					// is reported and the loop moves on.
@@ -2242,15 +2259,18 @@ namespace DrameTix.PS
 			}
 			// An existing contract is overwritten, so a repeat notification updates it instead of
 			// throwing on Add.
-			if (contracts.ContainsKey(key))
+			lock (contracts)
 			{
-				contracts[key] = contract;
-				WriteLog(LogType.System, ResourceLookup.Messages.GetString(14642), key);
-			}
-			else
-			{
-				contracts.Add(key, contract);
-				WriteLog(LogType.System, ResourceLookup.Messages.GetString(14810));
+				if (contracts.ContainsKey(key))
+				{
+					contracts[key] = contract;
+					WriteLog(LogType.System, ResourceLookup.Messages.GetString(14642), key);
+				}
+				else
+				{
+					contracts.Add(key, contract);
+					WriteLog(LogType.System, ResourceLookup.Messages.GetString(14810));
+				}
 			}
 		}
 
@@ -2259,14 +2279,17 @@ namespace DrameTix.PS
 		{
 			ContractKey key = new ContractKey(update.ExchangeName, update.ContractName, update.ContractDate);
 			// Deleting an unknown contract is only logged.
-			if (contracts.ContainsKey(key))
+			lock (contracts)
 			{
-				contracts.Remove(key);
-				WriteLog(LogType.System, ResourceLookup.Messages.GetString(14858), key);
-			}
-			else
-			{
-				WriteLog(LogType.System, ResourceLookup.Messages.GetString(14950), key);
+				if (contracts.ContainsKey(key))
+				{
+					contracts.Remove(key);
+					WriteLog(LogType.System, ResourceLookup.Messages.GetString(14858), key);
+				}
+				else
+				{
+					WriteLog(LogType.System, ResourceLookup.Messages.GetString(14950), key);
+				}
 			}
 		}
 
@@ -2383,10 +2406,10 @@ namespace DrameTix.PS
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReportPendingReplace(OrderTracker tracker)
 		{
-			// Requires a pending replace request on the tracker; its OrigClOrdID goes into the
-			// report.
+			// OrigClOrdID comes from the pending replace request when there is one, otherwise from
+			// the tracker's current ClOrdID.
 			ExecutionReport executionReport = CreateExecutionReport(tracker, ExecType.PendingReplace, OrdStatus.PendingReplace);
-			((FIXExecutionReport)executionReport).OrigClOrdID = ((FIXOrderCancelReplaceRequest)tracker.GetReplaceRequest()).OrigClOrdID;
+			((FIXExecutionReport)executionReport).OrigClOrdID = ((tracker.GetReplaceRequest() != null) ? ((FIXOrderCancelReplaceRequest)tracker.GetReplaceRequest()).OrigClOrdID : tracker.GetClOrdId());
 			OnExecutionReport(executionReport);
 		}
 
@@ -2654,6 +2677,7 @@ namespace DrameTix.PS
 			contracts.Clear();
 			traderAccounts.Clear();
 			orderTypes.Clear();
+			retiredHandlers.AddRange(new Delegate[] { hostLinkStateHandler, priceLinkStateHandler, logonStatusHandler, forcedLogoutHandler, downloadCompleteHandler, tickerUpdateHandler, orderUpdateHandler, fillUpdateHandler, contractAddedHandler, contractDeletedHandler, commodityUpdateHandler });
 			isInitialised = false;
 			hostLinkStateHandler = null;
 			priceLinkStateHandler = null;
@@ -2665,6 +2689,7 @@ namespace DrameTix.PS
 			fillUpdateHandler = null;
 			contractAddedHandler = null;
 			contractDeletedHandler = null;
+			commodityUpdateHandler = null;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
