@@ -54,7 +54,7 @@ namespace DataObjectProperties
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool ShouldSerializeValue(object component)
         {
-            return !this.defaultValue.Equals(this.GetValue(component));
+            return !object.Equals(this.defaultValue, this.GetValue(component));
         }
 
         public override Type ComponentType
