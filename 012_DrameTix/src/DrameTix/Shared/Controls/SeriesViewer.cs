@@ -169,7 +169,7 @@ namespace DrameTix.Shared.Controls
 
         private void vwDataSeriesContextMenuGoto_Click(object sender, EventArgs e)
         {
-            if (this.dataSeries.Count == 0)
+            if ((this.dataSeries == null) || (this.dataSeries.Count == 0))
             {
                 MessageBox.Show(this, "Series is empty", "", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
