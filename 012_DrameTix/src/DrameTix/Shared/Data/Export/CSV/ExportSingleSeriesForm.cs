@@ -328,6 +328,7 @@ namespace DrameTix.Shared.Data.Export.CSV
 			this.btnOk.Size = new Size (74, 24);
 			this.btnOk.TabIndex = 2;
 			this.btnOk.Text = "OK";
+			this.btnOk.Enabled = false;
 			this.btnOk.UseVisualStyleBackColor = true;
 			this.btnOk.Click += new EventHandler (btnOK_Click);
 
