@@ -376,6 +376,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			switch (this.engine.State)
 			{
 			case EngineState.Stopped:
+			case EngineState.Finished:
 				this.toolBarButtonStart.Enabled = true;
 				this.toolBarButton1.Enabled = false;
 				this.toolBarButton2.Enabled = false;
@@ -394,7 +395,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 				this.toolBarButton3.Enabled = false;
 				break;
 			default:
-				// Only these three states are handled; any other state throws.
+				// Only these four states are handled; any other state throws.
 				throw new ArgumentException(StringTable.StringLookup.tEnQMxQSTJ(14338) + this.engine.State);
 			}
 			// Lets the wizard re-read CanBack and CanClose.
