@@ -12,7 +12,7 @@ using System.ComponentModel;
 namespace DrameTix.Shared.Data.Import.CSV
 {
     /// <summary>
-    /// Asks for a template name. Closing with a name already in the list set by SetNames asks
+    /// Asks for a template name. Accepting with a name already in the list set by SetNames asks
     /// before overwriting.
     /// </summary>
     public class SaveTemplateDialog : Form
@@ -144,7 +144,7 @@ namespace DrameTix.Shared.Data.Import.CSV
                 }
                 i++;
             }
-            if (flag && MessageBox.Show(StringTable.StringLookup.tEnQMxQSTJ(15032) + name + StringTable.StringLookup.tEnQMxQSTJ(15076) + Environment.NewLine + StringTable.StringLookup.tEnQMxQSTJ(15114), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+            if (flag && DialogResult == DialogResult.OK && MessageBox.Show(StringTable.StringLookup.tEnQMxQSTJ(15032) + name + StringTable.StringLookup.tEnQMxQSTJ(15076) + Environment.NewLine + StringTable.StringLookup.tEnQMxQSTJ(15114), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
                 e.Cancel = true;
             }
