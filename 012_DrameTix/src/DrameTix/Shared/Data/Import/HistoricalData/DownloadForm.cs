@@ -255,7 +255,11 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 			this.requests1.Clear();
 			// The in-flight requests are copied first because the cancel events remove entries
 			// from requests2.
-			List<HistoricalDataRequest> list = new List<HistoricalDataRequest>(this.requests2.Values);
+			List<HistoricalDataRequest> list;
+			lock (this.requests2)
+			{
+				list = new List<HistoricalDataRequest>(this.requests2.Values);
+			}
 			foreach (HistoricalDataRequest current in list)
 			{
 				this.provider.CancelHistoricalDataRequest(current.RequestId);
@@ -322,7 +326,7 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 			{
 				// Wait while every slot is taken. With 5 requests and maxThreads 2, requests are
 				// sent two at a time as earlier ones report back.
-				if (this.requests2.Count == maxThreads)
+				if (this.InFlightCount() == maxThreads)
 				{
 					Thread.Sleep(1);
 					continue;
@@ -333,17 +337,36 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 				}
 				HistoricalDataRequest historicalDataRequest = list[index];
 				index++;
-				this.requests2.Add(historicalDataRequest.RequestId, historicalDataRequest);
+				lock (this.requests2)
+				{
+					this.requests2.Add(historicalDataRequest.RequestId, historicalDataRequest);
+				}
 				WaitCallback waitCallback = new WaitCallback(this.SendRequest);
 				this.SetItemStatus(this.items[historicalDataRequest.RequestId], DownloadStatus.Downloading);
 				ThreadPool.QueueUserWorkItem(waitCallback, historicalDataRequest);
 			}
-			while (this.requests2.Count > 0)
+			while (this.InFlightCount() > 0)
 			{
 				Thread.Sleep(1);
 			}
 			this.mFinished = true;
 			this.InvokeDownloadFinished();
+		}
+
+		private int InFlightCount()
+		{
+			lock (this.requests2)
+			{
+				return this.requests2.Count;
+			}
+		}
+
+		private void RemoveInFlight(string requestId)
+		{
+			lock (this.requests2)
+			{
+				this.requests2.Remove(requestId);
+			}
 		}
 
 		private void SendRequest(object request)
@@ -495,7 +518,7 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 			{
 				this.SetItemStatus(downloadItem, DownloadStatus.Done);
 				this.InvokeStepProgress();
-				this.requests2.Remove(e.RequestId);
+				this.RemoveInFlight(e.RequestId);
 			}
 		}
 
@@ -505,7 +528,7 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 			if (this.items.TryGetValue(e.RequestId, out downloadItem))
 			{
 				this.SetItemStatus(downloadItem, DownloadStatus.Cancelled);
-				this.requests2.Remove(e.RequestId);
+				this.RemoveInFlight(e.RequestId);
 			}
 		}
 
@@ -517,7 +540,7 @@ namespace DrameTix.Shared.Data.Import.HistoricalData
 				this.SetItemStatus(downloadItem, DownloadStatus.Error);
 				this.SetItemMessage(downloadItem, e.Message);
 				this.InvokeStepProgress();
-				this.requests2.Remove(e.RequestId);
+				this.RemoveInFlight(e.RequestId);
 			}
 		}
 
