@@ -32,6 +32,8 @@ namespace DrameTix.Shared.Data.Management.QuantServer
         private ProgressBar progressBar;
         private TextBox textBoxDestinationName;
         private BarType barType;
+        private string destinationName;
+        private long barSize;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BarMakerForm(DataFile file, FileSeries tradeSeries)
@@ -214,9 +216,11 @@ namespace DrameTix.Shared.Data.Management.QuantServer
             this.groupBoxParameters.Enabled = false;
             this.buttonOk.Enabled = false;
             this.buttonCancel.Enabled = false;
-            // The bar type is read here on the UI thread, so the worker uses the type chosen at
-            // click time.
+            // The bar type, name and size are read here on the UI thread, so the worker uses those
+            // chosen at click time.
             this.barType = (BarType) this.comboBoxBarType.SelectedItem;
+            this.destinationName = this.textBoxDestinationName.Text.Trim();
+            this.barSize = (long) this.numericUpDownBarSize.Value;
             Thread thread1 = new Thread(new ThreadStart(this.MakeBars));
             thread1.Start();
         }
@@ -260,7 +264,7 @@ namespace DrameTix.Shared.Data.Management.QuantServer
             {
                 // A type no bars can be made of is refused before the destination is made.
                 BarMaker.CheckBarType(this.barType);
-                string name = this.textBoxDestinationName.Text.Trim();
+                string name = this.destinationName;
                 // An existing series with this name is reused as the destination, and a new one is
                 // created only when none exists.
                 FileSeries series1 = this.dataFile.Series[name];
@@ -271,7 +275,7 @@ namespace DrameTix.Shared.Data.Management.QuantServer
                 this.SetStatus(new object[] { this.tradeSeries.Name + " -> " + series1.Name });
                 // Progress has only two steps, 50 before building and 100 after.
                 this.SetProgress(new object[] { 50 });
-                BarMaker.MakeBars(this.tradeSeries, series1, this.barType, (long) this.numericUpDownBarSize.Value);
+                BarMaker.MakeBars(this.tradeSeries, series1, this.barType, this.barSize);
                 this.SetProgress(new object[] { 100 });
                 series1.Flush();
             }
