@@ -146,7 +146,7 @@ namespace InstrumentDownloads
 				// changed.
 				NumberFormatInfo numberFormatInfo = (NumberFormatInfo)NumberFormatInfo.CurrentInfo.Clone();
 				numberFormatInfo.NumberDecimalDigits = 0;
-				if (this.count == this.total)
+				if (this.count == this.total || this.total == 0)
 				{
 					this.SubItems[2].Text = this.count.ToString(StringTable.StringLookup.GetString(19886), numberFormatInfo);
 					this.SubItems[3].Text = this.total.ToString(StringTable.StringLookup.GetString(19886), numberFormatInfo);
