@@ -43,9 +43,9 @@ namespace TapeReplay
 			Action method = delegate
 			{
 				this.progressBar1.Value = (int)datetime.TimeOfDay.TotalMinutes;
-				this.label6.Text = datetime.ToString();
-				this.label5.Text = this.trades.ToString();
-				this.label3.Text = this.quotes.ToString();
+				this.label6.Text = (this.progressBar1.Value * 100 / this.progressBar1.Maximum).ToString() + "%";
+				this.label5.Text = datetime.ToString();
+				this.label3.Text = this.trades.ToString();
 			};
 			// Invoke blocks the replay until the labels are updated.
 			this.InvokeIfRequired(method);
