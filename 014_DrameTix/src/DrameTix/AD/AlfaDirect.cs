@@ -852,7 +852,7 @@ namespace DrameTix.AD {
       report.OrigClOrdID = order.GetOrder().ClOrdID;
       report.OrderID = order.GetCumulativeQty().ToString();
       report.ExecID = order.GetCumulativeQty().ToString();
-      report.Symbol = order.GetAccount();
+      report.Symbol = order.GetOrder().Symbol;
       report.SecurityType = order.GetOrder().SecurityType;
       report.SecurityExchange = order.GetVenue();
       report.Currency = order.GetOrder().Currency;
