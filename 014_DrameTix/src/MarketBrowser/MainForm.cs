@@ -679,7 +679,8 @@ namespace MarketBrowser {
 			foreach (DataRow row in table.Rows) {
 				object obj = Activator.CreateInstance(type);
 				foreach (PropertyInfo propertyInfo2 in list) {
-					propertyInfo2.SetValue(obj, row[propertyInfo2.Name], null);
+					object value = row[propertyInfo2.Name];
+					propertyInfo2.SetValue(obj, value is DBNull ? null : value, null);
 				}
 				list2.Add(obj);
 			}
