@@ -272,8 +272,14 @@ namespace TradeApiClient
                 {
                     HandleReceive(buffer, bytesRead);
                 }
-                // The read is started again after every completion. The chain ends only when
-                // m_socket is null or an exception is caught.
+                else
+                {
+                    Disconnect();
+                    return;
+                }
+                // The read is started again after every completion. The chain ends when the
+                // server closes the connection (zero bytes), when m_socket is null or when an
+                // exception is caught.
                 BeginReceive();
             }
             catch (Exception e)
