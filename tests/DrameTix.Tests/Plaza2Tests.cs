@@ -203,9 +203,12 @@ namespace DrameTix.Tests
             Reply(105, 0, "S2596", 2002L);
             Assert.Equal(ExecType.Replace, LastReport.ExecType);
             Assert.Equal(3, LastReport.LeavesQty);
-            // The provider finds an order by the ClOrdID it was sent with.
+            // The provider finds an order by the ClOrdID it was sent with; a cancel the gateway
+            // refuses leaves the order free to be cancelled again.
             TestHost.Run("cancel " + order);
-            Assert.Equal(2002L, sent[2]["eventParam"]);
+            Reply(102, 31, "S2564", 0);
+            TestHost.Run("cancel " + order);
+            Assert.Equal(2002L, sent[3]["eventParam"]);
             Reply(102, 0, "S2564", 3);
             Assert.Equal(ExecType.PendingCancel, LastReport.ExecType);
             Record("OnExecutionRecord", "orders_log", "id_ord", 2002L, "action", (sbyte)0);

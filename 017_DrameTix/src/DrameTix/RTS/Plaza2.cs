@@ -627,6 +627,7 @@ namespace DrameTix.RTS {
                 SendOrderCancelRequest_l(request, orderRecord);
             }
             catch (Exception e) {
+                orderRecord.SetCancelRequest(null);
                 RejectCancelRequest(request, CxlRejReason.BROKER_OPTION, e.Message);
             }
         }
@@ -1086,10 +1087,16 @@ namespace DrameTix.RTS {
                         if (reply.code == 0)
                             actionAtUnlock = () => EmitOrderPendingCancel(orderRecord);
                         else
-                            actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                            actionAtUnlock = () => {
+                                RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                                orderRecord.SetCancelRequest(null);
+                            };
                     }
                     else
-                        actionAtUnlock = () => RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                        actionAtUnlock = () => {
+                            RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                            orderRecord.SetCancelRequest(null);
+                        };
                 }
                 else
                     actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7218), errCode, eventParam));
