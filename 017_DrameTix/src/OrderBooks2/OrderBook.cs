@@ -71,6 +71,7 @@ namespace OrderBooks2
             {
                 if (this.requests[id].GetOrderId() < orderId)
                 {
+                    this.changedKeys.Add(this.requests[id].GetSession());
                     this.requests.Remove(id);
                 }
             }
