@@ -47,7 +47,11 @@ namespace ReplicationEditors
 
         public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			base.EditValue(context, provider, value);
+			object result = base.EditValue(context, provider, value);
+			if (this.selector == null)
+			{
+				return result;
+			}
 			// Detaching here keeps handlers from accumulating across repeated edits.
 			this.selector.BeforeSelect -= new TreeViewCancelEventHandler(CancelSelect);
 			// If no node is checked, the result is stream value 0.
