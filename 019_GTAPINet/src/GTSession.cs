@@ -416,6 +416,8 @@ namespace GTAPINet
 		/// </summary>
 		[ DllImport("GTAPI32.Dll", EntryPoint="copymmid") ]
 		public static extern uint copymmid_([Out][MarshalAs(UnmanagedType.LPStr)]out string pszMMID, uint mmid);
+		[ DllImport("GTAPI32.Dll", EntryPoint="copymmid") ]
+		private static extern uint copymmidBuf([Out][MarshalAs(UnmanagedType.LPStr)]StringBuilder pszMMID, uint mmid);
 		#region General Event Delegate Method
 		/// <summary>
 		/// Callback signatures called from native code. The return type and parameter marshaling
@@ -1143,9 +1145,9 @@ namespace GTAPINet
 		/// </summary>
 		public static string copymmid(uint mmid)
 		{
-			string Text;
-			copymmid_(out Text,mmid);
-			return(Text);
+			StringBuilder Text = new StringBuilder(5);
+			copymmidBuf(Text,mmid);
+			return(Text.ToString());
 		}
 		/// <summary>
 		/// Lets a GTSession be passed wherever a raw session handle is expected. The handle is 0 if
