@@ -145,20 +145,23 @@ namespace DrameTix.CSI
 				if (!IsConnected)
 					return false;
 			}
-			((UA.IAPI2)uaApi).WindowState = 0;
-			((UA.IAPI2)uaApi).UpdateDatabase();
-			// UA reports failure through ErrorMessage rather than an exception, so an empty
-			// message is the only success signal here.
-			if(!String.IsNullOrEmpty(((UA.IAPI2)uaApi).ErrorMessage))
+			lock (uaLock)
 			{
-				LogError("CSIData::UpdateDatabase() exception: {0}", ((UA.IAPI2)uaApi).ErrorMessage);
-				return false;
+				((UA.IAPI2)uaApi).WindowState = 0;
+				((UA.IAPI2)uaApi).UpdateDatabase();
+				// UA reports failure through ErrorMessage rather than an exception, so an empty
+				// message is the only success signal here.
+				if(!String.IsNullOrEmpty(((UA.IAPI2)uaApi).ErrorMessage))
+				{
+					LogError("CSIData::UpdateDatabase() exception: {0}", ((UA.IAPI2)uaApi).ErrorMessage);
+					return false;
+				}
+				((UA.IAPI2)uaApi).WindowState = 1;
+				// Forces LastDownloadDate to re-read the date from UA, so the log line below shows the
+				// newly downloaded date.
+				lastDownloadDate = DateTime.MinValue; // Clear lastdownloaddate
+				LogInfo("CSIData::UpdateDatabase() Database updated to: {0}", LastDownloadDate.ToShortDateString() );
 			}
-			((UA.IAPI2)uaApi).WindowState = 1;
-			// Forces LastDownloadDate to re-read the date from UA, so the log line below shows the
-			// newly downloaded date.
-			lastDownloadDate = DateTime.MinValue; // Clear lastdownloaddate
-			LogInfo("CSIData::UpdateDatabase() Database updated to: {0}", LastDownloadDate.ToShortDateString() );
 			return true;
 		}
 		#endregion
@@ -418,8 +421,8 @@ namespace DrameTix.CSI
 		}
 
 		/// <summary>
-		/// Called once per connect, so changing the futures properties takes effect only after
-		/// reconnecting.
+		/// Called on connect and again before each futures retrieval, since a stock retrieval
+		/// overwrites RoundToTick.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ApplyFuturesAdjustments(bool round, bool tradeableTick, bool commodities)
@@ -636,6 +639,7 @@ namespace DrameTix.CSI
 				}
 				else
 				{
+					ApplyFuturesAdjustments( roundToTick, useTradeableTick, adjustCommodities );
 					maturityDate = instrument.MaturityDate;
 					// An explicit maturity date takes priority over any continuous-contract token
 					// in the symbol.
@@ -730,7 +734,7 @@ namespace DrameTix.CSI
 			catch (Exception ex)
 			{
 				String message = String.Format( "CSIData::GetHistory. Exception: {0}\nInner Exception: {1}", ex.ToString(), ex.InnerException != null ? ex.InnerException.ToString() : "" );
-				LogError(message);
+				LogError("{0}", message);
 				FailRequest(requestId, instrument, message);
 				return null;
 			}
@@ -942,6 +946,12 @@ namespace DrameTix.CSI
 			}
 
 			requestLock.UpgradeToWriterLock(Timeout.Infinite);
+			if ( activeRequests.ContainsKey( request.RequestId ) )
+			{
+				requestLock.ReleaseLock();
+				LogDebug( Strings.Get(576), request.RequestId );
+				return;
+			}
 			activeRequests.Add( request.RequestId, request );
 			requestLock.ReleaseLock();
 			#endregion
@@ -1005,8 +1015,8 @@ namespace DrameTix.CSI
 			if (activeRequests.TryGetValue(requestId, out request))
 			{
 				requestLock.UpgradeToWriterLock(Timeout.Infinite);
-				activeRequests.Remove(requestId);
-				cancelledRequests.Add(requestId, request);
+				if (activeRequests.Remove(requestId))
+					cancelledRequests[requestId] = request;
 			}
 			requestLock.ReleaseLock();
 		}
@@ -1192,8 +1202,8 @@ namespace DrameTix.CSI
 					result = ((UA.IAPI2)uaApi).PerformXmlCommands( xml );
 					apiVersion = ((UA.IAPI2)uaApi).VersionNumber;
 
-					// Applied once per connection. Later changes to the futures settings take
-					// effect only after reconnecting.
+					// Applied on connect. The futures settings are applied again before each
+					// futures retrieval.
 					ApplyCloseOutOfRangeMethod();
 					ApplyFuturesAdjustments( roundToTick, useTradeableTick, adjustCommodities );
 				}
