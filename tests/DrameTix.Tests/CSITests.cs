@@ -59,7 +59,7 @@ namespace DrameTix.Tests
         [InlineData("C")]
         public void RollCodesReadAndWriteBack(string code)
         {
-            Assert.StartsWith(code, new RollLogic(code).ToString());
+            Assert.Equal(code, new RollLogic(code).ToString());
         }
 
         [Fact]

@@ -297,8 +297,8 @@ namespace DrameTix.CSI
 				array[8] = (char)(num + this.rollAtLeastNDaysBeforeExpiration / 10);
 				array[9] = (char)(num + this.rollAtLeastNDaysBeforeExpiration % 10);
 				break;
-			// 'P' and 'G' codes fill only the first six positions, but the returned string is
-			// still built from all ten array slots.
+			// 'P' and 'G' codes fill only the first six positions, so only those six are
+			// returned.
 			case ContinuousContractType.Perpetual:
 				array[0] = 'P';
 				array[1] = (char)(num + this.monthsAheadToViewMarket);
@@ -306,7 +306,7 @@ namespace DrameTix.CSI
 				array[3] = (char)(num + this.dayOfMonthToRoll / 10);
 				array[4] = (char)(num + this.dayOfMonthToRoll % 10);
 				array[5] = (char)(num + this.monthsPriorToRoll);
-				break;
+				return new string(array, 0, 6);
 			case ContinuousContractType.Gann:
 				array[0] = 'G';
 				array[1] = (char)(num + this.deliveryMonthToView / 10);
@@ -314,7 +314,7 @@ namespace DrameTix.CSI
 				array[3] = (char)(num + this.dayOfMonthToRoll / 10);
 				array[4] = (char)(num + this.dayOfMonthToRoll % 10);
 				array[5] = (char)(num + this.monthsPriorToRoll);
-				break;
+				return new string(array, 0, 6);
 			// Cash needs no parameters, so its code is the single letter. An undefined enum value
 			// yields null.
 			default:
