@@ -55,8 +55,8 @@ namespace App.Fix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Send(FIXMarketDataRequest o)
 		{
-			// An unsubscribe drops the cached book for the instrument, so a later subscribe builds
-			// a fresh converter that matches its new depth.
+			// A subscribe drops the cached book for the instrument, so it builds a fresh converter
+			// that matches its new depth.
 			if (o.SubscriptionRequestType == '1')
 			{
 				RequestRecord record = ((Currenex)provider).FindRequest(o.MDReqID);
@@ -334,7 +334,8 @@ namespace App.Fix
 			FIXExecutionReport executionReport = new DrameTix.FIX.ExecutionReport();
 			executionReport.OrderID = ((StringField)o.getOrderID()).getValue();
 			executionReport.ClOrdID = ((StringField)o.getClOrdID()).getValue();
-			executionReport.OrigClOrdID = ((StringField)o.getOrigClOrdID()).getValue();
+			if (o.isSetOrigClOrdID())
+				executionReport.OrigClOrdID = ((StringField)o.getOrigClOrdID()).getValue();
 			executionReport.ExecID = ((StringField)o.getExecID()).getValue();
 			executionReport.ExecTransType = ((CharField)o.getExecTransType()).getValue();
 			executionReport.ExecType = ((CharField)o.getExecType()).getValue();
