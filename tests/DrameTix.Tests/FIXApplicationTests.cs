@@ -191,6 +191,11 @@ namespace DrameTix.Tests
             book.AddEntry("b2", '2', '0', 1.15, 50);
             book.AddEntry("x", '2', '1', 1.3, 10);
             Assert.Equal(new string[] { "Bid Update 1.1 at 1", "Bid Delete 1.15 at 0", "Quote 1.1 1.2", "Error" }, book.GetDataObjects().Select(Describe).ToArray());
+            // A new id at a price another id holds is an error; an entry of another type is skipped.
+            book.Clear();
+            book.AddEntry("b3", '0', '0', 1.1, 30);
+            book.AddEntry("t", '0', '2', 1.1, 5);
+            Assert.Equal(new string[] { "Error" }, book.GetDataObjects().Select(Describe).ToArray());
         }
 
         [Fact]

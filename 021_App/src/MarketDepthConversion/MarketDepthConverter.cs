@@ -42,8 +42,8 @@ namespace MarketDepthConversion
 				SortedList<double, int> sortedList = null;
 				Dictionary<string, double> dictionary = null;
 				char entryType = entry.GetEntryType();
-				// Entry types other than '0' and '1' leave the side, list and map null, and a '0'
-				// or '2' action on them then throws on the map lookup.
+				// Entry types other than '0' and '1' leave the side, list and map null, and are
+				// skipped.
 				if (entryType != '0')
 				{
 					if (entryType == '1')
@@ -58,6 +58,10 @@ namespace MarketDepthConversion
 					mdside = new MDSide?(MDSide.Bid);
 					sortedList = this.bids;
 					dictionary = this.bidPrices;
+				}
+				if (dictionary == null)
+				{
+					continue;
 				}
 				// Actions other than '0' and '2' produce no output and no error.
 				switch (entry.GetUpdateAction())
@@ -82,11 +86,15 @@ namespace MarketDepthConversion
 							list.Add(this.CreateBestQuote());
 						}
 					}
+					else if (sortedList.ContainsKey(entry.GetPrice()))
+					{
+						// Prices are the list keys, so a new id at a price already in the list
+						// is reported and skipped.
+						list.Add(new ErrorDataObject(string.Format("New MdEntryId {0} at Price {1} already held by another entry, skipping insert", entry.GetEntryId(), entry.GetPrice())));
+					}
 					else
 					{
 						dictionary.Add(entry.GetEntryId(), entry.GetPrice());
-						// Prices are the list keys, so a new id at a price already in the list
-						// throws on a duplicate key.
 						sortedList.Add(entry.GetPrice(), entry.GetSize());
 						int newPosition = sortedList.IndexOfKey(entry.GetPrice());
 						list.Add(new MarketDepth(DateTime.MinValue, string.Empty, newPosition, MDOperation.Insert, mdside.Value, entry.GetPrice(), entry.GetSize()));
