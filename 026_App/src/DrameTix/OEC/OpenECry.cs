@@ -509,7 +509,8 @@ namespace DrameTix.OEC {
                     orderCancelRequests.Add(order_id, request);
                     client.CancelOrder(o);
                 } catch (Exception e) {
-                    orderCancelRequests.Remove(order_id);
+                    FIXOrderCancelRequest pending;
+                    if (orderCancelRequests.TryGetValue(order_id, out pending) && ReferenceEquals(pending, request)) orderCancelRequests.Remove(order_id);
                     SendReject(request, CxlRejResponseTo.CancelRequest, e.Message);
                 }
 
@@ -557,7 +558,8 @@ namespace DrameTix.OEC {
                     orderCancelReplaceRequests.Add(order_id, request);
                     client.ModifyOrder(draft);
                 } catch (Exception e) {
-                    orderCancelReplaceRequests.Remove(order_id);
+                    FIXOrderCancelReplaceRequest pending;
+                    if (orderCancelReplaceRequests.TryGetValue(order_id, out pending) && ReferenceEquals(pending, request)) orderCancelReplaceRequests.Remove(order_id);
                     SendReject(request, CxlRejResponseTo.CancelReplaceRequest, e.Message);
                 }
 
