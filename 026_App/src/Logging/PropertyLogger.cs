@@ -31,9 +31,9 @@ namespace Logging {
 					parts.Add(string.Format(ResourceStrings.TQlxxr3wd6(2396), data));
 				} else {
 					foreach (PropertyInfo property in type.GetProperties()) {
-						if (property.PropertyType.IsValueType || property.PropertyType == typeof(string)) {
+						if ((property.PropertyType.IsValueType || property.PropertyType == typeof(string)) && property.GetIndexParameters().Length == 0) {
 							// A getter that throws propagates out of Log, and indexed properties
-							// are not handled.
+							// are skipped.
 							object value = property.GetValue(data, null);
 							string text = value == null ? ResourceStrings.TQlxxr3wd6(2384) : value.ToString();
 							parts.Add(string.Format(ResourceStrings.TQlxxr3wd6(2418), property.Name, text));
