@@ -301,9 +301,9 @@ namespace QuickFixBridge
 			{
 				while (true)
 				{
-					// Each ID is the running counter formatted with a resource format string; an
+					// Each ID is the running counter formatted as a decimal string; an
 					// ID that is already live is skipped and the next counter value is tried.
-					result = (quoteReqID++).ToString(Res.GetString("FIXDateTimeFormat"));
+					result = (quoteReqID++).ToString();
 					if (!quoteRequests.ContainsKey(result))
 						break;
 					// Wraps back to 1 once the counter reaches 1000, so reusing an ID relies on

@@ -14,8 +14,6 @@ namespace DrameTix.SB
                 case "ErrExecutionReportNotRecognized": return "Execution report for an order not sent here: {0}";
                 case "ErrSideNotSupportedFormat": return "Side {0} is not supported";
                 case "ErrOrderTypeNotSupportedFormat": return "Order type {0} is not supported";
-                // The number format of the quote request ids.
-                case "FIXDateTimeFormat": return "0";
                 default: return name;
             }
         }
