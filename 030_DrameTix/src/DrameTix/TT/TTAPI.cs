@@ -333,11 +333,13 @@ namespace DrameTix.TT
                         op.Action = OrderAction.Delete;
                         if (!OrderGateway.SendOrder(op))
                         {
+                            ClearRequest(pendingMessage, false);
                             this.Reject(request, CxlRejReason.BrokerOption, null);
                         }
                     }
                     else
                     {
+                        ClearRequest(pendingMessage, false);
                         Reject(request, CxlRejReason.UnknownOrder, string.Format("Can't find TT order [{0}]", ttOrderId));
                     }
                 }
@@ -419,11 +421,13 @@ namespace DrameTix.TT
                         op.OrderQuantity = global::TradingTechnologies.TTAPI.Quantity.FromInt(o, (int)request.OrderQty);
                         if (!OrderGateway.SendOrder(op))
                         {
+                            ClearRequest(pendingMessage, true);
                             this.Reject(request, CxlRejReason.BrokerOption, op.RoutingStatus.Message);
                         }
                     }
                     else
                     {
+                        ClearRequest(pendingMessage, true);
                         Reject(request, CxlRejReason.UnknownOrder, string.Format("Can't find TT order [{0}]", ttOrderId));
                     }
                 }
@@ -431,6 +435,15 @@ namespace DrameTix.TT
             else
             {
                 this.Reject(request, CxlRejReason.UnknownOrder, string.Format("Can't find ClOrdId [{0}]", request.OrigClOrdID));
+            }
+        }
+
+        private void ClearRequest(FixOrder pendingMessage, bool cancelReplace)
+        {
+            lock (this.dispatcherLock)
+            {
+                if (cancelReplace) pendingMessage.SetCancelReplaceRequest(null);
+                else pendingMessage.SetCancelRequest(null);
             }
         }
 
