@@ -128,8 +128,8 @@ namespace TtInstrumentLookup
                 }
             }
 
-            // If the key was cleared by SetLogger, subscribers stays null and this loop throws.
-            foreach (LookupSubscriber subscriber in subscribers)
+            // If the key was cleared by SetLogger, subscribers stays null and nobody is notified.
+            foreach (LookupSubscriber subscriber in subscribers ?? new LookupSubscriber[0])
             {
                 subscriber.Handler(typeof(TtInstrumentLookup2), new LookupResultEventArgs(e.IsFinal, e.Instrument, e.Error, subscriber.PriceMultiplier, subscriber.Data));
             }
