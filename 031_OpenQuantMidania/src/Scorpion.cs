@@ -1095,9 +1095,9 @@ namespace OpenQuant.Midania
 
             foreach (NINewOrdersReplyOrdersDetails item in nINewOrdersReply.ordersDetails)
             {
-                // Success requires a known client number, OrderSent 1 and Status 0. Only then is
-                // the gateway number recorded.
-                if (ordersByClientNum.ContainsKey(item.ClientOrderNumber) && item.OrderSent == 1 && item.Status == 0)
+                // Success requires a known client number, OrderSent 1 and Status 0 or blank. Only then
+                // is the gateway number recorded.
+                if (ordersByClientNum.ContainsKey(item.ClientOrderNumber) && item.OrderSent == 1 && (item.Status == 0 || item.Status == NINewOrdersReplyOrdersDetails.statusBlank))
                 {
                     scorpionNumByClientNum.Add(item.ClientOrderNumber, item.ScorpionOrderNumber);
                 }

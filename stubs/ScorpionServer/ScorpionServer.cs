@@ -290,7 +290,8 @@ namespace ScorpionServer
             Put(reply, record + NINewOrdersReplyOrdersDetails.scorpionOrderNumberPos, NINewOrdersReplyOrdersDetails.scorpionOrderNumberLen, order.Number);
             Put(reply, record + NINewOrdersReplyOrdersDetails.orderSentPos, NINewOrdersReplyOrdersDetails.orderSentLen, 1);
             Put(reply, record + NINewOrdersReplyOrdersDetails.brokerCodePos, NINewOrdersReplyOrdersDetails.brokerCodeLen, 1);
-            Put(reply, record + NINewOrdersReplyOrdersDetails.statusPos, NINewOrdersReplyOrdersDetails.statusLen, 0);
+            // A blank status: a new order sent to the exchange.
+            Put(reply, record + NINewOrdersReplyOrdersDetails.statusPos, NINewOrdersReplyOrdersDetails.statusLen, "");
             Put(reply, record + NINewOrdersReplyOrdersDetails.warningTextPos, NINewOrdersReplyOrdersDetails.warningTextLen, "");
             Send(session, reply);
 

@@ -18,6 +18,10 @@ namespace OpenQuant.Midania.Messages
         public const Int32 brokerCodeLen = 2;
         public const Int32 statusLen = 4;
         public const Int32 warningTextLen = 50;
+        /// <summary>
+        /// Value stored in Status when the status field is blank
+        /// </summary>
+        public const Int32 statusBlank = -1;
 
         public const Int32 clientOrderNumberPos = 0;
         /// <summary>
@@ -48,7 +52,7 @@ namespace OpenQuant.Midania.Messages
         public int BrokerCode { get; set; }
         /// <summary>
         /// Contains order status information:
-        /// Blank = New order sent to Exchange
+        /// Blank = New order sent to Exchange (stored as statusBlank)
         /// 0000 = Settlement order sent to exchange
         /// 0060 = Manual submit
         /// 0061 = Daily adjustments
@@ -62,7 +66,8 @@ namespace OpenQuant.Midania.Messages
 
         /// <summary>
         /// The input must be at least 27 bytes long. Each numeric field must contain digits,
-        /// optionally with spaces around them, or Int32.Parse throws.
+        /// optionally with spaces around them, or Int32.Parse throws. An all-blank status is
+        /// stored as statusBlank.
         /// </summary>
         public NINewOrdersReplyOrdersDetails(byte[] input)
         {
@@ -89,7 +94,8 @@ namespace OpenQuant.Midania.Messages
             BrokerCode = Int32.Parse(System.Text.Encoding.ASCII.GetString(brokerCodeArray));
             // Leading zeros are dropped by the parse. For example, "0060" becomes 60, so compare
             // against integers, not the wire text.
-            Status = Int32.Parse(System.Text.Encoding.ASCII.GetString(statusArray));                       
+            string statusText = System.Text.Encoding.ASCII.GetString(statusArray);
+            Status = statusText.Trim().Length == 0 ? statusBlank : Int32.Parse(statusText);
         }
 
     }
