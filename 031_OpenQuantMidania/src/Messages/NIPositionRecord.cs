@@ -179,7 +179,7 @@ namespace OpenQuant.Midania.Messages
             // The original message ID is 7 digits here, against 10 in the lookup response, so the
             // offsets that follow differ between the message types.
             OriginalMessageID = Int32.Parse(Encoding.ASCII.GetString(originalMessageIDBytes));
-            NISecurityIdentifier = Encoding.ASCII.GetString(niSecurityIdentifierBytes);
+            NISecurityIdentifier = Encoding.ASCII.GetString(niSecurityIdentifierBytes).TrimEnd();
             Bank = Int32.Parse(Encoding.ASCII.GetString(bankBytes));
             Branch = Int32.Parse(Encoding.ASCII.GetString(branchBytes));
             Account = Int32.Parse(Encoding.ASCII.GetString(accountBytes));
