@@ -129,10 +129,9 @@ namespace OpenQuant.Midania.Messages
         public Double CeilingPrice { get; set; }
 
         /// <summary>
-        /// A 15-digit field can hold values beyond Int32, and Int32.Parse throws OverflowException
-        /// on them.
+        /// A 15-digit field can hold values beyond Int32, so it is read as Int64.
         /// </summary>
-        public Int32 DailyVolume { get; set; }
+        public Int64 DailyVolume { get; set; }
 
         public string TradingPeriod { get; set; }
 
@@ -211,7 +210,7 @@ namespace OpenQuant.Midania.Messages
             PrevOpenPrice = Double.Parse(System.Text.Encoding.ASCII.GetString(prevOpenPriceArray), System.Globalization.CultureInfo.InvariantCulture);
             FloorPrice = Double.Parse(System.Text.Encoding.ASCII.GetString(floorPriceArray), System.Globalization.CultureInfo.InvariantCulture);
             CeilingPrice = Double.Parse(System.Text.Encoding.ASCII.GetString(ceilingPriceArray), System.Globalization.CultureInfo.InvariantCulture);
-            DailyVolume = Int32.Parse(System.Text.Encoding.ASCII.GetString(dailyVolumeArray));
+            DailyVolume = Int64.Parse(System.Text.Encoding.ASCII.GetString(dailyVolumeArray));
             // Text fields are trimmed, so space padding never reaches callers, and an all-space
             // field becomes an empty string.
             TradingPeriod = System.Text.Encoding.ASCII.GetString(tradingPeriodArray).Trim();
