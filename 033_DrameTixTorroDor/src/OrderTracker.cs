@@ -305,8 +305,8 @@ namespace DrameTix.TorroDor
                 // Expired
                 if (message.State == StOrder_State.StOrder_State_Expired || message.State == StOrder_State.StOrder_State_Cancel)
                 {
-                    // This path builds its report from CancelRequest. An order that expires
-                    // without a cancel request therefore has no ClOrdID source for that report.
+                    // This path builds its report from CancelRequest when one was sent. An order
+                    // that expires without a cancel request reports its own ClOrdID instead.
                     this.recordsById.Remove(record.OrderId);
                     this.recordsByNo.Remove(record.OrderNo);
                     this.recordsByCl.Remove(record.Order.ClOrdID);
@@ -506,8 +506,15 @@ namespace DrameTix.TorroDor
         {
             ExecutionReport report = new ExecutionReport();
             report.TransactTime = Clock.Now;
-            report.ClOrdID = record.CancelRequest.ClOrdID;
-            report.OrigClOrdID = record.CancelRequest.OrigClOrdID;
+            if (record.CancelRequest != null)
+            {
+                report.ClOrdID = record.CancelRequest.ClOrdID;
+                report.OrigClOrdID = record.CancelRequest.OrigClOrdID;
+            }
+            else
+            {
+                report.ClOrdID = record.Order.ClOrdID;
+            }
             report.OrderID = record.OrderId;
             report.ExecID = "0";
             report.Symbol = record.Order.Symbol;
