@@ -36,9 +36,8 @@ namespace DrameTix.TorroDor
 
 		public void Reset()
 		{
-			// This locks the instance while the other members lock the inner list, so Reset does
-			// not exclude them.
-			lock (this)
+			// This locks the inner list, as the other members do, so Reset excludes them.
+			lock (tickers)
 			{
 				tickers.Clear();
 				Total = 0;
