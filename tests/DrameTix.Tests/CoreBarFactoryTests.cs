@@ -45,6 +45,19 @@ namespace DrameTix.Tests
         }
 
         [Fact]
+        public void OpenRangeBarClosesAtItsLastPrice()
+        {
+            List<Bar> bars = new List<Bar>();
+            BarFactory factory = Factory(BarFactoryInput.Trade, bars, new BarFactoryItem(BarType.Range, 20, true));
+            Bar open = null;
+            factory.NewBarOpen += (s, e) => open = e.Bar;
+            factory.OnNewTrade(Instrument, new Trade(DateTime.Now, 1.2000, 10));
+            factory.OnNewTrade(Instrument, new Trade(DateTime.Now, 1.2010, 10));
+            Assert.Empty(bars);
+            Assert.Equal(1.2010, open.Close);
+        }
+
+        [Fact]
         public void QuoteBarsSkipRepeatedQuotesOfTheSide()
         {
             List<Bar> bars = new List<Bar>();

@@ -309,6 +309,7 @@ namespace DrameTix.Providers
                                         bar3.EndTime = now;
                                         bar3.High = ((price > bar3.High) ? price : bar3.High);
                                         bar3.Low = ((price < bar3.Low) ? price : bar3.Low);
+                                        bar3.Close = price;
                                         bar3.Volume += (long)size;
                                         bool flag2 = false;
                                         while (!flag2)
