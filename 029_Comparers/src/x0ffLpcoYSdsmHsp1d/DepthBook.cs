@@ -76,8 +76,8 @@ namespace x0ffLpcoYSdsmHsp1d
             if (prices.ContainsKey(key))
             {
                 double oldPrice = prices[key];
-                // Two keys quoting the same price share one entry, so adding a second key at an
-                // existing price throws.
+                // Two keys quoting the same price would share one entry, so a key moved or added at
+                // a price another key holds is skipped.
                 int oldSize = sizes[oldPrice];
                 if (price != null)
                 {
@@ -95,6 +95,8 @@ namespace x0ffLpcoYSdsmHsp1d
                     {
                         size = oldSize;
                     }
+                    if (sizes.ContainsKey(price.Value))
+                        return;
                     prices.Add(key, price.Value);
                     sizes.Add(price.Value, size.Value);
                     // Position is looked up again after the insert because removing the old level
@@ -129,7 +131,7 @@ namespace x0ffLpcoYSdsmHsp1d
                     }
                 }
             }
-            else if (price != null && size != null)
+            else if (price != null && size != null && !sizes.ContainsKey(price.Value))
             {
                 prices.Add(key, price.Value);
                 sizes.Add(price.Value, size.Value);
