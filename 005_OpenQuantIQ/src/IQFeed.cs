@@ -1181,6 +1181,8 @@ namespace OpenQuant.IQ
 
 
                     bytesRead = Level1Socket.EndReceive(asyn);
+                    // Zero bytes means the server closed the connection, so no read follows.
+                    if (bytesRead == 0) return;
 
                     byte[] data;
 
@@ -1238,6 +1240,7 @@ namespace OpenQuant.IQ
 
 
                     bytesRead = Level2Socket.EndReceive(asyn);
+                    if (bytesRead == 0) return;
 
                     byte[] data;
 
@@ -1512,6 +1515,7 @@ namespace OpenQuant.IQ
 
 
                     bytesRead = LookupSocket.EndReceive(asyn);
+                    if (bytesRead == 0) return;
 
                     byte[] data;
 
