@@ -65,7 +65,7 @@ namespace OpenQuant.Midania.Messages
 		public double BasePrice { get; set; }
 		public double OpenPrice { get; set; }
 		public double PrevClosePrice { get; set; }
-		public int DailyVolume { get; set; }
+		public long DailyVolume { get; set; }
 		public string TradingPeriod { get; set; }
 
 		/// <summary>
@@ -129,9 +129,8 @@ namespace OpenQuant.Midania.Messages
 			BasePrice = double.Parse(ASCIIEncoding.ASCII.GetString(basePriceBytes), CultureInfo.InvariantCulture);
 			OpenPrice = double.Parse(ASCIIEncoding.ASCII.GetString(openPriceBytes), CultureInfo.InvariantCulture);
 			PrevClosePrice = double.Parse(ASCIIEncoding.ASCII.GetString(prevClosePriceBytes), CultureInfo.InvariantCulture);
-			// The 15-character volume field can hold more than an int fits, and such values throw
-			// OverflowException.
-			DailyVolume = int.Parse(ASCIIEncoding.ASCII.GetString(dailyVolumeBytes));
+			// The 15-character volume field can hold more than an int fits, so it is read as a long.
+			DailyVolume = long.Parse(ASCIIEncoding.ASCII.GetString(dailyVolumeBytes));
 			TradingPeriod = ASCIIEncoding.ASCII.GetString(tradingPeriodBytes).Trim();
 		}
 	}
