@@ -1328,6 +1328,13 @@ namespace DrameTix.PS
 				if (result != 0)
 				{
 					WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9424), result);
+					// A refused cancel is no longer pending, so a later cancel may be sent.
+					lock (orderLock)
+					{
+						OrderTracker tracker;
+						if (sentOrders.TryGetValue(orderId, out tracker) || heldOrders.TryGetValue(orderId, out tracker))
+							tracker.SetCancelRequest(null);
+					}
 					Reject(request, CxlRejReason.BrokerOption, PatsApi.GetErrorMessage(result));
 				}
 			}
@@ -1430,6 +1437,10 @@ namespace DrameTix.PS
 				if (result != 0)
 				{
 					WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9668), result);
+					lock (orderLock)
+					{
+						tracker.SetReplaceRequest(null);
+					}
 					Reject(request, CxlRejReason.BrokerOption, PatsApi.GetErrorMessage(result));
 				}
 				else
