@@ -242,7 +242,11 @@ namespace DrameTix.RTS {
                 
                 if (list != null)
                     foreach (string s in list)
-                        logFile.WriteLine(s, true);
+                        try {
+                            logFile.WriteLine(s, true);
+                        }
+                        catch (Exception) {
+                        }
             }
         }
 

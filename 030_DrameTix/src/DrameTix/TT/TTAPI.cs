@@ -1639,7 +1639,13 @@ namespace DrameTix.TT
                         sb.AppendFormat("{0}\t{1}\t{2}", logs[i].Timestamp, logs[i].Level, logs[i].Message);
                         sb.Replace('\r', ' ');
                         sb.Replace('\n', ' ');
-                        this.logFile.WriteLine(sb.ToString(), false);
+                        try
+                        {
+                            this.logFile.WriteLine(sb.ToString(), false);
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                 }
             }
