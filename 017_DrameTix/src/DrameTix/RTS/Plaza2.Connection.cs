@@ -12,7 +12,7 @@ namespace DrameTix.RTS {
         /// there, is reported through the Error event and ends the thread. Connect waits on started
         /// until the connection has been asked to connect, or has failed.
         /// </summary>
-        void LLdOuQH15L(object started) {
+        void RunConnection(object started) {
             try {
                 application = new CP2ApplicationClass();
                 application.StartUp(IniFileName);
@@ -78,7 +78,7 @@ namespace DrameTix.RTS {
         /// change. The FORTS streams are named as the gateway names them; the stock markets'
         /// stream names are not in the repository, so theirs are named after their markets.
         /// </summary>
-        void C1SmALUb0V() {
+        void OpenSessionStreams() {
             try {
                 InitSessionData();
 
@@ -112,7 +112,7 @@ namespace DrameTix.RTS {
         /// <summary>
         /// The FORTS futures' and options' order logs and deals, which report the provider's orders.
         /// </summary>
-        void TG1OnCctEk() {
+        void OpenExecutionStreams() {
             try {
                 if ((Streams & ReplicationStream.FORTS) != 0) {
                     executionStream = CreateStream("FORTS_FUTTRADE_REPL", TRequestType.RT_COMBINED_DYNAMIC);
@@ -133,7 +133,7 @@ namespace DrameTix.RTS {
         /// the futures' and options' order books, the stock trades and the two stock markets' books.
         /// Each handler takes only its own table's records.
         /// </summary>
-        void KN7OM5RJBo() {
+        void OpenMarketDataStreams() {
             try {
                 futuresOrderBook.Reset();
                 futuresOrderBook2.Reset();

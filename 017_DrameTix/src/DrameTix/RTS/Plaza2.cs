@@ -1920,7 +1920,7 @@ namespace DrameTix.RTS {
                     return;
                 }
 
-                Thread connectThread = new Thread(new ParameterizedThreadStart(LLdOuQH15L));
+                Thread connectThread = new Thread(new ParameterizedThreadStart(RunConnection));
                 connectThread.Name = @"RTS-ConnectThread";
                 // The thread is MTA because the P2ClientGateMTA COM objects are used from it.
                 connectThread.SetApartmentState(ApartmentState.MTA);
@@ -1957,9 +1957,9 @@ namespace DrameTix.RTS {
             if (state.HasFlag(TConnectionStatus.CS_CONNECTION_CONNECTED)
              && state.HasFlag(TConnectionStatus.CS_ROUTER_CONNECTED)) {
                 InitLogging();
-                C1SmALUb0V();
-                TG1OnCctEk();
-                KN7OM5RJBo();
+                OpenSessionStreams();
+                OpenExecutionStreams();
+                OpenMarketDataStreams();
                 // The message factory needs the live connection, which it uses for ResolveService.
                 // isConnected is set only after all setup has run, and EmitConnected follows it,
                 // so Connected handlers see IsConnected as true.
