@@ -138,7 +138,7 @@ namespace Networking
                     {
                         // Each message is handled on the receive callback thread, so
                         // MessageReceived handlers run there too.
-                        Packets.Packet packet = PacketFactories.PacketFactory.nHU4a5TMEH(bytes);
+                        Packets.Packet packet = PacketFactories.PacketFactory.CreatePacket(bytes);
                         // 否则触发接收的数据
                         if (MessageReceived != null)
                         {

@@ -15,7 +15,7 @@ namespace PacketFactories
     /// </summary>
     internal static class PacketFactory
     {
-        public static Packet nHU4a5TMEH(byte[] bytes)
+        public static Packet CreatePacket(byte[] bytes)
         {
             Packet packet;
             switch (bytes.Length > 0 ? (char)bytes[0] : '\0')
