@@ -30,13 +30,13 @@ namespace DataArraysXml
 		/// <summary>
 		/// Null when the attribute is missing or names no loadable type.
 		/// </summary>
-		internal Type C8txKNVDVQ()
+		internal Type GetDataType()
 		{
 			XmlAttribute attribute = node.Attributes == null ? null : node.Attributes[TypeAttributeName];
 			return attribute == null ? null : Type.GetType(attribute.Value);
 		}
 
-		internal void p1dxNb945e(Type type)
+		internal void SetDataType(Type type)
 		{
 			XmlAttribute attribute = node.OwnerDocument.CreateAttribute(TypeAttributeName);
 			attribute.Value = type.FullName + ", " + type.Assembly.GetName().Name;

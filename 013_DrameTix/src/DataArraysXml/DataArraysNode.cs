@@ -42,7 +42,7 @@ namespace DataArraysXml
 				// Every child is assumed to be a DataArray node; other node kinds such as comments
 				// are still cast and tested.
 				DataArray dataArray = (DataArray)child;
-				if (dataArray.C8txKNVDVQ () == type) {
+				if (dataArray.GetDataType () == type) {
 					return dataArray;
 				}
 			}
@@ -50,7 +50,7 @@ namespace DataArraysXml
 			// The element is attached before its type is set, so it is already part of the
 			// document when written.
 			node.AppendChild (created);
-			created.p1dxNb945e (type);
+			created.SetDataType (type);
 			return created;
 		}
 	}
