@@ -29,7 +29,7 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The instrument.
 		/// </summary>
-		public Instrument f4vP46mcU()
+		public Instrument GetInstrument()
 		{
 			return this.instrument;
 		}
@@ -37,12 +37,12 @@ namespace DrameTix.QR
 		/// <summary>
 		/// How many requests share the subscription.
 		/// </summary>
-		public int y3Fxnfl5a()
+		public int GetRequestCount()
 		{
 			return this.count;
 		}
 
-		public void PMISRormg(int value)
+		public void SetRequestCount(int value)
 		{
 			this.count = value;
 		}
@@ -50,12 +50,12 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The latest bid.
 		/// </summary>
-		public double? ovXJpYb6L()
+		public double? GetBid()
 		{
 			return this.bid;
 		}
 
-		public void MfIYcUN7o(double? value)
+		public void SetBid(double? value)
 		{
 			this.bid = value;
 		}
@@ -63,12 +63,12 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The latest bid's size.
 		/// </summary>
-		public int? qHTKwts2Ar()
+		public int? GetBidSize()
 		{
 			return this.bidSize;
 		}
 
-		public void h4yKZaUrwm(int? value)
+		public void SetBidSize(int? value)
 		{
 			this.bidSize = value;
 		}
@@ -76,12 +76,12 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The latest ask.
 		/// </summary>
-		public double? WRSKNxa2Ue()
+		public double? GetAsk()
 		{
 			return this.ask;
 		}
 
-		public void aMEKKd24mH(double? value)
+		public void SetAsk(double? value)
 		{
 			this.ask = value;
 		}
@@ -89,12 +89,12 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The latest ask's size.
 		/// </summary>
-		public int? Xx5Ks9PZxv()
+		public int? GetAskSize()
 		{
 			return this.askSize;
 		}
 
-		public void sOUKLLAgWS(int? value)
+		public void SetAskSize(int? value)
 		{
 			this.askSize = value;
 		}

@@ -15,7 +15,7 @@ namespace DrameTix.QR
 		/// <summary>
 		/// The order's ClOrdID, under the name QuantRouter calls it by.
 		/// </summary>
-		public string OUXK8gcDbR()
+		public string GetClOrdID()
 		{
 			return this.clOrdId;
 		}

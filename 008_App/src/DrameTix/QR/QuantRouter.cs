@@ -392,7 +392,7 @@ namespace DrameTix.QR
                             if (this.requestIds.TryGetValue(instrument, out id))
                             {
                                 existingInfo = this.subscriptions[id];
-                                existingInfo.PMISRormg(existingInfo.y3Fxnfl5a() + 1);
+                                existingInfo.SetRequestCount(existingInfo.GetRequestCount() + 1);
                                 send = false;
                             }
                             else
@@ -401,7 +401,7 @@ namespace DrameTix.QR
                                 // RequestId.
                                 id = this.client.GetNextRequestId();
                                 InstrumentSubscription newInfo = new InstrumentSubscription(instrument);
-                                newInfo.PMISRormg(1);
+                                newInfo.SetRequestCount(1);
                                 this.subscriptions.Add(id, newInfo);
                                 this.requestIds.Add(instrument, id);
                                 send = true;
@@ -426,8 +426,8 @@ namespace DrameTix.QR
                             if (this.requestIds.TryGetValue(instrument, out id))
                             {
                                 existingInfo = this.subscriptions[id];
-                                int refCount = existingInfo.y3Fxnfl5a() - 1;
-                                existingInfo.PMISRormg(refCount);
+                                int refCount = existingInfo.GetRequestCount() - 1;
+                                existingInfo.SetRequestCount(refCount);
                                 if (refCount == 0)
                                 {
                                     this.requestIds.Remove(instrument);
@@ -757,25 +757,25 @@ namespace DrameTix.QR
                 switch (tick.TickType)
                 {
                     case QuantRouterLib.Data.TickType.Bid:
-                        info.MfIYcUN7o(tick.Price);
-                        info.h4yKZaUrwm(tick.Size);
+                        info.SetBid(tick.Price);
+                        info.SetBidSize(tick.Size);
                         // Each bid or ask tick stores its own side first and only then tries to
                         // build a full quote.
                         this.PrepareQuote(info, tick.DateTime, (byte)tick.SourceId);
                         break;
                     case QuantRouterLib.Data.TickType.Ask:
-                        info.aMEKKd24mH(tick.Price);
-                        info.sOUKLLAgWS(tick.Size);
+                        info.SetAsk(tick.Price);
+                        info.SetAskSize(tick.Size);
                         this.PrepareQuote(info, tick.DateTime, (byte)tick.SourceId);
                         break;
                     case QuantRouterLib.Data.TickType.Last:
-                        this.RaiseNewMarketTrade(info.f4vP46mcU(), (byte)tick.SourceId, tick.Price, tick.Size);
+                        this.RaiseNewMarketTrade(info.GetInstrument(), (byte)tick.SourceId, tick.Price, tick.Size);
                         break;
                     case QuantRouterLib.Data.TickType.MarketDepth:
                         // Depth ticks must be Level2 objects. The cast throws InvalidCastException
                         // for any other Tick subtype.
                         QuantRouterLib.Data.Level2 level2 = (QuantRouterLib.Data.Level2)tick;
-                        this.RaiseNewMarketDepth(info.f4vP46mcU(), Conversions.Mappings.SideMapping.ToMDSide(level2.Side), Conversions.Mappings.OperationMapping.ToMDOperation(level2.Action), level2.Position, level2.Price, level2.Size);
+                        this.RaiseNewMarketDepth(info.GetInstrument(), Conversions.Mappings.SideMapping.ToMDSide(level2.Side), Conversions.Mappings.OperationMapping.ToMDOperation(level2.Action), level2.Position, level2.Price, level2.Size);
                         break;
                 }
             }
@@ -790,19 +790,19 @@ namespace DrameTix.QR
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PrepareQuote(InstrumentSubscription info, DateTime dateTime, byte sourceId)
         {
-            double? bid = info.ovXJpYb6L();
+            double? bid = info.GetBid();
             if (bid.HasValue)
             {
-                double? ask = info.WRSKNxa2Ue();
+                double? ask = info.GetAsk();
                 if (ask.HasValue)
                 {
-                    int? bidSize = info.qHTKwts2Ar();
+                    int? bidSize = info.GetBidSize();
                     if (bidSize.HasValue)
                     {
-                        int? askSize = info.Xx5Ks9PZxv();
+                        int? askSize = info.GetAskSize();
                         if (askSize.HasValue)
                         {
-                            this.RaiseNewMarketQuote(info.f4vP46mcU(), sourceId, info.ovXJpYb6L().Value, info.qHTKwts2Ar().Value, info.WRSKNxa2Ue().Value, info.Xx5Ks9PZxv().Value);
+                            this.RaiseNewMarketQuote(info.GetInstrument(), sourceId, info.GetBid().Value, info.GetBidSize().Value, info.GetAsk().Value, info.GetAskSize().Value);
                         }
                     }
                 }
@@ -828,8 +828,8 @@ namespace DrameTix.QR
                 // router values win.
                 this.PrepareReport(e.Report, report);
                 report.TransactTime = Clock.Now;
-                report.ClOrdID = orderInfo.OUXK8gcDbR();
-                report.OrigClOrdID = orderInfo.OUXK8gcDbR();
+                report.ClOrdID = orderInfo.GetClOrdID();
+                report.OrigClOrdID = orderInfo.GetClOrdID();
                 this.RaiseExecutionReport(report);
             }
         }
@@ -850,8 +850,8 @@ namespace DrameTix.QR
                 // overwrite whatever PrepareReport copied.
                 this.PrepareReport(e.Reject, reject);
                 reject.TransactTime = Clock.Now;
-                reject.ClOrdID = orderInfo.OUXK8gcDbR();
-                reject.OrigClOrdID = orderInfo.OUXK8gcDbR();
+                reject.ClOrdID = orderInfo.GetClOrdID();
+                reject.OrigClOrdID = orderInfo.GetClOrdID();
                 this.RaiseOrderCancelReject(reject);
             }
         }
