@@ -476,7 +476,7 @@ namespace OrderFillSimulation
                 
                 report.AvgPx = provider.SlippageProvider.GetExecutionPrice(report);
 
-                provider.cs8pYlOeUB(report);
+                provider.EmitExecutionReport(report);
 			}
 			else
 			{
@@ -519,7 +519,7 @@ namespace OrderFillSimulation
                 
                 report.AvgPx = provider.SlippageProvider.GetExecutionPrice(report);
 
-                provider.cs8pYlOeUB(report);
+                provider.EmitExecutionReport(report);
 			}
 		}
 		
@@ -553,7 +553,7 @@ namespace OrderFillSimulation
 			cancelReport.Currency = ((NewOrderSingle)singleOrder).Currency;
 			cancelReport.Text = ((NewOrderSingle)singleOrder).Text;
 
-            provider.cs8pYlOeUB(cancelReport);
+            provider.EmitExecutionReport(cancelReport);
 		}
 
 		internal void ReplaceOrder(FIXOrderCancelReplaceRequest x)
@@ -587,7 +587,7 @@ namespace OrderFillSimulation
 			replaceReport.TimeInForce = FIXTimeInForce.FromFIX(x.TimeInForce);
 			replaceReport.Text = ((NewOrderSingle)singleOrder).Text;
 
-            provider.cs8pYlOeUB(replaceReport);
+            provider.EmitExecutionReport(replaceReport);
 
 			// The constructor registers the new filler with the provider and subscribes it, so the
 			// local variable need not be kept.

@@ -136,7 +136,7 @@ namespace DrameTix.Simulation
             report.StopPx = order.StopPx;
             report.LeavesQty = order.OrderQty;
             report.Text = order.Text;
-            cs8pYlOeUB(report);
+            EmitExecutionReport(report);
             new SimulatedOrderFiller(this, order);
         }
 
@@ -161,7 +161,7 @@ namespace DrameTix.Simulation
         /// <summary>
         /// Sends a report of a filler.
         /// </summary>
-        internal void cs8pYlOeUB(ExecutionReport report)
+        internal void EmitExecutionReport(ExecutionReport report)
         {
             OnExecutionReport(report);
         }
