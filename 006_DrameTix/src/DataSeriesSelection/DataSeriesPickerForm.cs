@@ -102,7 +102,7 @@ namespace DataSeriesSelection {
 			// 
 			// imageList1
 			// 
-			imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("n0Rm2mARM.ImageStream")));
+			imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
 			imageList.TransparentColor = System.Drawing.Color.Transparent;
 			imageList.Images.SetKeyName(0, "");
 			// 
