@@ -335,7 +335,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			// statusImageList
 			// 
-			this.statusImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("pHmtlyZaw3.ImageStream")));
+			this.statusImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("statusImageList.ImageStream")));
 			this.statusImageList.TransparentColor = System.Drawing.Color.Transparent;
 			this.statusImageList.Images.SetKeyName(0, "");
 			this.statusImageList.Images.SetKeyName(1, "");
