@@ -279,7 +279,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.previewListView.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.previewListView.FullRowSelect = true;
 			this.previewListView.Location = new System.Drawing.Point(0, 136);
-			this.previewListView.Name = "mFox2hwf5pMrLEvbYgfn";
+			this.previewListView.Name = "previewListView";
 			this.previewListView.Size = new System.Drawing.Size(680, 144);
 			this.previewListView.TabIndex = 4;
 			this.previewListView.UseCompatibleStateImageBehavior = false;
@@ -308,7 +308,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.bottomPanel.Controls.Add(this.templateLabel);
 			this.bottomPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.bottomPanel.Location = new System.Drawing.Point(0, 288);
-			this.bottomPanel.Name = "Nk5xxVvYoGUprsgRgOH5";
+			this.bottomPanel.Name = "bottomPanel";
 			this.bottomPanel.Size = new System.Drawing.Size(680, 24);
 			this.bottomPanel.TabIndex = 5;
 			// 
@@ -316,7 +316,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.statusLabel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.statusLabel.Location = new System.Drawing.Point(416, 0);
-			this.statusLabel.Name = "Pdixn4sBZTx2ijdkVGDS";
+			this.statusLabel.Name = "statusLabel";
 			this.statusLabel.Size = new System.Drawing.Size(240, 24);
 			this.statusLabel.TabIndex = 7;
 			this.statusLabel.Text = "Template is not completed";
@@ -328,7 +328,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.statusImageLabel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.statusImageLabel.ImageList = this.statusImageList;
 			this.statusImageLabel.Location = new System.Drawing.Point(656, 0);
-			this.statusImageLabel.Name = "iLaxlgrKU7P2rccCcjFi";
+			this.statusImageLabel.Name = "statusImageLabel";
 			this.statusImageLabel.Size = new System.Drawing.Size(24, 24);
 			this.statusImageLabel.TabIndex = 6;
 			this.statusImageLabel.Click += new EventHandler(this.statusImageLabel_Click);
@@ -344,7 +344,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.saveButton.Dock = System.Windows.Forms.DockStyle.Left;
 			this.saveButton.Location = new System.Drawing.Point(264, 0);
-			this.saveButton.Name = "k6mxWUFeLdQTtRGo1Opt";
+			this.saveButton.Name = "saveButton";
 			this.saveButton.Size = new System.Drawing.Size(64, 24);
 			this.saveButton.TabIndex = 2;
 			this.saveButton.Text = "Save ...";
@@ -354,7 +354,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.spacerPanel2.Dock = System.Windows.Forms.DockStyle.Left;
 			this.spacerPanel2.Location = new System.Drawing.Point(256, 0);
-			this.spacerPanel2.Name = "DHoxlXIsbhkZFaOw83vM";
+			this.spacerPanel2.Name = "spacerPanel2";
 			this.spacerPanel2.Size = new System.Drawing.Size(8, 24);
 			this.spacerPanel2.TabIndex = 5;
 			// 
@@ -362,7 +362,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.removeButton.Dock = System.Windows.Forms.DockStyle.Left;
 			this.removeButton.Location = new System.Drawing.Point(192, 0);
-			this.removeButton.Name = "OrnxyqNcovLyZE2xRD4a";
+			this.removeButton.Name = "removeButton";
 			this.removeButton.Size = new System.Drawing.Size(64, 24);
 			this.removeButton.TabIndex = 4;
 			this.removeButton.Text = "Remove";
@@ -372,7 +372,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.spacerPanel1.Dock = System.Windows.Forms.DockStyle.Left;
 			this.spacerPanel1.Location = new System.Drawing.Point(184, 0);
-			this.spacerPanel1.Name = "beUxXjaXgXsEZTNqRWmI";
+			this.spacerPanel1.Name = "spacerPanel1";
 			this.spacerPanel1.Size = new System.Drawing.Size(8, 24);
 			this.spacerPanel1.TabIndex = 3;
 			// 
@@ -381,7 +381,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.templateComboBox.Dock = System.Windows.Forms.DockStyle.Left;
 			this.templateComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.templateComboBox.Location = new System.Drawing.Point(56, 0);
-			this.templateComboBox.Name = "BEjxKNLCmstcSuzC8BEa";
+			this.templateComboBox.Name = "templateComboBox";
 			this.templateComboBox.Size = new System.Drawing.Size(128, 21);
 			this.templateComboBox.TabIndex = 1;
 			// 
@@ -389,7 +389,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.templateLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.templateLabel.Location = new System.Drawing.Point(0, 0);
-			this.templateLabel.Name = "Py9x4NUDFYuKQLWBKCbU";
+			this.templateLabel.Name = "templateLabel";
 			this.templateLabel.Size = new System.Drawing.Size(56, 24);
 			this.templateLabel.TabIndex = 0;
 			this.templateLabel.Text = "Template";
@@ -402,7 +402,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.tabControl.Dock = System.Windows.Forms.DockStyle.Top;
 			this.tabControl.Location = new System.Drawing.Point(0, 0);
 			this.tabControl.Multiline = true;
-			this.tabControl.Name = "Y33xlhqjq97wCfKQKsiS";
+			this.tabControl.Name = "tabControl";
 			this.tabControl.SelectedIndex = 0;
 			this.tabControl.Size = new System.Drawing.Size(680, 136);
 			this.tabControl.TabIndex = 6;
@@ -414,7 +414,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.fieldsTabPage.Controls.Add(this.dataGroupBox);
 			this.fieldsTabPage.Controls.Add(this.csvGroupBox);
 			this.fieldsTabPage.Location = new System.Drawing.Point(4, 22);
-			this.fieldsTabPage.Name = "BUax9PtKnxq3PjM7BoIm";
+			this.fieldsTabPage.Name = "fieldsTabPage";
 			this.fieldsTabPage.Size = new System.Drawing.Size(672, 110);
 			this.fieldsTabPage.TabIndex = 0;
 			this.fieldsTabPage.Text = "Fields";
@@ -426,7 +426,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolGroupBox.Controls.Add(this.symbolColumnRadioButton);
 			this.symbolGroupBox.Controls.Add(this.symbolMarginPanel);
 			this.symbolGroupBox.Location = new System.Drawing.Point(504, 8);
-			this.symbolGroupBox.Name = "luTxTpF4b3yONKNYTsw6";
+			this.symbolGroupBox.Name = "symbolGroupBox";
 			this.symbolGroupBox.Size = new System.Drawing.Size(160, 96);
 			this.symbolGroupBox.TabIndex = 4;
 			this.symbolGroupBox.TabStop = false;
@@ -439,7 +439,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolManuallyPanel.Controls.Add(this.symbolManuallyRadioButton);
 			this.symbolManuallyPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.symbolManuallyPanel.Location = new System.Drawing.Point(8, 64);
-			this.symbolManuallyPanel.Name = "tUCxi2y3qcsqwxaYT1r7";
+			this.symbolManuallyPanel.Name = "symbolManuallyPanel";
 			this.symbolManuallyPanel.Size = new System.Drawing.Size(149, 24);
 			this.symbolManuallyPanel.TabIndex = 3;
 			// 
@@ -447,7 +447,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.symbolTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.symbolTextBox.Location = new System.Drawing.Point(72, 0);
-			this.symbolTextBox.Name = "M5xxoB4agbORuXM9aE1K";
+			this.symbolTextBox.Name = "symbolTextBox";
 			this.symbolTextBox.Size = new System.Drawing.Size(69, 20);
 			this.symbolTextBox.TabIndex = 2;
 			this.symbolTextBox.TextChanged += new EventHandler(this.symbolTextBox_TextChanged);
@@ -456,7 +456,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.symbolSpacerPanel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.symbolSpacerPanel.Location = new System.Drawing.Point(141, 0);
-			this.symbolSpacerPanel.Name = "pZBxth2FZ1d94RG7ImSd";
+			this.symbolSpacerPanel.Name = "symbolSpacerPanel";
 			this.symbolSpacerPanel.Size = new System.Drawing.Size(8, 24);
 			this.symbolSpacerPanel.TabIndex = 1;
 			// 
@@ -465,7 +465,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolManuallyRadioButton.AutoCheck = false;
 			this.symbolManuallyRadioButton.Dock = System.Windows.Forms.DockStyle.Left;
 			this.symbolManuallyRadioButton.Location = new System.Drawing.Point(0, 0);
-			this.symbolManuallyRadioButton.Name = "zyoxpGG61WyP9NchwQSz";
+			this.symbolManuallyRadioButton.Name = "symbolManuallyRadioButton";
 			this.symbolManuallyRadioButton.Size = new System.Drawing.Size(72, 24);
 			this.symbolManuallyRadioButton.TabIndex = 0;
 			this.symbolManuallyRadioButton.Text = "Manually";
@@ -477,7 +477,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolFileNamePanel.Controls.Add(this.symbolFileNameRadioButton);
 			this.symbolFileNamePanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.symbolFileNamePanel.Location = new System.Drawing.Point(8, 40);
-			this.symbolFileNamePanel.Name = "FGrxKiPOViUi8ISSox9X";
+			this.symbolFileNamePanel.Name = "symbolFileNamePanel";
 			this.symbolFileNamePanel.Size = new System.Drawing.Size(149, 24);
 			this.symbolFileNamePanel.TabIndex = 1;
 			// 
@@ -485,7 +485,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.cutExtensionCheckBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.cutExtensionCheckBox.Location = new System.Drawing.Point(72, 0);
-			this.cutExtensionCheckBox.Name = "YQDxy3bSGiXCQmz8v4iE";
+			this.cutExtensionCheckBox.Name = "cutExtensionCheckBox";
 			this.cutExtensionCheckBox.Size = new System.Drawing.Size(77, 24);
 			this.cutExtensionCheckBox.TabIndex = 1;
 			this.cutExtensionCheckBox.Text = "cut extension";
@@ -496,7 +496,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolFileNameRadioButton.AutoCheck = false;
 			this.symbolFileNameRadioButton.Dock = System.Windows.Forms.DockStyle.Left;
 			this.symbolFileNameRadioButton.Location = new System.Drawing.Point(0, 0);
-			this.symbolFileNameRadioButton.Name = "73gxCJwwyWV9e4IONrTl";
+			this.symbolFileNameRadioButton.Name = "symbolFileNameRadioButton";
 			this.symbolFileNameRadioButton.Size = new System.Drawing.Size(72, 24);
 			this.symbolFileNameRadioButton.TabIndex = 0;
 			this.symbolFileNameRadioButton.Text = "FileName";
@@ -507,7 +507,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.symbolColumnRadioButton.AutoCheck = false;
 			this.symbolColumnRadioButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.symbolColumnRadioButton.Location = new System.Drawing.Point(8, 16);
-			this.symbolColumnRadioButton.Name = "CiUxr6QeYKJEzWjfrz43";
+			this.symbolColumnRadioButton.Name = "symbolColumnRadioButton";
 			this.symbolColumnRadioButton.Size = new System.Drawing.Size(149, 24);
 			this.symbolColumnRadioButton.TabIndex = 2;
 			this.symbolColumnRadioButton.Text = "Column";
@@ -517,7 +517,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.symbolMarginPanel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.symbolMarginPanel.Location = new System.Drawing.Point(3, 16);
-			this.symbolMarginPanel.Name = "uG7xHbbJVl9liN0c4Wmy";
+			this.symbolMarginPanel.Name = "symbolMarginPanel";
 			this.symbolMarginPanel.Size = new System.Drawing.Size(5, 77);
 			this.symbolMarginPanel.TabIndex = 0;
 			// 
@@ -528,7 +528,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.dateGroupBox.Controls.Add(this.dateColumnRadioButton);
 			this.dateGroupBox.Controls.Add(this.dateMarginPanel);
 			this.dateGroupBox.Location = new System.Drawing.Point(352, 8);
-			this.dateGroupBox.Name = "HhMxmMF6RBPPjA9QE1ST";
+			this.dateGroupBox.Name = "dateGroupBox";
 			this.dateGroupBox.Size = new System.Drawing.Size(144, 96);
 			this.dateGroupBox.TabIndex = 3;
 			this.dateGroupBox.TabStop = false;
@@ -540,7 +540,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.datePanel.Controls.Add(this.dateSpacerPanel);
 			this.datePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.datePanel.Location = new System.Drawing.Point(8, 64);
-			this.datePanel.Name = "y8fxpfyDDIFX2j97XC9J";
+			this.datePanel.Name = "datePanel";
 			this.datePanel.Size = new System.Drawing.Size(133, 29);
 			this.datePanel.TabIndex = 3;
 			// 
@@ -549,7 +549,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.datePicker.Dock = System.Windows.Forms.DockStyle.Right;
 			this.datePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.datePicker.Location = new System.Drawing.Point(21, 0);
-			this.datePicker.Name = "UFPx9qiSHrg6SZSPcV5T";
+			this.datePicker.Name = "datePicker";
 			this.datePicker.Size = new System.Drawing.Size(104, 20);
 			this.datePicker.TabIndex = 1;
 			this.datePicker.ValueChanged += new EventHandler(this.datePicker_ValueChanged);
@@ -558,7 +558,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.dateSpacerPanel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.dateSpacerPanel.Location = new System.Drawing.Point(125, 0);
-			this.dateSpacerPanel.Name = "zxzxEZaIh0N1TjxQiQ14";
+			this.dateSpacerPanel.Name = "dateSpacerPanel";
 			this.dateSpacerPanel.Size = new System.Drawing.Size(8, 29);
 			this.dateSpacerPanel.TabIndex = 0;
 			// 
@@ -566,7 +566,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.dateManuallyRadioButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.dateManuallyRadioButton.Location = new System.Drawing.Point(8, 40);
-			this.dateManuallyRadioButton.Name = "V3xxYJaqeUoglClxRqAh";
+			this.dateManuallyRadioButton.Name = "dateManuallyRadioButton";
 			this.dateManuallyRadioButton.Size = new System.Drawing.Size(133, 24);
 			this.dateManuallyRadioButton.TabIndex = 2;
 			this.dateManuallyRadioButton.Text = "Manually";
@@ -576,7 +576,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.dateColumnRadioButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.dateColumnRadioButton.Location = new System.Drawing.Point(8, 16);
-			this.dateColumnRadioButton.Name = "PktxdsP0cuX0vrlIkthj";
+			this.dateColumnRadioButton.Name = "dateColumnRadioButton";
 			this.dateColumnRadioButton.Size = new System.Drawing.Size(133, 24);
 			this.dateColumnRadioButton.TabIndex = 1;
 			this.dateColumnRadioButton.Text = "Column";
@@ -586,7 +586,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.dateMarginPanel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.dateMarginPanel.Location = new System.Drawing.Point(3, 16);
-			this.dateMarginPanel.Name = "DXBxHKfOMhsCCR5VUEGL";
+			this.dateMarginPanel.Name = "dateMarginPanel";
 			this.dateMarginPanel.Size = new System.Drawing.Size(5, 77);
 			this.dateMarginPanel.TabIndex = 0;
 			// 
@@ -595,7 +595,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.dataGroupBox.Controls.Add(this.barSizePanel);
 			this.dataGroupBox.Controls.Add(this.dataTypePanel);
 			this.dataGroupBox.Location = new System.Drawing.Point(184, 8);
-			this.dataGroupBox.Name = "cQBxyeQc7SUoK5DVWaKv";
+			this.dataGroupBox.Name = "dataGroupBox";
 			this.dataGroupBox.Size = new System.Drawing.Size(160, 96);
 			this.dataGroupBox.TabIndex = 2;
 			this.dataGroupBox.TabStop = false;
@@ -606,7 +606,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.barSizePanel.Controls.Add(this.barSizeUpDown);
 			this.barSizePanel.Controls.Add(this.barSizeLabel);
 			this.barSizePanel.Location = new System.Drawing.Point(8, 48);
-			this.barSizePanel.Name = "mNJxsR7Jc8W5wo8J2EMF";
+			this.barSizePanel.Name = "barSizePanel";
 			this.barSizePanel.Size = new System.Drawing.Size(144, 24);
 			this.barSizePanel.TabIndex = 1;
 			// 
@@ -624,7 +624,7 @@ namespace DrameTix.Shared.Data.Import.CSV
             0,
             0,
             0});
-			this.barSizeUpDown.Name = "Y8Fxg9VeLm8rZMB9vs7z";
+			this.barSizeUpDown.Name = "barSizeUpDown";
 			this.barSizeUpDown.Size = new System.Drawing.Size(70, 20);
 			this.barSizeUpDown.TabIndex = 1;
 			this.barSizeUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
@@ -639,7 +639,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.barSizeLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.barSizeLabel.Location = new System.Drawing.Point(0, 0);
-			this.barSizeLabel.Name = "agux8xhpc8z2f0mw3Cod";
+			this.barSizeLabel.Name = "barSizeLabel";
 			this.barSizeLabel.Size = new System.Drawing.Size(74, 24);
 			this.barSizeLabel.TabIndex = 0;
 			this.barSizeLabel.Text = "Bar Size";
@@ -650,7 +650,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.dataTypePanel.Controls.Add(this.dataTypeComboBox);
 			this.dataTypePanel.Controls.Add(this.dataTypeLabel);
 			this.dataTypePanel.Location = new System.Drawing.Point(8, 16);
-			this.dataTypePanel.Name = "kBdxeaVXD0oqREXRZVQs";
+			this.dataTypePanel.Name = "dataTypePanel";
 			this.dataTypePanel.Size = new System.Drawing.Size(144, 24);
 			this.dataTypePanel.TabIndex = 0;
 			// 
@@ -659,7 +659,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.dataTypeComboBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dataTypeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.dataTypeComboBox.Location = new System.Drawing.Point(48, 0);
-			this.dataTypeComboBox.Name = "HYpxyVpQL3Fn8jA0hc0j";
+			this.dataTypeComboBox.Name = "dataTypeComboBox";
 			this.dataTypeComboBox.Size = new System.Drawing.Size(96, 21);
 			this.dataTypeComboBox.TabIndex = 1;
 			this.dataTypeComboBox.SelectedIndexChanged += new EventHandler(this.dataTypeComboBox_SelectedIndexChanged);
@@ -668,7 +668,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.dataTypeLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.dataTypeLabel.Location = new System.Drawing.Point(0, 0);
-			this.dataTypeLabel.Name = "u3vxhtF4bXVJAVh0rdO7";
+			this.dataTypeLabel.Name = "dataTypeLabel";
 			this.dataTypeLabel.Size = new System.Drawing.Size(48, 24);
 			this.dataTypeLabel.TabIndex = 0;
 			this.dataTypeLabel.Text = "Type";
@@ -679,7 +679,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.csvGroupBox.Controls.Add(this.headerPanel);
 			this.csvGroupBox.Controls.Add(this.separatorPanel);
 			this.csvGroupBox.Location = new System.Drawing.Point(8, 8);
-			this.csvGroupBox.Name = "DpNxm2XYbeLsYgkddNZc";
+			this.csvGroupBox.Name = "csvGroupBox";
 			this.csvGroupBox.Size = new System.Drawing.Size(168, 96);
 			this.csvGroupBox.TabIndex = 1;
 			this.csvGroupBox.TabStop = false;
@@ -691,7 +691,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.headerPanel.Controls.Add(this.linesLabel);
 			this.headerPanel.Controls.Add(this.headerSizeLabel);
 			this.headerPanel.Location = new System.Drawing.Point(8, 48);
-			this.headerPanel.Name = "yFSxo1PQawljiARaxuXI";
+			this.headerPanel.Name = "headerPanel";
 			this.headerPanel.Size = new System.Drawing.Size(152, 24);
 			this.headerPanel.TabIndex = 6;
 			// 
@@ -700,7 +700,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.headerSizeUpDown.BackColor = System.Drawing.SystemColors.Window;
 			this.headerSizeUpDown.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.headerSizeUpDown.Location = new System.Drawing.Point(72, 0);
-			this.headerSizeUpDown.Name = "TIMxEfCwI0hIZy4ddwTO";
+			this.headerSizeUpDown.Name = "headerSizeUpDown";
 			this.headerSizeUpDown.ReadOnly = true;
 			this.headerSizeUpDown.Size = new System.Drawing.Size(48, 20);
 			this.headerSizeUpDown.TabIndex = 6;
@@ -711,7 +711,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.linesLabel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.linesLabel.Location = new System.Drawing.Point(120, 0);
-			this.linesLabel.Name = "l0KxpG9Qncv3xaNokTjD";
+			this.linesLabel.Name = "linesLabel";
 			this.linesLabel.Size = new System.Drawing.Size(32, 24);
 			this.linesLabel.TabIndex = 5;
 			this.linesLabel.Text = "lines";
@@ -721,7 +721,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.headerSizeLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.headerSizeLabel.Location = new System.Drawing.Point(0, 0);
-			this.headerSizeLabel.Name = "N2HxwgoflOvTZXzsYCkG";
+			this.headerSizeLabel.Name = "headerSizeLabel";
 			this.headerSizeLabel.Size = new System.Drawing.Size(72, 24);
 			this.headerSizeLabel.TabIndex = 3;
 			this.headerSizeLabel.Text = "Header Size";
@@ -732,7 +732,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.separatorPanel.Controls.Add(this.separatorComboBox);
 			this.separatorPanel.Controls.Add(this.separatorLabel);
 			this.separatorPanel.Location = new System.Drawing.Point(8, 16);
-			this.separatorPanel.Name = "XDTx56AcUC6XBdIsoU9N";
+			this.separatorPanel.Name = "separatorPanel";
 			this.separatorPanel.Size = new System.Drawing.Size(152, 24);
 			this.separatorPanel.TabIndex = 5;
 			// 
@@ -741,7 +741,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.separatorComboBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.separatorComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.separatorComboBox.Location = new System.Drawing.Point(72, 0);
-			this.separatorComboBox.Name = "KaSxWNwx47Bpj7KusBBp";
+			this.separatorComboBox.Name = "separatorComboBox";
 			this.separatorComboBox.Size = new System.Drawing.Size(80, 21);
 			this.separatorComboBox.TabIndex = 2;
 			this.separatorComboBox.SelectedIndexChanged += new EventHandler(this.separatorComboBox_SelectedIndexChanged);
@@ -750,7 +750,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.separatorLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.separatorLabel.Location = new System.Drawing.Point(0, 0);
-			this.separatorLabel.Name = "bANxCYcTCBFCCdf8BPXR";
+			this.separatorLabel.Name = "separatorLabel";
 			this.separatorLabel.Size = new System.Drawing.Size(72, 24);
 			this.separatorLabel.TabIndex = 1;
 			this.separatorLabel.Text = "Separator";
@@ -762,7 +762,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.seriesTabPage.Controls.Add(this.nameGroupBox);
 			this.seriesTabPage.Controls.Add(this.cultureGroupBox);
 			this.seriesTabPage.Location = new System.Drawing.Point(4, 22);
-			this.seriesTabPage.Name = "j5UxMKZOYlvqATeY2FwH";
+			this.seriesTabPage.Name = "seriesTabPage";
 			this.seriesTabPage.Size = new System.Drawing.Size(672, 110);
 			this.seriesTabPage.TabIndex = 1;
 			this.seriesTabPage.Text = "Series";
@@ -773,7 +773,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.optionsGroupBox.Controls.Add(this.createInstrumentPanel);
 			this.optionsGroupBox.Controls.Add(this.optionsMarginPanel);
 			this.optionsGroupBox.Location = new System.Drawing.Point(360, 8);
-			this.optionsGroupBox.Name = "ye0xN7zKzDJPLyIcUFvb";
+			this.optionsGroupBox.Name = "optionsGroupBox";
 			this.optionsGroupBox.Size = new System.Drawing.Size(292, 96);
 			this.optionsGroupBox.TabIndex = 2;
 			this.optionsGroupBox.TabStop = false;
@@ -783,7 +783,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.clearSeriesCheckBox.Dock = System.Windows.Forms.DockStyle.Top;
 			this.clearSeriesCheckBox.Location = new System.Drawing.Point(8, 40);
-			this.clearSeriesCheckBox.Name = "RHKxyx1hkxk027p8XC3l";
+			this.clearSeriesCheckBox.Name = "clearSeriesCheckBox";
 			this.clearSeriesCheckBox.Size = new System.Drawing.Size(281, 23);
 			this.clearSeriesCheckBox.TabIndex = 4;
 			this.clearSeriesCheckBox.Text = "clear existing data in the target series";
@@ -795,7 +795,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.createInstrumentPanel.Controls.Add(this.securityTypeComboBox);
 			this.createInstrumentPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.createInstrumentPanel.Location = new System.Drawing.Point(8, 16);
-			this.createInstrumentPanel.Name = "GFIxYrXL3hJFpzSED896";
+			this.createInstrumentPanel.Name = "createInstrumentPanel";
 			this.createInstrumentPanel.Size = new System.Drawing.Size(281, 24);
 			this.createInstrumentPanel.TabIndex = 5;
 			// 
@@ -803,7 +803,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.createInstrumentCheckBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.createInstrumentCheckBox.Location = new System.Drawing.Point(0, 0);
-			this.createInstrumentCheckBox.Name = "NUttaThqaNiMS0RsH9jN";
+			this.createInstrumentCheckBox.Name = "createInstrumentCheckBox";
 			this.createInstrumentCheckBox.Size = new System.Drawing.Size(110, 24);
 			this.createInstrumentCheckBox.TabIndex = 4;
 			this.createInstrumentCheckBox.Text = "create instruments";
@@ -815,7 +815,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.securityTypeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.securityTypeComboBox.FormattingEnabled = true;
 			this.securityTypeComboBox.Location = new System.Drawing.Point(110, 0);
-			this.securityTypeComboBox.Name = "EObxa4bieXWYoQL4jWRx";
+			this.securityTypeComboBox.Name = "securityTypeComboBox";
 			this.securityTypeComboBox.Size = new System.Drawing.Size(160, 21);
 			this.securityTypeComboBox.TabIndex = 0;
 			this.securityTypeComboBox.SelectedIndexChanged += new EventHandler(this.securityTypeComboBox_SelectedIndexChanged);
@@ -824,7 +824,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.optionsMarginPanel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.optionsMarginPanel.Location = new System.Drawing.Point(3, 16);
-			this.optionsMarginPanel.Name = "eUPxL0Eup3DzCmXqiwXG";
+			this.optionsMarginPanel.Name = "optionsMarginPanel";
 			this.optionsMarginPanel.Size = new System.Drawing.Size(5, 77);
 			this.optionsMarginPanel.TabIndex = 2;
 			// 
@@ -835,7 +835,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.nameGroupBox.Controls.Add(this.standardNameRadioButton);
 			this.nameGroupBox.Controls.Add(this.nameMarginPanel);
 			this.nameGroupBox.Location = new System.Drawing.Point(184, 8);
-			this.nameGroupBox.Name = "y0ttZSxLM3yLZHsYDCbf";
+			this.nameGroupBox.Name = "nameGroupBox";
 			this.nameGroupBox.Size = new System.Drawing.Size(168, 96);
 			this.nameGroupBox.TabIndex = 1;
 			this.nameGroupBox.TabStop = false;
@@ -848,7 +848,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.customNamePanel.Controls.Add(this.customNameLabel);
 			this.customNamePanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.customNamePanel.Location = new System.Drawing.Point(8, 64);
-			this.customNamePanel.Name = "YDCxyyrjY2pWLIIDjrGE";
+			this.customNamePanel.Name = "customNamePanel";
 			this.customNamePanel.Size = new System.Drawing.Size(157, 24);
 			this.customNamePanel.TabIndex = 3;
 			// 
@@ -856,7 +856,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.seriesSuffixTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.seriesSuffixTextBox.Location = new System.Drawing.Point(64, 0);
-			this.seriesSuffixTextBox.Name = "iBBxZHS6HjRbzduwKWOl";
+			this.seriesSuffixTextBox.Name = "seriesSuffixTextBox";
 			this.seriesSuffixTextBox.Size = new System.Drawing.Size(85, 20);
 			this.seriesSuffixTextBox.TabIndex = 2;
 			this.seriesSuffixTextBox.TextChanged += new EventHandler(this.seriesSuffixTextBox_TextChanged);
@@ -865,7 +865,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.customNameSpacerPanel.Dock = System.Windows.Forms.DockStyle.Right;
 			this.customNameSpacerPanel.Location = new System.Drawing.Point(149, 0);
-			this.customNameSpacerPanel.Name = "u5uxOnKAGZkdomMj1M6f";
+			this.customNameSpacerPanel.Name = "customNameSpacerPanel";
 			this.customNameSpacerPanel.Size = new System.Drawing.Size(8, 24);
 			this.customNameSpacerPanel.TabIndex = 1;
 			// 
@@ -873,7 +873,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.customNameLabel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.customNameLabel.Location = new System.Drawing.Point(0, 0);
-			this.customNameLabel.Name = "qMJxGZAT3s0V0sYywYUm";
+			this.customNameLabel.Name = "customNameLabel";
 			this.customNameLabel.Size = new System.Drawing.Size(64, 24);
 			this.customNameLabel.TabIndex = 0;
 			this.customNameLabel.Text = "custom:";
@@ -883,7 +883,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.customNameRadioButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.customNameRadioButton.Location = new System.Drawing.Point(8, 40);
-			this.customNameRadioButton.Name = "kCyxJdYENc5mzJUJZt3R";
+			this.customNameRadioButton.Name = "customNameRadioButton";
 			this.customNameRadioButton.Size = new System.Drawing.Size(157, 24);
 			this.customNameRadioButton.TabIndex = 2;
 			this.customNameRadioButton.Text = "Custom Name:";
@@ -893,7 +893,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.standardNameRadioButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.standardNameRadioButton.Location = new System.Drawing.Point(8, 16);
-			this.standardNameRadioButton.Name = "aKpxfQWD3lsjXVpk3Pru";
+			this.standardNameRadioButton.Name = "standardNameRadioButton";
 			this.standardNameRadioButton.Size = new System.Drawing.Size(157, 24);
 			this.standardNameRadioButton.TabIndex = 0;
 			this.standardNameRadioButton.Text = "Standard";
@@ -903,7 +903,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.nameMarginPanel.Dock = System.Windows.Forms.DockStyle.Left;
 			this.nameMarginPanel.Location = new System.Drawing.Point(3, 16);
-			this.nameMarginPanel.Name = "p1VxW1kSx5F0GyO7EQL7";
+			this.nameMarginPanel.Name = "nameMarginPanel";
 			this.nameMarginPanel.Size = new System.Drawing.Size(5, 77);
 			this.nameMarginPanel.TabIndex = 1;
 			// 
@@ -911,7 +911,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.cultureGroupBox.Controls.Add(this.culturePanel);
 			this.cultureGroupBox.Location = new System.Drawing.Point(8, 8);
-			this.cultureGroupBox.Name = "k0gxKFM8IQXOJvpBi8bK";
+			this.cultureGroupBox.Name = "cultureGroupBox";
 			this.cultureGroupBox.Size = new System.Drawing.Size(168, 96);
 			this.cultureGroupBox.TabIndex = 0;
 			this.cultureGroupBox.TabStop = false;
@@ -922,7 +922,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.culturePanel.Controls.Add(this.cultureLabel);
 			this.culturePanel.Controls.Add(this.cultureComboBox);
 			this.culturePanel.Location = new System.Drawing.Point(8, 16);
-			this.culturePanel.Name = "KJVxPH5L6YMQmUXvEXpG";
+			this.culturePanel.Name = "culturePanel";
 			this.culturePanel.Size = new System.Drawing.Size(152, 40);
 			this.culturePanel.TabIndex = 8;
 			// 
@@ -930,7 +930,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.cultureLabel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.cultureLabel.Location = new System.Drawing.Point(0, 0);
-			this.cultureLabel.Name = "AQyxOODqbN7VPXsWl7UF";
+			this.cultureLabel.Name = "cultureLabel";
 			this.cultureLabel.Size = new System.Drawing.Size(152, 19);
 			this.cultureLabel.TabIndex = 1;
 			this.cultureLabel.Text = "CultureInfo";
@@ -941,7 +941,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.cultureComboBox.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.cultureComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cultureComboBox.Location = new System.Drawing.Point(0, 19);
-			this.cultureComboBox.Name = "ewYxspOBmc8UHBpiPmC4";
+			this.cultureComboBox.Name = "cultureComboBox";
 			this.cultureComboBox.Size = new System.Drawing.Size(152, 21);
 			this.cultureComboBox.TabIndex = 0;
 			this.cultureComboBox.SelectedIndexChanged += new EventHandler(this.cultureComboBox_SelectedIndexChanged);
@@ -950,7 +950,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			// 
 			this.bottomSpacerPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.bottomSpacerPanel.Location = new System.Drawing.Point(0, 280);
-			this.bottomSpacerPanel.Name = "lJDxjs91eIqbgbwmaBKp";
+			this.bottomSpacerPanel.Name = "bottomSpacerPanel";
 			this.bottomSpacerPanel.Size = new System.Drawing.Size(680, 8);
 			this.bottomSpacerPanel.TabIndex = 7;
 			// 
@@ -960,7 +960,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.Controls.Add(this.tabControl);
 			this.Controls.Add(this.bottomSpacerPanel);
 			this.Controls.Add(this.bottomPanel);
-			this.Name = "L1AEp6WmV1bGdRlRmrWc";
+			this.Name = "TemplatePage";
 			this.Size = new System.Drawing.Size(680, 312);
 			this.bottomPanel.ResumeLayout(false);
 			this.tabControl.ResumeLayout(false);
