@@ -5,7 +5,7 @@ using StructFormatting;
 // The rows of the contract browser's lists: one column a field, in the order of the columns
 // MainForm adds; flags show as StructFormatter writes them.
 
-namespace xKBHN37OxRX8GHIrf2
+namespace Instruments.Browser
 {
 	internal class ExchangeListItem : ListViewItem
 	{
@@ -31,7 +31,7 @@ namespace xKBHN37OxRX8GHIrf2
 	}
 }
 
-namespace JtlfwlrGF6DsItRyoO
+namespace Instruments.Browser
 {
 	internal class CommodityListItem : ListViewItem
 	{
@@ -50,7 +50,7 @@ namespace JtlfwlrGF6DsItRyoO
 	}
 }
 
-namespace wlrL6jmkqXo6xvHF8o
+namespace Instruments.Browser
 {
 	internal class ContractListItem : ListViewItem
 	{
@@ -76,7 +76,7 @@ namespace wlrL6jmkqXo6xvHF8o
 	}
 }
 
-namespace QD2DGAiDEQyadIkPC8
+namespace Instruments.Browser
 {
 	internal class LegListItem : ListViewItem
 	{
@@ -93,7 +93,7 @@ namespace QD2DGAiDEQyadIkPC8
 	}
 }
 
-namespace mtDypFTIXEWZJWDVTn
+namespace Instruments.Browser
 {
 	internal class AccountListItem : ListViewItem
 	{

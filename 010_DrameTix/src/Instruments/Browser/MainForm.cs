@@ -117,7 +117,7 @@ namespace Instruments.Browser
 				this.accountsListView.Items.Clear();
 				foreach (TraderAcctStruct traderAcctStruct in this.provider.GetTraderAccounts())
 				{
-					this.accountsListView.Items.Add(new mtDypFTIXEWZJWDVTn.AccountListItem(traderAcctStruct));
+					this.accountsListView.Items.Add(new AccountListItem(traderAcctStruct));
 				}
 				this.accountsListView.EndUpdate();
 				// Status items 0, 1 and 2 are the exchanges, commodities and contracts labels, in
@@ -204,7 +204,7 @@ namespace Instruments.Browser
 				this.AddColumn(this.detailsListView, ResourceLookup.Messages.GetString(688), HorizontalAlignment.Right);
 				foreach (ExchangeStruct exchangeStruct in rootNode.Exchanges)
 				{
-					this.detailsListView.Items.Add(new xKBHN37OxRX8GHIrf2.ExchangeListItem(exchangeStruct));
+					this.detailsListView.Items.Add(new ExchangeListItem(exchangeStruct));
 				}
 				this.detailsTabPage.Text = ResourceLookup.Messages.GetString(184);
 			}
@@ -220,7 +220,7 @@ namespace Instruments.Browser
 				this.AddColumn(this.detailsListView, ResourceLookup.Messages.GetString(688), HorizontalAlignment.Right);
 				foreach (CommodityStruct commodityStruct in exchangeNode.Commodities())
 				{
-					this.detailsListView.Items.Add(new JtlfwlrGF6DsItRyoO.CommodityListItem(commodityStruct));
+					this.detailsListView.Items.Add(new CommodityListItem(commodityStruct));
 				}
 				this.detailsTabPage.Text = string.Format(ResourceLookup.Messages.GetString(840), exchangeNode.Exchange().Name);
 			}
@@ -243,7 +243,7 @@ namespace Instruments.Browser
 				this.AddColumn(this.detailsListView, ResourceLookup.Messages.GetString(1138), HorizontalAlignment.Right);
 				foreach (ContractStruct contractStruct in commodityNode.Contracts())
 				{
-					this.detailsListView.Items.Add(new wlrL6jmkqXo6xvHF8o.ContractListItem(contractStruct));
+					this.detailsListView.Items.Add(new ContractListItem(contractStruct));
 				}
 				this.detailsTabPage.Text = string.Format(ResourceLookup.Messages.GetString(1170), commodityNode.Commodity().ExchangeName, commodityNode.Commodity().ContractName);
 			}
@@ -265,7 +265,7 @@ namespace Instruments.Browser
 					{
 						break;
 					}
-					this.detailsListView.Items.Add(new QD2DGAiDEQyadIkPC8.LegListItem(contractNode.Contract().ExternalID[i]));
+					this.detailsListView.Items.Add(new LegListItem(contractNode.Contract().ExternalID[i]));
 					i++;
 				}
 				// The tab title names the contract by exchange, contract name and contract date.
