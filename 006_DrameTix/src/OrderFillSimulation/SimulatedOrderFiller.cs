@@ -79,7 +79,7 @@ namespace OrderFillSimulation
             // Registration comes before Activate because Activate may fill the order at once, and
             // FillOrder then removes this entry. In the other order that Remove would come too
             // early and leave a stale entry behind.
-            provider.qmMpNIhKei.Add(order.ClOrdID,this);
+            provider.fillers.Add(order.ClOrdID,this);
             Activate();
 		}
         private void Activate()
@@ -483,7 +483,7 @@ namespace OrderFillSimulation
 				// Handlers, reminder and registration are dropped before the fill report goes out,
 				// so no later event can fill this order again.
 				this.Unsubscribe();
-				provider.qmMpNIhKei.Remove(order.ClOrdID);
+				provider.fillers.Remove(order.ClOrdID);
 
 				this.slippage = true;
 
@@ -528,7 +528,7 @@ namespace OrderFillSimulation
 			// delete order
 			this.Unsubscribe();
 
-            provider.qmMpNIhKei.Remove(order.ClOrdID);
+            provider.fillers.Remove(order.ClOrdID);
 
 			SingleOrder singleOrder = order as SingleOrder;
 
@@ -560,7 +560,7 @@ namespace OrderFillSimulation
 		{
 			// delete order
 			this.Unsubscribe();
-			provider.qmMpNIhKei.Remove(x.OrigClOrdID);
+			provider.fillers.Remove(x.OrigClOrdID);
 
 			SingleOrder singleOrder = order as SingleOrder;
 

@@ -18,7 +18,7 @@ namespace DrameTix.Simulation
         /// The filler of each working order by its ClOrdID: a filler adds itself when it starts
         /// and removes itself when its order is done or replaced.
         /// </summary>
-        internal Dictionary<string, SimulatedOrderFiller> qmMpNIhKei = new Dictionary<string, SimulatedOrderFiller>();
+        internal Dictionary<string, SimulatedOrderFiller> fillers = new Dictionary<string, SimulatedOrderFiller>();
 
         private BarFilter barFilter = new BarFilter();
 
@@ -143,7 +143,7 @@ namespace DrameTix.Simulation
         protected override void OnSend(OrderCancelRequest request)
         {
             SimulatedOrderFiller filler;
-            if (qmMpNIhKei.TryGetValue(request.OrigClOrdID, out filler))
+            if (fillers.TryGetValue(request.OrigClOrdID, out filler))
                 filler.ExpireOrder();
             else
                 Reject(request, CxlRejReason.UnknownOrder, "No working order {0}", request.OrigClOrdID);
@@ -152,7 +152,7 @@ namespace DrameTix.Simulation
         protected override void OnSend(OrderCancelReplaceRequest request)
         {
             SimulatedOrderFiller filler;
-            if (qmMpNIhKei.TryGetValue(request.OrigClOrdID, out filler))
+            if (fillers.TryGetValue(request.OrigClOrdID, out filler))
                 filler.ReplaceOrder(request);
             else
                 Reject(request, CxlRejReason.UnknownOrder, "No working order {0}", request.OrigClOrdID);
