@@ -77,7 +77,7 @@ namespace CheckListDialog
             this.marketTree.ImageIndex = 0;
             this.marketTree.ImageList = this.imageList;
             this.marketTree.Location = new System.Drawing.Point(16, 16);
-            this.marketTree.Name = "OFCB0OdWp";
+            this.marketTree.Name = "marketTree";
             this.marketTree.SelectedImageIndex = 0;
             this.marketTree.ShowLines = false;
             this.marketTree.ShowNodeToolTips = true;
@@ -92,7 +92,7 @@ namespace CheckListDialog
             // 
             this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okButton.Location = new System.Drawing.Point(59, 400);
-            this.okButton.Name = "zQTgwwEvq";
+            this.okButton.Name = "okButton";
             this.okButton.Size = new System.Drawing.Size(80, 24);
             this.okButton.TabIndex = 1;
             this.okButton.Text = "OK";
@@ -102,7 +102,7 @@ namespace CheckListDialog
             // 
             this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cancelButton.Location = new System.Drawing.Point(145, 400);
-            this.cancelButton.Name = "UaASD6ORg";
+            this.cancelButton.Name = "cancelButton";
             this.cancelButton.Size = new System.Drawing.Size(80, 24);
             this.cancelButton.TabIndex = 2;
             this.cancelButton.Text = "Cancel";
@@ -110,7 +110,7 @@ namespace CheckListDialog
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("UnJJYSEcK.ImageStream")));
+            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, "");
             // 
@@ -127,7 +127,7 @@ namespace CheckListDialog
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "auUWmLqcpKRrqEwgBZ";
+            this.Name = "CheckedItemsDialog";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
