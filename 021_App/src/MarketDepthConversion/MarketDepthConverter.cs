@@ -5,7 +5,7 @@ using App.MarketData;
 using App.MarketData.Snapshots;
 using ErrorMessages;
 using SortOrdering;
-using oxYPI9xDBVJEoUZFsZ;
+using SortDirections;
 
 namespace MarketDepthConversion
 {

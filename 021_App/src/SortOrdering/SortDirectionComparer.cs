@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using oxYPI9xDBVJEoUZFsZ;
+using SortDirections;
 
 namespace SortOrdering
 {

@@ -1,4 +1,4 @@
-namespace oxYPI9xDBVJEoUZFsZ
+namespace SortDirections
 {
     internal enum SortDirection
     {
