@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Orders;
 
-namespace z70TNOkOllZdglly9Q
+namespace OrderTracking
 {
     class OrderTrackerRegistry
 	{

@@ -16,7 +16,7 @@ using DrameTix.Providers;
 using App.Orders;
 using MbtAccountEditors;
 using MbtEditorDesign;
-using z70TNOkOllZdglly9Q;
+using OrderTracking;
 
 namespace DrameTix.MBT
 {
