@@ -1,10 +1,10 @@
-namespace giHNkmWJfNAjuTrprgF
+namespace HiddenStrings
 {
     /// <summary>
     /// The hidden strings and resource names of the NxCore library. The texts are not in the
     /// repository: each key gives a placeholder made only of the key ("S14").
     /// </summary>
-    internal static class CRi0JIWZ7XpaV1XaN8C
+    internal static class ResourceStrings
     {
         internal static string acjB3jxG6Q(int key)
         {
