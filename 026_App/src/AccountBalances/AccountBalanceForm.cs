@@ -4,7 +4,7 @@ namespace AccountBalances
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
-	using HrOZXk2om4SLw8uglw;
+	using BalanceListItems;
 	using sZfluDDQk0ZDlN6voo;
 	using global::OEC.API;
 

@@ -1,4 +1,4 @@
-namespace HrOZXk2om4SLw8uglw
+namespace BalanceListItems
 {
 	using System.Windows.Forms;
 	using global::OEC.API;
