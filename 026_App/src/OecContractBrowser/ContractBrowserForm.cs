@@ -136,7 +136,7 @@ namespace OecContractBrowser
             // when one item is selected, but a double-click does not check, so an empty selection
             // would throw here.
             OEC.API.Contract contract = (contractListView.SelectedItems[0] as App.Contracts.Views.ContractListItem).GetContract();
-            ls7sLQBWPxlCXZ29ZB.ContractForm dialog = new ls7sLQBWPxlCXZ29ZB.ContractForm();
+            ContractDetails.ContractForm dialog = new ContractDetails.ContractForm();
             dialog.ShowContract(contract);
             dialog.ShowDialog(this);
             // ShowDialog does not dispose a modal form on close, so it is disposed here

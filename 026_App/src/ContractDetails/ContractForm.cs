@@ -1,4 +1,4 @@
-namespace ls7sLQBWPxlCXZ29ZB
+namespace ContractDetails
 {
 	using System.ComponentModel;
 	using System.Drawing;
