@@ -5,7 +5,7 @@ namespace AccountBalances
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
 	using BalanceListItems;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using global::OEC.API;
 
 	/// <summary>

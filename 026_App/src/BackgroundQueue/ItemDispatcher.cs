@@ -1,6 +1,6 @@
 namespace BackgroundQueue {
 	using Events;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using System;
 	using System.Collections;
 	using System.Threading;

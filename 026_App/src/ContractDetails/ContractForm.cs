@@ -5,7 +5,7 @@ namespace ContractDetails
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
 	using App.Contracts.Descriptors;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using global::OEC.API;
 
 	/// <summary>

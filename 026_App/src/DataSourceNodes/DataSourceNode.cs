@@ -6,7 +6,7 @@ namespace DataSourceNodes
 	using App.Contracts.Tree;
 	using ContractGroupNodes;
 	using System.Runtime.CompilerServices;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using global::OEC.API;
 
 	/// <summary>

@@ -1,6 +1,6 @@
 namespace Logging {
 	using DrameTix;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using System;
 	using System.Collections.Generic;
 	using System.Reflection;

@@ -4,7 +4,7 @@ namespace ReadOnlyProperties
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 
 	/// <summary>
 	/// Property grid entry for a fixed string value under a given category; every attempt to change

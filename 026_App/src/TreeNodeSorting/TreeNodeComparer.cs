@@ -6,7 +6,7 @@ namespace TreeNodeSorting
 	using System.Runtime.CompilerServices;
 	using ContractGroupNodes;
 	using App.Contracts.Tree;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 
 	/// <summary>
 	/// Sort order for the contract tree: contract groups first, then exchanges, each group

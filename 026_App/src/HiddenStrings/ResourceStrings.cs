@@ -1,4 +1,4 @@
-namespace sZfluDDQk0ZDlN6voo
+namespace HiddenStrings
 {
 	/// <summary>
 	/// The hidden strings of part 026. The texts are not in the repository: each key gives a
