@@ -11,10 +11,10 @@ namespace Comparers
     /// </summary>
     class DepthComparer : IComparer<double>
     {
-        private X50LnfxWvR2d8yKUFO.SortDirection direction;
+        private SortDirections.SortDirection direction;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DepthComparer(X50LnfxWvR2d8yKUFO.SortDirection direction)
+        public DepthComparer(SortDirections.SortDirection direction)
         {
             this.direction = direction;
         }
@@ -24,9 +24,9 @@ namespace Comparers
         {
             switch (direction)
             {
-                case X50LnfxWvR2d8yKUFO.SortDirection.Ascending:
+                case SortDirections.SortDirection.Ascending:
                     return x.CompareTo(y);
-                case X50LnfxWvR2d8yKUFO.SortDirection.Descending:
+                case SortDirections.SortDirection.Descending:
                     return y.CompareTo(x);
                 default:
                     // Any other direction value throws here, on the first comparison rather than

@@ -33,9 +33,9 @@ namespace x0ffLpcoYSdsmHsp1d
 
             askPrices = new Dictionary<string, double>();
 
-            bids = new SortedList<double, int>(new Comparers.DepthComparer(X50LnfxWvR2d8yKUFO.SortDirection.Descending));
+            bids = new SortedList<double, int>(new Comparers.DepthComparer(SortDirections.SortDirection.Descending));
 
-            asks = new SortedList<double, int>(new Comparers.DepthComparer(X50LnfxWvR2d8yKUFO.SortDirection.Ascending));
+            asks = new SortedList<double, int>(new Comparers.DepthComparer(SortDirections.SortDirection.Ascending));
 
             updates = new List<DrameTix.Data.IDataObject>();
 

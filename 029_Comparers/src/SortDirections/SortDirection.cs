@@ -1,4 +1,4 @@
-namespace X50LnfxWvR2d8yKUFO
+namespace SortDirections
 {
     internal enum SortDirection
     {
