@@ -213,7 +213,7 @@ namespace DrameTix.Tests
         [Fact]
         public void RenmebexBookMovesAQuoteEntryAsDeleteAndInsert()
         {
-            x0ffLpcoYSdsmHsp1d.DepthBook book = new x0ffLpcoYSdsmHsp1d.DepthBook();
+            DepthBooks.DepthBook book = new DepthBooks.DepthBook();
             book.UpdateQuote("1", 1.1, 100, 1.2, 100);
             book.ClearUpdates();
             // A new price without a size keeps the entry's size; a size alone updates the level.

@@ -11,7 +11,7 @@ namespace QuoteFeed
     {
         private int index;
 
-        private x0ffLpcoYSdsmHsp1d.DepthBook book;
+        private DepthBooks.DepthBook book;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public InstrumentDepthRecord(DrameTix.Instruments.Instrument instrument, int index)
@@ -20,7 +20,7 @@ namespace QuoteFeed
         {
             // Index is set once here and stays fixed for the record's lifetime.
             Index = index;
-            Book = new x0ffLpcoYSdsmHsp1d.DepthBook();
+            Book = new DepthBooks.DepthBook();
         }
 
         public int Index
@@ -37,7 +37,7 @@ namespace QuoteFeed
             }
         }
 
-        public x0ffLpcoYSdsmHsp1d.DepthBook Book
+        public DepthBooks.DepthBook Book
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get

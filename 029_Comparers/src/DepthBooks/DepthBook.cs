@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace x0ffLpcoYSdsmHsp1d
+namespace DepthBooks
 {
     /// <summary>
     /// Order book built from per-source quotes: each key holds at most one price per side, and each
