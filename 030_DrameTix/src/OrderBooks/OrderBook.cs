@@ -36,8 +36,8 @@ namespace OrderBooks
 
         public OrderBook(decimal priceMultiplier)
         {
-            bids = new SortedList<Price2, int>(new DirectionComparer(kuXxoeaWpQrpWtLxT3.SortDirection.Descending)); //Higher first
-            asks = new SortedList<Price2, int>(new DirectionComparer(kuXxoeaWpQrpWtLxT3.SortDirection.Ascending)); //Lower first
+            bids = new SortedList<Price2, int>(new DirectionComparer(SortDirections.SortDirection.Descending)); //Higher first
+            asks = new SortedList<Price2, int>(new DirectionComparer(SortDirections.SortDirection.Ascending)); //Lower first
 
             inserts = new List<OrderSnapshot>();
             updates = new List<OrderSnapshot>();

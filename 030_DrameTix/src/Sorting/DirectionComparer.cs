@@ -8,7 +8,7 @@ namespace Sorting
 	internal class DirectionComparer : IComparer<Price2>
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public DirectionComparer(kuXxoeaWpQrpWtLxT3.SortDirection direction)
+		public DirectionComparer(SortDirections.SortDirection direction)
 		{
 			this.direction = direction;
 		}
@@ -20,9 +20,9 @@ namespace Sorting
 			// sort keeps no useful order.
 			switch (this.direction)
 			{
-			case kuXxoeaWpQrpWtLxT3.SortDirection.Ascending:
+			case SortDirections.SortDirection.Ascending:
 				return x.CompareTo(y);
-			case kuXxoeaWpQrpWtLxT3.SortDirection.Descending:
+			case SortDirections.SortDirection.Descending:
 				// Swapping the operands reverses the order, so 1.5 sorts before 1.2.
 				return y.CompareTo(x);
 			default:
@@ -30,6 +30,6 @@ namespace Sorting
 			}
 		}
 
-		private kuXxoeaWpQrpWtLxT3.SortDirection direction;
+		private SortDirections.SortDirection direction;
 	}
 }

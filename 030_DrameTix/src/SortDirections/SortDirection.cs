@@ -1,4 +1,4 @@
-namespace kuXxoeaWpQrpWtLxT3
+namespace SortDirections
 {
     internal enum SortDirection
     {
