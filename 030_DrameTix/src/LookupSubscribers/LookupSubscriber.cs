@@ -8,11 +8,11 @@ namespace LookupSubscribers
     /// </summary>
     class LookupSubscriber
     {
-        private nPU01jJbb9vg2WhcyLx.LookupResultEventHandler handler;
+        private LookupEventHandlers.LookupResultEventHandler handler;
         private Decimal priceMultiplier;
         private object data;
 
-        public LookupSubscriber(nPU01jJbb9vg2WhcyLx.LookupResultEventHandler handler, Decimal priceMultiplier, object data)
+        public LookupSubscriber(LookupEventHandlers.LookupResultEventHandler handler, Decimal priceMultiplier, object data)
         {
             Handler = handler;
             // The multiplier is stored per caller because the product key ignores it.
@@ -20,7 +20,7 @@ namespace LookupSubscribers
             Data = data;
         }
 
-        public nPU01jJbb9vg2WhcyLx.LookupResultEventHandler Handler
+        public LookupEventHandlers.LookupResultEventHandler Handler
         {
             get { return handler; }
             private set { handler = value; }

@@ -1,7 +1,7 @@
 using Logging;
 using LookupEvents;
 using LookupSubscribers;
-using nPU01jJbb9vg2WhcyLx;
+using LookupEventHandlers;
 using ProductMapping;
 using DrameTix.Instruments;
 using DrameTix.TT.TT_API.Logging;

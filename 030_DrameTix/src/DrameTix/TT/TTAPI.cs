@@ -25,7 +25,7 @@ using TradeEvents;
 using TtInstrumentLookup;
 using Logging;
 using Logging2;
-using nPU01jJbb9vg2WhcyLx;
+using LookupEventHandlers;
 using Mappings;
 using Queues;
 using LogFilterConverters;

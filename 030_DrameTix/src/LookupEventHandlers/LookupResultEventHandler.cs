@@ -1,4 +1,4 @@
-namespace nPU01jJbb9vg2WhcyLx
+namespace LookupEventHandlers
 {
 	/// <summary>
 	/// Signature follows the standard sender-plus-arguments event pattern for lookup results.
