@@ -4,8 +4,8 @@ namespace AccountBalances
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
-	using HrOZXk2om4SLw8uglw;
-	using sZfluDDQk0ZDlN6voo;
+	using BalanceListItems;
+	using HiddenStrings;
 	using global::OEC.API;
 
 	/// <summary>

@@ -1,11 +1,11 @@
-namespace ls7sLQBWPxlCXZ29ZB
+namespace ContractDetails
 {
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
 	using App.Contracts.Descriptors;
-	using sZfluDDQk0ZDlN6voo;
+	using HiddenStrings;
 	using global::OEC.API;
 
 	/// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace x0ffLpcoYSdsmHsp1d
+namespace DepthBooks
 {
     /// <summary>
     /// Order book built from per-source quotes: each key holds at most one price per side, and each
@@ -33,9 +33,9 @@ namespace x0ffLpcoYSdsmHsp1d
 
             askPrices = new Dictionary<string, double>();
 
-            bids = new SortedList<double, int>(new Comparers.DepthComparer(X50LnfxWvR2d8yKUFO.SortDirection.Descending));
+            bids = new SortedList<double, int>(new Comparers.DepthComparer(SortDirections.SortDirection.Descending));
 
-            asks = new SortedList<double, int>(new Comparers.DepthComparer(X50LnfxWvR2d8yKUFO.SortDirection.Ascending));
+            asks = new SortedList<double, int>(new Comparers.DepthComparer(SortDirections.SortDirection.Ascending));
 
             updates = new List<DrameTix.Data.IDataObject>();
 
