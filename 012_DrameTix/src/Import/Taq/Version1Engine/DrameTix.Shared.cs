@@ -21,7 +21,7 @@ namespace Import.Taq.Version1Engine
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override DrameTix.Shared.Data.Import.TAQ.ITradeRecord ReadTradeDataRecord(int i)
 		{
-			return new YfX0Vv0Wp7rx9Uasmc.TradeRecordV1(this.dataReader, i);
+			return new TaqTradeRecords.TradeRecordV1(this.dataReader, i);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,7 +52,7 @@ namespace Import.Taq.Version2Engine
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override DrameTix.Shared.Data.Import.TAQ.ITradeRecord ReadTradeDataRecord(int i)
 		{
-			return new BbVjYjtPlxDmRF2riN.TradeRecordV2(this.dataReader, i);
+			return new TaqTradeRecords.TradeRecordV2(this.dataReader, i);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

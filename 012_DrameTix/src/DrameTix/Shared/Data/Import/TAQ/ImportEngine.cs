@@ -122,7 +122,7 @@ namespace DrameTix.Shared.Data.Import.TAQ
 							else
 							{
 								ITradeRecord record = this.ReadTradeDataRecord(i);
-								DateTime dateTime = record is BbVjYjtPlxDmRF2riN.TradeRecordV2 ? day.Date.AddMilliseconds(record.Time) : day.Date.AddSeconds(record.Time);
+								DateTime dateTime = record is TaqTradeRecords.TradeRecordV2 ? day.Date.AddMilliseconds(record.Time) : day.Date.AddSeconds(record.Time);
 								series.Add(dateTime, new Trade(dateTime, record.Price, record.Size));
 							}
 							done++;

@@ -11,7 +11,7 @@ using System.IO;
 /// Src-j                   2     Cluster ID # or other exchange identifier
 /// Cond-j                  2     Text field disclosing additional information about the quote
 
-namespace BbVjYjtPlxDmRF2riN
+namespace TaqTradeRecords
 {
     /// <summary>
     /// One fixed-size version 2 trade record, read with BinaryReader's little-endian layout.

@@ -2,7 +2,7 @@
 using System.IO;
 #endregion
 
-namespace YfX0Vv0Wp7rx9Uasmc
+namespace TaqTradeRecords
 {
     internal class TradeRecordV1 : DrameTix.Shared.Data.Import.TAQ.ITradeRecord
     {
