@@ -1,6 +1,6 @@
 namespace InstrumentListing
 {
-    using hIvl4wuLsIYDP5Qdfw;
+    using ItemSources;
     using DrameTix.Instruments;
     using System.Runtime.CompilerServices;
 

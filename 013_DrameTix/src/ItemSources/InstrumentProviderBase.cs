@@ -1,4 +1,4 @@
-namespace hIvl4wuLsIYDP5Qdfw
+namespace ItemSources
 {
     /// <summary>
     /// Base of the item sources of a selection list: a source gives the items to list.
