@@ -1,4 +1,4 @@
-using KSHJrmKuOvtH4OY9Lk3;
+using NewOrderHolding;
 using DrameTix.FIX;
 using System.Runtime.CompilerServices;
 

@@ -1,5 +1,5 @@
 using DrameTix.FIX;
-using KSHJrmKuOvtH4OY9Lk3;
+using NewOrderHolding;
 
 namespace OrderFilling
 {

@@ -1,7 +1,7 @@
 using DrameTix.FIX;
 using System.Runtime.CompilerServices;
 
-namespace KSHJrmKuOvtH4OY9Lk3
+namespace NewOrderHolding
 {
 	/// <summary>
 	/// Wraps one order, fixed at construction. Only subclasses can create it, and no setter is
