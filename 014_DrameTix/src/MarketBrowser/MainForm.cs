@@ -24,7 +24,7 @@ using ListItems;
 using MarketIndex;
 using NamedNodes;
 using NameNodes;
-using KnDR2N4MJdIdvisgSrJ;
+using PaperNumberViews;
 using Q30ydk4ysbpjmiEPYJK;
 using g1C0r64vvh4uJt2yQMe;
 using ResourceStrings;

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using DrameTix;
 using DrameTix.AD.API;
 
-namespace KnDR2N4MJdIdvisgSrJ
+namespace PaperNumberViews
 {
   /// <summary>
   /// Same columns as PaperListItem, except the first two are number and place code. Expired papers
