@@ -25,7 +25,7 @@ using MarketIndex;
 using NamedNodes;
 using NameNodes;
 using PaperNumberViews;
-using Q30ydk4ysbpjmiEPYJK;
+using PaperViews;
 using g1C0r64vvh4uJt2yQMe;
 using ResourceStrings;
 using Sorting;

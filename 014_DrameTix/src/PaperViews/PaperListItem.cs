@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using DrameTix;
 
-namespace Q30ydk4ysbpjmiEPYJK
+namespace PaperViews
 {
   /// <summary>
   /// List row for a paper: code, number, maturity date, short flag and price step. Expired papers
