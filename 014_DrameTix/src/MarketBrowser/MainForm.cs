@@ -14,7 +14,7 @@ using DrameTix.AD.API;
 using DrameTix.AD.Properties;
 using AccountViews;
 using ActiveViews;
-using XeoXgq4EnG0wRiLU5mB;
+using BalanceViews;
 using Dialogs;
 using DocTemplateViews;
 using EmitentNodes;

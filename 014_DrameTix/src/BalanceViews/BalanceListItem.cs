@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using DrameTix;
 using DrameTix.AD;
 
-namespace XeoXgq4EnG0wRiLU5mB
+namespace BalanceViews
 {
   /// <summary>
   /// Row for a balance: code, place, forward rest and volume, previous close, bought and sold.
