@@ -7,7 +7,7 @@ using DrameTix.FIX;
 using DrameTix.Data;
 using DrameTix.Providers;
 using DrameTix.Instruments;
-using UFWy4a4fvqcMX4TQdvw;
+using LogCategoryEditors;
 using Design.Editors;
 using Editors;
 using ResourceStrings;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using DrameTix;
 using DrameTix.AD;
 
-namespace UFWy4a4fvqcMX4TQdvw
+namespace LogCategoryEditors
 {
     /// <summary>
     /// Flags editor for the log category. Each LogCategory except Null becomes a checkbox node, and
