@@ -26,7 +26,7 @@ using NamedNodes;
 using NameNodes;
 using PaperNumberViews;
 using PaperViews;
-using g1C0r64vvh4uJt2yQMe;
+using ProgressDialogs;
 using ResourceStrings;
 using Sorting;
 using TreeViews;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace g1C0r64vvh4uJt2yQMe
+namespace ProgressDialogs
 {
     /// <summary>
     /// Dialog that runs the action given to Start on a thread-pool thread once shown, and closes
