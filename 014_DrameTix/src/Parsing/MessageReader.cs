@@ -130,11 +130,11 @@ namespace Parsing
                             break;
 
                         case 13:
-                            message = new tPeRUcac0V8WgvjHep.MarketDataSnapshotReply();
+                            message = new MarketDataReplies.MarketDataSnapshotReply();
                             break;
 
                         case 14:
-                            message = new tPeRUcac0V8WgvjHep.MarketDataUpdateReply();
+                            message = new MarketDataReplies.MarketDataUpdateReply();
                             break;
 
                         case 15:

@@ -36,7 +36,7 @@ using EmitentReplies;
 using ExchangeReplies;
 using PaperReplies;
 using OrderReplies;
-using tPeRUcac0V8WgvjHep;
+using MarketDataReplies;
 using IntegerCodes;
 using IntegerModes;
 using IntegerFlags;

@@ -1,4 +1,4 @@
-namespace tPeRUcac0V8WgvjHep
+namespace MarketDataReplies
 {
     /// <summary>
     /// The full market data of the subscribed papers, sent once a subscription starts.

@@ -1,4 +1,4 @@
-namespace tPeRUcac0V8WgvjHep
+namespace MarketDataReplies
 {
     using Fields;
     using lTXQvJ4ehTXbYNKqZem;
