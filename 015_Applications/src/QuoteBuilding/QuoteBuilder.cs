@@ -10,7 +10,7 @@ using DrameTix.Instruments;
 using DrameTix.Providers;
 using Messages;
 
-using igfuOwohVbSY5pb4Ah;
+using StringTable;
 using MarketDataEntries;
 
 namespace QuoteBuilding

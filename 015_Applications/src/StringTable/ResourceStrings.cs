@@ -1,4 +1,4 @@
-namespace igfuOwohVbSY5pb4Ah
+namespace StringTable
 {
     /// <summary>
     /// The provider's hidden strings. The texts are not in the repository: each key gives a
