@@ -1,7 +1,7 @@
 namespace SecuritiesBrowser
 {
     using BoardModel;
-    using LgOJXh6Yss9CmwSnKv;
+    using SecurityItems;
     using MarketModel;
     using Securities;
     using SelectionDialogs;

@@ -1,4 +1,4 @@
-namespace LgOJXh6Yss9CmwSnKv
+namespace SecurityItems
 {
     using Securities;
     using System.Runtime.CompilerServices;
