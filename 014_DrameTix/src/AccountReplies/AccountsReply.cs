@@ -11,7 +11,7 @@ namespace AccountReplies
     /// </summary>
     internal class AccountsReply : TableReply
     {
-        public AccountsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(28))
+        public AccountsReply() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(28))
         {
         }
 
@@ -44,7 +44,7 @@ namespace AccountReplies
                 account = new Account();
                 account.treaty = row.GetInt(0);
                 account.full_name = row.GetString(1);
-                account.i_last_update = row.GetDate(2, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                account.i_last_update = row.GetDate(2, DateFields.DateField.Timestamp);
                 account.start_margin = row.GetDouble(3);
                 account.msg_margin = row.GetDouble(4);
                 account.min_margin = row.GetDouble(5);

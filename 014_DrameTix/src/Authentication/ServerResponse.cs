@@ -6,7 +6,7 @@ namespace Authentication
     /// </summary>
     internal class ServerResponse : TableReply
     {
-        public ServerResponse() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, ResourceStrings.StringTable.GetResource(5968))
+        public ServerResponse() : base(ReplyModes.ReplyMode.System, ResourceStrings.StringTable.GetResource(5968))
         {
         }
 

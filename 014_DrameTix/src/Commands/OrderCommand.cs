@@ -1,6 +1,6 @@
 using ResourceStrings;
-using gcVBj3KMcuMhr0bqpVZ;
-using lTXQvJ4ehTXbYNKqZem;
+using RecordKinds;
+using ReplyModes;
 namespace Commands {
     internal abstract class Command : OutgoingMessages.ReplyBase {
         protected abstract void OnSetFields(Fields.FieldList fields);

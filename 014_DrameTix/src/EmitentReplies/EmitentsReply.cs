@@ -10,7 +10,7 @@ namespace EmitentReplies
     /// </summary>
     internal class EmitentsReply : TableReply
     {
-        public EmitentsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(42))
+        public EmitentsReply() : base(ReplyModes.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(42))
         {
         }
 
@@ -49,7 +49,7 @@ namespace EmitentReplies
                 emitent.ind_code = row.GetString(4);
                 emitent.www = row.GetString(5);
                 emitent.country = row.GetString(6);
-                emitent.i_last_update = row.GetDate(7, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                emitent.i_last_update = row.GetDate(7, DateFields.DateField.Timestamp);
                 list.Add(emitent);
             }
             // Empty text gives an empty array.

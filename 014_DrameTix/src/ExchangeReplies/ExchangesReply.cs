@@ -11,7 +11,7 @@ namespace ExchangeReplies
     /// </summary>
     internal class ExchangesReply : TableReply
     {
-        public ExchangesReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(56))
+        public ExchangesReply() : base(ReplyModes.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(56))
         {
         }
 
@@ -44,7 +44,7 @@ namespace ExchangeReplies
                 exchange = new Exchange();
                 exchange.ex_code = row.GetString(0);
                 exchange.ex_name = row.GetString(1);
-                exchange.i_last_update = row.GetDate(2, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                exchange.i_last_update = row.GetDate(2, DateFields.DateField.Timestamp);
                 exchange.country_code = row.GetString(3);
                 list.Add(exchange);
             }

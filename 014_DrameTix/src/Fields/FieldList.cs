@@ -75,18 +75,18 @@ namespace Fields
         /// <summary>
         /// Any source other than Time or DateTime throws ArgumentException.
         /// </summary>
-        public DateTime GetDate(int index, vBbfyAKbrdieLBSEtHR.DateField source)
+        public DateTime GetDate(int index, DateFields.DateField source)
         {
             switch (source)
             {
-                case vBbfyAKbrdieLBSEtHR.DateField.Time:
+                case DateFields.DateField.Time:
                     {
                         int num = this.GetInt(index);
                         // Time fields count whole seconds from the fixed base date; for example 90
                         // gives that date at 00:01:30.
                         return new DateTime(1999, 1, 1).AddSeconds((double)num);
                     }
-                case vBbfyAKbrdieLBSEtHR.DateField.DateTime:
+                case DateFields.DateField.DateTime:
                     {
                         string str = this.GetString(index);
                         if (!string.IsNullOrEmpty(str))

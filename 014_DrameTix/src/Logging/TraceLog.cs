@@ -1,7 +1,7 @@
 namespace Logging
 {
     using Commands;
-    using gcVBj3KMcuMhr0bqpVZ;
+    using RecordKinds;
     using Messages2;
     using OutgoingMessages;
     using DrameTix;

@@ -1,7 +1,7 @@
 namespace MarketDataReplies
 {
     using Fields;
-    using lTXQvJ4ehTXbYNKqZem;
+    using ReplyModes;
     using Messages2;
     using DrameTix.AD.API;
     using System.Collections.Generic;
@@ -62,7 +62,7 @@ namespace MarketDataReplies
                 marketData.reserved_backward_cap = row.GetString(16);
                 // From here the indexes mix hex and decimal. 0x11 is 17, 20 follows 0x13 (19), and
                 // 30 follows 0x1d (29).
-                marketData.i_last_update = row.GetDate(0x11, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                marketData.i_last_update = row.GetDate(0x11, DateFields.DateField.Timestamp);
                 marketData.high_bid = row.GetDouble(0x12);
                 marketData.low_offer = row.GetDouble(0x13);
                 marketData.prev_price = row.GetDouble(20);

@@ -1,4 +1,4 @@
-namespace gcVBj3KMcuMhr0bqpVZ
+namespace RecordKinds
 {
     /// <summary>
     /// What a message is: a table reply from the server or a command to it. The log formats them
@@ -12,7 +12,7 @@ namespace gcVBj3KMcuMhr0bqpVZ
         QryAccount = Command
     }
 }
-namespace lTXQvJ4ehTXbYNKqZem
+namespace ReplyModes
 {
     /// <summary>
     /// The subject of a message, which picks its log category. Market data replies stream, so
@@ -28,7 +28,7 @@ namespace lTXQvJ4ehTXbYNKqZem
         Stream = MarketData
     }
 }
-namespace vBbfyAKbrdieLBSEtHR
+namespace DateFields
 {
     /// <summary>
     /// How a reply column holds a date: Time (a stamp) as whole seconds from the base date,

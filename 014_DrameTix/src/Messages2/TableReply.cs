@@ -18,7 +18,7 @@ namespace Messages2
         private FieldListCollection rows;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected TableReply(lTXQvJ4ehTXbYNKqZem.ReplyMode mode, string label) : base(gcVBj3KMcuMhr0bqpVZ.RecordKind.Table, mode, label)
+        protected TableReply(ReplyModes.ReplyMode mode, string label) : base(RecordKinds.RecordKind.Table, mode, label)
         {
         }
 

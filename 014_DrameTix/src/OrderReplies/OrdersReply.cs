@@ -10,7 +10,7 @@ namespace OrderReplies
     /// </summary>
     internal class OrdersReply : TableReply
     {
-        public OrdersReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(136))
+        public OrdersReply() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(136))
         {
         }
 
@@ -54,14 +54,14 @@ namespace OrderReplies
                 order.portfolio = row.GetString(10);
                 // Five dates are read as DateField.Formatted: ts_time, last_date, actv_time,
                 // drop_time and updt_time. Only i_last_update at column 15 uses Timestamp.
-                order.ts_time = row.GetDate(11, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                order.ts_time = row.GetDate(11, DateFields.DateField.Formatted);
                 order.comments = row.GetString(12);
                 order.place_code = row.GetString(13);
                 order.p_code = row.GetString(14);
-                order.i_last_update = row.GetDate(15, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                order.i_last_update = row.GetDate(15, DateFields.DateField.Timestamp);
                 // From here the indexes are mostly hex. 0x10 is 16, and the decimals 20, 30, 40
                 // and 50 follow 0x13, 0x1d, 0x27 and 0x31.
-                order.last_date = row.GetDate(0x10, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                order.last_date = row.GetDate(0x10, DateFields.DateField.Formatted);
                 order.stop_price = row.GetDouble(0x11);
                 order.price_curr = row.GetString(0x12);
                 order.non_exch = row.GetString(0x13);
@@ -71,17 +71,17 @@ namespace OrderReplies
                 // updt_new_price follows at 0x24 (36).
                 order.actv_grow_price = row.GetDouble(0x15);
                 order.actv_down_price = row.GetDouble(0x16);
-                order.actv_time = row.GetDate(0x17, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                order.actv_time = row.GetDate(0x17, DateFields.DateField.Formatted);
                 order.actv_kld_order_no = row.GetInt(0x18);
                 order.actv_stld_order_no = row.GetInt(0x19);
                 order.drop_grow_price = row.GetDouble(0x1a);
                 order.drop_down_price = row.GetDouble(0x1b);
-                order.drop_time = row.GetDate(0x1c, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                order.drop_time = row.GetDate(0x1c, DateFields.DateField.Formatted);
                 order.drop_kld_order_no = row.GetInt(0x1d);
                 order.drop_stld_order_no = row.GetInt(30);
                 order.updt_grow_price = row.GetDouble(0x1f);
                 order.updt_down_price = row.GetDouble(0x20);
-                order.updt_time = row.GetDate(0x21, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                order.updt_time = row.GetDate(0x21, DateFields.DateField.Formatted);
                 order.updt_kld_order_no = row.GetInt(0x22);
                 order.updt_stld_order_no = row.GetInt(0x23);
                 order.updt_new_price = row.GetDouble(0x24);

@@ -7,12 +7,12 @@ namespace OutgoingMessages
     internal class ReplyBase
     {
         protected string content;
-        private gcVBj3KMcuMhr0bqpVZ.RecordKind kind;
-        private lTXQvJ4ehTXbYNKqZem.ReplyMode mode;
+        private RecordKinds.RecordKind kind;
+        private ReplyModes.ReplyMode mode;
         private string label;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected ReplyBase(gcVBj3KMcuMhr0bqpVZ.RecordKind kind, lTXQvJ4ehTXbYNKqZem.ReplyMode mode, string label)
+        protected ReplyBase(RecordKinds.RecordKind kind, ReplyModes.ReplyMode mode, string label)
         {
             SetKind(kind);
             SetMode(mode);
@@ -24,28 +24,28 @@ namespace OutgoingMessages
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        public gcVBj3KMcuMhr0bqpVZ.RecordKind GetKind()
+        public RecordKinds.RecordKind GetKind()
         {
             return kind;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetKind(gcVBj3KMcuMhr0bqpVZ.RecordKind value)
+        private void SetKind(RecordKinds.RecordKind value)
         {
             kind = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        public lTXQvJ4ehTXbYNKqZem.ReplyMode GetMode()
+        public ReplyModes.ReplyMode GetMode()
         {
             return mode;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetMode(lTXQvJ4ehTXbYNKqZem.ReplyMode value)
+        private void SetMode(ReplyModes.ReplyMode value)
         {
             mode = value;
         }

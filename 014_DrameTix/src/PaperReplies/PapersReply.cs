@@ -10,7 +10,7 @@ namespace PaperReplies
     /// </summary>
     internal class PapersReply : TableReply
     {
-        public PapersReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(122))
+        public PapersReply() : base(ReplyModes.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(122))
         {
         }
 
@@ -52,13 +52,13 @@ namespace PaperReplies
                 paper.cup_size = row.GetDouble(8);
                 // cup_date and mat_date are read as DateField.Formatted. The two stamps at column
                 // 15 and column 0x1a (26) are read as Timestamp.
-                paper.cup_date = row.GetDate(9, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                paper.cup_date = row.GetDate(9, DateFields.DateField.Formatted);
                 paper.cup_period = row.GetInt(10);
                 paper.nominal = row.GetDouble(11);
-                paper.mat_date = row.GetDate(12, vBbfyAKbrdieLBSEtHR.DateField.Formatted);
+                paper.mat_date = row.GetDate(12, DateFields.DateField.Formatted);
                 paper.allow_pawn = row.GetString(13);
                 paper.sum_limit = row.GetDouble(14);
-                paper.i_last_update = row.GetDate(15, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                paper.i_last_update = row.GetDate(15, DateFields.DateField.Timestamp);
                 // From here the indexes are hex with a few decimals mixed in. 0x10 is 16, 20
                 // follows 0x13 (19), and 30 follows 0x1d (29).
                 paper.expired = row.GetString(0x10);
@@ -71,7 +71,7 @@ namespace PaperReplies
                 paper.mk_short_repo = row.GetDouble(0x17);
                 paper.mk_long_repo = row.GetDouble(0x18);
                 paper.price_step = row.GetDouble(0x19);
-                paper.create_date = row.GetDate(0x1a, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                paper.create_date = row.GetDate(0x1a, DateFields.DateField.Timestamp);
                 paper.base_paper_no = row.GetInt(0x1b);
                 paper.just_inserted = row.GetInt(0x1c);
                 paper.go_buy = row.GetDouble(0x1d);

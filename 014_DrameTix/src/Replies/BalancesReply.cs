@@ -1,4 +1,4 @@
-using vBbfyAKbrdieLBSEtHR;
+using DateFields;
 namespace Replies {
     /// <summary>
     /// Parses a position-balance table reply into Balance records. There are 36 positional columns,
@@ -6,7 +6,7 @@ namespace Replies {
     /// column is a double.
     /// </summary>
     internal class BalancesReply : Messages2.TableReply {
-        public BalancesReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(800)) {
+        public BalancesReply() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(800)) {
         }
 
         private DrameTix.AD.API.Balance[] balances;

@@ -1,5 +1,5 @@
-using vBbfyAKbrdieLBSEtHR;
-using lTXQvJ4ehTXbYNKqZem;
+using DateFields;
+using ReplyModes;
 namespace Replies {
     /// <summary>
     /// Parses a document-template table reply into DocTemplate records, one per row. Columns are

@@ -11,7 +11,7 @@ namespace SubAccountReplies
     /// </summary>
     internal class SubAccountsReply : TableReply
     {
-        public SubAccountsReply() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(14))
+        public SubAccountsReply() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(14))
         {
         }
 
@@ -48,7 +48,7 @@ namespace SubAccountReplies
                 subAccount.treaty = row.GetInt(2);
                 subAccount.toy = row.GetString(3);
                 subAccount.allow_debet = row.GetString(4);
-                subAccount.i_last_update = row.GetDate(5, vBbfyAKbrdieLBSEtHR.DateField.Timestamp);
+                subAccount.i_last_update = row.GetDate(5, DateFields.DateField.Timestamp);
                 subAccount.unsecured_limit = row.GetDouble(6);
                 subAccount.start_margin = row.GetDouble(7);
                 subAccount.msg_margin = row.GetDouble(8);

@@ -6,14 +6,14 @@ namespace Design.Active2
     using DrameTix.AD.API;
     using Messages2;
     using Fields;
-    using vBbfyAKbrdieLBSEtHR;
+    using DateFields;
 
     /// <summary>
     /// Table reply whose rows are turned into Active records.
     /// </summary>
     internal class ActiveListContent : TableReply
     {
-        public ActiveListContent() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(4694))
+        public ActiveListContent() : base(ReplyModes.ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(4694))
         {
         }
 

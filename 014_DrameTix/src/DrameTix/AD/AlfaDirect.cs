@@ -25,7 +25,7 @@ using Messages2;
 using ErrorDetails;
 using ErrorArgs;
 using OutgoingArgs;
-using lTXQvJ4ehTXbYNKqZem;
+using ReplyModes;
 using Logging;
 using NativeErrors;
 using SubAccountReplies;

@@ -7,7 +7,7 @@ namespace DrameTix.AD.API
 {
     internal class AuthCommand : Command
     {
-        public AuthCommand() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "Auth")
+        public AuthCommand() : base(ReplyModes.ReplyMode.System, "Auth")
         {
         }
 

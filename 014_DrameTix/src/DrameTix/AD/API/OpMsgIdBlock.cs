@@ -9,7 +9,7 @@ namespace DrameTix.AD.API
     /// </summary>
     internal class OpMsgIdBlock : TableReply
     {
-        public OpMsgIdBlock() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(100))
+        public OpMsgIdBlock() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(100))
         {
         }
 

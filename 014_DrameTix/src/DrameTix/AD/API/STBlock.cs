@@ -1,7 +1,7 @@
 using Messages2;
 using System;
 using System.Runtime.CompilerServices;
-using vBbfyAKbrdieLBSEtHR;
+using DateFields;
 
 namespace DrameTix.AD.API
 {
@@ -10,7 +10,7 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class STBlock : TableReply
 	{
-		public STBlock() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, ResourceStrings.StringTable.GetResource(5756))
+		public STBlock() : base(ReplyModes.ReplyMode.System, ResourceStrings.StringTable.GetResource(5756))
 		{
 		}
 

@@ -3,7 +3,7 @@ using Messages2;
 using System;
 using System.Runtime.CompilerServices;
 using System.Text;
-using vBbfyAKbrdieLBSEtHR;
+using DateFields;
 
 namespace DrameTix.AD.API
 {
@@ -13,7 +13,7 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class SessionInfo : TableReply
 	{
-		public SessionInfo() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "SessionInfo")
+		public SessionInfo() : base(ReplyModes.ReplyMode.System, "SessionInfo")
 		{
 		}
 

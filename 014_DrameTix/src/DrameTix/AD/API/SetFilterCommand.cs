@@ -15,7 +15,7 @@ namespace DrameTix.AD.API
 	/// </summary>
 	internal class SetFilterCommand : Command
 	{
-		public SetFilterCommand() : base(lTXQvJ4ehTXbYNKqZem.ReplyMode.System, "SetFilter")
+		public SetFilterCommand() : base(ReplyModes.ReplyMode.System, "SetFilter")
 		{
 		}
 
