@@ -390,7 +390,7 @@ namespace Interop.SmallRecord
     }
 }
 
-namespace HrZAjTq6GpLZsPVH38
+namespace Interop.SurfaceRecord
 {
     /// <summary>
     /// Pointer fields occupy 8 bytes, so these offsets assume a 64-bit process; in a 32-bit process

@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using HrZAjTq6GpLZsPVH38;
+using Interop.SurfaceRecord;
 using Interop.UnionRecordB;
 
 namespace Layouts.Message148;
