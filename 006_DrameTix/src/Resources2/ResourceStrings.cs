@@ -6,14 +6,9 @@ namespace Resources2
     /// </summary>
     internal static class ResourceStrings
     {
-        internal static string FcAfzRWuFh(int key)
-        {
-            return "S" + key;
-        }
-
         internal static string GetString(int key)
         {
-            return FcAfzRWuFh(key);
+            return "S" + key;
         }
     }
 }

@@ -17,9 +17,9 @@ namespace AsyncLogging
 		public AsyncLogWriter()
 		{
 			this.queue = new BlockingQueues.BlockingQueue<LogEntry>();
-			this.logFile = new LogFile(ResourceLookup.Messages.MA4DZw7oBT(7812));
+			this.logFile = new LogFile(ResourceLookup.Messages.GetString(7812));
 			Thread thread = new Thread(new ParameterizedThreadStart(this.ProcessEntries));
-			thread.Name = ResourceLookup.Messages.MA4DZw7oBT(7830);
+			thread.Name = ResourceLookup.Messages.GetString(7830);
 			// A background thread does not keep the process alive at exit.
 			thread.IsBackground = true;
 			// Set before Start so that the loop does not end on its first check.
@@ -49,7 +49,7 @@ namespace AsyncLogging
 						{
 							LogEntry entry = array[i];
 							string text = string.Format(entry.GetFormat(), entry.GetArguments());
-							this.logFile.WriteLine(string.Format(CultureInfo.InvariantCulture, ResourceLookup.Messages.MA4DZw7oBT(7864), new object[]
+							this.logFile.WriteLine(string.Format(CultureInfo.InvariantCulture, ResourceLookup.Messages.GetString(7864), new object[]
 							{
 								entry.GetTimestamp(),
 								entry.GetLogType(),

@@ -12,7 +12,7 @@ namespace Contracts {
             this.ContractDate = date;
             // The hidden key format stands here as a placeholder without the parts, so the parts are
             // joined to it to keep the keys apart.
-            this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(17394), id, name, date), id, name, date);
+            this.key = string.Join("|", string.Format(ResourceLookup.Messages.GetString(17394), id, name, date), id, name, date);
         }
 
         public string GetContractCode() {

@@ -8,7 +8,7 @@ namespace Keys {
         public TaggedKey(string name, int orderq) {
             // The hidden key format stands here as a placeholder without the parts, so the parts are
             // joined to it to keep the keys apart.
-            this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), name, orderq), name, orderq);
+            this.key = string.Join("|", string.Format(ResourceLookup.Messages.GetString(7942), name, orderq), name, orderq);
         }
 
         public override int GetHashCode() {

@@ -11,11 +11,6 @@ namespace ResourceLookup
             return "S" + key;
         }
 
-        internal static string MA4DZw7oBT(int key)
-        {
-            return GetString(key);
-        }
-
         /// <summary>
         /// Hidden resource names: the name's bytes stand for themselves.
         /// </summary>

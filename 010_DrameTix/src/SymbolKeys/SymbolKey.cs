@@ -11,7 +11,7 @@ namespace SymbolKeys
 		{
 			// The hidden key format stands here as a placeholder without the parts, so the parts are
 			// joined to it to keep the keys apart.
-			this.key = string.Join("|", string.Format(ResourceLookup.Messages.MA4DZw7oBT(7942), exchange, commodity), exchange, commodity);
+			this.key = string.Join("|", string.Format(ResourceLookup.Messages.GetString(7942), exchange, commodity), exchange, commodity);
 		}
 		public override int GetHashCode()
 		{

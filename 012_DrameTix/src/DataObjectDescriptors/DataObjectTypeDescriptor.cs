@@ -96,8 +96,8 @@ namespace DataObjectDescriptors
             if (this.properties == null)
             {
                 this.properties = new PropertyDescriptorCollection(null);
-                this.properties.Add(new ConstantProperties.ConstantPropertyDescriptor(StringTable.StringLookup.tEnQMxQSTJ(0xbdc), this.position.ToString()));
-                this.properties.Add(new ConstantProperties.ConstantPropertyDescriptor(StringTable.StringLookup.tEnQMxQSTJ(0xbf0), this.dataObject.DateTime.ToString()));
+                this.properties.Add(new ConstantProperties.ConstantPropertyDescriptor(StringTable.StringLookup.GetString(0xbdc), this.position.ToString()));
+                this.properties.Add(new ConstantProperties.ConstantPropertyDescriptor(StringTable.StringLookup.GetString(0xbf0), this.dataObject.DateTime.ToString()));
                 foreach (PropertyInfo info in this.dataObject.GetType().GetProperties())
                 {
                     // Inherited ViewAttribute markings count as well.

@@ -38,7 +38,7 @@ namespace DataObjectProperties
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ResetValue(object component)
         {
-            throw new Exception(StringTable.StringLookup.tEnQMxQSTJ(0xb6a));
+            throw new Exception(StringTable.StringLookup.GetString(0xb6a));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -91,7 +91,7 @@ namespace DataObjectProperties
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return StringTable.StringLookup.tEnQMxQSTJ(0xbc4);
+                return StringTable.StringLookup.GetString(0xbc4);
             }
         }
     }

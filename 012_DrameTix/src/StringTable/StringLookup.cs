@@ -15,10 +15,5 @@ namespace StringTable
         {
             return Get(key);
         }
-
-        internal static string tEnQMxQSTJ(int key)
-        {
-            return Get(key);
-        }
     }
 }

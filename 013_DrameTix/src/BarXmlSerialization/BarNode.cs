@@ -43,7 +43,7 @@ namespace BarXmlSerialization
 			[MethodImpl (MethodImplOptions.NoInlining)]
 			get
 			{
-				XmlAttribute attribute = node.Attributes[StringTable.StringTable.qAY0utrmPm (5262)];
+				XmlAttribute attribute = node.Attributes[StringTable.StringTable.GetString (5262)];
 				// Fails when the attribute is missing, since the lookup yields null, or when its
 				// text is not a BarType name.
 				return (BarType)Enum.Parse (typeof(BarType), attribute.Value);
@@ -51,7 +51,7 @@ namespace BarXmlSerialization
 			[MethodImpl (MethodImplOptions.NoInlining)]
 			set
 			{
-				XmlAttribute attribute = node.OwnerDocument.CreateAttribute (StringTable.StringTable.qAY0utrmPm (5274));
+				XmlAttribute attribute = node.OwnerDocument.CreateAttribute (StringTable.StringTable.GetString (5274));
 				// Appending an attribute whose name is already present replaces the old one, so
 				// repeated sets keep one value.
 				node.Attributes.Append (attribute);
@@ -64,7 +64,7 @@ namespace BarXmlSerialization
 			[MethodImpl (MethodImplOptions.NoInlining)]
 			get
 			{
-				XmlAttribute attribute = node.Attributes[StringTable.StringTable.qAY0utrmPm (5286)];
+				XmlAttribute attribute = node.Attributes[StringTable.StringTable.GetString (5286)];
 				// Invariant-culture parsing is not applied, so the value is read with the current
 				// culture's rules.
 				return long.Parse (attribute.Value);
@@ -72,7 +72,7 @@ namespace BarXmlSerialization
 			[MethodImpl (MethodImplOptions.NoInlining)]
 			set
 			{
-				XmlAttribute attribute = node.OwnerDocument.CreateAttribute (StringTable.StringTable.qAY0utrmPm (5298));
+				XmlAttribute attribute = node.OwnerDocument.CreateAttribute (StringTable.StringTable.GetString (5298));
 				node.Attributes.Append (attribute);
 				attribute.Value = value.ToString ();
 			}

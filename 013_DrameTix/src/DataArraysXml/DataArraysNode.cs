@@ -46,7 +46,7 @@ namespace DataArraysXml
 					return dataArray;
 				}
 			}
-			DataArray created = (DataArray)(XmlNode)node.OwnerDocument.CreateElement (StringTable.StringTable.qAY0utrmPm (5310));
+			DataArray created = (DataArray)(XmlNode)node.OwnerDocument.CreateElement (StringTable.StringTable.GetString (5310));
 			// The element is attached before its type is set, so it is already part of the
 			// document when written.
 			node.AppendChild (created);

@@ -6,7 +6,7 @@ namespace StringTable
     /// </summary>
     internal static class StringTable
     {
-        internal static string qAY0utrmPm(int key)
+        internal static string GetString(int key)
         {
             return "S" + key;
         }

@@ -72,7 +72,7 @@ namespace QuoteBuilding
                             quote.AskSize = size;
                             break;
                         default:
-                            list.Add(new MessageDataObject(string.Format(ResourceStrings.iRQF35eX17(182), item.EntryType().Value)));
+                            list.Add(new MessageDataObject(string.Format(ResourceStrings.GetString(182), item.EntryType().Value)));
                             break;
                     }
                     // Emits only once both sides have a nonzero price and size. After that, every
@@ -84,7 +84,7 @@ namespace QuoteBuilding
                 }
                 else
                 {
-                    list.Add(new MessageDataObject(string.Format(ResourceStrings.iRQF35eX17(244), item.UpdateAction())));
+                    list.Add(new MessageDataObject(string.Format(ResourceStrings.GetString(244), item.UpdateAction())));
                 }
             }
             return list.ToArray();

@@ -6,7 +6,7 @@ namespace StringTable
     /// </summary>
     internal static class ResourceStrings
     {
-        internal static string iRQF35eX17(int key)
+        internal static string GetString(int key)
         {
             return "S" + key;
         }

@@ -16,10 +16,5 @@ namespace Lookup
         {
             return GetString(key);
         }
-
-        internal static string lh5bTia31V(int key)
-        {
-            return GetString(key);
-        }
     }
 }

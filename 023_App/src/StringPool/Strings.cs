@@ -6,7 +6,7 @@ namespace StringPool
     /// </summary>
     internal static class Strings
     {
-        public static string ljn4CPSkaw(int key)
+        public static string GetString(int key)
         {
             return "S" + key;
         }

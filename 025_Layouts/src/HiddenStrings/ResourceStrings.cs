@@ -6,7 +6,7 @@ namespace HiddenStrings
     /// </summary>
     internal static class ResourceStrings
     {
-        internal static string acjB3jxG6Q(int key)
+        internal static string GetString(int key)
         {
             return "S" + key;
         }
@@ -14,7 +14,7 @@ namespace HiddenStrings
         /// <summary>
         /// Hidden resource names: the name's bytes stand for themselves.
         /// </summary>
-        internal static byte[] LOABqBDUOR(byte[] key)
+        internal static byte[] ComputeHash(byte[] key)
         {
             return key;
         }

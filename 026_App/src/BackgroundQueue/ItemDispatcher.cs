@@ -20,7 +20,7 @@ namespace BackgroundQueue {
 		public void Start() {
 			running = true;
 			Thread thread = new Thread(new ParameterizedThreadStart(Run));
-			thread.Name = ResourceStrings.TQlxxr3wd6(2326);
+			thread.Name = ResourceStrings.GetString(2326);
 			thread.IsBackground = true;
 			thread.Start();
 		}

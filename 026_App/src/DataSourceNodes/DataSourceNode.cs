@@ -24,7 +24,7 @@ namespace DataSourceNodes
 		{
 			this.exchangeNodes = new Dictionary<int, ExchangeNode>();
 			this.contractGroupNodes = new Dictionary<int, ContractGroupNode>();
-			this.Text = ResourceStrings.TQlxxr3wd6(444);
+			this.Text = ResourceStrings.GetString(444);
 			this.ImageIndex = (this.SelectedImageIndex = 2);
 		}
 

@@ -6,7 +6,7 @@ namespace HiddenStrings
 	/// </summary>
 	internal static class ResourceStrings
 	{
-		internal static string TQlxxr3wd6(int key)
+		internal static string GetString(int key)
 		{
 			return "S" + key;
 		}

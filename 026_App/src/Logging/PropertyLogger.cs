@@ -9,11 +9,11 @@ namespace Logging {
 		private LogFile logFile;
 
 		public PropertyLogger() {
-			logFile = new LogFile(ResourceStrings.TQlxxr3wd6(2356));
+			logFile = new LogFile(ResourceStrings.GetString(2356));
 		}
 
 		public void Log(string name, object data) {
-			string line = string.Format(ResourceStrings.TQlxxr3wd6(2366), name, FormatObject(data));
+			string line = string.Format(ResourceStrings.GetString(2366), name, FormatObject(data));
 			logFile.WriteLine(line, true);
 		}
 
@@ -24,25 +24,25 @@ namespace Logging {
 		private string FormatObject(object data) {
 			List<string> parts = new List<string>();
 			if (data == null) {
-				parts.Add(ResourceStrings.TQlxxr3wd6(2384));
+				parts.Add(ResourceStrings.GetString(2384));
 			} else {
 				Type type = data.GetType();
 				if (type.IsValueType || type == typeof(string)) {
-					parts.Add(string.Format(ResourceStrings.TQlxxr3wd6(2396), data));
+					parts.Add(string.Format(ResourceStrings.GetString(2396), data));
 				} else {
 					foreach (PropertyInfo property in type.GetProperties()) {
 						if ((property.PropertyType.IsValueType || property.PropertyType == typeof(string)) && property.GetIndexParameters().Length == 0) {
 							// A getter that throws propagates out of Log, and indexed properties
 							// are skipped.
 							object value = property.GetValue(data, null);
-							string text = value == null ? ResourceStrings.TQlxxr3wd6(2384) : value.ToString();
-							parts.Add(string.Format(ResourceStrings.TQlxxr3wd6(2418), property.Name, text));
+							string text = value == null ? ResourceStrings.GetString(2384) : value.ToString();
+							parts.Add(string.Format(ResourceStrings.GetString(2418), property.Name, text));
 						}
 					}
 				}
 			}
 			// An object with no matching properties yields an empty string.
-			return string.Join(ResourceStrings.TQlxxr3wd6(2436), parts);
+			return string.Join(ResourceStrings.GetString(2436), parts);
 		}
 	}
 }

@@ -76,7 +76,7 @@ namespace OecContractBrowser
             }
             // When not connected, both views stay empty and only a suffix is appended to the
             // caption; calling this again appends it again.
-            Text += HiddenStrings.ResourceStrings.TQlxxr3wd6(1142);
+            Text += HiddenStrings.ResourceStrings.GetString(1142);
         }
 
         private void closeMenuItem_Click(object sender, EventArgs e)
@@ -172,7 +172,7 @@ namespace OecContractBrowser
         {
             // The count shown is the number of contracts in the selected node, e.g. 12 contracts
             // gives the formatted text with 12.
-            statusStrip.Items[0].Text = string.Format(HiddenStrings.ResourceStrings.TQlxxr3wd6(1178), contracts.Count);
+            statusStrip.Items[0].Text = string.Format(HiddenStrings.ResourceStrings.GetString(1178), contracts.Count);
         }
 
         protected override void Dispose(bool disposing)
@@ -226,25 +226,25 @@ namespace OecContractBrowser
             SuspendLayout();
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenuItem });
             menuStrip.Location = new Point(0, 0);
-            menuStrip.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1210);
+            menuStrip.Name = HiddenStrings.ResourceStrings.GetString(1210);
             menuStrip.Size = new Size(723, 24);
             menuStrip.TabIndex = 0;
-            menuStrip.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1232);
+            menuStrip.Text = HiddenStrings.ResourceStrings.GetString(1232);
             fileMenuItem.DropDownItems.AddRange(new ToolStripItem[] { closeMenuItem });
-            fileMenuItem.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1256);
+            fileMenuItem.Name = HiddenStrings.ResourceStrings.GetString(1256);
             fileMenuItem.Size = new Size(35, 20);
-            fileMenuItem.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1276);
-            closeMenuItem.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1288);
+            fileMenuItem.Text = HiddenStrings.ResourceStrings.GetString(1276);
+            closeMenuItem.Name = HiddenStrings.ResourceStrings.GetString(1288);
             closeMenuItem.Size = new Size(111, 22);
-            closeMenuItem.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(190);
+            closeMenuItem.Text = HiddenStrings.ResourceStrings.GetString(190);
             closeMenuItem.Click += closeMenuItem_Click;
             statusStrip.Items.AddRange(new ToolStripItem[] { statusLabel });
             statusStrip.Location = new Point(0, 377);
-            statusStrip.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1320);
+            statusStrip.Name = HiddenStrings.ResourceStrings.GetString(1320);
             statusStrip.Size = new Size(723, 22);
             statusStrip.TabIndex = 1;
-            statusStrip.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1346);
-            statusLabel.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1374);
+            statusStrip.Text = HiddenStrings.ResourceStrings.GetString(1346);
+            statusLabel.Name = HiddenStrings.ResourceStrings.GetString(1374);
             statusLabel.Size = new Size(0, 17);
             tabControl.Controls.Add(contractsTabPage);
             tabControl.Controls.Add(accountsTabPage);
@@ -252,7 +252,7 @@ namespace OecContractBrowser
             tabControl.ImageList = treeImageList;
             tabControl.Location = new Point(0, 24);
             tabControl.Multiline = true;
-            tabControl.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1420);
+            tabControl.Name = HiddenStrings.ResourceStrings.GetString(1420);
             tabControl.SelectedIndex = 0;
             tabControl.Size = new Size(723, 353);
             tabControl.TabIndex = 2;
@@ -261,11 +261,11 @@ namespace OecContractBrowser
             contractsTabPage.Controls.Add(contractTreeView);
             contractsTabPage.ImageIndex = 2;
             contractsTabPage.Location = new Point(4, 23);
-            contractsTabPage.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1444);
+            contractsTabPage.Name = HiddenStrings.ResourceStrings.GetString(1444);
             contractsTabPage.Padding = new Padding(3);
             contractsTabPage.Size = new Size(715, 326);
             contractsTabPage.TabIndex = 0;
-            contractsTabPage.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1464);
+            contractsTabPage.Text = HiddenStrings.ResourceStrings.GetString(1464);
             contractsTabPage.UseVisualStyleBackColor = true;
             contractListView.Columns.AddRange(new ColumnHeader[] { contractColumnHeader1, contractColumnHeader2, contractColumnHeader3, contractColumnHeader4, contractColumnHeader5 });
             contractListView.ContextMenuStrip = contractContextMenu;
@@ -276,7 +276,7 @@ namespace OecContractBrowser
             contractListView.HideSelection = false;
             contractListView.Location = new Point(191, 3);
             contractListView.MultiSelect = false;
-            contractListView.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1486);
+            contractListView.Name = HiddenStrings.ResourceStrings.GetString(1486);
             contractListView.ShowGroups = false;
             contractListView.ShowItemToolTips = true;
             contractListView.Size = new Size(521, 320);
@@ -285,30 +285,30 @@ namespace OecContractBrowser
             contractListView.UseCompatibleStateImageBehavior = false;
             contractListView.View = View.Details;
             contractListView.DoubleClick += contractListView_DoubleClick;
-            contractColumnHeader1.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1514);
+            contractColumnHeader1.Text = HiddenStrings.ResourceStrings.GetString(1514);
             contractColumnHeader1.Width = 74;
-            contractColumnHeader2.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(602);
+            contractColumnHeader2.Text = HiddenStrings.ResourceStrings.GetString(602);
             contractColumnHeader2.TextAlign = HorizontalAlignment.Right;
             contractColumnHeader2.Width = 84;
-            contractColumnHeader3.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(666);
+            contractColumnHeader3.Text = HiddenStrings.ResourceStrings.GetString(666);
             contractColumnHeader3.TextAlign = HorizontalAlignment.Right;
             contractColumnHeader3.Width = 69;
-            contractColumnHeader4.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(42);
+            contractColumnHeader4.Text = HiddenStrings.ResourceStrings.GetString(42);
             contractColumnHeader4.TextAlign = HorizontalAlignment.Right;
             contractColumnHeader4.Width = 64;
-            contractColumnHeader5.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1538);
+            contractColumnHeader5.Text = HiddenStrings.ResourceStrings.GetString(1538);
             contractColumnHeader5.TextAlign = HorizontalAlignment.Right;
             contractColumnHeader5.Width = 107;
             contractContextMenu.Items.AddRange(new ToolStripItem[] { showContractMenuItem });
-            contractContextMenu.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1566);
+            contractContextMenu.Name = HiddenStrings.ResourceStrings.GetString(1566);
             contractContextMenu.Size = new Size(155, 26);
             contractContextMenu.Opening += contractContextMenu_Opening;
-            showContractMenuItem.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1594);
+            showContractMenuItem.Name = HiddenStrings.ResourceStrings.GetString(1594);
             showContractMenuItem.Size = new Size(154, 22);
-            showContractMenuItem.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1638);
+            showContractMenuItem.Text = HiddenStrings.ResourceStrings.GetString(1638);
             showContractMenuItem.Click += showContractMenuItem_Click;
             splitter.Location = new Point(187, 3);
-            splitter.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1672);
+            splitter.Name = HiddenStrings.ResourceStrings.GetString(1672);
             splitter.Size = new Size(4, 320);
             splitter.TabIndex = 1;
             splitter.TabStop = false;
@@ -317,7 +317,7 @@ namespace OecContractBrowser
             contractTreeView.ImageIndex = 0;
             contractTreeView.ImageList = treeImageList;
             contractTreeView.Location = new Point(3, 3);
-            contractTreeView.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1694);
+            contractTreeView.Name = HiddenStrings.ResourceStrings.GetString(1694);
             contractTreeView.SelectedImageIndex = 0;
             contractTreeView.ShowLines = false;
             contractTreeView.ShowRootLines = false;
@@ -325,19 +325,19 @@ namespace OecContractBrowser
             contractTreeView.TabIndex = 0;
             contractTreeView.AfterSelect += contractTreeView_AfterSelect;
             contractTreeView.MouseDown += contractTreeView_MouseDown;
-            treeImageList.ImageStream = (ImageListStreamer)resources.GetObject(HiddenStrings.ResourceStrings.TQlxxr3wd6(1722));
+            treeImageList.ImageStream = (ImageListStreamer)resources.GetObject(HiddenStrings.ResourceStrings.GetString(1722));
             treeImageList.TransparentColor = Color.Transparent;
-            treeImageList.Images.SetKeyName(0, HiddenStrings.ResourceStrings.TQlxxr3wd6(1762));
-            treeImageList.Images.SetKeyName(1, HiddenStrings.ResourceStrings.TQlxxr3wd6(1824));
-            treeImageList.Images.SetKeyName(2, HiddenStrings.ResourceStrings.TQlxxr3wd6(1872));
-            treeImageList.Images.SetKeyName(3, HiddenStrings.ResourceStrings.TQlxxr3wd6(1898));
+            treeImageList.Images.SetKeyName(0, HiddenStrings.ResourceStrings.GetString(1762));
+            treeImageList.Images.SetKeyName(1, HiddenStrings.ResourceStrings.GetString(1824));
+            treeImageList.Images.SetKeyName(2, HiddenStrings.ResourceStrings.GetString(1872));
+            treeImageList.Images.SetKeyName(3, HiddenStrings.ResourceStrings.GetString(1898));
             accountsTabPage.Controls.Add(accountListView);
             accountsTabPage.ImageIndex = 3;
             accountsTabPage.Location = new Point(4, 23);
-            accountsTabPage.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1934);
+            accountsTabPage.Name = HiddenStrings.ResourceStrings.GetString(1934);
             accountsTabPage.Size = new Size(715, 326);
             accountsTabPage.TabIndex = 1;
-            accountsTabPage.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(1954);
+            accountsTabPage.Text = HiddenStrings.ResourceStrings.GetString(1954);
             accountsTabPage.UseVisualStyleBackColor = true;
             accountListView.Columns.AddRange(new ColumnHeader[] { accountColumnHeader1, accountColumnHeader2, accountColumnHeader3, accountColumnHeader4 });
             accountListView.ContextMenuStrip = accountContextMenu;
@@ -348,7 +348,7 @@ namespace OecContractBrowser
             accountListView.HideSelection = false;
             accountListView.Location = new Point(0, 0);
             accountListView.MultiSelect = false;
-            accountListView.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(1974);
+            accountListView.Name = HiddenStrings.ResourceStrings.GetString(1974);
             accountListView.ShowGroups = false;
             accountListView.ShowItemToolTips = true;
             accountListView.Size = new Size(715, 326);
@@ -356,25 +356,25 @@ namespace OecContractBrowser
             accountListView.TabIndex = 0;
             accountListView.UseCompatibleStateImageBehavior = false;
             accountListView.View = View.Details;
-            accountColumnHeader1.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(638);
+            accountColumnHeader1.Text = HiddenStrings.ResourceStrings.GetString(638);
             accountColumnHeader1.Width = 76;
-            accountColumnHeader2.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(602);
+            accountColumnHeader2.Text = HiddenStrings.ResourceStrings.GetString(602);
             accountColumnHeader2.Width = 86;
-            accountColumnHeader3.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(740);
+            accountColumnHeader3.Text = HiddenStrings.ResourceStrings.GetString(740);
             accountColumnHeader3.Width = 96;
-            accountColumnHeader4.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(2000);
+            accountColumnHeader4.Text = HiddenStrings.ResourceStrings.GetString(2000);
             accountColumnHeader4.Width = 96;
             accountContextMenu.Items.AddRange(new ToolStripItem[] { showAccountMenuItem });
-            accountContextMenu.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(2012);
+            accountContextMenu.Name = HiddenStrings.ResourceStrings.GetString(2012);
             accountContextMenu.Size = new Size(165, 26);
             accountContextMenu.Opening += accountContextMenu_Opening;
-            showAccountMenuItem.Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(2038);
+            showAccountMenuItem.Name = HiddenStrings.ResourceStrings.GetString(2038);
             showAccountMenuItem.Size = new Size(164, 22);
-            showAccountMenuItem.Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(2082);
+            showAccountMenuItem.Text = HiddenStrings.ResourceStrings.GetString(2082);
             showAccountMenuItem.Click += showAccountMenuItem_Click;
-            contractImageList.ImageStream = (ImageListStreamer)resources.GetObject(HiddenStrings.ResourceStrings.TQlxxr3wd6(2118));
+            contractImageList.ImageStream = (ImageListStreamer)resources.GetObject(HiddenStrings.ResourceStrings.GetString(2118));
             contractImageList.TransparentColor = Color.Transparent;
-            contractImageList.Images.SetKeyName(0, HiddenStrings.ResourceStrings.TQlxxr3wd6(2170));
+            contractImageList.Images.SetKeyName(0, HiddenStrings.ResourceStrings.GetString(2170));
             accountImageList.ColorDepth = ColorDepth.Depth32Bit;
             accountImageList.ImageSize = new Size(16, 16);
             accountImageList.TransparentColor = Color.Transparent;
@@ -384,13 +384,13 @@ namespace OecContractBrowser
             Controls.Add(tabControl);
             Controls.Add(statusStrip);
             Controls.Add(menuStrip);
-            Icon = (Icon)resources.GetObject(HiddenStrings.ResourceStrings.TQlxxr3wd6(2214));
+            Icon = (Icon)resources.GetObject(HiddenStrings.ResourceStrings.GetString(2214));
             MainMenuStrip = menuStrip;
             MinimizeBox = false;
-            Name = HiddenStrings.ResourceStrings.TQlxxr3wd6(2238);
+            Name = HiddenStrings.ResourceStrings.GetString(2238);
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            Text = HiddenStrings.ResourceStrings.TQlxxr3wd6(2272);
+            Text = HiddenStrings.ResourceStrings.GetString(2272);
             menuStrip.ResumeLayout(false);
             menuStrip.PerformLayout();
             statusStrip.ResumeLayout(false);

@@ -39,7 +39,7 @@ namespace ReadOnlyProperties
 			{
 				// Throws because the descriptor belongs to no component type; grids that ask for
 				// it will get an exception.
-				throw new Exception(ResourceStrings.TQlxxr3wd6(474));
+				throw new Exception(ResourceStrings.GetString(474));
 			}
 		}
 
@@ -72,14 +72,14 @@ namespace ReadOnlyProperties
 		public override void ResetValue(object component)
 		{
 			// Throws, which is consistent with CanResetValue returning false.
-			throw new Exception(ResourceStrings.TQlxxr3wd6(474));
+			throw new Exception(ResourceStrings.GetString(474));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void SetValue(object component, object value)
 		{
 			// Throws instead of ignoring the write, in line with IsReadOnly returning true.
-			throw new Exception(ResourceStrings.TQlxxr3wd6(474));
+			throw new Exception(ResourceStrings.GetString(474));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

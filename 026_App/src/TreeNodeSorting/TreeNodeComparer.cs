@@ -38,7 +38,7 @@ namespace TreeNodeSorting
 			}
 			// Any other pair of node types is not sortable and throws, so only these two node
 			// kinds may be siblings in a tree using this comparer.
-			throw new Exception(ResourceStrings.TQlxxr3wd6(564));
+			throw new Exception(ResourceStrings.GetString(564));
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Comparers
                 default:
                     // Any other direction value throws here, on the first comparison rather than
                     // at construction.
-                    throw new System.NotSupportedException(string.Format(StringLookup.ResourceStrings.lsDtWaeZT(100), direction));
+                    throw new System.NotSupportedException(string.Format(StringLookup.ResourceStrings.GetString(100), direction));
             }
         }
     }

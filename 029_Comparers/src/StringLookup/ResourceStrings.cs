@@ -6,7 +6,7 @@ namespace StringLookup
     /// </summary>
     internal static class ResourceStrings
     {
-        internal static string lsDtWaeZT(int key)
+        internal static string GetString(int key)
         {
             return "S" + key;
         }

@@ -23,7 +23,7 @@ internal class InstrumentKey2
         this.Account = account;
         // The key is built once from the four parts; Equals, GetHashCode and ToString all rely on
         // it, which is why the setters are private.
-        this.key = string.Format(StringTable.StringTable.zxJdBvnFQ4(0x121c), new object[] { symbol, exchange, currency, account });
+        this.key = string.Format(StringTable.StringTable.GetString(0x121c), new object[] { symbol, exchange, currency, account });
     }
 
     /// <summary>

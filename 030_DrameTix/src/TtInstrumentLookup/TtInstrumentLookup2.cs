@@ -90,7 +90,7 @@ namespace TtInstrumentLookup
                 return;
             }
 
-            logger(LogType.Info, StringTable.StringTable.zxJdBvnFQ4(914), new object[] { new LogWrapper(productKey) });
+            logger(LogType.Info, StringTable.StringTable.GetString(914), new object[] { new LogWrapper(productKey) });
             // Start runs outside the lock, so an update that arrives quickly can take syncRoot
             // without deadlocking against this caller.
             if (lookup != null)
@@ -105,7 +105,7 @@ namespace TtInstrumentLookup
         /// </summary>
         private static void OnLookupUpdate(object sender, TradingTechnologies.TTAPI.InstrumentLookupSubscriptionEventArgs e)
         {
-            logger(LogType.Info, StringTable.StringTable.zxJdBvnFQ4(988), new object[] { e.IsFinal, new LogWrapper(e.Error), new LogWrapper(e.Instrument) });
+            logger(LogType.Info, StringTable.StringTable.GetString(988), new object[] { e.IsFinal, new LogWrapper(e.Error), new LogWrapper(e.Instrument) });
             TradingTechnologies.TTAPI.InstrumentLookupSubscription lookup = (TradingTechnologies.TTAPI.InstrumentLookupSubscription)sender;
             InstrumentIdentities.InstrumentIdentity productKey = (InstrumentIdentities.InstrumentIdentity)lookup.Tag;
             LookupSubscriber[] subscribers = null;
@@ -151,10 +151,10 @@ namespace TtInstrumentLookup
             ttProductKey = new InstrumentIdentities.InstrumentIdentity();
             priceMultiplier = 1.0m;
             errorString = null;
-            ttProductKey.SetMarket(instrument.GetSecurityExchange(StringTable.StringTable.zxJdBvnFQ4(1116)));
+            ttProductKey.SetMarket(instrument.GetSecurityExchange(StringTable.StringTable.GetString(1116)));
             if (string.IsNullOrEmpty(ttProductKey.GetMarket()))
             {
-                errorString = string.Format(StringTable.StringTable.zxJdBvnFQ4(1132), instrument.Symbol);
+                errorString = string.Format(StringTable.StringTable.GetString(1132), instrument.Symbol);
                 return false;
             }
 
@@ -165,11 +165,11 @@ namespace TtInstrumentLookup
             }
             else
             {
-                errorString = string.Format(StringTable.StringTable.zxJdBvnFQ4(1190), instrument.SecurityType);
+                errorString = string.Format(StringTable.StringTable.GetString(1190), instrument.SecurityType);
                 return false;
             }
 
-            string symbol = instrument.GetSymbol(StringTable.StringTable.zxJdBvnFQ4(1116));
+            string symbol = instrument.GetSymbol(StringTable.StringTable.GetString(1116));
             string[] parts = symbol.Split(new char[] { '|' });
             // A blank first part falls back to the raw symbol as it stands, without trimming.
             if (parts.Length > 0 && !string.IsNullOrWhiteSpace(parts[0]))
@@ -187,7 +187,7 @@ namespace TtInstrumentLookup
             }
             else
             {
-                ttProductKey.SetSeries(instrument.MaturityDate.ToString(StringTable.StringTable.zxJdBvnFQ4(1266), CultureInfo.InvariantCulture));
+                ttProductKey.SetSeries(instrument.MaturityDate.ToString(StringTable.StringTable.GetString(1266), CultureInfo.InvariantCulture));
             }
 
             decimal multiplier;

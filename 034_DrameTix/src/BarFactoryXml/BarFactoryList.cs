@@ -47,7 +47,7 @@ namespace BarFactoryXml
 
 		internal void AddItem(BarFactoryItem factoryItem)
 		{
-			XmlNode xmlNode = this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.pScojX6ue0(1838));
+			XmlNode xmlNode = this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.GetString(1838));
 			BarItemXml.BarFactoryItemNode item = (BarItemXml.BarFactoryItemNode)xmlNode;
 			item.Enabled = factoryItem.Enabled;
 			item.BarType = factoryItem.BarType;

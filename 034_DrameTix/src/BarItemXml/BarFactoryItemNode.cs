@@ -32,7 +32,7 @@ namespace BarItemXml
 			{
 				// A missing attribute reads as BarType.Time. A present but unknown name makes
 				// Enum.Parse throw.
-				XmlAttribute xmlAttribute = this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1850)];
+				XmlAttribute xmlAttribute = this.node.Attributes[StringTables.ResourceLookup.GetString(1850)];
 				if (xmlAttribute != null)
 				{
 					return (BarType)Enum.Parse(typeof(BarType), xmlAttribute.Value);
@@ -41,7 +41,7 @@ namespace BarItemXml
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1850));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1850));
 				// Append replaces any attribute with the same name, so setting the property twice
 				// leaves one value.
 				this.node.Attributes.Append(xmlAttribute);
@@ -55,11 +55,11 @@ namespace BarItemXml
 			{
 				// Unlike BarType there is no default. A missing attribute throws
 				// NullReferenceException, and non-numeric text throws FormatException.
-				return long.Parse(this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1862)].Value);
+				return long.Parse(this.node.Attributes[StringTables.ResourceLookup.GetString(1862)].Value);
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1862));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1862));
 				xmlAttribute.Value = value.ToString();
 				this.node.Attributes.Append(xmlAttribute);
 			}
@@ -71,11 +71,11 @@ namespace BarItemXml
 			{
 				// bool.Parse accepts True or False in any case, which covers what bool.ToString
 				// writes.
-				return bool.Parse(this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1874)].Value);
+				return bool.Parse(this.node.Attributes[StringTables.ResourceLookup.GetString(1874)].Value);
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1874));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1874));
 				xmlAttribute.Value = value.ToString();
 				this.node.Attributes.Append(xmlAttribute);
 			}

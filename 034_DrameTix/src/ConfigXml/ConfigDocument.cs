@@ -11,18 +11,18 @@ namespace ConfigXml
 	{
 		internal ConfigDocument()
 		{
-			this.LoadXml(StringTables.ResourceLookup.pScojX6ue0(1984));
+			this.LoadXml(StringTables.ResourceLookup.GetString(1984));
 			// The declaration names UTF-16. The comment is inserted after it, so the output order
 			// is declaration, comment, root, with the declaration first as XML requires.
-			XmlDeclaration newChild = this.CreateXmlDeclaration(StringTables.ResourceLookup.pScojX6ue0(2034), System.Text.Encoding.Unicode.HeaderName, null);
+			XmlDeclaration newChild = this.CreateXmlDeclaration(StringTables.ResourceLookup.GetString(2034), System.Text.Encoding.Unicode.HeaderName, null);
 			this.InsertBefore(newChild, this.DocumentElement);
-			XmlComment newChild2 = this.CreateComment(StringTables.ResourceLookup.pScojX6ue0(2044));
+			XmlComment newChild2 = this.CreateComment(StringTables.ResourceLookup.GetString(2044));
 			this.InsertBefore(newChild2, this.DocumentElement);
 		}
 
 		internal XmlNodeWrappers.XmlElementWrapper AddElement()
 		{
-			XmlNodeWrappers.XmlElementWrapper element = (XmlNodeWrappers.XmlElementWrapper)this.CreateElement(StringTables.ResourceLookup.pScojX6ue0(2102));
+			XmlNodeWrappers.XmlElementWrapper element = (XmlNodeWrappers.XmlElementWrapper)this.CreateElement(StringTables.ResourceLookup.GetString(2102));
 			this.DocumentElement.AppendChild(element);
 			return element;
 		}

@@ -30,11 +30,11 @@ namespace ParameterItemXml
 			get
 			{
 				// A missing attribute throws NullReferenceException rather than returning null.
-				return this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1972)].Value;
+				return this.node.Attributes[StringTables.ResourceLookup.GetString(1972)].Value;
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1972));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1972));
 				this.node.Attributes.Append(xmlAttribute).Value = value;
 			}
 		}
@@ -45,12 +45,12 @@ namespace ParameterItemXml
 			{
 				// This reads the same attribute key that BarType and ProviderType use. An
 				// unresolvable name yields null.
-				return Type.GetType(this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1850)].Value);
+				return Type.GetType(this.node.Attributes[StringTables.ResourceLookup.GetString(1850)].Value);
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.Attributes.Append(this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1850)));
-				xmlAttribute.Value = value.FullName + StringTables.ResourceLookup.pScojX6ue0(1892) + value.Assembly.GetName().Name;
+				XmlAttribute xmlAttribute = this.node.Attributes.Append(this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1850)));
+				xmlAttribute.Value = value.FullName + StringTables.ResourceLookup.GetString(1892) + value.Assembly.GetName().Name;
 			}
 		}
 

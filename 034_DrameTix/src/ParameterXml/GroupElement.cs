@@ -46,7 +46,7 @@ namespace ParameterXml
 		/// </summary>
 		internal void AddParameter(string name, Type type, string value)
 		{
-			XmlNode xmlNode = this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.pScojX6ue0(1952));
+			XmlNode xmlNode = this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.GetString(1952));
 			ParameterItemXml.ParameterItem parameter = (ParameterItemXml.ParameterItem)xmlNode;
 			parameter.Name = name;
 			parameter.Type = type;

@@ -35,14 +35,14 @@ namespace ProviderXml
 			get
 			{
 				// Type.GetType returns null instead of throwing when the named type is not found.
-				return Type.GetType(this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1850)].Value);
+				return Type.GetType(this.node.Attributes[StringTables.ResourceLookup.GetString(1850)].Value);
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1850));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1850));
 				// Writes the full type name and the simple assembly name joined by a separator. No
 				// version or key is written.
-				xmlAttribute.Value = value.FullName + StringTables.ResourceLookup.pScojX6ue0(1892) + value.Assembly.GetName().Name;
+				xmlAttribute.Value = value.FullName + StringTables.ResourceLookup.GetString(1892) + value.Assembly.GetName().Name;
 				this.node.Attributes.Append(xmlAttribute);
 			}
 		}
@@ -51,11 +51,11 @@ namespace ProviderXml
 		{
 			get
 			{
-				return bool.Parse(this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1874)].Value);
+				return bool.Parse(this.node.Attributes[StringTables.ResourceLookup.GetString(1874)].Value);
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1874));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1874));
 				xmlAttribute.Value = value.ToString();
 				this.node.Attributes.Append(xmlAttribute);
 			}
@@ -65,7 +65,7 @@ namespace ProviderXml
 		{
 			get
 			{
-				XmlAttribute xmlAttribute = this.node.Attributes[StringTables.ResourceLookup.pScojX6ue0(1900)];
+				XmlAttribute xmlAttribute = this.node.Attributes[StringTables.ResourceLookup.GetString(1900)];
 				// Entries written without this attribute read as Trade.
 				if (xmlAttribute == null)
 				{
@@ -75,7 +75,7 @@ namespace ProviderXml
 			}
 			set
 			{
-				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.pScojX6ue0(1900));
+				XmlAttribute xmlAttribute = this.node.OwnerDocument.CreateAttribute(StringTables.ResourceLookup.GetString(1900));
 				xmlAttribute.Value = value.ToString();
 				this.node.Attributes.Append(xmlAttribute);
 			}
@@ -87,12 +87,12 @@ namespace ProviderXml
 			// so repeated calls share one element.
 			foreach (XmlNode xmlNode in this.node)
 			{
-				if (xmlNode.Name == StringTables.ResourceLookup.pScojX6ue0(1914))
+				if (xmlNode.Name == StringTables.ResourceLookup.GetString(1914))
 				{
 					return (BarFactoryXml.BarFactoryList)xmlNode;
 				}
 			}
-			BarFactoryXml.BarFactoryList list = (BarFactoryXml.BarFactoryList)this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.pScojX6ue0(1914));
+			BarFactoryXml.BarFactoryList list = (BarFactoryXml.BarFactoryList)this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.GetString(1914));
 			this.node.AppendChild(list);
 			return list;
 		}
@@ -103,12 +103,12 @@ namespace ProviderXml
 			// two groups.
 			foreach (XmlNode xmlNode in this.node)
 			{
-				if (xmlNode.Name == StringTables.ResourceLookup.pScojX6ue0(1928))
+				if (xmlNode.Name == StringTables.ResourceLookup.GetString(1928))
 				{
 					return (ParameterXml.GroupElement)xmlNode;
 				}
 			}
-			ParameterXml.GroupElement group = (ParameterXml.GroupElement)this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.pScojX6ue0(1928));
+			ParameterXml.GroupElement group = (ParameterXml.GroupElement)this.node.OwnerDocument.CreateElement(StringTables.ResourceLookup.GetString(1928));
 			this.node.AppendChild(group);
 			return group;
 		}

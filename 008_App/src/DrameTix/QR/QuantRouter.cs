@@ -51,7 +51,7 @@ namespace DrameTix.QR
             this.isConnected = false;
             this.reconnect = false;
             this.BarFactory = new BarFactory(false);
-            this.ConnectionString = StringTable.ResourceStrings.KDT45xqDHW(288);
+            this.ConnectionString = StringTable.ResourceStrings.GetString(288);
             this.Username = this.CreateDefaultUsername();
             this.Password = string.Empty;
             this.DefaultRoute = 2;
@@ -229,7 +229,7 @@ namespace DrameTix.QR
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return StringTable.ResourceStrings.KDT45xqDHW(340);
+                return StringTable.ResourceStrings.GetString(340);
             }
         }
 
@@ -239,7 +239,7 @@ namespace DrameTix.QR
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return StringTable.ResourceStrings.KDT45xqDHW(366);
+                return StringTable.ResourceStrings.GetString(366);
             }
         }
 
@@ -249,7 +249,7 @@ namespace DrameTix.QR
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return StringTable.ResourceStrings.KDT45xqDHW(410);
+                return StringTable.ResourceStrings.GetString(410);
             }
         }
 

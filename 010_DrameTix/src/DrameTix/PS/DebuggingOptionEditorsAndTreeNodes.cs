@@ -143,7 +143,7 @@ namespace DebuggingOptionDescriptors
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                throw new Exception(ResourceLookup.Messages.MA4DZw7oBT(0));
+                throw new Exception(ResourceLookup.Messages.GetString(0));
             }
         }
 
@@ -165,7 +165,7 @@ namespace DebuggingOptionDescriptors
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ResetValue(object o)
         {
-            throw new Exception(ResourceLookup.Messages.MA4DZw7oBT(0));
+            throw new Exception(ResourceLookup.Messages.GetString(0));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -224,7 +224,7 @@ namespace DebuggingOptionDescriptors
                     num2++;
                 }
 
-                return string.Format(ResourceLookup.Messages.MA4DZw7oBT(90), num2, option);
+                return string.Format(ResourceLookup.Messages.GetString(90), num2, option);
             }
         }
     }
@@ -269,7 +269,7 @@ namespace DebuggingOptionConverters
                 }
             }
 
-            return string.Join(ResourceLookup.Messages.MA4DZw7oBT(132), list.ToArray());
+            return string.Join(ResourceLookup.Messages.GetString(132), list.ToArray());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -312,7 +312,7 @@ namespace CharCodeConverters
             // An unknown code throws rather than showing the raw character.
             if (!Env.GetPartyTypeNames().TryGetValue(c, out result))
             {
-                throw new ArgumentException(string.Format(ResourceLookup.Messages.MA4DZw7oBT(142), t));
+                throw new ArgumentException(string.Format(ResourceLookup.Messages.GetString(142), t));
             }
 
             return result;

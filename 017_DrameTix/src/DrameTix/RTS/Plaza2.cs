@@ -149,7 +149,7 @@ namespace DrameTix.RTS {
         /// </summary>
         void InitLogging() {
             if (logFile == null) {
-                logFile = new LogFile(StringTable.lh5bTia31V(2652));
+                logFile = new LogFile(StringTable.GetString(2652));
                 ThreadPool.QueueUserWorkItem(ProcessLogData);
             }
         }
@@ -496,16 +496,16 @@ namespace DrameTix.RTS {
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    request = MessageFactory.CreateMessage<OrderEntryMessage>(messageFactory, StringTable.lh5bTia31V(3228));
+                    request = MessageFactory.CreateMessage<OrderEntryMessage>(messageFactory, StringTable.GetString(3228));
                     break;
 
                 case "OPT":
-                    request = MessageFactory.CreateMessage<CancelRequestMessage>(messageFactory, StringTable.lh5bTia31V(3254));
+                    request = MessageFactory.CreateMessage<CancelRequestMessage>(messageFactory, StringTable.GetString(3254));
                     break;
             }
 
             if (request == null) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3280), instrument.SecurityType));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3280), instrument.SecurityType));
                 return;
             }
 
@@ -518,7 +518,7 @@ namespace DrameTix.RTS {
             // An account shorter than three characters is rejected here, before Substring is
             // called, because Substring would throw on it.
             if (account.Length < 3) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3344), account));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3344), account));
                 return;
             }
             request.client_code = account.Substring(account.Length - 3);
@@ -540,7 +540,7 @@ namespace DrameTix.RTS {
                     break;
             }
             if (!type.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3460), order.TimeInForce));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3460), order.TimeInForce));
                 return;
             }
             request.type = type.Value;
@@ -551,7 +551,7 @@ namespace DrameTix.RTS {
                 case Side.SELL: direction = 2; break;
             }
             if (!direction.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3522), order.Side));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3522), order.Side));
                 return;
             }
             request.dir = direction.Value;
@@ -566,7 +566,7 @@ namespace DrameTix.RTS {
                 case OrdType.LIMIT: price = order.Price; break;
             }
             if (!price.HasValue) {
-                RejectNewOrderSingle(order, string.Format(StringTable.lh5bTia31V(3570), order.OrdType));
+                RejectNewOrderSingle(order, string.Format(StringTable.GetString(3570), order.OrdType));
                 return;
             }
             request.price = price.Value;
@@ -613,12 +613,12 @@ namespace DrameTix.RTS {
                 if (lockTaken) Monitor.Exit(queryLocker);
             }
             if (orderRecord == null) {
-                RejectCancelRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.lh5bTia31V(3624), request.OrigClOrdID));
+                RejectCancelRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.GetString(3624), request.OrigClOrdID));
                 return;
             }
 
             if (orderRecord.GetCancelRequest() != null) {
-                RejectCancelRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.lh5bTia31V(3730));
+                RejectCancelRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.GetString(3730));
                 return;
             }
 
@@ -642,16 +642,16 @@ namespace DrameTix.RTS {
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdNotice>(messageFactory, StringTable.lh5bTia31V(3764));
+                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdNotice>(messageFactory, StringTable.GetString(3764));
                     break;
 
                 case "OPT":
-                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdRequest>(messageFactory, StringTable.lh5bTia31V(3790));
+                    fortsOrderCancel = MessageFactory.CreateMessage<OrderIdRequest>(messageFactory, StringTable.GetString(3790));
                     break;
             }
 
             if (fortsOrderCancel == null) {
-                EmitError(string.Format(StringTable.lh5bTia31V(3280), instrument.SecurityType));
+                EmitError(string.Format(StringTable.GetString(3280), instrument.SecurityType));
                 return;
             }
 
@@ -679,11 +679,11 @@ namespace DrameTix.RTS {
                 if (lockTaken) Monitor.Exit(queryLocker);
             }
             if (orderRecord == null) {
-                RejectCancelReplaceRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.lh5bTia31V(3816), request.OrigClOrdID));
+                RejectCancelReplaceRequest(request, CxlRejReason.UNKNOWN_ORDER, string.Format(StringTable.GetString(3816), request.OrigClOrdID));
                 return;
             }
             if (orderRecord.GetReplaceRequest() != null) {
-                RejectCancelReplaceRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.lh5bTia31V(3730));
+                RejectCancelReplaceRequest(request, CxlRejReason.ORDER_ALREADY_IN_PENDING_STATUS, StringTable.GetString(3730));
                 return;
             }
 
@@ -706,11 +706,11 @@ namespace DrameTix.RTS {
 
             switch (instrument.SecurityType) {
                 case "FOR":
-                    fortsOrderAmend = MessageFactory.CreateMessage<RegimeChangeMessage>(messageFactory, StringTable.lh5bTia31V(3910));
+                    fortsOrderAmend = MessageFactory.CreateMessage<RegimeChangeMessage>(messageFactory, StringTable.GetString(3910));
                     break;
 
                 case "OPT":
-                    fortsOrderAmend = MessageFactory.CreateMessage<OrderParamsRequest>(messageFactory, StringTable.lh5bTia31V(3938));
+                    fortsOrderAmend = MessageFactory.CreateMessage<OrderParamsRequest>(messageFactory, StringTable.GetString(3938));
                     break;
             }
 
@@ -1062,13 +1062,13 @@ namespace DrameTix.RTS {
                             orderId2orderRecordDictionary.Add(reply.order_id, orderRecord);
                         }
                         else
-                            actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                            actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.GetString(7148), reply.code, reply.message));
                     }
                     else
-                        actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.lh5bTia31V(7192), errCode));
+                        actionAtUnlock = () => RejectNewOrderSingle(orderRecord.GetNewOrder(), string.Format(StringTable.GetString(7192), errCode));
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7044), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7044), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1092,18 +1092,18 @@ namespace DrameTix.RTS {
                             actionAtUnlock = () => EmitOrderPendingCancel(orderRecord);
                         else
                             actionAtUnlock = () => {
-                                RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                                RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7148), reply.code, reply.message));
                                 orderRecord.SetCancelRequest(null);
                             };
                     }
                     else
                         actionAtUnlock = () => {
-                            RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                            RejectCancelRequest(orderRecord.GetCancelRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7192), errCode));
                             orderRecord.SetCancelRequest(null);
                         };
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7218), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7218), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1144,20 +1144,20 @@ namespace DrameTix.RTS {
                         }
                         else {
                             actionAtUnlock = () => {
-                                RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7148), reply.code, reply.message));
+                                RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7148), reply.code, reply.message));
                                 orderRecord.SetReplaceRequest(null);
                             };
                         }
                     }
                     else {
                         actionAtUnlock = () => {
-                            RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.lh5bTia31V(7192), errCode));
+                            RejectCancelReplaceRequest(orderRecord.GetReplaceRequest(), CxlRejReason.BROKER_OPTION, string.Format(StringTable.GetString(7192), errCode));
                             orderRecord.SetReplaceRequest(null);
                         };
                     }
                 }
                 else
-                    actionAtUnlock = () => EmitError(string.Format(StringTable.lh5bTia31V(7322), errCode, eventParam));
+                    actionAtUnlock = () => EmitError(string.Format(StringTable.GetString(7322), errCode, eventParam));
             }
             finally {
                 if (lockTaken) Monitor.Exit(queryLocker);
@@ -1896,7 +1896,7 @@ namespace DrameTix.RTS {
         public string Name { get { return ("RTS"); } }
 
         [Category("Info")]
-        public string Title { get { return StringTable.lh5bTia31V(4642); } }
+        public string Title { get { return StringTable.GetString(4642); } }
 
         [Category("Info")]
         public string URL { get { return "www.drametix.com"; } }
@@ -1969,7 +1969,7 @@ namespace DrameTix.RTS {
                 return;
             }
 
-            EmitError(string.Format(StringTable.lh5bTia31V(4866), state));
+            EmitError(string.Format(StringTable.GetString(4866), state));
             isRunning = false;
         }
 
@@ -2126,7 +2126,7 @@ namespace DrameTix.RTS {
 
         void OnFuturesSessionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(4916)) {
+                if (tableName == StringTable.GetString(4916)) {
                     ExpiringInstrument future = RecordMapper.CreateRecord<ExpiringInstrument>(record, stream.TableSet.get_FieldList(tableName));
 
                     // Add throws on a repeated replID. The exception is caught below and reported,
@@ -2135,7 +2135,7 @@ namespace DrameTix.RTS {
                         futuresInstruments.Add(future.replID, future);
                 }
 
-                if (tableName == StringTable.lh5bTia31V(4954)) {
+                if (tableName == StringTable.GetString(4954)) {
                     TradingSession session = RecordMapper.CreateRecord<TradingSession>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2149,7 +2149,7 @@ namespace DrameTix.RTS {
 
         void OnOptionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(4972)) {
+                if (tableName == StringTable.GetString(4972)) {
                     OptionRecord option = RecordMapper.CreateRecord<OptionRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2163,7 +2163,7 @@ namespace DrameTix.RTS {
 
         void OnPositionRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5010)) {
+                if (tableName == StringTable.GetString(5010)) {
                     PositionInfo position = RecordMapper.CreateRecord<PositionInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     // Positions and money use the indexer, so a later record with the same replID
@@ -2179,7 +2179,7 @@ namespace DrameTix.RTS {
 
         void OnMoneyRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5030)) {
+                if (tableName == StringTable.GetString(5030)) {
                     MoneyRecord moneyRecord = RecordMapper.CreateRecord<MoneyRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2193,7 +2193,7 @@ namespace DrameTix.RTS {
 
         void OnSecurityRecord(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5042)) {
+                if (tableName == StringTable.GetString(5042)) {
                     MarketRecord market = RecordMapper.CreateRecord<MarketRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     // markets, boards and securities use Add, so a repeated replID is reported as
@@ -2201,13 +2201,13 @@ namespace DrameTix.RTS {
                     lock (sessionDataLocker)
                         markets.Add(market.replID, market);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5060)) {
+                else if (tableName == StringTable.GetString(5060)) {
                     BoardRecord board = RecordMapper.CreateRecord<BoardRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         boards.Add(board.replID, board);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5076)) {
+                else if (tableName == StringTable.GetString(5076)) {
                     SecurityInfo security = RecordMapper.CreateRecord<SecurityInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
@@ -2221,19 +2221,19 @@ namespace DrameTix.RTS {
 
         void OnSecurityRecord2(CP2DataStream stream, string tableName, CP2Record record) {
             try {
-                if (tableName == StringTable.lh5bTia31V(5042)) {
+                if (tableName == StringTable.GetString(5042)) {
                     MarketRecord market = RecordMapper.CreateRecord<MarketRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         markets2.Add(market.replID, market);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5060)) {
+                else if (tableName == StringTable.GetString(5060)) {
                     BoardRecord board = RecordMapper.CreateRecord<BoardRecord>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)
                         boards2.Add(board.replID, board);
                 }
-                else if (tableName == StringTable.lh5bTia31V(5076)) {
+                else if (tableName == StringTable.GetString(5076)) {
                     SecurityInfo security = RecordMapper.CreateRecord<SecurityInfo>(record, stream.TableSet.get_FieldList(tableName));
 
                     lock (sessionDataLocker)

@@ -20,33 +20,33 @@ namespace App.Aliases {
                         new Dictionary<string, int> (0x17);
                     // Add throws on a duplicate key, so each key must be distinct. Each value here
                     // must also have a matching case in the switch below.
-                    dictionary.Add (Strings.ljn4CPSkaw (6), 0);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x4e), 1);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x848), 2);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbd0), 3);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x42), 4);
-                    dictionary.Add (Strings.ljn4CPSkaw (0), 5);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbd6), 6);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbdc), 7);
+                    dictionary.Add (Strings.GetString (6), 0);
+                    dictionary.Add (Strings.GetString (0x4e), 1);
+                    dictionary.Add (Strings.GetString (0x848), 2);
+                    dictionary.Add (Strings.GetString (0xbd0), 3);
+                    dictionary.Add (Strings.GetString (0x42), 4);
+                    dictionary.Add (Strings.GetString (0), 5);
+                    dictionary.Add (Strings.GetString (0xbd6), 6);
+                    dictionary.Add (Strings.GetString (0xbdc), 7);
                     // Key 12 is also a key in StringMapper's table, where it maps to a different
                     // result. The two mappers do not give the same answer for the same input.
-                    dictionary.Add (Strings.ljn4CPSkaw (12), 8);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x928), 9);
+                    dictionary.Add (Strings.GetString (12), 8);
+                    dictionary.Add (Strings.GetString (0x928), 9);
                     // Key 0xa94 is likewise shared with StringMapper, with a different result
                     // here.
-                    dictionary.Add (Strings.ljn4CPSkaw (0xa94), 10);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x30), 11);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x12), 12);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x91c), 13);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x922), 14);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbe2), 15);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x24), 16);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x54), 17);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbe8), 18);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbee), 19);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbf4), 20);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xbfa), 21);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x48), 22);
+                    dictionary.Add (Strings.GetString (0xa94), 10);
+                    dictionary.Add (Strings.GetString (0x30), 11);
+                    dictionary.Add (Strings.GetString (0x12), 12);
+                    dictionary.Add (Strings.GetString (0x91c), 13);
+                    dictionary.Add (Strings.GetString (0x922), 14);
+                    dictionary.Add (Strings.GetString (0xbe2), 15);
+                    dictionary.Add (Strings.GetString (0x24), 16);
+                    dictionary.Add (Strings.GetString (0x54), 17);
+                    dictionary.Add (Strings.GetString (0xbe8), 18);
+                    dictionary.Add (Strings.GetString (0xbee), 19);
+                    dictionary.Add (Strings.GetString (0xbf4), 20);
+                    dictionary.Add (Strings.GetString (0xbfa), 21);
+                    dictionary.Add (Strings.GetString (0x48), 22);
                     LookupCache.m = dictionary;
                 }
                 int num;
@@ -54,52 +54,52 @@ namespace App.Aliases {
                     switch (num)
                     {
                         case 0:
-                            return Strings.ljn4CPSkaw (0xc00);
+                            return Strings.GetString (0xc00);
                         case 1:
                             // Returns the same entry that StringMapper's case 2 returns.
-                            return Strings.ljn4CPSkaw (0xaf8);
+                            return Strings.GetString (0xaf8);
                         case 2:
-                            return Strings.ljn4CPSkaw (0xc24);
+                            return Strings.GetString (0xc24);
                         case 3:
-                            return Strings.ljn4CPSkaw (0xc4e);
+                            return Strings.GetString (0xc4e);
                         case 4:
-                            return Strings.ljn4CPSkaw (0xc7e);
+                            return Strings.GetString (0xc7e);
                         case 5:
-                            return Strings.ljn4CPSkaw (0xcb0);
+                            return Strings.GetString (0xcb0);
                         case 6:
-                            return Strings.ljn4CPSkaw (0xcda);
+                            return Strings.GetString (0xcda);
                         case 7:
-                            return Strings.ljn4CPSkaw (0xd1a);
+                            return Strings.GetString (0xd1a);
                         case 8:
-                            return Strings.ljn4CPSkaw (0xd5e);
+                            return Strings.GetString (0xd5e);
                         case 9:
-                            return Strings.ljn4CPSkaw (0xd86);
+                            return Strings.GetString (0xd86);
                         case 10:
-                            return Strings.ljn4CPSkaw (0xdbe);
+                            return Strings.GetString (0xdbe);
                         case 11:
-                            return Strings.ljn4CPSkaw (0xdda);
+                            return Strings.GetString (0xdda);
                         case 12:
-                            return Strings.ljn4CPSkaw (0xe28);
+                            return Strings.GetString (0xe28);
                         case 13:
-                            return Strings.ljn4CPSkaw (0xe4c);
+                            return Strings.GetString (0xe4c);
                         case 14:
-                            return Strings.ljn4CPSkaw (0xe7c);
+                            return Strings.GetString (0xe7c);
                         case 15:
-                            return Strings.ljn4CPSkaw (0xe98);
+                            return Strings.GetString (0xe98);
                         case 16:
-                            return Strings.ljn4CPSkaw (0xefe);
+                            return Strings.GetString (0xefe);
                         case 17:
-                            return Strings.ljn4CPSkaw (0xf2e);
+                            return Strings.GetString (0xf2e);
                         case 18:
-                            return Strings.ljn4CPSkaw (0xf4e);
+                            return Strings.GetString (0xf4e);
                         case 19:
-                            return Strings.ljn4CPSkaw (0xf76);
+                            return Strings.GetString (0xf76);
                         case 20:
-                            return Strings.ljn4CPSkaw (0xf96);
+                            return Strings.GetString (0xf96);
                         case 21:
-                            return Strings.ljn4CPSkaw (0xfd2);
+                            return Strings.GetString (0xfd2);
                         case 22:
-                            return Strings.ljn4CPSkaw (0x1000);
+                            return Strings.GetString (0x1000);
                     }
                 }
             }

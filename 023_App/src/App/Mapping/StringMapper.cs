@@ -19,13 +19,13 @@ namespace App.Mapping {
                         new Dictionary<string, int> (7);
                     // Dictionary.Add throws on a duplicate key, so every key in this list must be
                     // distinct.
-                    dictionary.Add (Strings.ljn4CPSkaw (12), 0);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xa94), 1);
-                    dictionary.Add (Strings.ljn4CPSkaw (78), 2);
-                    dictionary.Add (Strings.ljn4CPSkaw (0x498), 3);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xaa6), 4);
-                    dictionary.Add (Strings.ljn4CPSkaw (0xaac), 5);
-                    dictionary.Add (Strings.ljn4CPSkaw (72), 6);
+                    dictionary.Add (Strings.GetString (12), 0);
+                    dictionary.Add (Strings.GetString (0xa94), 1);
+                    dictionary.Add (Strings.GetString (78), 2);
+                    dictionary.Add (Strings.GetString (0x498), 3);
+                    dictionary.Add (Strings.GetString (0xaa6), 4);
+                    dictionary.Add (Strings.GetString (0xaac), 5);
+                    dictionary.Add (Strings.GetString (72), 6);
                     LookupCache.l = dictionary;
                 }
                 int num;
@@ -33,19 +33,19 @@ namespace App.Mapping {
                     switch (num)
                     {
                         case 0:
-                            return Strings.ljn4CPSkaw (0xab2);
+                            return Strings.GetString (0xab2);
                         case 1:
-                            return Strings.ljn4CPSkaw (0xada);
+                            return Strings.GetString (0xada);
                         case 2:
-                            return Strings.ljn4CPSkaw (0xaf8);
+                            return Strings.GetString (0xaf8);
                         case 3:
                             // Cases 3, 4 and 5 all map to the same result.
-                            return Strings.ljn4CPSkaw (0xb5e);
+                            return Strings.GetString (0xb5e);
                         case 4:
                         case 5:
-                            return Strings.ljn4CPSkaw (0xb5e);
+                            return Strings.GetString (0xb5e);
                         case 6:
-                            return Strings.ljn4CPSkaw (0xb7a);
+                            return Strings.GetString (0xb7a);
                     }
                 }
             }

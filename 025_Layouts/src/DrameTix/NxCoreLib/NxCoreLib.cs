@@ -116,7 +116,7 @@ namespace App.AssemblyLoading
                     // The manifest resource name is a fixed prefix followed by the Base64 of a
                     // transform of the UTF-16 short name, so the lookup depends on exactly the
                     // same name trimming used when the resource was embedded.
-                    string resourceName = HiddenStrings.ResourceStrings.acjB3jxG6Q(14) + Convert.ToBase64String(HiddenStrings.ResourceStrings.LOABqBDUOR(nameBytes));
+                    string resourceName = HiddenStrings.ResourceStrings.GetString(14) + Convert.ToBase64String(HiddenStrings.ResourceStrings.ComputeHash(nameBytes));
                     Stream manifestResourceStream = typeof(AssemblyResolver).Assembly.GetManifestResourceStream(resourceName);
                     // When no resource matches, null is returned so the runtime continues its
                     // normal probing and eventually reports the load failure itself.
@@ -155,7 +155,7 @@ namespace App.AssemblyLoading
                                 // directory named after the resource, so different assemblies
                                 // never share a path.
                                 string directory = Path.Combine(Path.GetTempPath(), resourceName);
-                                string filePath = Path.Combine(directory, name + HiddenStrings.ResourceStrings.acjB3jxG6Q(46));
+                                string filePath = Path.Combine(directory, name + HiddenStrings.ResourceStrings.GetString(46));
                                 // An existing file is reused and not rewritten, which also avoids
                                 // failing when a previous process still has it locked.
                                 if (!File.Exists(filePath))

@@ -45,7 +45,7 @@ namespace Trading.Gateway
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOrderAdded(object sender, OrderAddedEventArgs e)
         {
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1280), e.InCancelReplace, e.Message, new LogWrapper(e.Order));
+            log(LogType.Trading, StringTable.StringTable.GetString(1280), e.InCancelReplace, e.Message, new LogWrapper(e.Order));
             // The listener is called after logging. If the log delegate throws, the event never
             // reaches the listener.
             listener.TradeSubscription_OrderAdded(sender, e);
@@ -54,28 +54,28 @@ namespace Trading.Gateway
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOrderRejected(object sender, OrderRejectedEventArgs e)
         {
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1398), e.Message, new LogWrapper(e.Order));
+            log(LogType.Trading, StringTable.StringTable.GetString(1398), e.Message, new LogWrapper(e.Order));
             listener.TradeSubscription_OrderRejected(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOrderUpdated(object sender, OrderUpdatedEventArgs e)
         {
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1482), e.Message, new LogWrapper(e.OldOrder), new LogWrapper(e.NewOrder));
+            log(LogType.Trading, StringTable.StringTable.GetString(1482), e.Message, new LogWrapper(e.OldOrder), new LogWrapper(e.NewOrder));
             listener.TradeSubscription_OrderUpdated(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOrderFilled(object sender, OrderFilledEventArgs e)
         {
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1604), e.Message, new LogWrapper(e.Fill));
+            log(LogType.Trading, StringTable.StringTable.GetString(1604), e.Message, new LogWrapper(e.Fill));
             listener.TradeSubscription_OrderFilled(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnOrderDeleted(object sender, OrderDeletedEventArgs e)
         {
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1682), e.InCancelReplace, e.Message, new LogWrapper(e.DeletedUpdate), new LogWrapper(e.OldOrder));
+            log(LogType.Trading, StringTable.StringTable.GetString(1682), e.InCancelReplace, e.Message, new LogWrapper(e.DeletedUpdate), new LogWrapper(e.OldOrder));
             listener.TradeSubscription_OrderDeleted(sender, e);
         }
 
@@ -84,7 +84,7 @@ namespace Trading.Gateway
         {
             // The profile is logged before sending, so a send attempt is recorded even when
             // SendOrder returns false or throws.
-            log(LogType.Trading, StringTable.StringTable.zxJdBvnFQ4(1854), new LogWrapper(profile));
+            log(LogType.Trading, StringTable.StringTable.GetString(1854), new LogWrapper(profile));
             return tradeSubscription.SendOrder(profile);
         }
 

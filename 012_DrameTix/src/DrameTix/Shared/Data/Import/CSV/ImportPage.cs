@@ -95,25 +95,25 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.toolBar.DropDownArrows = true;
 			this.toolBar.ImageList = this.imageList;
 			this.toolBar.Location = new Point(0, 0);
-			this.toolBar.Name = StringTable.StringLookup.tEnQMxQSTJ(13906);
+			this.toolBar.Name = StringTable.StringLookup.GetString(13906);
 			this.toolBar.ShowToolTips = true;
 			this.toolBar.Size = new Size(488, 28);
 			this.toolBar.TabIndex = 3;
 			this.toolBar.ButtonClick += new ToolBarButtonClickEventHandler(toolBar_ButtonClick);
 			this.toolBarButtonStart.ImageIndex = 0;
-			this.toolBarButtonStart.ToolTipText = StringTable.StringLookup.tEnQMxQSTJ(13924);
+			this.toolBarButtonStart.ToolTipText = StringTable.StringLookup.GetString(13924);
 			this.toolBarButton1.ImageIndex = 1;
-			this.toolBarButton1.ToolTipText = StringTable.StringLookup.tEnQMxQSTJ(13938);
+			this.toolBarButton1.ToolTipText = StringTable.StringLookup.GetString(13938);
 			this.toolBarButton2.ImageIndex = 2;
-			this.toolBarButton2.ToolTipText = StringTable.StringLookup.tEnQMxQSTJ(11612);
+			this.toolBarButton2.ToolTipText = StringTable.StringLookup.GetString(11612);
 			this.toolBarButton4.Style = ToolBarButtonStyle.Separator;
 			this.toolBarButton3.ImageIndex = 3;
-			this.toolBarButton3.ToolTipText = StringTable.StringLookup.tEnQMxQSTJ(13952);
+			this.toolBarButton3.ToolTipText = StringTable.StringLookup.GetString(13952);
 			this.imageList.ImageSize = new Size(16, 16);
-			this.imageList.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringLookup.tEnQMxQSTJ(10024));
+			this.imageList.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringLookup.GetString(10024));
 			this.imageList.TransparentColor = Color.Transparent;
 			this.itemImageList.ImageSize = new Size(16, 16);
-			this.itemImageList.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringLookup.tEnQMxQSTJ(13986));
+			this.itemImageList.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringLookup.GetString(13986));
 			this.itemImageList.TransparentColor = Color.Transparent;
 			this.listView.BorderStyle = BorderStyle.None;
 			ColumnHeader[] values = new ColumnHeader[3]
@@ -128,18 +128,18 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.listView.GridLines = true;
 			this.listView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
 			this.listView.Location = new Point(0, 92);
-			this.listView.Name = StringTable.StringLookup.tEnQMxQSTJ(14028);
+			this.listView.Name = StringTable.StringLookup.GetString(14028);
 			this.listView.Size = new Size(488, 348);
 			this.listView.SmallImageList = this.itemImageList;
 			this.listView.Sorting = SortOrder.Ascending;
 			this.listView.TabIndex = 1;
 			this.listView.View = View.Details;
-			this.columnHeaderFileName.Text = StringTable.StringLookup.tEnQMxQSTJ(14048);
+			this.columnHeaderFileName.Text = StringTable.StringLookup.GetString(14048);
 			this.columnHeaderFileName.Width = 108;
-			this.columnHeaderObjectCount.Text = StringTable.StringLookup.tEnQMxQSTJ(14060);
+			this.columnHeaderObjectCount.Text = StringTable.StringLookup.GetString(14060);
 			this.columnHeaderObjectCount.TextAlign = HorizontalAlignment.Right;
 			this.columnHeaderObjectCount.Width = 91;
-			this.columnHeaderFileStatus.Text = StringTable.StringLookup.tEnQMxQSTJ(14076);
+			this.columnHeaderFileStatus.Text = StringTable.StringLookup.GetString(14076);
 			this.columnHeaderFileStatus.TextAlign = HorizontalAlignment.Right;
 			this.columnHeaderFileStatus.Width = 92;
 			Control.ControlCollection controls = this.groupBox1.Controls;
@@ -151,11 +151,11 @@ namespace DrameTix.Shared.Data.Import.CSV
 			controls.AddRange(array);
 			this.groupBox1.Dock = DockStyle.Top;
 			this.groupBox1.Location = new Point(0, 28);
-			this.groupBox1.Name = StringTable.StringLookup.tEnQMxQSTJ(470);
+			this.groupBox1.Name = StringTable.StringLookup.GetString(470);
 			this.groupBox1.Size = new Size(488, 64);
 			this.groupBox1.TabIndex = 2;
 			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = StringTable.StringLookup.tEnQMxQSTJ(14104);
+			this.groupBox1.Text = StringTable.StringLookup.GetString(14104);
 			Control.ControlCollection controls2 = this.panel1.Controls;
 			Control[] array2 = new Control[2]
 			{
@@ -165,20 +165,20 @@ namespace DrameTix.Shared.Data.Import.CSV
 			controls2.AddRange(array2);
 			this.panel1.Dock = DockStyle.Top;
 			this.panel1.Location = new Point(3, 36);
-			this.panel1.Name = StringTable.StringLookup.tEnQMxQSTJ(972);
+			this.panel1.Name = StringTable.StringLookup.GetString(972);
 			this.panel1.Size = new Size(482, 20);
 			this.panel1.TabIndex = 1;
 			this.progressBar.Dock = DockStyle.Fill;
 			this.progressBar.Location = new Point(80, 0);
-			this.progressBar.Name = StringTable.StringLookup.tEnQMxQSTJ(14124);
+			this.progressBar.Name = StringTable.StringLookup.GetString(14124);
 			this.progressBar.Size = new Size(402, 20);
 			this.progressBar.TabIndex = 1;
 			this.label1.Dock = DockStyle.Left;
 			this.label1.Location = new Point(0, 0);
-			this.label1.Name = StringTable.StringLookup.tEnQMxQSTJ(3620);
+			this.label1.Name = StringTable.StringLookup.GetString(3620);
 			this.label1.Size = new Size(80, 20);
 			this.label1.TabIndex = 0;
-			this.label1.Text = StringTable.StringLookup.tEnQMxQSTJ(14154);
+			this.label1.Text = StringTable.StringLookup.GetString(14154);
 			this.label1.TextAlign = ContentAlignment.MiddleCenter;
 			Control.ControlCollection controls3 = this.panel2.Controls;
 			Control[] array3 = new Control[2]
@@ -189,20 +189,20 @@ namespace DrameTix.Shared.Data.Import.CSV
 			controls3.AddRange(array3);
 			this.panel2.Dock = DockStyle.Top;
 			this.panel2.Location = new Point(3, 16);
-			this.panel2.Name = StringTable.StringLookup.tEnQMxQSTJ(42);
+			this.panel2.Name = StringTable.StringLookup.GetString(42);
 			this.panel2.Size = new Size(482, 20);
 			this.panel2.TabIndex = 0;
 			this.fileProgressBar.Dock = DockStyle.Fill;
 			this.fileProgressBar.Location = new Point(80, 0);
-			this.fileProgressBar.Name = StringTable.StringLookup.tEnQMxQSTJ(14168);
+			this.fileProgressBar.Name = StringTable.StringLookup.GetString(14168);
 			this.fileProgressBar.Size = new Size(402, 20);
 			this.fileProgressBar.TabIndex = 1;
 			this.label2.Dock = DockStyle.Left;
 			this.label2.Location = new Point(0, 0);
-			this.label2.Name = StringTable.StringLookup.tEnQMxQSTJ(3586);
+			this.label2.Name = StringTable.StringLookup.GetString(3586);
 			this.label2.Size = new Size(80, 20);
 			this.label2.TabIndex = 0;
-			this.label2.Text = StringTable.StringLookup.tEnQMxQSTJ(14202);
+			this.label2.Text = StringTable.StringLookup.GetString(14202);
 			this.label2.TextAlign = ContentAlignment.MiddleCenter;
 			Control.ControlCollection controls4 = this.Controls;
 			Control[] array4 = new Control[3]
@@ -212,7 +212,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 				this.toolBar
 			};
 			controls4.AddRange(array4);
-			this.Name = StringTable.StringLookup.tEnQMxQSTJ(14230);
+			this.Name = StringTable.StringLookup.GetString(14230);
 			this.Size = new Size(488, 440);
 			this.groupBox1.ResumeLayout(false);
 			this.panel1.ResumeLayout(false);
@@ -251,7 +251,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 		{
 			get
 			{
-				return StringTable.StringLookup.tEnQMxQSTJ(14254);
+				return StringTable.StringLookup.GetString(14254);
 			}
 		}
 
@@ -319,7 +319,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 				return;
 			}
 			// The separator is the only other button, and it raises no clicks.
-			throw new NotSupportedException(StringTable.StringLookup.tEnQMxQSTJ(14288));
+			throw new NotSupportedException(StringTable.StringLookup.GetString(14288));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -396,7 +396,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 				break;
 			default:
 				// Only these four states are handled; any other state throws.
-				throw new ArgumentException(StringTable.StringLookup.tEnQMxQSTJ(14338) + this.engine.State);
+				throw new ArgumentException(StringTable.StringLookup.GetString(14338) + this.engine.State);
 			}
 			// Lets the wizard re-read CanBack and CanClose.
 			base.EmitButtonEnabledChanged();
@@ -492,7 +492,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 				fileViewItem.SetObjectCount(e.ObjectCount);
 				break;
 			default:
-				throw new ArgumentException(StringTable.StringLookup.tEnQMxQSTJ(14388) + e.Status);
+				throw new ArgumentException(StringTable.StringLookup.GetString(14388) + e.Status);
 			}
 		}
 	}

@@ -49,31 +49,31 @@ namespace DrameTix.Shared.Data.Import.CSV
             SuspendLayout();
 
             label.Location = new System.Drawing.Point(8, 8);
-            label.Name = StringTable.StringLookup.tEnQMxQSTJ(3586);
+            label.Name = StringTable.StringLookup.GetString(3586);
             label.Size = new System.Drawing.Size(152, 24);
             label.TabIndex = 0;
-            label.Text = StringTable.StringLookup.tEnQMxQSTJ(14848);
+            label.Text = StringTable.StringLookup.GetString(14848);
 
             nameComboBox.Location = new System.Drawing.Point(32, 32);
-            nameComboBox.Name = StringTable.StringLookup.tEnQMxQSTJ(14908);
+            nameComboBox.Name = StringTable.StringLookup.GetString(14908);
             nameComboBox.Size = new System.Drawing.Size(160, 21);
             nameComboBox.TabIndex = 1;
-            nameComboBox.Text = StringTable.StringLookup.tEnQMxQSTJ(14928);
+            nameComboBox.Text = StringTable.StringLookup.GetString(14928);
             nameComboBox.TextChanged += OnNameTextChanged;
 
             okButton.DialogResult = DialogResult.OK;
             okButton.Location = new System.Drawing.Point(40, 64);
-            okButton.Name = StringTable.StringLookup.tEnQMxQSTJ(2822);
+            okButton.Name = StringTable.StringLookup.GetString(2822);
             okButton.Size = new System.Drawing.Size(72, 24);
             okButton.TabIndex = 2;
-            okButton.Text = StringTable.StringLookup.tEnQMxQSTJ(2836);
+            okButton.Text = StringTable.StringLookup.GetString(2836);
 
             cancelButton.DialogResult = DialogResult.Cancel;
             cancelButton.Location = new System.Drawing.Point(120, 64);
-            cancelButton.Name = StringTable.StringLookup.tEnQMxQSTJ(2784);
+            cancelButton.Name = StringTable.StringLookup.GetString(2784);
             cancelButton.Size = new System.Drawing.Size(64, 24);
             cancelButton.TabIndex = 3;
-            cancelButton.Text = StringTable.StringLookup.tEnQMxQSTJ(2806);
+            cancelButton.Text = StringTable.StringLookup.GetString(2806);
 
             AcceptButton = okButton;
             AutoScaleBaseSize = new System.Drawing.Size(5, 13);
@@ -87,10 +87,10 @@ namespace DrameTix.Shared.Data.Import.CSV
             HelpButton = true;
             MaximizeBox = false;
             MinimizeBox = false;
-            Name = StringTable.StringLookup.tEnQMxQSTJ(14950);
+            Name = StringTable.StringLookup.GetString(14950);
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            Text = StringTable.StringLookup.tEnQMxQSTJ(14990);
+            Text = StringTable.StringLookup.GetString(14990);
             ResumeLayout(false);
 
         }
@@ -144,7 +144,7 @@ namespace DrameTix.Shared.Data.Import.CSV
                 }
                 i++;
             }
-            if (flag && DialogResult == DialogResult.OK && MessageBox.Show(StringTable.StringLookup.tEnQMxQSTJ(15032) + name + StringTable.StringLookup.tEnQMxQSTJ(15076) + Environment.NewLine + StringTable.StringLookup.tEnQMxQSTJ(15114), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+            if (flag && DialogResult == DialogResult.OK && MessageBox.Show(StringTable.StringLookup.GetString(15032) + name + StringTable.StringLookup.GetString(15076) + Environment.NewLine + StringTable.StringLookup.GetString(15114), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
                 e.Cancel = true;
             }

@@ -43,7 +43,7 @@ namespace DrameTix.Shared.Data.Import.CSV
             errorTextBox.BackColor = System.Drawing.SystemColors.Window;
             errorTextBox.Location = new System.Drawing.Point(8, 8);
             errorTextBox.Multiline = true;
-            errorTextBox.Name = StringTable.StringLookup.tEnQMxQSTJ(15616);
+            errorTextBox.Name = StringTable.StringLookup.GetString(15616);
             errorTextBox.ReadOnly = true;
             errorTextBox.ScrollBars = ScrollBars.Both;
             errorTextBox.Size = new System.Drawing.Size(440, 216);
@@ -53,10 +53,10 @@ namespace DrameTix.Shared.Data.Import.CSV
 
             okButton.DialogResult = DialogResult.Cancel;
             okButton.Location = new System.Drawing.Point(200, 232);
-            okButton.Name = StringTable.StringLookup.tEnQMxQSTJ(2822);
+            okButton.Name = StringTable.StringLookup.GetString(2822);
             okButton.Size = new System.Drawing.Size(72, 24);
             okButton.TabIndex = 1;
-            okButton.Text = StringTable.StringLookup.tEnQMxQSTJ(2836);
+            okButton.Text = StringTable.StringLookup.GetString(2836);
 
             AcceptButton = okButton;
             AutoScaleBaseSize = new System.Drawing.Size(5, 13);
@@ -67,10 +67,10 @@ namespace DrameTix.Shared.Data.Import.CSV
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
-            Name = StringTable.StringLookup.tEnQMxQSTJ(15638);
+            Name = StringTable.StringLookup.GetString(15638);
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterScreen;
-            Text = StringTable.StringLookup.tEnQMxQSTJ(15676);
+            Text = StringTable.StringLookup.GetString(15676);
             ResumeLayout(false);
 
         }

@@ -146,45 +146,45 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			listView.GridLines = true;
 			listView.HideSelection = false;
 			listView.Location = new Point(8, 96);
-			listView.Name = StringTable.StringLookup.tEnQMxQSTJ(20394);
+			listView.Name = StringTable.StringLookup.GetString(20394);
 			listView.Size = new Size(520, 272);
 			listView.TabIndex = 0;
 			listView.UseCompatibleStateImageBehavior = false;
 			listView.View = View.Details;
 			listView.ColumnClick += new ColumnClickEventHandler(listView_ColumnClick);
-			symbolColumnHeader.Text = StringTable.StringLookup.tEnQMxQSTJ(4224);
+			symbolColumnHeader.Text = StringTable.StringLookup.GetString(4224);
 			symbolColumnHeader.Width = 95;
-			securityTypeColumnHeader.Text = StringTable.StringLookup.tEnQMxQSTJ(4262);
+			securityTypeColumnHeader.Text = StringTable.StringLookup.GetString(4262);
 			securityTypeColumnHeader.Width = 79;
-			columnHeader3.Text = StringTable.StringLookup.tEnQMxQSTJ(20426);
+			columnHeader3.Text = StringTable.StringLookup.GetString(20426);
 			columnHeader3.Width = 165;
-			exchangeColumnHeader.Text = StringTable.StringLookup.tEnQMxQSTJ(20452);
+			exchangeColumnHeader.Text = StringTable.StringLookup.GetString(20452);
 			exchangeColumnHeader.Width = 85;
-			columnHeader5.Text = StringTable.StringLookup.tEnQMxQSTJ(20472);
+			columnHeader5.Text = StringTable.StringLookup.GetString(20472);
 			columnHeader5.Width = 62;
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.Location = new Point(544, 363);
-			btnCancel.Name = StringTable.StringLookup.tEnQMxQSTJ(74);
+			btnCancel.Name = StringTable.StringLookup.GetString(74);
 			btnCancel.Size = new Size(80, 24);
 			btnCancel.TabIndex = 1;
-			btnCancel.Text = StringTable.StringLookup.tEnQMxQSTJ(94);
+			btnCancel.Text = StringTable.StringLookup.GetString(94);
 			btnCheckAll.Location = new Point(544, 96);
-			btnCheckAll.Name = StringTable.StringLookup.tEnQMxQSTJ(20492);
+			btnCheckAll.Name = StringTable.StringLookup.GetString(20492);
 			btnCheckAll.Size = new Size(80, 24);
 			btnCheckAll.TabIndex = 2;
-			btnCheckAll.Text = StringTable.StringLookup.tEnQMxQSTJ(20518);
+			btnCheckAll.Text = StringTable.StringLookup.GetString(20518);
 			btnCheckAll.Click += new EventHandler(btnCheckAll_Click);
 			btnUncheckAll.Location = new Point(544, 128);
-			btnUncheckAll.Name = StringTable.StringLookup.tEnQMxQSTJ(20540);
+			btnUncheckAll.Name = StringTable.StringLookup.GetString(20540);
 			btnUncheckAll.Size = new Size(80, 24);
 			btnUncheckAll.TabIndex = 3;
-			btnUncheckAll.Text = StringTable.StringLookup.tEnQMxQSTJ(20570);
+			btnUncheckAll.Text = StringTable.StringLookup.GetString(20570);
 			btnUncheckAll.Click += new EventHandler(btnUncheckAll_Click);
 			btnImport.Location = new Point(544, 184);
-			btnImport.Name = StringTable.StringLookup.tEnQMxQSTJ(20596);
+			btnImport.Name = StringTable.StringLookup.GetString(20596);
 			btnImport.Size = new Size(80, 24);
 			btnImport.TabIndex = 4;
-			btnImport.Text = StringTable.StringLookup.tEnQMxQSTJ(20618);
+			btnImport.Text = StringTable.StringLookup.GetString(20618);
 			btnImport.Click += new EventHandler(btnImport_Click);
 			gbxFilter.Controls.Add(chbSymbol);
 			gbxFilter.Controls.Add(chbExchange);
@@ -194,54 +194,54 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			gbxFilter.Controls.Add(tbxExchange);
 			gbxFilter.Controls.Add(cbxSecurityType);
 			gbxFilter.Location = new Point(8, 8);
-			gbxFilter.Name = StringTable.StringLookup.tEnQMxQSTJ(20634);
+			gbxFilter.Name = StringTable.StringLookup.GetString(20634);
 			gbxFilter.Size = new Size(520, 72);
 			gbxFilter.TabIndex = 5;
 			gbxFilter.TabStop = false;
-			gbxFilter.Text = StringTable.StringLookup.tEnQMxQSTJ(20658);
+			gbxFilter.Text = StringTable.StringLookup.GetString(20658);
 			chbSymbol.Location = new Point(272, 24);
-			chbSymbol.Name = StringTable.StringLookup.tEnQMxQSTJ(20674);
+			chbSymbol.Name = StringTable.StringLookup.GetString(20674);
 			chbSymbol.Size = new Size(104, 16);
 			chbSymbol.TabIndex = 9;
-			chbSymbol.Text = StringTable.StringLookup.tEnQMxQSTJ(4224);
+			chbSymbol.Text = StringTable.StringLookup.GetString(4224);
 			chbSymbol.CheckedChanged += new EventHandler(chbSymbol_CheckedChanged);
 			chbExchange.Location = new Point(144, 24);
-			chbExchange.Name = StringTable.StringLookup.tEnQMxQSTJ(20696);
+			chbExchange.Name = StringTable.StringLookup.GetString(20696);
 			chbExchange.Size = new Size(104, 16);
 			chbExchange.TabIndex = 8;
-			chbExchange.Text = StringTable.StringLookup.tEnQMxQSTJ(20452);
+			chbExchange.Text = StringTable.StringLookup.GetString(20452);
 			chbExchange.CheckedChanged += new EventHandler(chbExchange_CheckedChanged);
 			chbSecurityType.Location = new Point(16, 24);
-			chbSecurityType.Name = StringTable.StringLookup.tEnQMxQSTJ(20722);
+			chbSecurityType.Name = StringTable.StringLookup.GetString(20722);
 			chbSecurityType.Size = new Size(104, 16);
 			chbSecurityType.TabIndex = 7;
-			chbSecurityType.Text = StringTable.StringLookup.tEnQMxQSTJ(4262);
+			chbSecurityType.Text = StringTable.StringLookup.GetString(4262);
 			chbSecurityType.CheckedChanged += new EventHandler(chbSecurityType_CheckedChanged);
 			btnRequest.Location = new Point(414, 37);
-			btnRequest.Name = StringTable.StringLookup.tEnQMxQSTJ(20756);
+			btnRequest.Name = StringTable.StringLookup.GetString(20756);
 			btnRequest.Size = new Size(80, 24);
 			btnRequest.TabIndex = 6;
-			btnRequest.Text = StringTable.StringLookup.tEnQMxQSTJ(20780);
+			btnRequest.Text = StringTable.StringLookup.GetString(20780);
 			btnRequest.Click += new EventHandler(btnRequest_Click);
 			tbxSymbol.Enabled = false;
 			tbxSymbol.Location = new Point(272, 40);
-			tbxSymbol.Name = StringTable.StringLookup.tEnQMxQSTJ(4240);
+			tbxSymbol.Name = StringTable.StringLookup.GetString(4240);
 			tbxSymbol.Size = new Size(112, 20);
 			tbxSymbol.TabIndex = 5;
 			tbxExchange.Enabled = false;
 			tbxExchange.Location = new Point(144, 40);
-			tbxExchange.Name = StringTable.StringLookup.tEnQMxQSTJ(20798);
+			tbxExchange.Name = StringTable.StringLookup.GetString(20798);
 			tbxExchange.Size = new Size(112, 20);
 			tbxExchange.TabIndex = 3;
 			cbxSecurityType.DropDownStyle = ComboBoxStyle.DropDownList;
 			cbxSecurityType.Enabled = false;
 			cbxSecurityType.Location = new Point(16, 40);
-			cbxSecurityType.Name = StringTable.StringLookup.tEnQMxQSTJ(17240);
+			cbxSecurityType.Name = StringTable.StringLookup.GetString(17240);
 			cbxSecurityType.Size = new Size(112, 21);
 			cbxSecurityType.Sorted = true;
 			cbxSecurityType.TabIndex = 1;
 			progressBar.Location = new Point(8, 374);
-			progressBar.Name = StringTable.StringLookup.tEnQMxQSTJ(11530);
+			progressBar.Name = StringTable.StringLookup.GetString(11530);
 			progressBar.Size = new Size(520, 13);
 			progressBar.Step = 1;
 			progressBar.TabIndex = 6;
@@ -249,12 +249,12 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			{
 				ctxDetails
 			});
-			contextMenuStrip.Name = StringTable.StringLookup.tEnQMxQSTJ(20824);
+			contextMenuStrip.Name = StringTable.StringLookup.GetString(20824);
 			contextMenuStrip.Size = new Size(153, 48);
 			contextMenuStrip.Opening += new CancelEventHandler(contextMenuStrip_Opening);
-			ctxDetails.Name = StringTable.StringLookup.tEnQMxQSTJ(20856);
+			ctxDetails.Name = StringTable.StringLookup.GetString(20856);
 			ctxDetails.Size = new Size(152, 22);
-			ctxDetails.Text = StringTable.StringLookup.tEnQMxQSTJ(20912);
+			ctxDetails.Text = StringTable.StringLookup.GetString(20912);
 			ctxDetails.Click += new EventHandler(ctxDetails_Click);
 			AutoScaleBaseSize = new Size(5, 13);
 			CancelButton = btnCancel;
@@ -269,10 +269,10 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;
-			Name = StringTable.StringLookup.tEnQMxQSTJ(20946);
+			Name = StringTable.StringLookup.GetString(20946);
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
-			Text = StringTable.StringLookup.tEnQMxQSTJ(21002);
+			Text = StringTable.StringLookup.GetString(21002);
 			gbxFilter.ResumeLayout(false);
 			gbxFilter.PerformLayout();
 			contextMenuStrip.ResumeLayout(false);
@@ -294,7 +294,7 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			// title again.
 			this.provider = provider;
 			provider.SecurityDefinition += new SecurityDefinitionEventHandler(provider_SecurityDefinition);
-			Text = Text + StringTable.StringLookup.tEnQMxQSTJ(14680) + ((IProvider)provider).Name;
+			Text = Text + StringTable.StringLookup.GetString(14680) + ((IProvider)provider).Name;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -444,13 +444,13 @@ namespace DrameTix.Shared.Data.Import.Instruments
 					if (!((FIXGroup)instrument).ContainsField(541))
 					{
 						DateTime maturityDate = DateTime.MinValue;
-						string text = ((FIXGroup)instrument).ContainsField(205) ? ((FIXInstrument)instrument).MaturityDay : StringTable.StringLookup.tEnQMxQSTJ(21054);
+						string text = ((FIXGroup)instrument).ContainsField(205) ? ((FIXInstrument)instrument).MaturityDay : StringTable.StringLookup.GetString(21054);
 						// A one-character day gets a prefix before it is parsed.
 						if (text.Length == 1)
 						{
-							text = StringTable.StringLookup.tEnQMxQSTJ(14842) + text;
+							text = StringTable.StringLookup.GetString(14842) + text;
 						}
-						if (DateTime.TryParseExact(((FIXInstrument)instrument).MaturityMonthYear + text, StringTable.StringLookup.tEnQMxQSTJ(15854), CultureInfo.InvariantCulture, DateTimeStyles.None, out maturityDate))
+						if (DateTime.TryParseExact(((FIXInstrument)instrument).MaturityMonthYear + text, StringTable.StringLookup.GetString(15854), CultureInfo.InvariantCulture, DateTimeStyles.None, out maturityDate))
 						{
 							((FIXInstrument)instrument).MaturityDate = maturityDate;
 						}
@@ -459,10 +459,10 @@ namespace DrameTix.Shared.Data.Import.Instruments
 					// alternative ids.
 					if (((IProvider)provider).Id == 10 || ((IProvider)provider).Id == 11 || ((IProvider)provider).Id == 42)
 					{
-						string text2 = string.Format(StringTable.StringLookup.tEnQMxQSTJ(21062), item.SecurityDefinition.Symbol, item.SecurityDefinition.SecurityID);
-						instrument.AddAltID(StringTable.StringLookup.tEnQMxQSTJ(21088), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
-						instrument.AddAltID(StringTable.StringLookup.tEnQMxQSTJ(21104), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
-						instrument.AddAltID(StringTable.StringLookup.tEnQMxQSTJ(21120), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
+						string text2 = string.Format(StringTable.StringLookup.GetString(21062), item.SecurityDefinition.Symbol, item.SecurityDefinition.SecurityID);
+						instrument.AddAltID(StringTable.StringLookup.GetString(21088), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
+						instrument.AddAltID(StringTable.StringLookup.GetString(21104), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
+						instrument.AddAltID(StringTable.StringLookup.GetString(21120), text2, item.SecurityDefinition.SecurityExchange, string.Empty);
 						((FIXGroup)instrument).RemoveField(48);
 					}
 					if (((IProvider)provider).Id == 21)
@@ -492,15 +492,15 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			}
 			EnableControls(true);
 			Cursor = Cursors.Default;
-			string text3 = string.Format(StringTable.StringLookup.tEnQMxQSTJ(21136) + Environment.NewLine + StringTable.StringLookup.tEnQMxQSTJ(21198), num, num2);
-			MessageBox.Show(text3, StringTable.StringLookup.tEnQMxQSTJ(21238), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			string text3 = string.Format(StringTable.StringLookup.GetString(21136) + Environment.NewLine + StringTable.StringLookup.GetString(21198), num, num2);
+			MessageBox.Show(text3, StringTable.StringLookup.GetString(21238), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnRequest_Click(object sender, EventArgs e)
 		{
 			// When the provider is not connected, the user may still choose to send the request.
-			if (!((IProvider)provider).IsConnected && MessageBox.Show(this, StringTable.StringLookup.tEnQMxQSTJ(21252), StringTable.StringLookup.tEnQMxQSTJ(21378), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+			if (!((IProvider)provider).IsConnected && MessageBox.Show(this, StringTable.StringLookup.GetString(21252), StringTable.StringLookup.GetString(21378), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 			{
 				return;
 			}
@@ -511,7 +511,7 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			EnableControls(false);
 			Application.DoEvents();
 			FIXSecurityDefinitionRequest request = new FIXSecurityDefinitionRequest();
-			request.SecurityReqID = string.Format(StringTable.StringLookup.tEnQMxQSTJ(21408), DateTime.Now);
+			request.SecurityReqID = string.Format(StringTable.StringLookup.GetString(21408), DateTime.Now);
 			request.SecurityRequestType = 3;
 			if (chbSecurityType.Checked)
 			{
@@ -573,20 +573,20 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			if (((IProvider)provider).Id == 10)
 			{
 				string text = definition.Symbol;
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4832) || definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(4832) || definition.SecurityType == StringTable.StringLookup.GetString(4858))
 				{
 					if (((FIXGroup)definition).ContainsField(200))
 					{
 						string month = definition.MaturityMonthYear.Substring(4, 2);
 						string year = definition.MaturityMonthYear.Substring(0, 4);
 						DateTime date = new DateTime(int.Parse(year, CultureInfo.InvariantCulture), int.Parse(month, CultureInfo.InvariantCulture), 1);
-						text = text + StringTable.StringLookup.tEnQMxQSTJ(3200) + date.ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+						text = text + StringTable.StringLookup.GetString(3200) + date.ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 					}
-					if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+					if (definition.SecurityType == StringTable.StringLookup.GetString(4858))
 					{
 						if (((FIXGroup)definition).ContainsField(202))
 						{
-							text = string.Concat(text, StringTable.StringLookup.tEnQMxQSTJ(3200), definition.StrikePrice);
+							text = string.Concat(text, StringTable.StringLookup.GetString(3200), definition.StrikePrice);
 						}
 						if (((FIXGroup)definition).ContainsField(201))
 						{
@@ -594,25 +594,25 @@ namespace DrameTix.Shared.Data.Import.Instruments
 							// suffix. The other providers append a suffix only for 0 or 1.
 							if (definition.PutOrCall == 0)
 							{
-								text += StringTable.StringLookup.tEnQMxQSTJ(21462);
+								text += StringTable.StringLookup.GetString(21462);
 							}
 							else
 							{
-								text += StringTable.StringLookup.tEnQMxQSTJ(21470);
+								text += StringTable.StringLookup.GetString(21470);
 							}
 						}
 					}
 				}
 				// Only providers 10 and 11 append underlying legs. Legs that produce an empty
 				// string are skipped.
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(9524))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(9524))
 				{
 					for (int i = 0; i < definition.NoUnderlyings; i++)
 					{
 						string text3 = GetUnderlyingSymbol(definition.GetUnderlyingsGroup(i));
 						if (!string.IsNullOrEmpty(text3))
 						{
-							text = text + StringTable.StringLookup.tEnQMxQSTJ(3200) + text3;
+							text = text + StringTable.StringLookup.GetString(3200) + text3;
 						}
 					}
 				}
@@ -621,40 +621,40 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			if (((IProvider)provider).Id == 11)
 			{
 				string text4 = definition.Symbol;
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4832) || definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(4832) || definition.SecurityType == StringTable.StringLookup.GetString(4858))
 				{
 					if (((FIXGroup)definition).ContainsField(541))
 					{
-						text4 = text4 + StringTable.StringLookup.tEnQMxQSTJ(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+						text4 = text4 + StringTable.StringLookup.GetString(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 					}
-					if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+					if (definition.SecurityType == StringTable.StringLookup.GetString(4858))
 					{
 						if (((FIXGroup)definition).ContainsField(202))
 						{
-							text4 = string.Concat(text4, StringTable.StringLookup.tEnQMxQSTJ(3200), definition.StrikePrice);
+							text4 = string.Concat(text4, StringTable.StringLookup.GetString(3200), definition.StrikePrice);
 						}
 						if (((FIXGroup)definition).ContainsField(201))
 						{
 							switch (definition.PutOrCall)
 							{
 							case 0:
-								text4 += StringTable.StringLookup.tEnQMxQSTJ(21462);
+								text4 += StringTable.StringLookup.GetString(21462);
 								break;
 							case 1:
-								text4 += StringTable.StringLookup.tEnQMxQSTJ(21470);
+								text4 += StringTable.StringLookup.GetString(21470);
 								break;
 							}
 						}
 					}
 				}
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(9524))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(9524))
 				{
 					for (int j = 0; j < definition.NoUnderlyings; j++)
 					{
 						string text5 = GetUnderlyingSymbol(definition.GetUnderlyingsGroup(j));
 						if (!string.IsNullOrEmpty(text5))
 						{
-							text4 = text4 + StringTable.StringLookup.tEnQMxQSTJ(3200) + text5;
+							text4 = text4 + StringTable.StringLookup.GetString(3200) + text5;
 						}
 					}
 				}
@@ -663,27 +663,27 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			if (((IProvider)provider).Id == 22)
 			{
 				string text6 = definition.Symbol;
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4832) || definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(4832) || definition.SecurityType == StringTable.StringLookup.GetString(4858))
 				{
 					if (((FIXGroup)definition).ContainsField(541))
 					{
-						text6 = text6 + StringTable.StringLookup.tEnQMxQSTJ(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+						text6 = text6 + StringTable.StringLookup.GetString(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 					}
-					if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+					if (definition.SecurityType == StringTable.StringLookup.GetString(4858))
 					{
 						if (((FIXGroup)definition).ContainsField(202))
 						{
-							text6 = string.Concat(text6, StringTable.StringLookup.tEnQMxQSTJ(3200), definition.StrikePrice);
+							text6 = string.Concat(text6, StringTable.StringLookup.GetString(3200), definition.StrikePrice);
 						}
 						if (((FIXGroup)definition).ContainsField(201))
 						{
 							switch (definition.PutOrCall)
 							{
 							case 0:
-								text6 += StringTable.StringLookup.tEnQMxQSTJ(21462);
+								text6 += StringTable.StringLookup.GetString(21462);
 								break;
 							case 1:
-								text6 += StringTable.StringLookup.tEnQMxQSTJ(21470);
+								text6 += StringTable.StringLookup.GetString(21470);
 								break;
 							}
 						}
@@ -696,27 +696,27 @@ namespace DrameTix.Shared.Data.Import.Instruments
 			if (((IProvider)provider).Id == 21)
 			{
 				string text7 = definition.Symbol;
-				if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4832) || definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+				if (definition.SecurityType == StringTable.StringLookup.GetString(4832) || definition.SecurityType == StringTable.StringLookup.GetString(4858))
 				{
 					if (((FIXGroup)definition).ContainsField(541))
 					{
-						text7 = text7 + StringTable.StringLookup.tEnQMxQSTJ(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+						text7 = text7 + StringTable.StringLookup.GetString(3200) + definition.MaturityDate.ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 					}
-					if (definition.SecurityType == StringTable.StringLookup.tEnQMxQSTJ(4858))
+					if (definition.SecurityType == StringTable.StringLookup.GetString(4858))
 					{
 						if (((FIXGroup)definition).ContainsField(202))
 						{
-							text7 = string.Concat(text7, StringTable.StringLookup.tEnQMxQSTJ(3200), definition.StrikePrice);
+							text7 = string.Concat(text7, StringTable.StringLookup.GetString(3200), definition.StrikePrice);
 						}
 						if (((FIXGroup)definition).ContainsField(201))
 						{
 							switch (definition.PutOrCall)
 							{
 							case 0:
-								text7 += StringTable.StringLookup.tEnQMxQSTJ(21462);
+								text7 += StringTable.StringLookup.GetString(21462);
 								break;
 							case 1:
-								text7 += StringTable.StringLookup.tEnQMxQSTJ(21470);
+								text7 += StringTable.StringLookup.GetString(21470);
 								break;
 							}
 						}
@@ -739,28 +739,28 @@ namespace DrameTix.Shared.Data.Import.Instruments
 				switch (((FIXGroup)underlyingsGroup).GetCharValue(54))
 				{
 				case '1':
-					empty += StringTable.StringLookup.tEnQMxQSTJ(3512);
+					empty += StringTable.StringLookup.GetString(3512);
 					break;
 				case '2':
-					empty += StringTable.StringLookup.tEnQMxQSTJ(3506);
+					empty += StringTable.StringLookup.GetString(3506);
 					break;
 				}
 			}
 			if (((FIXGroup)underlyingsGroup).ContainsField(319))
 			{
-				empty = string.Concat(empty, ((FIXGroup)underlyingsGroup).GetDoubleValue(319), StringTable.StringLookup.tEnQMxQSTJ(21478));
+				empty = string.Concat(empty, ((FIXGroup)underlyingsGroup).GetDoubleValue(319), StringTable.StringLookup.GetString(21478));
 			}
 			// UnderlyingMaturityDate (542) wins over UnderlyingMaturityMonthYear (313). With 313,
 			// "200703" becomes the 1st of March 2007.
 			if (((FIXGroup)underlyingsGroup).ContainsField(542))
 			{
-				empty += underlyingsGroup.UnderlyingMaturityDate.ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+				empty += underlyingsGroup.UnderlyingMaturityDate.ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 			}
 			else if (((FIXGroup)underlyingsGroup).ContainsField(313))
 			{
 				int year = int.Parse(underlyingsGroup.UnderlyingMaturityMonthYear.Substring(0, 4), CultureInfo.InvariantCulture);
 				int month = int.Parse(underlyingsGroup.UnderlyingMaturityMonthYear.Substring(4, 2), CultureInfo.InvariantCulture);
-				empty += new DateTime(year, month, 1).ToString(StringTable.StringLookup.tEnQMxQSTJ(21448), CultureInfo.InvariantCulture);
+				empty += new DateTime(year, month, 1).ToString(StringTable.StringLookup.GetString(21448), CultureInfo.InvariantCulture);
 			}
 			return empty;
 		}

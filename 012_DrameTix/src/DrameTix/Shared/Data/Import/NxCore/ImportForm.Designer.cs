@@ -161,19 +161,19 @@ namespace DrameTix.Shared.Data.Import.NxCore
 			List<string> errors = new List<string>();
 			if (string.IsNullOrWhiteSpace(this.GetSessionFile()))
 			{
-				errors.Add(StringTable.StringLookup.tEnQMxQSTJ(21484));
+				errors.Add(StringTable.StringLookup.GetString(21484));
 			}
 			if (this.Instruments.Length == 0)
 			{
-				errors.Add(StringTable.StringLookup.tEnQMxQSTJ(21540));
+				errors.Add(StringTable.StringLookup.GetString(21540));
 			}
 			if (!this.Trades && !this.Quotes)
 			{
-				errors.Add(StringTable.StringLookup.tEnQMxQSTJ(21602));
+				errors.Add(StringTable.StringLookup.GetString(21602));
 			}
 			if (errors.Count > 0)
 			{
-				MessageBox.Show(this, string.Join(Environment.NewLine, errors), StringTable.StringLookup.tEnQMxQSTJ(21682), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(this, string.Join(Environment.NewLine, errors), StringTable.StringLookup.GetString(21682), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
 			ReplayForm replayForm = new ReplayForm();
@@ -214,7 +214,7 @@ namespace DrameTix.Shared.Data.Import.NxCore
 			this.endTp = new global::System.Windows.Forms.DateTimePicker();
 			this.instrumentsGb.SuspendLayout();
 			base.SuspendLayout();
-			this.openFileDialog.Filter = StringTable.StringLookup.tEnQMxQSTJ(21716);
+			this.openFileDialog.Filter = StringTable.StringLookup.GetString(21716);
 			this.sessionLbl.Location = new global::System.Drawing.Point(16, 16);
 			this.sessionLbl.Name = "Label1";
 			this.sessionLbl.Size = new global::System.Drawing.Size(53, 20);
@@ -251,9 +251,9 @@ namespace DrameTix.Shared.Data.Import.NxCore
 			this.instrumentsLv.TabIndex = 0;
 			this.instrumentsLv.UseCompatibleStateImageBehavior = false;
 			this.instrumentsLv.View = global::System.Windows.Forms.View.List;
-			this.imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(StringTable.StringLookup.tEnQMxQSTJ(21920));
+			this.imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(StringTable.StringLookup.GetString(21920));
 			this.imageList.TransparentColor = global::System.Drawing.Color.Transparent;
-			this.imageList.Images.SetKeyName(0, StringTable.StringLookup.tEnQMxQSTJ(21976));
+			this.imageList.Images.SetKeyName(0, StringTable.StringLookup.GetString(21976));
 			this.browseBtn.Location = new global::System.Drawing.Point(420, 72);
 			this.browseBtn.Name = "browseBtn";
 			this.browseBtn.Size = new global::System.Drawing.Size(64, 22);
