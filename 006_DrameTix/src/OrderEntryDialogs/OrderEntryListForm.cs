@@ -7,7 +7,7 @@ using Demo.Properties;
 using OrderComparers;
 using OrderEntryUi;
 using OrderListItems;
-using Resources2;
+using HiddenStrings;
 using DrameTix.Simulation;
 
 namespace OrderEntryDialogs

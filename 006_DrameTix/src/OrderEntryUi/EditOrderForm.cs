@@ -37,7 +37,7 @@ namespace OrderEntryUi
             InitializeComponent ();
             // Builds the picker's custom format from the current culture's short date and long
             // time patterns, so dates and times are shown in the user's locale.
-            this.dateTimePicker.CustomFormat = System.String.Format (Resources2.ResourceStrings.GetString (640), System.Globalization.DateTimeFormatInfo.CurrentInfo.ShortDatePattern, System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern);
+            this.dateTimePicker.CustomFormat = System.String.Format (HiddenStrings.ResourceStrings.GetString (640), System.Globalization.DateTimeFormatInfo.CurrentInfo.ShortDatePattern, System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern);
             this.instrumentComboBox.BeginUpdate ();
             this.instrumentComboBox.Items.Clear ();
             // Each instrument is wrapped in an InstrumentItem. The list is Sorted, so the display
@@ -125,7 +125,7 @@ namespace OrderEntryUi
                 // New entries start enabled and dated now.
                 this.orderEntry = new DrameTix.Simulation.OrderEntry ();
                 this.orderEntry.Enabled = true;
-                this.Text = Resources2.ResourceStrings.GetString (658);
+                this.Text = HiddenStrings.ResourceStrings.GetString (658);
                 this.dateTimePicker.Value = System.DateTime.Now;
                 // Setting index 0 on an empty list would throw, so with no instruments loaded
                 // nothing is selected.
@@ -140,7 +140,7 @@ namespace OrderEntryUi
             }
             else
             {
-                this.Text = Resources2.ResourceStrings.GetString (680);
+                this.Text = HiddenStrings.ResourceStrings.GetString (680);
                 // The value must lie between the picker's MinDate and MaxDate, or the setter
                 // throws ArgumentOutOfRangeException.
                 this.dateTimePicker.Value = this.orderEntry.DateTime;
@@ -264,24 +264,24 @@ namespace OrderEntryUi
             this.buttonPanel.Controls.Add (this.okButton);
             this.buttonPanel.Dock = DockStyle.Bottom;
             this.buttonPanel.Location = new System.Drawing.Point (4, 223);
-            this.buttonPanel.Name = Resources2.ResourceStrings.GetString (360);
+            this.buttonPanel.Name = HiddenStrings.ResourceStrings.GetString (360);
             this.buttonPanel.Size = new System.Drawing.Size (298, 44);
             this.buttonPanel.TabIndex = 0;
             // A button with a DialogResult closes the modal dialog with that result. OnFormClosing
             // checks it.
             this.cancelButton.DialogResult = DialogResult.Cancel;
             this.cancelButton.Location = new System.Drawing.Point (156, 12);
-            this.cancelButton.Name = Resources2.ResourceStrings.GetString (376);
+            this.cancelButton.Name = HiddenStrings.ResourceStrings.GetString (376);
             this.cancelButton.Size = new System.Drawing.Size (64, 22);
             this.cancelButton.TabIndex = 1;
-            this.cancelButton.Text = Resources2.ResourceStrings.GetString (398);
+            this.cancelButton.Text = HiddenStrings.ResourceStrings.GetString (398);
             this.cancelButton.UseVisualStyleBackColor = true;
             this.okButton.DialogResult = DialogResult.OK;
             this.okButton.Location = new System.Drawing.Point (86, 12);
-            this.okButton.Name = Resources2.ResourceStrings.GetString (704);
+            this.okButton.Name = HiddenStrings.ResourceStrings.GetString (704);
             this.okButton.Size = new System.Drawing.Size (64, 22);
             this.okButton.TabIndex = 0;
-            this.okButton.Text = Resources2.ResourceStrings.GetString (428);
+            this.okButton.Text = HiddenStrings.ResourceStrings.GetString (428);
             this.okButton.UseVisualStyleBackColor = true;
             this.orderGroupBox.Controls.Add (this.textTextBox);
             this.orderGroupBox.Controls.Add (this.qtyNumericUpDown);
@@ -301,30 +301,30 @@ namespace OrderEntryUi
             this.orderGroupBox.Controls.Add (this.dateTimeLabel);
             this.orderGroupBox.Dock = DockStyle.Fill;
             this.orderGroupBox.Location = new System.Drawing.Point (4, 4);
-            this.orderGroupBox.Name = Resources2.ResourceStrings.GetString (718);
+            this.orderGroupBox.Name = HiddenStrings.ResourceStrings.GetString (718);
             this.orderGroupBox.Size = new System.Drawing.Size (298, 219);
             this.orderGroupBox.TabIndex = 1;
             this.orderGroupBox.TabStop = false;
             this.textTextBox.Location = new System.Drawing.Point (88, 184);
-            this.textTextBox.Name = Resources2.ResourceStrings.GetString (740);
+            this.textTextBox.Name = HiddenStrings.ResourceStrings.GetString (740);
             this.textTextBox.Size = new System.Drawing.Size (188, 20);
             this.textTextBox.TabIndex = 15;
             this.qtyNumericUpDown.Location = new System.Drawing.Point (88, 160);
             // This is 1,000,000 with scale 0. The price and stop fields use the same limit.
             this.qtyNumericUpDown.Maximum = new decimal (new int[] { 1000000, 0, 0, 0 });
-            this.qtyNumericUpDown.Name = Resources2.ResourceStrings.GetString (758);
+            this.qtyNumericUpDown.Name = HiddenStrings.ResourceStrings.GetString (758);
             this.qtyNumericUpDown.Size = new System.Drawing.Size (94, 20);
             this.qtyNumericUpDown.TabIndex = 14;
             this.qtyNumericUpDown.TextAlign = HorizontalAlignment.Right;
             this.stopPxNumericUpDown.Location = new System.Drawing.Point (88, 136);
             this.stopPxNumericUpDown.Maximum = new decimal (new int[] { 1000000, 0, 0, 0 });
-            this.stopPxNumericUpDown.Name = Resources2.ResourceStrings.GetString (784);
+            this.stopPxNumericUpDown.Name = HiddenStrings.ResourceStrings.GetString (784);
             this.stopPxNumericUpDown.Size = new System.Drawing.Size (94, 20);
             this.stopPxNumericUpDown.TabIndex = 13;
             this.stopPxNumericUpDown.TextAlign = HorizontalAlignment.Right;
             this.priceNumericUpDown.Location = new System.Drawing.Point (88, 112);
             this.priceNumericUpDown.Maximum = new decimal (new int[] { 1000000, 0, 0, 0 });
-            this.priceNumericUpDown.Name = Resources2.ResourceStrings.GetString (806);
+            this.priceNumericUpDown.Name = HiddenStrings.ResourceStrings.GetString (806);
             this.priceNumericUpDown.Size = new System.Drawing.Size (94, 20);
             this.priceNumericUpDown.TabIndex = 12;
             this.priceNumericUpDown.TextAlign = HorizontalAlignment.Right;
@@ -333,20 +333,20 @@ namespace OrderEntryUi
             this.ordTypeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.ordTypeComboBox.FormattingEnabled = true;
             this.ordTypeComboBox.Location = new System.Drawing.Point (88, 88);
-            this.ordTypeComboBox.Name = Resources2.ResourceStrings.GetString (826);
+            this.ordTypeComboBox.Name = HiddenStrings.ResourceStrings.GetString (826);
             this.ordTypeComboBox.Size = new System.Drawing.Size (96, 21);
             this.ordTypeComboBox.TabIndex = 11;
             this.ordTypeComboBox.SelectedIndexChanged += new EventHandler (this.OrdTypeComboBox_SelectedIndexChanged);
             this.sideComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.sideComboBox.FormattingEnabled = true;
             this.sideComboBox.Location = new System.Drawing.Point (88, 64);
-            this.sideComboBox.Name = Resources2.ResourceStrings.GetString (852);
+            this.sideComboBox.Name = HiddenStrings.ResourceStrings.GetString (852);
             this.sideComboBox.Size = new System.Drawing.Size (96, 21);
             this.sideComboBox.TabIndex = 10;
             this.instrumentComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.instrumentComboBox.FormattingEnabled = true;
             this.instrumentComboBox.Location = new System.Drawing.Point (88, 40);
-            this.instrumentComboBox.Name = Resources2.ResourceStrings.GetString (872);
+            this.instrumentComboBox.Name = HiddenStrings.ResourceStrings.GetString (872);
             this.instrumentComboBox.Size = new System.Drawing.Size (96, 21);
             // Sorting by item text means a new entry defaults to the alphabetically first
             // instrument.
@@ -356,56 +356,56 @@ namespace OrderEntryUi
             // CustomFormat, set in the constructor, takes effect only with the Custom format.
             this.dateTimePicker.Format = DateTimePickerFormat.Custom;
             this.dateTimePicker.Location = new System.Drawing.Point (88, 16);
-            this.dateTimePicker.Name = Resources2.ResourceStrings.GetString (904);
+            this.dateTimePicker.Name = HiddenStrings.ResourceStrings.GetString (904);
             this.dateTimePicker.Size = new System.Drawing.Size (188, 20);
             this.dateTimePicker.TabIndex = 8;
             this.textLabel.Location = new System.Drawing.Point (16, 184);
-            this.textLabel.Name = Resources2.ResourceStrings.GetString (930);
+            this.textLabel.Name = HiddenStrings.ResourceStrings.GetString (930);
             this.textLabel.Size = new System.Drawing.Size (66, 20);
             this.textLabel.TabIndex = 7;
-            this.textLabel.Text = Resources2.ResourceStrings.GetString (946);
+            this.textLabel.Text = HiddenStrings.ResourceStrings.GetString (946);
             this.textLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.qtyLabel.Location = new System.Drawing.Point (16, 160);
-            this.qtyLabel.Name = Resources2.ResourceStrings.GetString (958);
+            this.qtyLabel.Name = HiddenStrings.ResourceStrings.GetString (958);
             this.qtyLabel.Size = new System.Drawing.Size (66, 20);
             this.qtyLabel.TabIndex = 6;
-            this.qtyLabel.Text = Resources2.ResourceStrings.GetString (974);
+            this.qtyLabel.Text = HiddenStrings.ResourceStrings.GetString (974);
             this.qtyLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.stopPxLabel.Location = new System.Drawing.Point (16, 136);
-            this.stopPxLabel.Name = Resources2.ResourceStrings.GetString (994);
+            this.stopPxLabel.Name = HiddenStrings.ResourceStrings.GetString (994);
             this.stopPxLabel.Size = new System.Drawing.Size (66, 20);
             this.stopPxLabel.TabIndex = 5;
-            this.stopPxLabel.Text = Resources2.ResourceStrings.GetString (1010);
+            this.stopPxLabel.Text = HiddenStrings.ResourceStrings.GetString (1010);
             this.stopPxLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.priceLabel.Location = new System.Drawing.Point (16, 112);
-            this.priceLabel.Name = Resources2.ResourceStrings.GetString (1026);
+            this.priceLabel.Name = HiddenStrings.ResourceStrings.GetString (1026);
             this.priceLabel.Size = new System.Drawing.Size (66, 20);
             this.priceLabel.TabIndex = 4;
-            this.priceLabel.Text = Resources2.ResourceStrings.GetString (1042);
+            this.priceLabel.Text = HiddenStrings.ResourceStrings.GetString (1042);
             this.priceLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.ordTypeLabel.Location = new System.Drawing.Point (16, 88);
-            this.ordTypeLabel.Name = Resources2.ResourceStrings.GetString (1056);
+            this.ordTypeLabel.Name = HiddenStrings.ResourceStrings.GetString (1056);
             this.ordTypeLabel.Size = new System.Drawing.Size (66, 20);
             this.ordTypeLabel.TabIndex = 3;
-            this.ordTypeLabel.Text = Resources2.ResourceStrings.GetString (1072);
+            this.ordTypeLabel.Text = HiddenStrings.ResourceStrings.GetString (1072);
             this.ordTypeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.sideLabel.Location = new System.Drawing.Point (16, 64);
-            this.sideLabel.Name = Resources2.ResourceStrings.GetString (1090);
+            this.sideLabel.Name = HiddenStrings.ResourceStrings.GetString (1090);
             this.sideLabel.Size = new System.Drawing.Size (66, 20);
             this.sideLabel.TabIndex = 2;
-            this.sideLabel.Text = Resources2.ResourceStrings.GetString (1106);
+            this.sideLabel.Text = HiddenStrings.ResourceStrings.GetString (1106);
             this.sideLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.instrumentLabel.Location = new System.Drawing.Point (16, 40);
-            this.instrumentLabel.Name = Resources2.ResourceStrings.GetString (1118);
+            this.instrumentLabel.Name = HiddenStrings.ResourceStrings.GetString (1118);
             this.instrumentLabel.Size = new System.Drawing.Size (66, 20);
             this.instrumentLabel.TabIndex = 1;
-            this.instrumentLabel.Text = Resources2.ResourceStrings.GetString (272);
+            this.instrumentLabel.Text = HiddenStrings.ResourceStrings.GetString (272);
             this.instrumentLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.dateTimeLabel.Location = new System.Drawing.Point (16, 16);
-            this.dateTimeLabel.Name = Resources2.ResourceStrings.GetString (1134);
+            this.dateTimeLabel.Name = HiddenStrings.ResourceStrings.GetString (1134);
             this.dateTimeLabel.Size = new System.Drawing.Size (66, 20);
             this.dateTimeLabel.TabIndex = 0;
-            this.dateTimeLabel.Text = Resources2.ResourceStrings.GetString (1150);
+            this.dateTimeLabel.Text = HiddenStrings.ResourceStrings.GetString (1150);
             this.dateTimeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // Enter triggers OK and Escape triggers Cancel.
             this.AcceptButton = this.okButton;
@@ -421,12 +421,12 @@ namespace OrderEntryUi
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = Resources2.ResourceStrings.GetString (1170);
+            this.Name = HiddenStrings.ResourceStrings.GetString (1170);
             this.Padding = new System.Windows.Forms.Padding (4, 4, 4, 0);
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = Resources2.ResourceStrings.GetString (1170);
+            this.Text = HiddenStrings.ResourceStrings.GetString (1170);
             this.buttonPanel.ResumeLayout (false);
             this.orderGroupBox.ResumeLayout (false);
             this.orderGroupBox.PerformLayout ();

@@ -31,7 +31,7 @@ namespace OrderListItems
         public void RefreshSubItems ()
         {
             this.SubItems [0].Text = orderEntry.DateTime.ToString ();
-            this.SubItems [1].Text = (orderEntry.Instrument == null) ? Resources2.ResourceStrings.GetString (1216) : ((FIXInstrument)orderEntry.Instrument).Symbol;
+            this.SubItems [1].Text = (orderEntry.Instrument == null) ? HiddenStrings.ResourceStrings.GetString (1216) : ((FIXInstrument)orderEntry.Instrument).Symbol;
             this.SubItems [2].Text = orderEntry.Side.ToString ();
             this.SubItems [3].Text = orderEntry.OrdType.ToString ();
             // Matches the edit dialog: prices the order type does not use show blank instead of

@@ -81,18 +81,18 @@ namespace RandomDataProviderDialog
             this.tabControl1.Controls.Add((Control)this.tabPage1);
             this.tabControl1.Dock = DockStyle.Fill;
             this.tabControl1.Location = new Point(0, 0);
-            this.tabControl1.Name = Resources2.ResourceStrings.GetString(180);
+            this.tabControl1.Name = HiddenStrings.ResourceStrings.GetString(180);
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new Size(495, 378);
             this.tabControl1.TabIndex = 0;
 
             this.tabPage1.Controls.Add((Control)this.listView2);
             this.tabPage1.Location = new Point(4, 22);
-            this.tabPage1.Name = Resources2.ResourceStrings.GetString(206);
+            this.tabPage1.Name = HiddenStrings.ResourceStrings.GetString(206);
             this.tabPage1.Padding = new Padding(3);
             this.tabPage1.Size = new Size(487, 352);
             this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = Resources2.ResourceStrings.GetString(226);
+            this.tabPage1.Text = HiddenStrings.ResourceStrings.GetString(226);
             this.tabPage1.UseVisualStyleBackColor = true;
 
             this.listView2.Columns.AddRange(new ColumnHeader[3]
@@ -107,7 +107,7 @@ namespace RandomDataProviderDialog
             this.listView2.HeaderStyle = ColumnHeaderStyle.Nonclickable;
             this.listView2.LabelWrap = false;
             this.listView2.Location = new Point(3, 3);
-            this.listView2.Name = Resources2.ResourceStrings.GetString(246);
+            this.listView2.Name = HiddenStrings.ResourceStrings.GetString(246);
             this.listView2.ShowGroups = false;
             this.listView2.ShowItemToolTips = true;
             this.listView2.Size = new Size(481, 346);
@@ -115,12 +115,12 @@ namespace RandomDataProviderDialog
             this.listView2.UseCompatibleStateImageBehavior = false;
             this.listView2.View = View.Details;
 
-            this.columnHeader1.Text = Resources2.ResourceStrings.GetString(272);
+            this.columnHeader1.Text = HiddenStrings.ResourceStrings.GetString(272);
             this.columnHeader1.Width = 124;
-            this.columnHeader2.Text = Resources2.ResourceStrings.GetString(296);
+            this.columnHeader2.Text = HiddenStrings.ResourceStrings.GetString(296);
             this.columnHeader2.TextAlign = HorizontalAlignment.Center;
             this.columnHeader2.Width = 80;
-            this.columnHeader3.Text = Resources2.ResourceStrings.GetString(312);
+            this.columnHeader3.Text = HiddenStrings.ResourceStrings.GetString(312);
             this.columnHeader3.TextAlign = HorizontalAlignment.Center;
             this.columnHeader3.Width = 80;
 
@@ -129,11 +129,11 @@ namespace RandomDataProviderDialog
             this.ClientSize = new Size(495, 378);
             this.Controls.Add((Control)this.tabControl1);
             this.MinimizeBox = false;
-            this.Name = Resources2.ResourceStrings.GetString(328);
+            this.Name = HiddenStrings.ResourceStrings.GetString(328);
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = Resources2.ResourceStrings.GetString(348);
+            this.Text = HiddenStrings.ResourceStrings.GetString(348);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -63,42 +63,42 @@ namespace SimulatorUI {
 			this.m_panel.Controls.Add(this.m_btnStart);
 			this.m_panel.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.m_panel.Location = new System.Drawing.Point(0, 263);
-			this.m_panel.Name = Resources2.ResourceStrings.GetString(360);
+			this.m_panel.Name = HiddenStrings.ResourceStrings.GetString(360);
 			this.m_panel.Size = new System.Drawing.Size(458, 56);
 			this.m_panel.TabIndex = 0;
 			this.m_btnMinimize.Location = new System.Drawing.Point(104, 16);
-			this.m_btnMinimize.Name = Resources2.ResourceStrings.GetString(2124);
+			this.m_btnMinimize.Name = HiddenStrings.ResourceStrings.GetString(2124);
 			this.m_btnMinimize.Size = new System.Drawing.Size(80, 24);
 			this.m_btnMinimize.TabIndex = 3;
-			this.m_btnMinimize.Text = Resources2.ResourceStrings.GetString(2144);
+			this.m_btnMinimize.Text = HiddenStrings.ResourceStrings.GetString(2144);
 			this.m_btnMinimize.Click += new System.EventHandler(this.OnPauseButtonClicked);
 			this.m_btnPause.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.m_btnPause.Location = new System.Drawing.Point(376, 16);
-			this.m_btnPause.Name = Resources2.ResourceStrings.GetString(2158);
+			this.m_btnPause.Name = HiddenStrings.ResourceStrings.GetString(2158);
 			this.m_btnPause.Size = new System.Drawing.Size(72, 24);
 			this.m_btnPause.TabIndex = 2;
-			this.m_btnPause.Text = Resources2.ResourceStrings.GetString(2178);
+			this.m_btnPause.Text = HiddenStrings.ResourceStrings.GetString(2178);
 			this.m_btnStop.Location = new System.Drawing.Point(192, 16);
-			this.m_btnStop.Name = Resources2.ResourceStrings.GetString(2192);
+			this.m_btnStop.Name = HiddenStrings.ResourceStrings.GetString(2192);
 			this.m_btnStop.Size = new System.Drawing.Size(80, 24);
 			this.m_btnStop.TabIndex = 1;
-			this.m_btnStop.Text = Resources2.ResourceStrings.GetString(2210);
+			this.m_btnStop.Text = HiddenStrings.ResourceStrings.GetString(2210);
 			this.m_btnStop.Click += new System.EventHandler(this.OnStopButtonClicked);
 			this.m_btnStart.Location = new System.Drawing.Point(16, 16);
-			this.m_btnStart.Name = Resources2.ResourceStrings.GetString(2222);
+			this.m_btnStart.Name = HiddenStrings.ResourceStrings.GetString(2222);
 			this.m_btnStart.Size = new System.Drawing.Size(80, 24);
 			this.m_btnStart.TabIndex = 0;
-			this.m_btnStart.Text = Resources2.ResourceStrings.GetString(2242);
+			this.m_btnStart.Text = HiddenStrings.ResourceStrings.GetString(2242);
 			this.m_btnStart.Click += new System.EventHandler(this.OnStartButtonClicked);
 			this.m_propertyGrid.CommandsVisibleIfAvailable = true;
 			this.m_propertyGrid.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.m_propertyGrid.LargeButtons = false;
 			this.m_propertyGrid.LineColor = System.Drawing.SystemColors.ScrollBar;
 			this.m_propertyGrid.Location = new System.Drawing.Point(0, 0);
-			this.m_propertyGrid.Name = Resources2.ResourceStrings.GetString(2256);
+			this.m_propertyGrid.Name = HiddenStrings.ResourceStrings.GetString(2256);
 			this.m_propertyGrid.Size = new System.Drawing.Size(458, 263);
 			this.m_propertyGrid.TabIndex = 3;
-			this.m_propertyGrid.Text = Resources2.ResourceStrings.GetString(2284);
+			this.m_propertyGrid.Text = HiddenStrings.ResourceStrings.GetString(2284);
 			this.m_propertyGrid.ViewBackColor = System.Drawing.SystemColors.Window;
 			this.m_propertyGrid.ViewForeColor = System.Drawing.SystemColors.WindowText;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
@@ -109,10 +109,10 @@ namespace SimulatorUI {
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = Resources2.ResourceStrings.GetString(2314);
+			this.Name = HiddenStrings.ResourceStrings.GetString(2314);
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			this.Text = Resources2.ResourceStrings.GetString(2356);
+			this.Text = HiddenStrings.ResourceStrings.GetString(2356);
 			this.m_panel.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
@@ -205,13 +205,13 @@ namespace SimulatorUI {
 				this.m_btnStart.Enabled = true;
 				this.m_btnMinimize.Enabled = false;
 				this.m_btnStop.Enabled = false;
-				this.m_btnStart.Text = Resources2.ResourceStrings.GetString(2242);
+				this.m_btnStart.Text = HiddenStrings.ResourceStrings.GetString(2242);
 				break;
 			case DrameTix.Simulation.SimulatorState.Running:
 				this.m_btnStart.Enabled = false;
 				this.m_btnMinimize.Enabled = true;
 				this.m_btnStop.Enabled = true;
-				this.m_btnStart.Text = Resources2.ResourceStrings.GetString(2242);
+				this.m_btnStart.Text = HiddenStrings.ResourceStrings.GetString(2242);
 				break;
 			case DrameTix.Simulation.SimulatorState.Paused:
 				this.m_btnStart.Enabled = true;
@@ -220,7 +220,7 @@ namespace SimulatorUI {
 				// The start button's text is one resource string for Stopped and Running and
 				// another for Paused, matching the start or continue choice in
 				// OnStartButtonClicked.
-				this.m_btnStart.Text = Resources2.ResourceStrings.GetString(2396);
+				this.m_btnStart.Text = HiddenStrings.ResourceStrings.GetString(2396);
 				break;
 			}
 		}

@@ -13,7 +13,7 @@ namespace DrameTix.Simulation {
 			// length.
 			if (end < begin) 
 			{
-				throw new System.ArgumentException(Resources2.ResourceStrings.GetString(2416));
+				throw new System.ArgumentException(HiddenStrings.ResourceStrings.GetString(2416));
 			}
 			this.begin = begin;
 			this.end = end;
@@ -41,7 +41,7 @@ namespace DrameTix.Simulation {
 		public override string ToString() 
 		{
 			// The text is a fixed resource string and does not include begin or end.
-			return Resources2.ResourceStrings.GetString(2486);
+			return HiddenStrings.ResourceStrings.GetString(2486);
 		}
 
 		System.DateTime begin;

@@ -1,4 +1,4 @@
-namespace Resources2
+namespace HiddenStrings
 {
     /// <summary>
     /// The hidden strings of the simulation's forms. Their texts are not in the repository: each
