@@ -1,7 +1,7 @@
 namespace AccountReplies
 {
     using Fields;
-    using Messages2;
+    using TableReplies;
     using DrameTix.AD.API;
     using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-using Messages2;
+using TableReplies;
 namespace Authentication
 {
     /// <summary>

@@ -42,7 +42,7 @@ namespace DrameTix.AD.API {
     /// GetContent. Sign renders its text from the parameters that Prepare added.
     /// </summary>
     internal abstract class OrderCommand : Commands.Command {
-        protected Reporting2.KeyValueReport parameters;
+        protected KeyValueReports.KeyValueReport parameters;
         private int commandId;
         private OrderBase order;
 
@@ -52,7 +52,7 @@ namespace DrameTix.AD.API {
             : base(ReplyMode.Execution, label) {
             CommandID=commandId;
             Order=order;
-            parameters=new Reporting2.KeyValueReport();
+            parameters=new KeyValueReports.KeyValueReport();
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace Collections2
+namespace FieldLists
 {
     using System.Collections.Generic;
     using Fields;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace Reporting2
+namespace KeyValueReports
 {
     internal class KeyValueReport : Formatting.FormattedStringList, IEnumerable<KeyValuePair<string, string>>
     {

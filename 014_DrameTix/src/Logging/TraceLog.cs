@@ -2,7 +2,7 @@ namespace Logging
 {
     using Commands;
     using RecordKinds;
-    using Messages2;
+    using TableReplies;
     using OutgoingMessages;
     using DrameTix;
     using DrameTix.AD.API;

@@ -2,7 +2,7 @@ namespace MarketDataReplies
 {
     using Fields;
     using ReplyModes;
-    using Messages2;
+    using TableReplies;
     using DrameTix.AD.API;
     using System.Collections.Generic;
 

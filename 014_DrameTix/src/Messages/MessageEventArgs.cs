@@ -1,5 +1,5 @@
 using System;
-using Messages2;
+using TableReplies;
 
 namespace Messages
 {

@@ -1,7 +1,7 @@
 namespace OrderReplies
 {
     using Fields;
-    using Messages2;
+    using TableReplies;
     using DrameTix.AD.API;
     using System.Collections.Generic;
 

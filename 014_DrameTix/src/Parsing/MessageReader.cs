@@ -2,7 +2,7 @@ namespace Parsing
 {
     using System;
     using System.Collections.Generic;
-    using Messages2;
+    using TableReplies;
     using ResourceStrings;
 
     /// <summary>
@@ -94,7 +94,7 @@ namespace Parsing
                             break;
 
                         case 4:
-                            message = new Design.Active2.ActiveListContent();
+                            message = new Design.ActiveLists.ActiveListContent();
                             break;
 
                         case 5:

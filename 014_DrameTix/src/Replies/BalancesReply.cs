@@ -5,7 +5,7 @@ namespace Replies {
     /// 0 to 35. Only paper_no, column 9, and treaty, column 17, are integers; every other numeric
     /// column is a double.
     /// </summary>
-    internal class BalancesReply : Messages2.TableReply {
+    internal class BalancesReply : TableReplies.TableReply {
         public BalancesReply() : base(ReplyModes.ReplyMode.Execution, ResourceStrings.StringTable.GetResource(800)) {
         }
 

@@ -5,7 +5,7 @@ namespace Replies {
     /// Parses a document-template table reply into DocTemplate records, one per row. Columns are
     /// read by position, so the indices here must follow the column order of the reply.
     /// </summary>
-    internal class DocTemplatesReply : Messages2.TableReply {
+    internal class DocTemplatesReply : TableReplies.TableReply {
         public DocTemplatesReply() : base(ReplyMode.System, ResourceStrings.StringTable.GetResource(148)) {
         }
 
@@ -44,7 +44,7 @@ namespace Replies {
     /// Parses a trading-venue table reply into TradePlace records. Each of the 24 columns, indices
     /// 0 to 23, is mapped by position. Inserting or reordering a column shifts every later field.
     /// </summary>
-    internal class TradePlacesReply : Messages2.TableReply {
+    internal class TradePlacesReply : TableReplies.TableReply {
         public TradePlacesReply() : base(ReplyMode.MarketInfo, ResourceStrings.StringTable.GetResource(166)) {
         }
 
@@ -101,7 +101,7 @@ namespace Replies {
     /// trade, order, treaty and paper numbers and the quantity columns are read with GetInt. The
     /// money columns are read with GetDouble.
     /// </summary>
-    internal class TradesReply : Messages2.TableReply {
+    internal class TradesReply : TableReplies.TableReply {
         public TradesReply() : base(ReplyMode.Execution, ResourceStrings.StringTable.GetResource(180)) {
         }
 
@@ -162,7 +162,7 @@ namespace Replies {
     /// <summary>
     /// A table reply whose content is kept as raw text, with no row parsing.
     /// </summary>
-    internal class TextReply : Messages2.TableReply {
+    internal class TextReply : TableReplies.TableReply {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public TextReply(string label)
             : base(ReplyMode.Normal, label) {

@@ -1,9 +1,9 @@
-namespace Messages2
+namespace TableReplies
 {
     using OutgoingMessages;
     using Fields;
     using System;
-    using Collections2;
+    using FieldLists;
     using TextParsing;
 
     /// <summary>

@@ -14,7 +14,7 @@ using Permissions;
 using Responses;
 using Authentication;
 using OutgoingMessages;
-using Messages2;
+using TableReplies;
 using Commands;
 using Reporting;
 using OutgoingArgs;

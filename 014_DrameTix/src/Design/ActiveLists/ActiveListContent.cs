@@ -1,10 +1,10 @@
-namespace Design.Active2
+namespace Design.ActiveLists
 {
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using DrameTix.AD.API;
-    using Messages2;
+    using TableReplies;
     using Fields;
     using DateFields;
 

@@ -1,7 +1,7 @@
 namespace DrameTix.AD.API
 {
     using Fields;
-    using Messages2;
+    using TableReplies;
 
     /// <summary>
     /// Reads only the first row and ignores any further rows. Each property re-reads that row on

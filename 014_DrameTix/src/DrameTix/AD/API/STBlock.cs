@@ -1,4 +1,4 @@
-using Messages2;
+using TableReplies;
 using System;
 using System.Runtime.CompilerServices;
 using DateFields;

@@ -1,5 +1,5 @@
 using Encoding;
-using Messages2;
+using TableReplies;
 using System;
 using System.Runtime.CompilerServices;
 using System.Text;

@@ -1,4 +1,4 @@
-using Reporting2;
+using KeyValueReports;
 using Commands;
 using Fields;
 using Permissions;
