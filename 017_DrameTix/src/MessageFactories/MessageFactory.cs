@@ -30,7 +30,7 @@ namespace MessageFactories
             {
                 case 101u:
                     {
-                        reply = new ReplyMessages2.OrderAcceptedReply();
+                        reply = new OrderAcceptedReplies.OrderAcceptedReply();
                         break;
                     }
                 case 102u:

@@ -1,6 +1,6 @@
 using ReplyMessages;
 
-namespace ReplyMessages2
+namespace OrderAcceptedReplies
 {
     /// <summary>
     /// Type 101, the same number that ParseMessage maps to this class.

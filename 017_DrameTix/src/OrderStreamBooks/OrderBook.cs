@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using DrameTix.FIX;
 
-namespace OrderBooks2
+namespace OrderStreamBooks
 {
     /// <summary>
     /// Holds order-stream entries keyed by their id and records which sessions have changed since

@@ -97,10 +97,10 @@ namespace DrameTix.RTS {
         /// is guarded by observedLocker.
         /// </summary>
         Dictionary<KeyBase, InstrumentState.InstrumentState> observedInstruments;
-        OrderBooks2.OrderBook futuresOrderBook;
-        OrderBooks2.OrderBook futuresOrderBook2;
-        OrderBooks2.OrderBook stockOrderBook;
-        OrderBooks2.OrderBook stockOrderBook2;
+        OrderStreamBooks.OrderBook futuresOrderBook;
+        OrderStreamBooks.OrderBook futuresOrderBook2;
+        OrderStreamBooks.OrderBook stockOrderBook;
+        OrderStreamBooks.OrderBook stockOrderBook2;
         object observedLocker;
 
         CP2Application application;
@@ -1292,10 +1292,10 @@ namespace DrameTix.RTS {
             BarFactory = new BarFactory(false);
 
             observedInstruments = new Dictionary<KeyBase, InstrumentState.InstrumentState>();
-            futuresOrderBook = new OrderBooks2.OrderBook();
-            futuresOrderBook2 = new OrderBooks2.OrderBook();
-            stockOrderBook = new OrderBooks2.OrderBook();
-            stockOrderBook2 = new OrderBooks2.OrderBook();
+            futuresOrderBook = new OrderStreamBooks.OrderBook();
+            futuresOrderBook2 = new OrderStreamBooks.OrderBook();
+            stockOrderBook = new OrderStreamBooks.OrderBook();
+            stockOrderBook2 = new OrderStreamBooks.OrderBook();
             observedLocker = new object();
 
             marketDataRequests.Changed += OnMarketDataRequestsChanged;
@@ -1629,7 +1629,7 @@ namespace DrameTix.RTS {
             InsertFuturesBookRecord(stream, tableName, record, futuresOrderBook2);
         }
 
-        void InsertFuturesBookRecord(CP2DataStream stream, string tableName, CP2Record record, OrderBooks2.OrderBook packetsStorage) {
+        void InsertFuturesBookRecord(CP2DataStream stream, string tableName, CP2Record record, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "ol_filt") {
                     TickRecord update = RecordMapper.CreateRecord<TickRecord>(record, stream.TableSet.get_FieldList(tableName));
@@ -1652,7 +1652,7 @@ namespace DrameTix.RTS {
             InsertStockBookRecord(stream, tableName, record, stockOrderBook2);
         }
 
-        void InsertStockBookRecord(CP2DataStream stream, string tableName, CP2Record record, OrderBooks2.OrderBook packetsStorage) {
+        void InsertStockBookRecord(CP2DataStream stream, string tableName, CP2Record record, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "orders") {
                     OrderRecord update = RecordMapper.CreateRecord<OrderRecord>(record, stream.TableSet.get_FieldList(tableName));
@@ -1674,7 +1674,7 @@ namespace DrameTix.RTS {
             DeleteFuturesBookRecord(stream, tableName, rev, record, futuresOrderBook2);
         }
 
-        void DeleteFuturesBookRecord(CP2DataStream stream, string tableName, long rev, CP2Record record, OrderBooks2.OrderBook packetsStorage) {
+        void DeleteFuturesBookRecord(CP2DataStream stream, string tableName, long rev, CP2Record record, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "ol_filt") {
                     // Deletes arrive with only a revision, so the row is removed by rev rather
@@ -1695,7 +1695,7 @@ namespace DrameTix.RTS {
             DeleteOrderRecord(stream, tableName, rev, record, futuresOrderBook2);
         }
 
-        void DeleteOrderRecord(CP2DataStream stream, string tableName, long rev, CP2Record record, OrderBooks2.OrderBook packetsStorage) {
+        void DeleteOrderRecord(CP2DataStream stream, string tableName, long rev, CP2Record record, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "orders") {
                     packetsStorage.Remove(rev);
@@ -1722,7 +1722,7 @@ namespace DrameTix.RTS {
             PublishOrderBooks(stream, stockOrderBook2);
         }
 
-        void PublishOrderBooks(CP2DataStream stream, OrderBooks2.OrderBook packetsStorage) {
+        void PublishOrderBooks(CP2DataStream stream, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 KeyBase[] keys;
 
@@ -1812,7 +1812,7 @@ namespace DrameTix.RTS {
             ClearFuturesBook(stream, tableName, rev, futuresOrderBook2);
         }
 
-        void ClearFuturesBook(CP2DataStream stream, string tableName, long rev, OrderBooks2.OrderBook packetsStorage) {
+        void ClearFuturesBook(CP2DataStream stream, string tableName, long rev, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "ol_filt") {
                     // On a clear-deleted notice every row older than rev is dropped from this
@@ -1833,7 +1833,7 @@ namespace DrameTix.RTS {
             ClearStockBook(stream, tableName, rev, stockOrderBook2);
         }
 
-        void ClearStockBook(CP2DataStream stream, string tableName, long rev, OrderBooks2.OrderBook packetsStorage) {
+        void ClearStockBook(CP2DataStream stream, string tableName, long rev, OrderStreamBooks.OrderBook packetsStorage) {
             try {
                 if (tableName == "orders") {
                     packetsStorage.RemoveOlderThan(rev);
