@@ -2,7 +2,7 @@ using DrameTix.Instruments;
 using DrameTix.TT.TT_API.Logging;
 using System;
 
-namespace Logging2
+namespace LogEntries
 {
     /// <summary>
     /// Immutable log record with the time, level and text of one entry.

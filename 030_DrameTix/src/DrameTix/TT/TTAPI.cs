@@ -24,7 +24,7 @@ using Trading.FixOrders;
 using TradeEvents;
 using TtInstrumentLookup;
 using Logging;
-using Logging2;
+using LogEntries;
 using LookupEventHandlers;
 using Mappings;
 using Queues;
