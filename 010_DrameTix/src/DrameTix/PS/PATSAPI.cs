@@ -938,12 +938,7 @@ namespace DrameTix.PS
 			string requestedExchange = request.ContainsField(207) ? request.SecurityExchange : null;
 			List<FIXSecurityDefinition> list = new List<FIXSecurityDefinition>();
 			WriteLog(LogType.Instruments, ResourceLookup.Messages.GetString(8430));
-			List<ContractStruct> contractList;
-			lock (contracts)
-			{
-				contractList = new List<ContractStruct>(contracts.Values);
-			}
-			foreach (ContractStruct contract in contractList)
+			foreach (ContractStruct contract in GetContracts())
 			{
 				CommodityStruct commodity;
 				if (!commodities.TryGetValue(new SymbolKey(contract.ExchangeName, contract.ContractName), out commodity))
@@ -1481,12 +1476,7 @@ namespace DrameTix.PS
 					ReportError(result);
 				}
 				WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9886), account);
-				List<ContractStruct> contractList;
-				lock (contracts)
-				{
-					contractList = new List<ContractStruct>(contracts.Values);
-				}
-				foreach (ContractStruct contract in contractList)
+				foreach (ContractStruct contract in GetContracts())
 				{
 					// Positions are read only for single-leg contracts. An error on one contract
 					// is reported and the loop moves on.
