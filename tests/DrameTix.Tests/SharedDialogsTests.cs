@@ -246,6 +246,21 @@ namespace DrameTix.Tests
         }
 
         [Fact]
+        public void NewInstrumentTakesEachListedTypeAndLeavesAnEmptyCodeToOther()
+        {
+            using (NewInstrumentForm dialog = new NewInstrumentForm())
+            {
+                ComboBox types = Find<ComboBox>(dialog, "cmbSecType");
+                dialog.SetSecurityType("");
+                Assert.Equal("Other", types.Text);
+                Find<TextBox>(dialog, "txtSymbol").Text = "XF";
+                types.SelectedIndex = types.FindStringExact("Exchange traded fund");
+                Assert.Equal("ETF", dialog.SecurityType);
+                Assert.True(Find<Button>(dialog, "btnOK").Enabled);
+            }
+        }
+
+        [Fact]
         public void HostAddsTheNewDialogsObjectsToTheInstrumentsSeries()
         {
             OnDialog<NewInstrumentForm>(dialog =>

@@ -246,7 +246,7 @@ namespace DrameTix.Shared.Controls
 			this.cmbSecType.Items.Add(new NamedValue("Swedish depository receipt", "SDR"));
 			this.cmbSecType.Items.Add("");
 			this.cmbSecType.Items.Add("Group 5");
-			this.cmbSecType.Items.Add(new NamedValue("Exchange traded fund", ""));
+			this.cmbSecType.Items.Add(new NamedValue("Exchange traded fund", "ETF"));
 			this.cmbSecType.Items.Add(new NamedValue("Forward contracts on energy", "FCE"));
 			this.cmbSecType.Items.Add("");
 			this.cmbSecType.Items.Add("Fixed income");
