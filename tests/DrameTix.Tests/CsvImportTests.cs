@@ -151,7 +151,7 @@ namespace DrameTix.Tests
             {
                 ComboBox templates = SharedDialogsTests.Find<ComboBox>(wizard, "templateComboBox");
                 templates.SelectedIndex = templates.FindStringExact(template);
-                SharedDialogsTests.Find<Button>(wizard, "removeButton").PerformClick();
+                SharedDialogsTests.Find<Button>(wizard, "loadButton").PerformClick();
                 SharedDialogsTests.Find<Button>(wizard, "nextButton").PerformClick();
                 ToolBar toolBar = SharedDialogsTests.Find<ToolBar>(wizard, "S13906");
                 typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toolBar, new object[] { new ToolBarButtonClickEventArgs(toolBar.Buttons[4]) });

@@ -26,7 +26,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 		private System.Windows.Forms.Panel bottomPanel;
 		private System.Windows.Forms.ComboBox templateComboBox;
 		private System.Windows.Forms.Button saveButton;
-		private System.Windows.Forms.Button removeButton;
+		private System.Windows.Forms.Button loadButton;
 		private System.Windows.Forms.TabControl tabControl;
 		private System.Windows.Forms.TabPage fieldsTabPage;
 		private System.Windows.Forms.GroupBox csvGroupBox;
@@ -188,7 +188,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.statusImageList = new System.Windows.Forms.ImageList(this.components);
 			this.saveButton = new System.Windows.Forms.Button();
 			this.spacerPanel2 = new System.Windows.Forms.Panel();
-			this.removeButton = new System.Windows.Forms.Button();
+			this.loadButton = new System.Windows.Forms.Button();
 			this.spacerPanel1 = new System.Windows.Forms.Panel();
 			this.templateComboBox = new System.Windows.Forms.ComboBox();
 			this.templateLabel = new System.Windows.Forms.Label();
@@ -302,7 +302,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.bottomPanel.Controls.Add(this.statusImageLabel);
 			this.bottomPanel.Controls.Add(this.saveButton);
 			this.bottomPanel.Controls.Add(this.spacerPanel2);
-			this.bottomPanel.Controls.Add(this.removeButton);
+			this.bottomPanel.Controls.Add(this.loadButton);
 			this.bottomPanel.Controls.Add(this.spacerPanel1);
 			this.bottomPanel.Controls.Add(this.templateComboBox);
 			this.bottomPanel.Controls.Add(this.templateLabel);
@@ -358,15 +358,15 @@ namespace DrameTix.Shared.Data.Import.CSV
 			this.spacerPanel2.Size = new System.Drawing.Size(8, 24);
 			this.spacerPanel2.TabIndex = 5;
 			// 
-			// removeButton
+			// loadButton
 			// 
-			this.removeButton.Dock = System.Windows.Forms.DockStyle.Left;
-			this.removeButton.Location = new System.Drawing.Point(192, 0);
-			this.removeButton.Name = "removeButton";
-			this.removeButton.Size = new System.Drawing.Size(64, 24);
-			this.removeButton.TabIndex = 4;
-			this.removeButton.Text = "Remove";
-			this.removeButton.Click += new EventHandler(this.removeButton_Click);
+			this.loadButton.Dock = System.Windows.Forms.DockStyle.Left;
+			this.loadButton.Location = new System.Drawing.Point(192, 0);
+			this.loadButton.Name = "loadButton";
+			this.loadButton.Size = new System.Drawing.Size(64, 24);
+			this.loadButton.TabIndex = 4;
+			this.loadButton.Text = "Load";
+			this.loadButton.Click += new EventHandler(this.loadButton_Click);
 			// 
 			// spacerPanel1
 			// 
@@ -1607,7 +1607,7 @@ namespace DrameTix.Shared.Data.Import.CSV
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void removeButton_Click(object sender, EventArgs e)
+		private void loadButton_Click(object sender, EventArgs e)
 		{
 			Template template = templateComboBox.SelectedItem as Template;
 			if (template == null)
