@@ -222,11 +222,11 @@ namespace TradeApiClient
             }
             catch (Exception e)
             {
-                // If m_socket is null, Disconnect already ran, and the failure is dropped without
-                // an error.
+                // A send after Disconnect is reported too, so no command is taken as sent. If
+                // m_socket is null, Disconnect already ran and raises no second Disconnected.
+                OnError(e, "An error occurred while sending a message");
                 if (m_socket != null)
                 {
-                    OnError(e, "An error occurred while sending a message");
                     Disconnect();
                 }
             }
