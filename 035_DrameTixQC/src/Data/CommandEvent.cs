@@ -13,7 +13,7 @@ namespace DrameTix.QC.Data
 
     public override byte TypeId
     {
-      get { return 60; }
+      get { return 61; }
     }
 
     public CommandEvent(object obj, int commandId, int destinationId)

@@ -11,7 +11,7 @@ namespace DrameTix.QC.Data
 
     public override byte TypeId
     {
-      get { return 254; }
+      get { return QuantControllerDataType.StartOfBacktest; }
     }
 
     public StartOfBacktestInfo(int clientId, int backtestId)

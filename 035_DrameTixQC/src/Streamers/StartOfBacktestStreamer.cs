@@ -7,7 +7,7 @@ public  class StartOfBacktestStreamer:ObjectStreamer
         {
             // Type id 253 identifies start-of-backtest notices to the streamer manager.
             typeId = 253;
-            type = typeof(EndOfBacktestInfo);
+            type = typeof(StartOfBacktestInfo);
         }
 
         public override object Read(BinaryReader reader)
@@ -16,7 +16,7 @@ public  class StartOfBacktestStreamer:ObjectStreamer
             reader.ReadByte();
             int clientId = reader.ReadInt32();
             int backtestId = reader.ReadInt32();
-            return new EndOfBacktestInfo(clientId, backtestId);
+            return new StartOfBacktestInfo(clientId, backtestId);
         }
 
         public override void Write(BinaryWriter writer, object obj)
@@ -24,7 +24,7 @@ public  class StartOfBacktestStreamer:ObjectStreamer
             byte flags = 0;
             writer.Write(flags);
 
-            EndOfBacktestInfo info = obj as EndOfBacktestInfo;
+            StartOfBacktestInfo info = obj as StartOfBacktestInfo;
             // Client id is written before backtest id, the order Read expects.
             writer.Write(info.ClientId);
             writer.Write(info.BacktestId);
