@@ -3,6 +3,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using DrameTix.Execution;
+using DrameTix.FIX;
+using DrameTix.Instruments;
 using DrameTix.Providers;
 using Xunit;
 
@@ -76,6 +79,17 @@ namespace DrameTix.Tests
             TestHost.RunUntil("Replace REPLACED filled 0 of 30 at 0", "replace " + first + " 30 101");
             TestHost.RunUntil("Canceled CANCELED filled 0 of 10 at 0 U", "cancel " + second);
             Assert.Contains("cannot find order to be cancelled (" + second + ")", TestHost.Run("cancel " + second));
+        }
+
+        [Fact]
+        public void SellWithNullTextIsSent()
+        {
+            TestHost.Run("instrument LSN CS 39 LSN NSDQ");
+            LimitOrder order = new LimitOrder((IExecutionProvider)Lightspeed, PortfolioManager.DefaultPortfolio, InstrumentManager.Instruments["LSN"], Side.Sell, 5, 30, null);
+            order.ClOrdID = "LSN1";
+            order.TimeInForce = TimeInForce.Day;
+            ((IExecutionProvider)Lightspeed).SendNewOrderSingle(order);
+            TestHost.WaitFor("report LSN1 New NEW filled 0 of 5");
         }
 
         /// <summary>

@@ -221,7 +221,7 @@ namespace DrameTix.LS
 			case Side.Sell:
 				// A plain Sell is sent as a short sale when the order text contains "CLAF", in any
 				// letter case.
-				lsOrder.SetLabel((((FIXNewOrderSingle)order).Text.ToUpper().Contains("CLAF")) ? "T" : "S");
+				lsOrder.SetLabel(((((FIXNewOrderSingle)order).Text ?? "").ToUpper().Contains("CLAF")) ? "T" : "S");
 				break;
 
 			case Side.SellShort:
