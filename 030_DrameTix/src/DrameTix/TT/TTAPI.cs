@@ -612,11 +612,12 @@ namespace DrameTix.TT
             int lastSize = fill.Quantity.ToInt();
             pendingMessage.ApplyFill(fillPrice, lastSize);
             DrameTix.FIX.ExecutionReport executionReport = null;
-            // Only Partial and Full fill types create a report; any other type leaves
-            // executionReport null.
+            // A Full fill is reported as filled; any other type as partial, as the order stays
+            // tracked after it.
             switch (fill.FillType)
             {
                 case FillType.Partial:
+                default:
                     executionReport = CreateExecutionReport(pendingMessage, ExecType.PartialFill, OrdStatus.PartiallyFilled);
                     break;
                 case FillType.Full:
