@@ -49,7 +49,7 @@ namespace DrameTix.TorroDor
 
             // The order text picks the broker action. "COVER" on a buy sends Cover and "SHORT" on
             // a sell sends Short. The check ignores case, so "cover" or "Short" also match.
-            string comment = order.Text.ToUpper();
+            string comment = (order.Text ?? "").ToUpper();
 
             switch (order.Side)
             {
