@@ -190,7 +190,7 @@ public class Kibot : Provider, IHistoricalDataProvider, IInstrumentProvider
 		{
 			uri = uri + "&type=options";
 		}
-		uri = uri + string.Format("&user={0}&pass={1}", Username, Password);
+		uri = uri + string.Format("&user={0}&pass={1}", WebUtility.UrlEncode(Username), WebUtility.UrlEncode(Password));
 		return uri;
 	}
 
