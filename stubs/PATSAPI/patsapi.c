@@ -323,10 +323,10 @@ int ptSetSuperTAS(char enabled)
     return 0;
 }
 
-/* The caller frees the text it is given, so each message is a copy. */
+/* The text is the API's own, as the API's is: the caller copies it and frees nothing. */
 char *ptGetErrorMessage(int code)
 {
-    return strdup(code > 0 && code < COUNT(errorMessages) ? errorMessages[code] : "Unknown error");
+    return (char *)(code > 0 && code < COUNT(errorMessages) ? errorMessages[code] : "Unknown error");
 }
 
 /* The host and price server stand in this process, so any address reaches them. */

@@ -21,10 +21,11 @@ namespace PatsInterop
 		[DllImport("PATSAPI.dll", EntryPoint = "ptSetSuperTAS", CharSet = CharSet.Ansi)]
 		public static extern int SetSuperTas(char enabled);
 		/// <summary>
-		/// The returned ANSI text is copied into a new managed string.
+		/// The returned ANSI text belongs to the gateway and must not be freed; callers copy it with
+		/// Marshal.PtrToStringAnsi.
 		/// </summary>
 		[DllImport("PATSAPI.dll", EntryPoint = "ptGetErrorMessage", CharSet = CharSet.Ansi)]
-		public static extern string GetErrorMessage(int errorCode);
+		public static extern System.IntPtr GetErrorMessage(int errorCode);
 		[DllImport("PATSAPI.dll", EntryPoint = "ptSetHostAddress", CharSet = CharSet.Ansi)]
 		public static extern int SetHostAddress(string address, string port);
 		[DllImport("PATSAPI.dll", EntryPoint = "ptSetPriceAddress", CharSet = CharSet.Ansi)]

@@ -31,6 +31,7 @@ using System.Drawing.Design;
 using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms.Design;
@@ -1251,7 +1252,7 @@ namespace DrameTix.PS
 				if (result != 0)
 				{
 					WriteLog(LogType.Execution, ResourceLookup.Messages.GetString(9224), result);
-					RejectOrder(order, PatsApi.GetErrorMessage(result));
+					RejectOrder(order, Marshal.PtrToStringAnsi(PatsApi.GetErrorMessage(result)));
 					return;
 				}
 				string orderId = orderIdBuilder.ToString();
@@ -1330,7 +1331,7 @@ namespace DrameTix.PS
 						if (sentOrders.TryGetValue(orderId, out tracker) || heldOrders.TryGetValue(orderId, out tracker))
 							tracker.SetCancelRequest(null);
 					}
-					Reject(request, CxlRejReason.BrokerOption, PatsApi.GetErrorMessage(result));
+					Reject(request, CxlRejReason.BrokerOption, Marshal.PtrToStringAnsi(PatsApi.GetErrorMessage(result)));
 				}
 			}
 			else
@@ -1436,7 +1437,7 @@ namespace DrameTix.PS
 					{
 						tracker.SetReplaceRequest(null);
 					}
-					Reject(request, CxlRejReason.BrokerOption, PatsApi.GetErrorMessage(result));
+					Reject(request, CxlRejReason.BrokerOption, Marshal.PtrToStringAnsi(PatsApi.GetErrorMessage(result)));
 				}
 				else
 				{
@@ -2323,7 +2324,7 @@ namespace DrameTix.PS
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReportError(int errorCode)
 		{
-			OnError(-1, errorCode, PatsApi.GetErrorMessage(errorCode));
+			OnError(-1, errorCode, Marshal.PtrToStringAnsi(PatsApi.GetErrorMessage(errorCode)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
