@@ -311,14 +311,29 @@ namespace FeedOSAPI
                             }
                             else if (c == ']')
                             {
-                                // The "Bid]n]" form is parsed but never applied, so this path
-                                // always returns false.
+                                // The "Bid]n]" form means an empty side: n becomes the side's
+                                // start level, with no limits, and the end is reached.
                                 orderBookEntryListUpdate = orderBookEntryListUpdate.Substring(1);
 
                                 int idx = orderBookEntryListUpdate.IndexOf(']');
                                 if (idx != -1)
                                 {
                                     Int32 endLevel = Int32.Parse(orderBookEntryListUpdate.Substring(0, idx));
+
+                                    if (bidOrAsk == "Bid")
+                                    {
+                                        orderBookRefresh.BidStartLevel = endLevel;
+                                        orderBookRefresh.IsBidEndReached = true;
+                                        orderBookRefresh.BidLimits = new List<OrderBookEntryExt>();
+                                    }
+                                    else if (bidOrAsk == "Ask")
+                                    {
+                                        orderBookRefresh.AskStartLevel = endLevel;
+                                        orderBookRefresh.IsAskEndReached = true;
+                                        orderBookRefresh.AskLimits = new List<OrderBookEntryExt>();
+                                    }
+
+                                    return true;
                                 }
                             }
                         }

@@ -74,6 +74,12 @@ namespace DrameTix.Tests
             Assert.Empty(refresh.BidLimits);
             Assert.Null(refresh.AskLimits);
 
+            // A side set from its own string takes the same forms.
+            Assert.True(Parse.OrderBookRefreshSetFromString(refresh, "Ask]2]"));
+            Assert.True(refresh.IsAskEndReached);
+            Assert.Equal(2, refresh.AskStartLevel);
+            Assert.Empty(refresh.AskLimits);
+
             OrderBookDeltaRefresh delta = null;
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
