@@ -60,7 +60,4 @@ internal struct QuoteDetails
 
 	[FieldOffset(42)]
 	public ushort Flags;
-
-	[FieldOffset(44)]
-	public byte Status;
 }

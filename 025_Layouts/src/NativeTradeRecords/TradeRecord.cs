@@ -56,7 +56,4 @@ internal struct TradeRecord
 
 	[FieldOffset(42)]
 	public ushort Reserved;
-
-	[FieldOffset(44)]
-	public byte Source;
 }
