@@ -721,7 +721,17 @@ namespace OpenQuant.Midania
                 {
                     byte[] message = resultQueue.Dequeue();
 
-                    SwitchMessageByType(message);
+                    // A message that fails to be handled is reported; the thread goes on to the
+                    // next one.
+                    try
+                    {
+                        SwitchMessageByType(message);
+                    }
+                    catch (Exception e)
+                    {
+                        base.EmitError(e.Message);
+                        LogToFile("NEWMESSAGE ERROR: " + e.Message);
+                    }
                 }
                 // Auto-reset handle. Several Sets before one WaitOne collapse into one wake-up,
                 // and a single pass drains everything queued, so none of that data is lost.

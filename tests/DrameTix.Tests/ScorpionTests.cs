@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using OpenQuant.Midania;
 using OpenQuant.Midania.Design;
+using OpenQuant.Midania.Messages;
 using Xunit;
 
 namespace DrameTix.Tests
@@ -37,6 +39,15 @@ namespace DrameTix.Tests
                 TestHost.Run("disconnect 118");
                 Server.Stop();
             }
+        }
+
+        /// <summary>
+        /// A gateway's message: its header, then the body.
+        /// </summary>
+        private static byte[] Gateway(int type, string body)
+        {
+            HeaderMessage header = new HeaderMessage { MessageType = type, MessageID = 1, SessionID = "SCORP1" };
+            return header.GetBytes().Concat(System.Text.Encoding.ASCII.GetBytes(body)).ToArray();
         }
 
         [Fact]
@@ -85,6 +96,23 @@ namespace DrameTix.Tests
             TestHost.Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
             Assert.Contains("Support only Market and Limit orders", TestHost.Run("order 118 SCA buy stop 10 5"));
             Assert.Contains("Rejected filled 0 of 10 at 0 Unknown Account", TestHost.Run("set 118 Account 1", "order 118 SCA buy market 10", "set 118 Account " + ScorpionServer.Server.AccountNumber));
+        }
+
+        /// <summary>
+        /// A message that fails to be handled (a reply to an order the provider doesn't know)
+        /// leaves the dispatch thread handling the next one, here the gateway's terminate.
+        /// </summary>
+        [Fact]
+        public void AMessageThatFailsDoesNotStopTheOnesAfterIt()
+        {
+            Scorpion scorpion = new Scorpion();
+            foreach (KeyValuePair<string, object> field in new Dictionary<string, object> { { "isConnected", true }, { "newMessageReceiveFlag", true }, { "swLog", System.IO.StreamWriter.Null } })
+                typeof(Scorpion).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scorpion, field.Value);
+            Queue<byte[]> reads = Internals.Field<Queue<byte[]>>(scorpion, "newMessageQueue");
+            reads.Enqueue(Message.AddSeparator(Gateway(5501, "0000001" + "1" + "0000100001" + "0000005001" + "1" + "01" + "    " + "".PadRight(50))));
+            reads.Enqueue(Message.AddSeparator(Gateway(2, "")));
+            scorpion.NewMessage();
+            Assert.False(Internals.Field<bool>(scorpion, "isConnected"));
         }
 
         /// <summary>
