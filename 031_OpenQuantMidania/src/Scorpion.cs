@@ -626,7 +626,7 @@ namespace OpenQuant.Midania
                 state.bytesRead = client.EndReceive(ar);
 
                 // A zero-byte read means the peer closed the connection. The loop then stops
-                // without re-arming and without raising a disconnect.
+                // without re-arming, and the session ends as on the gateway's terminate message.
                 if (state.bytesRead > 0)
                 {
                     // Copied because the shared buffer is reused by the next BeginReceive.
@@ -677,6 +677,10 @@ namespace OpenQuant.Midania
                     // Re-arming comes after handling. A handler that throws stops all further
                     // reads.
                     client.BeginReceive(state.buffer, 0, 4095, SocketFlags.None, new AsyncCallback(ReceiveCallback), state);
+                }
+                else
+                {
+                    ReceiveTerminateMessage(null);
                 }
 
             }

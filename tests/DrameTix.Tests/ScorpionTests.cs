@@ -41,6 +41,13 @@ namespace DrameTix.Tests
             }
         }
 
+        private readonly ServerFixture fixture;
+
+        public ScorpionTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
         /// <summary>
         /// A gateway's message: its header, then the body.
         /// </summary>
@@ -96,6 +103,22 @@ namespace DrameTix.Tests
             TestHost.Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
             Assert.Contains("Support only Market and Limit orders", TestHost.Run("order 118 SCA buy stop 10 5"));
             Assert.Contains("Rejected filled 0 of 10 at 0 Unknown Account", TestHost.Run("set 118 Account 1", "order 118 SCA buy market 10", "set 118 Account " + ScorpionServer.Server.AccountNumber));
+        }
+
+        /// <summary>
+        /// The gateway closing the connection disconnects the provider, which connects again
+        /// afterwards.
+        /// </summary>
+        [Fact]
+        public void TheGatewayClosingTheConnectionDisconnects()
+        {
+            ScorpionServer.Server closing = new ScorpionServer.Server(0, "secret");
+            closing.Start();
+            TestHost.RunUntil("Midania Scorpion: status ONLINE", "disconnect 118", "set 118 Port " + closing.Port, "connect 118");
+            TestHost.Run();
+            closing.Stop();
+            TestHost.WaitFor("Midania Scorpion: status Disconnected");
+            TestHost.RunUntil("Midania Scorpion: status ONLINE", "set 118 Port " + fixture.Server.Port, "connect 118");
         }
 
         /// <summary>
