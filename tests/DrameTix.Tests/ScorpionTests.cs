@@ -122,6 +122,19 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
+        /// A reply of two orders, 77 bytes each, gives both.
+        /// </summary>
+        [Fact]
+        public void MessagesAreReadAndWrittenAtTheirWidths()
+        {
+            string warning = "Price far from the market".PadRight(50);
+            NINewOrdersReply reply = new NINewOrdersReply(Gateway(5501, "0000001" + "2" + "0000100001" + "0000005001" + "1" + "01" + "    " + warning
+                + "0000100002" + "0000005002" + "1" + "01" + "    " + warning));
+            Assert.Equal(new long[] { 5001, 5002 }, reply.ordersDetails.Select(order => (long)order.ScorpionOrderNumber));
+            Assert.Equal(100002, reply.ordersDetails[1].ClientOrderNumber);
+        }
+
+        /// <summary>
         /// A message that fails to be handled (a reply to an order the provider doesn't know)
         /// leaves the dispatch thread handling the next one, here the gateway's terminate.
         /// </summary>

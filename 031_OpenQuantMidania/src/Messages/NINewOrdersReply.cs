@@ -7,7 +7,7 @@ namespace OpenQuant.Midania.Messages
 {
     /// <summary>
     /// Reply to a new-order request: a 7-digit original message ID, a 1-digit order count, then
-    /// 27-byte order records.
+    /// 77-byte order records.
     /// </summary>
     public class NINewOrdersReply
     {
@@ -62,10 +62,11 @@ namespace OpenQuant.Midania.Messages
 
             ordersDetails = new List<NINewOrdersReplyOrdersDetails>(NumberOfOrders);
 
-            // The 27-byte stride covers the client number, Scorpion number, sent flag, broker code
-            // and status (0–26). WarningText, at offset 27, is outside each slice and stays null.
-            // The input must hold 34 + 27 × count bytes.
-            for (int i = ordersDetailsPos; i < (ordersDetailsPos + NumberOfOrders * 27); i += 27)
+            // Records are 77 bytes apart. Each 27-byte slice covers the client number, Scorpion
+            // number, sent flag, broker code and status (0–26). WarningText, at offset 27, is
+            // outside each slice and stays null. The input must hold 34 + 77 × (count - 1) + 27
+            // bytes.
+            for (int i = ordersDetailsPos; i < (ordersDetailsPos + NumberOfOrders * NINewOrdersReplyOrdersDetails.totalLen); i += NINewOrdersReplyOrdersDetails.totalLen)
             {
                 // create a couple helper arrays
                 byte[] ordersDetailsArray = new byte[27];
