@@ -115,7 +115,7 @@ namespace OpenQuant.Midania
         /// Has an entry only after a new-order reply reports success. Cancel and Replace refuse an
         /// order that has no entry here.
         /// </summary>
-        private Dictionary<int, int> scorpionNumByClientNum;
+        private Dictionary<int, long> scorpionNumByClientNum;
         /// <summary>
         /// Volatile because it is read in the dispatch thread's loop and cleared from Disconnect
         /// and the receive-path handlers.
@@ -284,7 +284,7 @@ namespace OpenQuant.Midania
             accounts = new Dictionary<int, AccountListMessageAccountDetails>();
 
             ordersByClientNum = new Dictionary<int, Order>();
-            scorpionNumByClientNum = new Dictionary<int, int>();
+            scorpionNumByClientNum = new Dictionary<int, long>();
 
             newMessageReceiveFlag = false;
             newMessageBuffer = null;
@@ -514,7 +514,7 @@ namespace OpenQuant.Midania
         protected override void Cancel(Order order)
         {
             int clientOrderNumber = -1;
-            int scorpionOrderNumber = -1;
+            long scorpionOrderNumber = -1;
             // Linear search by reference. The last match wins.
             foreach (KeyValuePair<int, Order> item in ordersByClientNum)
             {
@@ -548,7 +548,7 @@ namespace OpenQuant.Midania
         protected override void Replace(Order order, double newQty, double newPrice, double newStopPrice)
         {
             int clientOrderNumber = -1;
-            int scorpionOrderNumber = -1;
+            long scorpionOrderNumber = -1;
             foreach (KeyValuePair<int, Order> item in ordersByClientNum)
             {
                 if (item.Value == order)

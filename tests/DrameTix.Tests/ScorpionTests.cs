@@ -122,16 +122,22 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// A reply of two orders, 77 bytes each, gives both.
+        /// A reply of two orders, 77 bytes each, gives both; and the gateway's ten-digit order and
+        /// execution numbers past the int range are read.
         /// </summary>
         [Fact]
         public void MessagesAreReadAndWrittenAtTheirWidths()
         {
             string warning = "Price far from the market".PadRight(50);
             NINewOrdersReply reply = new NINewOrdersReply(Gateway(5501, "0000001" + "2" + "0000100001" + "0000005001" + "1" + "01" + "    " + warning
-                + "0000100002" + "0000005002" + "1" + "01" + "    " + warning));
-            Assert.Equal(new long[] { 5001, 5002 }, reply.ordersDetails.Select(order => (long)order.ScorpionOrderNumber));
+                + "0000100002" + "3000000000" + "1" + "01" + "    " + warning));
+            Assert.Equal(new long[] { 5001, 3000000000 }, reply.ordersDetails.Select(order => order.ScorpionOrderNumber));
             Assert.Equal(100002, reply.ordersDetails[1].ClientOrderNumber);
+
+            NIExecutionToClient execution = new NIExecutionToClient(Gateway(5505, "0000001" + "0000100002" + "3000000000" + "3000000001" + "ICL".PadRight(30)
+                + "0010" + "012" + "0345" + "000123456" + "B" + "000000000" + "000000010" + "000000026.20000" + "F" + "1" + "000001"));
+            Assert.Equal(new object[] { 100002, 3000000000L, 3000000001L, 10, 26.2 }, new object[] { execution.ClientOrderNumber, execution.ScorpionOrderNumber, execution.ScorpionExecutionNumber, execution.ExecutionQuantity, execution.ExecutionPrice });
+            Assert.Equal(3000000000L, new NIUpdateOrdersReply(Gateway(5502, "0000001" + "1" + "0000100002" + "3000000000" + "0000")).ordersDetails[0].ScorpionOrderNumber);
         }
 
         /// <summary>

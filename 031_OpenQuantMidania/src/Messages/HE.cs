@@ -69,7 +69,7 @@ namespace OpenQuant.Midania.Messages
         
         public const int scorpionOrderNumberPos = 0;            
         
-        public int ScorpionOrderNumber { get; set; }
+        public long ScorpionOrderNumber { get; set; }
         
         public byte[] GetBytes()
         {
@@ -156,7 +156,7 @@ namespace OpenQuant.Midania.Messages
         public const int statusPos = 20;
         
         public int ClientOrderNumber { get; set; }
-        public int ScorpionOrderNumber { get; set; }
+        public long ScorpionOrderNumber { get; set; }
         public int Status { get; set; }
         
 
@@ -172,10 +172,10 @@ namespace OpenQuant.Midania.Messages
             byte[] bStatus = new byte[4];
             Buffer.BlockCopy(input, statusPos, bStatus, 0, 4);            
             
-            // All three fields must be digits; padding spaces are tolerated by Int32.Parse, but
+            // All three fields must be digits; padding spaces are tolerated by the parse, but
             // empty or alphabetic text throws.
             this.ClientOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bClientOrderNumber));
-            this.ScorpionOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
+            this.ScorpionOrderNumber = Int64.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
             this.Status = Int32.Parse(Encoding.ASCII.GetString(bStatus));            
         }
     }
@@ -234,7 +234,7 @@ namespace OpenQuant.Midania.Messages
         
 	public int OriginalMessageID { get; set; }
 	public int ClientOrderNumber { get; set; }
-	public int ScorpionOrderNumber { get; set; }
+	public long ScorpionOrderNumber { get; set; }
 	public int ScorpionStatus { get; set; }
 	public string BrokerRejectionReason { get; set; }
 	public string NISecurityIdentifier { get; set; }
@@ -300,7 +300,7 @@ namespace OpenQuant.Midania.Messages
 	    	    	    	
 	    this.OriginalMessageID = Int32.Parse(Encoding.ASCII.GetString(bOriginalMessageID));
 	    this.ClientOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bClientOrderNumber));
-	    this.ScorpionOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
+	    this.ScorpionOrderNumber = Int64.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
 	    this.ScorpionStatus = Int32.Parse(Encoding.ASCII.GetString(bScorpionStatus));
 	    // Text fields are trimmed of padding, so a blank field becomes an empty string.
 	    this.BrokerRejectionReason = Encoding.ASCII.GetString(bBrokerRejectionReason).Trim();

@@ -60,13 +60,13 @@ namespace OpenQuant.Midania.Messages
             set;
         }
 
-        public int ScorpionOrderNumber
+        public long ScorpionOrderNumber
         {
             get;
             set;
         }
 
-        public int ScorpionExecutionNumber
+        public long ScorpionExecutionNumber
         {
             get;
             set;
@@ -186,11 +186,11 @@ namespace OpenQuant.Midania.Messages
             Buffer.BlockCopy(input, rowNumberPos, rowNumBytes, 0, rowNumberLen);
 
             OriginalMessageID = Int32.Parse(Encoding.ASCII.GetString(origMessageIDBytes));
-            // The order and execution numbers are 10-digit fields. Any value above 2147483647
-            // throws OverflowException, even though it fits the field width.
+            // The order and execution numbers are 10-digit fields. The gateway's numbers are read
+            // as longs, since they may pass 2147483647; the client number is the provider's own.
             ClientOrderNumber = Int32.Parse(Encoding.ASCII.GetString(clientOrderNumberBytes));
-            ScorpionOrderNumber = Int32.Parse(Encoding.ASCII.GetString(scorpionOrderNumberBytes));
-            ScorpionExecutionNumber = Int32.Parse(Encoding.ASCII.GetString(scorpionExecutionNumberBytes));
+            ScorpionOrderNumber = Int64.Parse(Encoding.ASCII.GetString(scorpionOrderNumberBytes));
+            ScorpionExecutionNumber = Int64.Parse(Encoding.ASCII.GetString(scorpionExecutionNumberBytes));
             NISecurityIdentifier = Encoding.ASCII.GetString(niSecurityIdentifierBytes);
             OrdersScorpionStatus = Int32.Parse(Encoding.ASCII.GetString(ordersScorpionStatusBytes));
             Bank = Int32.Parse(Encoding.ASCII.GetString(bankBytes));

@@ -41,7 +41,7 @@ namespace OpenQuant.Midania.Messages
         /// <summary>
         /// The internal Scorpion# for this order
         /// </summary>
-        public Int32 ScorpionOrderNumber { get; set; }
+        public Int64 ScorpionOrderNumber { get; set; }
         /// <summary>
         /// Shows if order was sent to broker: 0 = No, 1 = Yes
         /// </summary>
@@ -87,9 +87,9 @@ namespace OpenQuant.Midania.Messages
 
             // create objects
             ClientOrderNumber = Int32.Parse(System.Text.Encoding.ASCII.GetString(clientOrderNumberArray));
-            // The ten-digit number fields can exceed Int32.MaxValue, and Int32.Parse then throws
-            // OverflowException.
-            ScorpionOrderNumber = Int32.Parse(System.Text.Encoding.ASCII.GetString(scorpionOrderNumberArray));
+            // The gateway's ten-digit order number can exceed Int32.MaxValue, so it is read as a
+            // long.
+            ScorpionOrderNumber = Int64.Parse(System.Text.Encoding.ASCII.GetString(scorpionOrderNumberArray));
             OrderSent = Int32.Parse(System.Text.Encoding.ASCII.GetString(orderSentArray));
             BrokerCode = Int32.Parse(System.Text.Encoding.ASCII.GetString(brokerCodeArray));
             // Leading zeros are dropped by the parse. For example, "0060" becomes 60, so compare

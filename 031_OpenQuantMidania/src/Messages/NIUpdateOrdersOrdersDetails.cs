@@ -18,7 +18,7 @@ namespace OpenQuant.Midania.Messages
 		public const int qttyPos = scorpionOrderNumberPos + scorpionOrderNumberLen;
 		public const int limitPricePos = qttyPos + qttyLen;
 		
-		public int ScorpionOrderNumber { get; set; }
+		public long ScorpionOrderNumber { get; set; }
 		public int Qtty { get; set; }
 		private string limitPrice;
 		public string LimitPrice

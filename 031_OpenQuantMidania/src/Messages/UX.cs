@@ -55,7 +55,7 @@ namespace OpenQuant.Midania.Messages
 
     /// <summary>
     /// A 24-byte update record laid out as in the cancel reply: two 10-digit numbers and a 4-digit
-    /// status, all parsed with Int32.Parse.
+    /// status. The gateway's order number is parsed as a long, the others with Int32.Parse.
     /// </summary>
     public class NIUpdateOrdersReplyOrdersDetails
     {
@@ -69,7 +69,7 @@ namespace OpenQuant.Midania.Messages
         public const int statusPos = 20;
         
         public int ClientOrderNumber { get; set; }
-        public int ScorpionOrderNumber { get; set; }
+        public long ScorpionOrderNumber { get; set; }
         public int Status { get; set; }
         
 
@@ -85,7 +85,7 @@ namespace OpenQuant.Midania.Messages
             Buffer.BlockCopy(input, statusPos, bStatus, 0, 4);
 
             this.ClientOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bClientOrderNumber));
-            this.ScorpionOrderNumber = Int32.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
+            this.ScorpionOrderNumber = Int64.Parse(Encoding.ASCII.GetString(bScorpionOrderNumber));
             this.Status = Int32.Parse(Encoding.ASCII.GetString(bStatus));
         }
     }
