@@ -122,12 +122,16 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// A reply of two orders, 77 bytes each, gives both; and the gateway's ten-digit order and
-        /// execution numbers past the int range are read.
+        /// The login carries the two TASE settings at its end; a reply of two orders, 77 bytes
+        /// each, gives both; and the gateway's ten-digit order and execution numbers past the int
+        /// range are read.
         /// </summary>
         [Fact]
         public void MessagesAreReadAndWrittenAtTheirWidths()
         {
+            byte[] login = new InitMessage { User = "trader", Password = "secret", APIVersion = "1.47" }.GetBytes();
+            Assert.Equal("01", System.Text.Encoding.ASCII.GetString(login, InitMessage.taseMarketDataSendingMethodPos, 2));
+
             string warning = "Price far from the market".PadRight(50);
             NINewOrdersReply reply = new NINewOrdersReply(Gateway(5501, "0000001" + "2" + "0000100001" + "0000005001" + "1" + "01" + "    " + warning
                 + "0000100002" + "3000000000" + "1" + "01" + "    " + warning));

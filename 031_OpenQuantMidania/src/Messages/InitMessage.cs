@@ -4,11 +4,11 @@ using System.Text;
 namespace OpenQuant.Midania.Messages
 {
     /// <summary>
-    /// Builds the login request. Fields are packed at fixed offsets into a 90-byte buffer.
+    /// Builds the login request. Fields are packed at fixed offsets into a 92-byte buffer.
     /// </summary>
     public class InitMessage
     {
-        public const int totalLen = 90;
+        public const int totalLen = 92;
         
         public const int messageTypeLen = 4;
         public const int messageIDLen = 7;
@@ -183,6 +183,8 @@ namespace OpenQuant.Midania.Messages
             byte[] positionRecordTypeBytes = Encoding.ASCII.GetBytes(PositionRecordType.ToString().PadLeft(1, '0'));
             byte[] sendTradeUpdatesBytes = Encoding.ASCII.GetBytes(SendTradeUpdates.ToString().PadLeft(1, '0'));
             byte[] ordersDataFeedCheckActiveBytes = Encoding.ASCII.GetBytes(OrdersDataFeedCheckActive.ToString().PadLeft(1, '0'));
+            byte[] taseMarketDataSendingMethodBytes = Encoding.ASCII.GetBytes(TASEMarketDataSendingMethod.ToString().PadLeft(1, '0'));
+            byte[] sendTaseTimeStampRecordBytes = Encoding.ASCII.GetBytes(SendTASETimeStampRecord.ToString().PadLeft(1, '0'));
 
             // The message ID is placed at offset messageTypeLen, which equals messageIDPos (4).
             Buffer.BlockCopy(messageTypeBytes, 0, allBytes, 0, messageTypeLen);
@@ -196,9 +198,11 @@ namespace OpenQuant.Midania.Messages
             Buffer.BlockCopy(sendPositionUpdatesBytes, 0, allBytes, sendPositionUpdatesPos, sendPositionUpdatesLen);
             Buffer.BlockCopy(positionRecordTypeBytes, 0, allBytes, positionRecordTypePos, positionRecordTypeLen);
             Buffer.BlockCopy(sendTradeUpdatesBytes, 0, allBytes, sendTradeUpdatesPos, sendTradeUpdatesLen);
-            // The last field written ends at 89 + 1 = 90, which is totalLen, so the buffer is full
-            // at this point.
             Buffer.BlockCopy(ordersDataFeedCheckActiveBytes, 0, allBytes, ordersDataFeedCheckActivePos, ordersDataFeedCheckActiveLen);
+            Buffer.BlockCopy(taseMarketDataSendingMethodBytes, 0, allBytes, taseMarketDataSendingMethodPos, taseMarketDataSendingMethodLen);
+            // The last field written ends at 91 + 1 = 92, which is totalLen, so the buffer is full
+            // at this point.
+            Buffer.BlockCopy(sendTaseTimeStampRecordBytes, 0, allBytes, sendTaseTimeStampRecordPos, sendTaseTimeStampRecordLen);
 
             return allBytes;
         }
