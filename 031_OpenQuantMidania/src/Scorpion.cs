@@ -115,7 +115,7 @@ namespace OpenQuant.Midania
         /// Has an entry only after a new-order reply reports success. Cancel and Replace refuse an
         /// order that has no entry here.
         /// </summary>
-        private Dictionary<int, int> scorpionNumByClientNum;
+        private Dictionary<int, long> scorpionNumByClientNum;
         /// <summary>
         /// Volatile because it is read in the dispatch thread's loop and cleared from Disconnect
         /// and the receive-path handlers.
@@ -284,7 +284,7 @@ namespace OpenQuant.Midania
             accounts = new Dictionary<int, AccountListMessageAccountDetails>();
 
             ordersByClientNum = new Dictionary<int, Order>();
-            scorpionNumByClientNum = new Dictionary<int, int>();
+            scorpionNumByClientNum = new Dictionary<int, long>();
 
             newMessageReceiveFlag = false;
             newMessageBuffer = null;
@@ -514,7 +514,7 @@ namespace OpenQuant.Midania
         protected override void Cancel(Order order)
         {
             int clientOrderNumber = -1;
-            int scorpionOrderNumber = -1;
+            long scorpionOrderNumber = -1;
             // Linear search by reference. The last match wins.
             foreach (KeyValuePair<int, Order> item in ordersByClientNum)
             {
@@ -548,7 +548,7 @@ namespace OpenQuant.Midania
         protected override void Replace(Order order, double newQty, double newPrice, double newStopPrice)
         {
             int clientOrderNumber = -1;
-            int scorpionOrderNumber = -1;
+            long scorpionOrderNumber = -1;
             foreach (KeyValuePair<int, Order> item in ordersByClientNum)
             {
                 if (item.Value == order)
@@ -626,7 +626,7 @@ namespace OpenQuant.Midania
                 state.bytesRead = client.EndReceive(ar);
 
                 // A zero-byte read means the peer closed the connection. The loop then stops
-                // without re-arming and without raising a disconnect.
+                // without re-arming, and the session ends as on the gateway's terminate message.
                 if (state.bytesRead > 0)
                 {
                     // Copied because the shared buffer is reused by the next BeginReceive.
@@ -678,6 +678,10 @@ namespace OpenQuant.Midania
                     // reads.
                     client.BeginReceive(state.buffer, 0, 4095, SocketFlags.None, new AsyncCallback(ReceiveCallback), state);
                 }
+                else
+                {
+                    ReceiveTerminateMessage(null);
+                }
 
             }
             catch (ObjectDisposedException ex)
@@ -721,7 +725,17 @@ namespace OpenQuant.Midania
                 {
                     byte[] message = resultQueue.Dequeue();
 
-                    SwitchMessageByType(message);
+                    // A message that fails to be handled is reported; the thread goes on to the
+                    // next one.
+                    try
+                    {
+                        SwitchMessageByType(message);
+                    }
+                    catch (Exception e)
+                    {
+                        base.EmitError(e.Message);
+                        LogToFile("NEWMESSAGE ERROR: " + e.Message);
+                    }
                 }
                 // Auto-reset handle. Several Sets before one WaitOne collapse into one wake-up,
                 // and a single pass drains everything queued, so none of that data is lost.

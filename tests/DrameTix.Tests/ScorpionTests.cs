@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using OpenQuant.Midania;
 using OpenQuant.Midania.Design;
+using OpenQuant.Midania.Messages;
 using Xunit;
 
 namespace DrameTix.Tests
@@ -37,6 +39,22 @@ namespace DrameTix.Tests
                 TestHost.Run("disconnect 118");
                 Server.Stop();
             }
+        }
+
+        private readonly ServerFixture fixture;
+
+        public ScorpionTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        /// <summary>
+        /// A gateway's message: its header, then the body.
+        /// </summary>
+        private static byte[] Gateway(int type, string body)
+        {
+            HeaderMessage header = new HeaderMessage { MessageType = type, MessageID = 1, SessionID = "SCORP1" };
+            return header.GetBytes().Concat(System.Text.Encoding.ASCII.GetBytes(body)).ToArray();
         }
 
         [Fact]
@@ -85,6 +103,62 @@ namespace DrameTix.Tests
             TestHost.Order("order 118 SCA buy limit 0 1", "REJECTED Rejected filled 0 of 0 at 0 Quantity must be positive");
             Assert.Contains("Support only Market and Limit orders", TestHost.Run("order 118 SCA buy stop 10 5"));
             Assert.Contains("Rejected filled 0 of 10 at 0 Unknown Account", TestHost.Run("set 118 Account 1", "order 118 SCA buy market 10", "set 118 Account " + ScorpionServer.Server.AccountNumber));
+        }
+
+        /// <summary>
+        /// The gateway closing the connection disconnects the provider, which connects again
+        /// afterwards.
+        /// </summary>
+        [Fact]
+        public void TheGatewayClosingTheConnectionDisconnects()
+        {
+            ScorpionServer.Server closing = new ScorpionServer.Server(0, "secret");
+            closing.Start();
+            TestHost.RunUntil("Midania Scorpion: status ONLINE", "disconnect 118", "set 118 Port " + closing.Port, "connect 118");
+            TestHost.Run();
+            closing.Stop();
+            TestHost.WaitFor("Midania Scorpion: status Disconnected");
+            TestHost.RunUntil("Midania Scorpion: status ONLINE", "set 118 Port " + fixture.Server.Port, "connect 118");
+        }
+
+        /// <summary>
+        /// The login carries the two TASE settings at its end; a reply of two orders, 77 bytes
+        /// each, gives both; and the gateway's ten-digit order and execution numbers past the int
+        /// range are read.
+        /// </summary>
+        [Fact]
+        public void MessagesAreReadAndWrittenAtTheirWidths()
+        {
+            byte[] login = new InitMessage { User = "trader", Password = "secret", APIVersion = "1.47" }.GetBytes();
+            Assert.Equal("01", System.Text.Encoding.ASCII.GetString(login, InitMessage.taseMarketDataSendingMethodPos, 2));
+
+            string warning = "Price far from the market".PadRight(50);
+            NINewOrdersReply reply = new NINewOrdersReply(Gateway(5501, "0000001" + "2" + "0000100001" + "0000005001" + "1" + "01" + "    " + warning
+                + "0000100002" + "3000000000" + "1" + "01" + "    " + warning));
+            Assert.Equal(new long[] { 5001, 3000000000 }, reply.ordersDetails.Select(order => order.ScorpionOrderNumber));
+            Assert.Equal(100002, reply.ordersDetails[1].ClientOrderNumber);
+
+            NIExecutionToClient execution = new NIExecutionToClient(Gateway(5505, "0000001" + "0000100002" + "3000000000" + "3000000001" + "ICL".PadRight(30)
+                + "0010" + "012" + "0345" + "000123456" + "B" + "000000000" + "000000010" + "000000026.20000" + "F" + "1" + "000001"));
+            Assert.Equal(new object[] { 100002, 3000000000L, 3000000001L, 10, 26.2 }, new object[] { execution.ClientOrderNumber, execution.ScorpionOrderNumber, execution.ScorpionExecutionNumber, execution.ExecutionQuantity, execution.ExecutionPrice });
+            Assert.Equal(3000000000L, new NIUpdateOrdersReply(Gateway(5502, "0000001" + "1" + "0000100002" + "3000000000" + "0000")).ordersDetails[0].ScorpionOrderNumber);
+        }
+
+        /// <summary>
+        /// A message that fails to be handled (a reply to an order the provider doesn't know)
+        /// leaves the dispatch thread handling the next one, here the gateway's terminate.
+        /// </summary>
+        [Fact]
+        public void AMessageThatFailsDoesNotStopTheOnesAfterIt()
+        {
+            Scorpion scorpion = new Scorpion();
+            foreach (KeyValuePair<string, object> field in new Dictionary<string, object> { { "isConnected", true }, { "newMessageReceiveFlag", true }, { "swLog", System.IO.StreamWriter.Null } })
+                typeof(Scorpion).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scorpion, field.Value);
+            Queue<byte[]> reads = Internals.Field<Queue<byte[]>>(scorpion, "newMessageQueue");
+            reads.Enqueue(Message.AddSeparator(Gateway(5501, "0000001" + "1" + "0000100001" + "0000005001" + "1" + "01" + "    " + "".PadRight(50))));
+            reads.Enqueue(Message.AddSeparator(Gateway(2, "")));
+            scorpion.NewMessage();
+            Assert.False(Internals.Field<bool>(scorpion, "isConnected"));
         }
 
         /// <summary>
