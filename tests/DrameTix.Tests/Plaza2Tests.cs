@@ -164,6 +164,11 @@ namespace DrameTix.Tests
             Record("OnStockBookInsert", "orders", "replID", 42L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "B", "PRICE", 149m, "QUANTITY", 20);
             Internals.Call(plaza, "OnStockBookCommit", Stream(""));
             Assert.Contains("Bid=149 BidSize=20 Ask=150 AskSize=10", TestHost.WaitFor("RTS: quote GAZP"));
+            // A second order at a price makes one level of both quantities.
+            TestHost.Run();
+            Record("OnStockBookInsert", "orders", "replID", 44L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "B", "PRICE", 149m, "QUANTITY", 5);
+            Internals.Call(plaza, "OnStockBookCommit", Stream(""));
+            Assert.Contains("Bid=149 BidSize=25 Ask=150 AskSize=10", TestHost.WaitFor("RTS: quote GAZP"));
             Record("OnStockBookInsert", "orders", "replID", 43L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "X", "PRICE", 150m, "QUANTITY", 1);
             TestHost.WaitFor("RTS: error System.ArgumentException: Not supported hotspot side 'X'");
         }

@@ -104,18 +104,23 @@ namespace OrderStreamBooks
                             book = new OrderBooks.OrderBook(key);
                             books.Add(key, book);
                         }
-                        // Side 1 goes to bids and side 2 to asks. Other sides are skipped, but the
-                        // session still gets a book, which may be empty.
+                        // Side 1 goes to bids and side 2 to asks, the quantities of entries at one
+                        // price adding up to one level. Other sides are skipped, but the session
+                        // still gets a book, which may be empty.
                         switch (request.GetSide())
                         {
                             case (sbyte)1:
                                 {
-                                    book.GetBids().Add(request.GetPrice(), request.GetQuantity());
+                                    int quantity;
+                                    book.GetBids().TryGetValue(request.GetPrice(), out quantity);
+                                    book.GetBids()[request.GetPrice()] = quantity + request.GetQuantity();
                                     break;
                                 }
                             case (sbyte)2:
                                 {
-                                    book.GetAsks().Add(request.GetPrice(), request.GetQuantity());
+                                    int quantity;
+                                    book.GetAsks().TryGetValue(request.GetPrice(), out quantity);
+                                    book.GetAsks()[request.GetPrice()] = quantity + request.GetQuantity();
                                     break;
                                 }
                         }
