@@ -189,8 +189,10 @@ namespace DrameTix.Tests
             Assert.Equal(OrdStatus.Filled, LastReport.OrdStatus);
             Assert.Equal(101, LastReport.AvgPx);
             Assert.Equal("10", LastReport.ExecID);
-            // The filled order is no longer known; one the gateway refuses is rejected.
-            Assert.Contains("(UnknownOrder)", TestHost.Run("cancel " + LastReport.ClOrdID));
+            // The filled order is no longer known, and the cancel is rejected under its own
+            // ClOrdID; an order the gateway refuses is rejected.
+            string output = TestHost.Run("cancel " + LastReport.ClOrdID);
+            Assert.Contains("cancel reject " + Regex.Match(output, @"Cancel (H\d+)").Groups[1].Value + " (UnknownOrder)", output);
             TestHost.Run("order RTS RIM5 sell limit 1 100");
             Reply(101, 31, "S2514", 0L);
             Assert.Equal(OrdStatus.Rejected, LastReport.OrdStatus);

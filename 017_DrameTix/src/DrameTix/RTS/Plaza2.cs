@@ -935,7 +935,7 @@ namespace DrameTix.RTS {
         void RejectCancelRequest(OrderCancelRequest o, CxlRejReason reason, string text) {
             OrderCancelReject reject = new OrderCancelReject();
             reject.TransactTime = Clock.Now;
-            reject.ClOrdID = o.OrigClOrdID;
+            reject.ClOrdID = o.ClOrdID;
             reject.OrigClOrdID = o.OrigClOrdID;
             reject.OrdStatus = default(OrdStatus);
             reject.CxlRejReason = reason;
@@ -960,7 +960,7 @@ namespace DrameTix.RTS {
         void RejectCancelReplaceRequest(OrderCancelReplaceRequest o, CxlRejReason reason, string text) {
             OrderCancelReject reject = new OrderCancelReject();
             reject.TransactTime = Clock.Now;
-            reject.ClOrdID = o.OrigClOrdID;
+            reject.ClOrdID = o.ClOrdID;
             reject.OrigClOrdID = o.OrigClOrdID;
             reject.OrdStatus = default(OrdStatus);
             reject.CxlRejReason = reason;
