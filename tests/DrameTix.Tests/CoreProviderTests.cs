@@ -115,6 +115,19 @@ namespace DrameTix.Tests
         }
 
         [Fact]
+        public void CancelAndReplaceWhileDisconnectedAreRejectedUnderTheirOwnClOrdID()
+        {
+            CoreTestProvider provider = new CoreTestProvider(206, "CoreTest206");
+            List<OrderCancelReject> rejects = new List<OrderCancelReject>();
+            provider.OrderCancelReject += (s, e) => rejects.Add(e.OrderCancelReject);
+            provider.SendOrderCancelRequest(new OrderCancelRequest { ClOrdID = "CORE.C2", OrigClOrdID = "CORE.C1" });
+            provider.SendOrderCancelReplaceRequest(new OrderCancelReplaceRequest { ClOrdID = "CORE.C3", OrigClOrdID = "CORE.C1" });
+            Assert.Equal(2, rejects.Count);
+            Assert.Equal(new string[] { "CORE.C2", "CORE.C1" }, new string[] { rejects[0].ClOrdID, rejects[0].OrigClOrdID });
+            Assert.Equal(new string[] { "CORE.C3", "CORE.C1" }, new string[] { rejects[1].ClOrdID, rejects[1].OrigClOrdID });
+        }
+
+        [Fact]
         public void IndexPricerPricesTheLegsFromTheirLastTrades()
         {
             CoreTestProvider provider = new CoreTestProvider(203, "CoreTest203");

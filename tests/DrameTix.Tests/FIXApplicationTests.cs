@@ -133,7 +133,7 @@ namespace DrameTix.Tests
             Assert.Contains("report " + working + " New NEW filled 0", TestHost.WaitFor("report " + working + " New"));
             // Both are refused before they are sent.
             string output = TestHost.Run("replace " + working + " 200000 2.5", "cancel " + working);
-            Assert.Equal(2, Regex.Matches(output, "cancel reject " + working + @" \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
+            Assert.Equal(2, Regex.Matches(output, @"(Replace|Cancel) (H\d+) for order " + working + @"\s+\S+ cancel reject \2 \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
             string unknown = Send("order RenmebexSB SBXAU buy market 100000");
             Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", TestHost.WaitFor("report " + unknown + " REJECTED"));
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using DrameTix.Providers;
 using Xunit;
@@ -88,7 +89,8 @@ namespace DrameTix.Tests
             TestHost.Order("order 39 LSC buy market 0", "REJECTED Rejected filled 0 of 0 at 0 Q");
             string limit = TestHost.Order("order 39 LSC sell limit 10 20", "New NEW filled 0 of 10");
             TestHost.Order("order 39 LSC buy market 6", "Fill FILLED filled 6 of 6 at 20");
-            TestHost.RunUntil("cancel reject " + limit + " (BrokerOption) Q", "replace " + limit + " 5 20");
+            string replace = Regex.Match(TestHost.Run("replace " + limit + " 5 20"), @"Replace (H\d+) for").Groups[1].Value;
+            TestHost.WaitFor("cancel reject " + replace + " (BrokerOption) Q");
             Assert.Contains("Rejected filled 0 of 1 at 0 exchange is not recognized (LSE)", TestHost.Run("order 39 LSD buy market 1"));
         }
 

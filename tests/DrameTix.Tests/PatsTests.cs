@@ -68,7 +68,8 @@ namespace DrameTix.Tests
             string replace = Regex.Match(TestHost.RunUntil("Replace REPLACED filled 0 of 4", "replace " + order + " 4 101.5"), @"Replace (H\d+) for").Groups[1].Value;
             TestHost.RunUntil(replace + " Canceled CANCELED", "cancel " + replace);
             // A filled or cancelled order is no longer known; an amend that crosses the market fills.
-            TestHost.RunUntil("cancel reject " + replace + " (UnknownOrder)", "cancel " + replace);
+            string cancel = Regex.Match(TestHost.Run("cancel " + replace), @"Cancel (H\d+) for").Groups[1].Value;
+            TestHost.WaitFor("cancel reject " + cancel + " (UnknownOrder)");
             order = TestHost.Order("order 21 PS1 sell limit 1 100000", "New NEW filled 0 of 1");
             TestHost.RunUntil("Fill FILLED filled 1 of 1", "replace " + order + " 1 1");
         }

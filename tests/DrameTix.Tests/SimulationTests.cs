@@ -113,7 +113,7 @@ namespace DrameTix.Tests
             Assert.Contains("Replace REPLACED filled 0 of 100", output);
             Assert.Contains("execution report " + id + " Fill FILLED filled 100 of 100 at 10.1", output);
             output = TestHost.Run("order SimulationExecutionProvider SIM1 sell limit 50 11", "cancel " + id);
-            Assert.Contains("cancel reject " + id + " (UnknownOrder)", output);
+            Assert.Matches(@"Cancel (H\d+) for order " + id + @"[\s\S]*cancel reject \1 \(UnknownOrder\)", output);
             string sell = TestHost.OrderId(output);
             Assert.Contains("execution report " + sell + " Canceled", TestHost.Run("cancel " + sell));
             TestHost.Run("disconnect SimulationExecutionProvider");

@@ -664,7 +664,7 @@ namespace DrameTix.Providers {
         }
 
         protected void Reject(OrderCancelRequest request, CxlRejReason reason, string text = null) {
-            CancelReject(request.OrigClOrdID, request.OrigClOrdID, CxlRejResponseTo.OrderCancelRequest, reason, text);
+            CancelReject(request.OrigClOrdID, request.ClOrdID, CxlRejResponseTo.OrderCancelRequest, reason, text);
         }
 
         protected void Reject(OrderCancelRequest request, CxlRejReason reason, string format, params object[] args) {
@@ -672,7 +672,7 @@ namespace DrameTix.Providers {
         }
 
         protected void Reject(OrderCancelReplaceRequest request, CxlRejReason reason, string text = null) {
-            CancelReject(request.OrigClOrdID, request.OrigClOrdID, CxlRejResponseTo.OrderCancelReplaceRequest, reason, text);
+            CancelReject(request.OrigClOrdID, request.ClOrdID, CxlRejResponseTo.OrderCancelReplaceRequest, reason, text);
         }
 
         protected void Reject(OrderCancelReplaceRequest request, CxlRejReason reason, string format, params object[] args) {
