@@ -221,6 +221,10 @@ namespace DrameTix.Tests
             IDataObject[] updates = book.GetUpdates();
             Assert.Equal(new string[] { "Bid Delete 1.1 at 0", "Bid New 1.15 at 0", "Quote 1.15 1.2", "Ask Update 1.2 at 0", "Quote 1.15 1.2" }, updates.Select(Describe).ToArray());
             Assert.Equal(100, ((MarketDepth)updates[1]).Size);
+            // A second key at a price the first holds is skipped.
+            book.ClearUpdates();
+            book.UpdateQuote("2", 1.15, 10, null, null);
+            Assert.Empty(book.GetUpdates());
         }
 
         private static string Describe(IDataObject data)
