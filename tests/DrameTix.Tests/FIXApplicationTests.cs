@@ -133,7 +133,7 @@ namespace DrameTix.Tests
             Assert.Contains("report " + working + " New NEW filled 0", TestHost.WaitFor("report " + working + " New"));
             // Both are refused before they are sent.
             string output = TestHost.Run("replace " + working + " 200000 2.5", "cancel " + working);
-            Assert.Equal(2, Regex.Matches(output, "cancel reject " + working + @" \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
+            Assert.Equal(2, Regex.Matches(output, @"(Replace|Cancel) (H\d+) for order " + working + @"\s+\S+ cancel reject \2 \(BrokerOption\) Order Cancel Request are not accepted yet").Count);
             string unknown = Send("order RenmebexSB SBXAU buy market 100000");
             Assert.Contains("report " + unknown + " REJECTED Rejected filled 0 of 100000 at 0 Unknown symbol XAUUSD", TestHost.WaitFor("report " + unknown + " REJECTED"));
         }
@@ -221,6 +221,10 @@ namespace DrameTix.Tests
             IDataObject[] updates = book.GetUpdates();
             Assert.Equal(new string[] { "Bid Delete 1.1 at 0", "Bid New 1.15 at 0", "Quote 1.15 1.2", "Ask Update 1.2 at 0", "Quote 1.15 1.2" }, updates.Select(Describe).ToArray());
             Assert.Equal(100, ((MarketDepth)updates[1]).Size);
+            // A second key at a price the first holds is skipped.
+            book.ClearUpdates();
+            book.UpdateQuote("2", 1.15, 10, null, null);
+            Assert.Empty(book.GetUpdates());
         }
 
         private static string Describe(IDataObject data)

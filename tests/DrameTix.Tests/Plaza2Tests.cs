@@ -164,6 +164,11 @@ namespace DrameTix.Tests
             Record("OnStockBookInsert", "orders", "replID", 42L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "B", "PRICE", 149m, "QUANTITY", 20);
             Internals.Call(plaza, "OnStockBookCommit", Stream(""));
             Assert.Contains("Bid=149 BidSize=20 Ask=150 AskSize=10", TestHost.WaitFor("RTS: quote GAZP"));
+            // A second order at a price makes one level of both quantities.
+            TestHost.Run();
+            Record("OnStockBookInsert", "orders", "replID", 44L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "B", "PRICE", 149m, "QUANTITY", 5);
+            Internals.Call(plaza, "OnStockBookCommit", Stream(""));
+            Assert.Contains("Bid=149 BidSize=25 Ask=150 AskSize=10", TestHost.WaitFor("RTS: quote GAZP"));
             Record("OnStockBookInsert", "orders", "replID", 43L, "SECBOARD", "TQBR", "SECCODE", "GAZP", "BUYSELL", "X", "PRICE", 150m, "QUANTITY", 1);
             TestHost.WaitFor("RTS: error System.ArgumentException: Not supported hotspot side 'X'");
         }
@@ -184,8 +189,10 @@ namespace DrameTix.Tests
             Assert.Equal(OrdStatus.Filled, LastReport.OrdStatus);
             Assert.Equal(101, LastReport.AvgPx);
             Assert.Equal("10", LastReport.ExecID);
-            // The filled order is no longer known; one the gateway refuses is rejected.
-            Assert.Contains("(UnknownOrder)", TestHost.Run("cancel " + LastReport.ClOrdID));
+            // The filled order is no longer known, and the cancel is rejected under its own
+            // ClOrdID; an order the gateway refuses is rejected.
+            string output = TestHost.Run("cancel " + LastReport.ClOrdID);
+            Assert.Contains("cancel reject " + Regex.Match(output, @"Cancel (H\d+)").Groups[1].Value + " (UnknownOrder)", output);
             TestHost.Run("order RTS RIM5 sell limit 1 100");
             Reply(101, 31, "S2514", 0L);
             Assert.Equal(OrdStatus.Rejected, LastReport.OrdStatus);
