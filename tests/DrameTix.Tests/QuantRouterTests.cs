@@ -62,7 +62,9 @@ namespace DrameTix.Tests
             string output = RunUntil("error Invalid", "set 38 Password wrong", "connect 38");
             Assert.Contains("S340: error Invalid user name or password", output);
             Assert.False(Router.IsConnected);
-            Assert.Matches("(?i)rejected filled 0 of 5 at 0 Not connected to Quant Router", TestHost.Run("order 38 QRMSFT buy market 5"));
+            string rejected = TestHost.Run("order 38 QRMSFT buy market 5");
+            Assert.Matches("(?i)rejected filled 0 of 5 at 0 Not connected to Quant Router", rejected);
+            Assert.Matches(@"Cancel (H\d+) for order [\s\S]*cancel reject \1 \(BrokerOption\) Not connected", TestHost.Run("cancel " + TestHost.OrderId(rejected)));
             TestHost.Run("set 38 Password secret", "connect 38");
             Assert.True(TestHost.Until(() => Router.IsConnected));
             Assert.Contains("38 S340             LoggedIn", TestHost.Run("list"));

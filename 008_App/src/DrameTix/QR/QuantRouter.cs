@@ -574,6 +574,7 @@ namespace DrameTix.QR
             {
                 OrderCancelReject reject = new OrderCancelReject();
                 reject.TransactTime = Clock.Now;
+                reject.ClOrdID = request.ClOrdID;
                 reject.OrigClOrdID = request.OrigClOrdID;
                 reject.OrdStatus = OrdStatus.New;
                 reject.CxlRejResponseTo = CxlRejResponseTo.OrderCancelRequest;
@@ -611,6 +612,7 @@ namespace DrameTix.QR
             {
                 OrderCancelReject reject = new OrderCancelReject();
                 reject.TransactTime = Clock.Now;
+                reject.ClOrdID = request.ClOrdID;
                 reject.OrigClOrdID = request.OrigClOrdID;
                 reject.OrdStatus = OrdStatus.New;
                 reject.CxlRejResponseTo = CxlRejResponseTo.OrderCancelReplaceRequest;

@@ -24,6 +24,7 @@ namespace DrameTix.OEC {
         #region Fields Private
 
         const int FixTagAccount = 1;
+        const int FixTagClOrdID = 11;
         const int FixTagOrigClOrdID = 41;
         const int FixTagSymbol = 55;
         const int FixTagSecurityType = 167;
@@ -1580,9 +1581,9 @@ namespace DrameTix.OEC {
         void SendReject(FIXMessage request, CxlRejResponseTo rejectResponseTo, string s) {
             OrderCancelReject ocr = new OrderCancelReject();
             ocr.TransactTime = Clock.Now;
-            // The original ClOrdID is used for both fields of the reject.
+            // The reject carries the request's own ClOrdID and the order's original one.
             ocr.OrigClOrdID = request.GetStringValue(FixTagOrigClOrdID);
-            ocr.ClOrdID = request.GetStringValue(FixTagOrigClOrdID);
+            ocr.ClOrdID = request.GetStringValue(FixTagClOrdID);
             ocr.CxlRejResponseTo = rejectResponseTo;
             ocr.CxlRejReason = CxlRejReason.BrokerOption;
             ocr.OrdStatus = OrdStatus.Undefined;
