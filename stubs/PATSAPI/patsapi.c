@@ -323,7 +323,7 @@ int ptSetSuperTAS(char enabled)
     return 0;
 }
 
-/* The text is the API's own, as the API's is: the caller copies it and frees nothing. */
+/* The text stays the API's own: the caller copies it and frees nothing. */
 char *ptGetErrorMessage(int code)
 {
     return (char *)(code > 0 && code < COUNT(errorMessages) ? errorMessages[code] : "Unknown error");
