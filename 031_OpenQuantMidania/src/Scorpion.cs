@@ -312,10 +312,12 @@ namespace OpenQuant.Midania
 
             if (clientSocket != null)
             {
-                // Shutdown on a socket that never connected throws SocketException, which escapes
-                // Connect.
-                clientSocket.Shutdown(SocketShutdown.Both);
-                clientSocket.Disconnect(false);
+                // A socket whose connection attempt failed is only closed, as Shutdown would throw.
+                if (clientSocket.Connected)
+                {
+                    clientSocket.Shutdown(SocketShutdown.Both);
+                    clientSocket.Disconnect(false);
+                }
                 clientSocket.Close();
                 clientSocket = null;
             }

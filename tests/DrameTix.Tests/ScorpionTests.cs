@@ -106,8 +106,8 @@ namespace DrameTix.Tests
         }
 
         /// <summary>
-        /// The gateway closing the connection disconnects the provider, which connects again
-        /// afterwards.
+        /// The gateway closing the connection disconnects the provider; a connect to the closed
+        /// gateway fails, and the next connect, once the gateway is there, succeeds.
         /// </summary>
         [Fact]
         public void TheGatewayClosingTheConnectionDisconnects()
@@ -118,6 +118,7 @@ namespace DrameTix.Tests
             TestHost.Run();
             closing.Stop();
             TestHost.WaitFor("Midania Scorpion: status Disconnected");
+            Assert.Contains("Midania Scorpion: error", TestHost.Run("connect 118"));
             TestHost.RunUntil("Midania Scorpion: status ONLINE", "set 118 Port " + fixture.Server.Port, "connect 118");
         }
 
